@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ChestListItem : ContextInfoButton {
+	public override bool ignoreScroll { get { return true; } }
+
+	protected override void OnTimeToShowInfo ()
+	{
+		if(OnClickTimeOut != null) {
+			OnClickTimeOut(this);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+public class FileSystemFactory
+{
+	public static FileSystemHandler create()
+	{
+		return new StdFileSystem();
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BattleBackgroundDescriptor : MonoBehaviour
+{
+    public float pveFortressShade;
+    public float raidFortressShade;
+}

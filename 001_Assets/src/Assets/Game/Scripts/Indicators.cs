@@ -1,0 +1,16 @@
+using UnityEngine;
+using GameMechanics.Generators;
+
+public class Indicators : MonoBehaviour
+{
+
+    public ResourceKind[] resourcesToDisplay;
+
+    public WindowIndicators indicators;
+
+    void Start ()
+    {
+        indicators.init(resourcesToDisplay);
+    }
+
+}

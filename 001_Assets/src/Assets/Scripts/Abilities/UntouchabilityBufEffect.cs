@@ -1,0 +1,11 @@
+using UnityEngine;
+public class UntouchabilityBufEffect : BaseUnitBufEffect {
+
+    public UntouchabilityBufEffect(float duration, DynamicUnit unit) : base(duration, unit) {
+
+    }
+
+    public override ConcreteBufType type{
+        get {return ConcreteBufType.Untouchability;}
+    }
+}

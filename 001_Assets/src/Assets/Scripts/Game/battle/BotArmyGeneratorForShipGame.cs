@@ -1,0 +1,12 @@
+using taltalia.network.data;
+
+using core.model.fakes;
+using taltalia.model.fakes;
+
+public class BotArmyGeneratorForShipGame : BotArmyGenerator {
+    public BotArmyGeneratorForShipGame() { }
+
+    public void createArmy(RequestJoinArena dataToFill, RequestJoinArena playersArmy) {
+        dataToFill.TowerUpgrade = 1;
+    }
+}

@@ -1,0 +1,11 @@
+using taltalia.model;
+using taltalia.field;
+
+using core.view;
+
+using UnityEngine;
+
+public class RemotePlayerSlot : PlayerSlot {
+    public RemotePlayerSlot(SharedArmy player, GameObject playerView, BeardmanGameField map) : base(player, playerView, map) {
+    }
+}

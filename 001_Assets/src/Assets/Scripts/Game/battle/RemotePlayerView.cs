@@ -1,0 +1,7 @@
+using UnityEngine;
+
+using taltalia.enums;
+
+public class RemotePlayerView : SimplePlayerView {
+    public RemotePlayerView() { }
+}

@@ -1,0 +1,38 @@
+using taltalia.abilities;
+using taltalia.abilities.events;
+using taltalia.model;
+using taltalia.network.data;
+using UnityEngine;
+using taltalia.enums;
+
+public class HeroMajorAbility : HeroPasiveAbility {
+
+    public override int GetAbilityID() {
+        return (int)ChipSkill.major;
+    }
+
+    public override void copyFrom(HeroAbility src, Hero hero) {
+        base.copyFrom(src, hero);
+        this.additionalXOffset = ((HeroMajorAbility)src).additionalXOffset;
+    }
+
+    public void ExecuteFieldAbility(StolenChipEffectData data) { 
+        var player = Game.instance.getPlayer(data.OwnerID);
+        for (var i = 0; i < data.Count; i++) {
+            switch (data.Type) {
+            case ChipKind.blue:
+                player.blueCount++;
+                break;
+            case ChipKind.green:
+                player.greenCount++;
+                break;
+            case ChipKind.purple:
+                player.purpleCount++;
+                break;
+            }
+        }
+    }
+
+    protected override void OnExecution(AbilityEvent a) {
+    }
+}

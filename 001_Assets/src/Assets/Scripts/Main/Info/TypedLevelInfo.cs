@@ -1,0 +1,4 @@
+public class TypedLevelInfo : LevelInfo
+{
+	public int LevelType = 0;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShipYardShipPivots : MonoBehaviour
+{
+	public Transform BalistaRoot;
+}

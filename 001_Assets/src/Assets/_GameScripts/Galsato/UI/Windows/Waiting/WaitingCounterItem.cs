@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class WaitingCounterItem : MonoBehaviour {
+
+    public GameObject offImage;
+    public GameObject onImage;
+	
+	void Start () {
+		
+	}
+	
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WindowInfo : MonoBehaviour 
+{
+	public Window Window;
+
+	private void Start()
+	{
+	}
+}

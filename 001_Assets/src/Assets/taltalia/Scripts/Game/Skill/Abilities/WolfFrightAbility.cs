@@ -1,0 +1,26 @@
+using taltalia;
+using taltalia.abilities;
+using taltalia.network.data.events;
+using taltalia.abilities.events;
+using SimpleJSON;
+using UnityEngine;
+using Tasks.Tasks;
+
+/// <summary>
+/// Волчий страх
+/// </summary>
+public class WolfFrightAbility : UnitAbility
+{
+    public WolfFrightAbility()
+        : base()
+    {
+    }
+
+    protected override void OnExecution(AbilityEvent a)
+    {
+        var t = a.Targets[0];
+        var targ = (DynamicUnit) Game.instance.findUnitBuyInstanceId(t.ID);
+        if (!targ.HasEffect(a.AbilityID) && !(targ is Boss) && !(targ is Hero) && targ.id != 5032)
+            targ.AddEffect(new WolfFrightBufEffect(a.Seconds, targ, abilityPrefab));
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+using taltalia.network.data;
+
+public static class ChestLogicHandler
+{
+	public static void processChestEvent(ChestUnitData x, ChestMapAbility chest, DynamicUnit carrier, Game game)
+	{
+		switch(x.Type)
+		{
+			case taltalia.enums.ChestUnitEventType.Get:
+				chest.collectChest(carrier);
+				carrier.enableAttack();
+                break;
+			case taltalia.enums.ChestUnitEventType.NotGet:
+                break;
+			case taltalia.enums.ChestUnitEventType.Use:
+				chest.useChest(carrier);
+				game.AddRewardChest(1);
+                break;
+			default:
+				Debug.LogError("unknown ChestUnitEventType: " + x.Type);
+                break;
+		}
+
+	}
+
+}

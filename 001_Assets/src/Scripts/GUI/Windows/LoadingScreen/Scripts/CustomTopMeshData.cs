@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class CustomTopMeshData : CustomMeshData
+{
+    void Start()
+    {
+        Vector3 pointOne = new Vector3(0f, 1f, 0f);
+        Vector3 pointTwo = new Vector3(3.5f, 1f, 0f);
+        Vector3 pointThree = new Vector3(0f, 0.3f, 0f);
+        Vector3 pointFour = new Vector3(0f, 0f, 0f);
+        Vector3 pointFive = new Vector3(3.5f, 0.3f, 0f);
+
+        vertices = new Vector3[]{ pointOne, pointTwo, pointThree, pointFour, pointFive };
+
+        uvs = new Vector2[]{ new Vector2(0f, 0.36f),
+                             new Vector2(1f, 0.38f),
+                             new Vector2(0f, 0.08f),
+                             new Vector2(0f, 0f),
+                             new Vector2(1f, 0.045f)};
+
+        triangles = new int[]{ 1, 2, 0, 1, 4, 2, 2, 4, 3};
+    }
+}

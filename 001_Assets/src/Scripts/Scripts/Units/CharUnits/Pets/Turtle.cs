@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Turtle : Pet {
+	[SerializeField]
+	private GameObject turtle;
+
+	[SerializeField]
+	private GameObject shell;
+}

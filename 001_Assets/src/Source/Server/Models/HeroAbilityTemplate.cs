@@ -1,0 +1,10 @@
+namespace ixdatra.model
+{
+    using taltalia.model;
+    using System.Collections.Generic;
+
+    public class HeroAbilityTemplate
+    {
+        public Dictionary<int, HeroAbilityUpgradeTemplate> upgrades;
+    }
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using taltalia.interfaces;
+using taltalia.model.parser;
+using taltalia.abilities;
+using taltalia.model;
+using taltalia.enums;
+using taltalia.valueholder.model;
+using taltalia.network.data;
+using taltalia.abilities.logic;
+using taltalia.abilities.events;
+
+namespace ixdatra.model.abilities.bosses
+{
+	public class ToadSelfDefence : AbilityLogic
+	{
+		private double armorMul;
+		private int duration;
+
+		public ToadSelfDefence (int id, int chance, Dictionary<string, string> parameters)
+			: base (id, chance, parameters)
+		{
+			foreach (KeyValuePair<string, string> entry in parameters)
+			{
+				switch (entry.Key)
+				{
+					case "ArmorMul":
+						this.armorMul = this.ParseDoublePercent(entry.Value);
+					break;
+
+					case "Duration":
+						this.duration = this.ParseInt(entry.Value);
+					break;
+				}
+			}
+		}
+
+		public override void OnUse(SharedGame game, SharedArenaUnit initiator, List<SharedUnitTarget> targets, RequestUnitAbility data)
+		{
+			AbilityEvent e = this.CreateNonUnitAbilityEvent(0);
+			SharedAbilityEffect effect = this.CreateDefaultEffect(this.duration, 0);
+			effect.ArmorMul = this.armorMul;
+			initiator.AddEffect(effect);
+			e.AddStatus(initiator, effect);
+
+			game.AddAbilityEvent(e);
+		}
+	}
+}

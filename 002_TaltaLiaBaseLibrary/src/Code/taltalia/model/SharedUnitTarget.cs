@@ -1,0 +1,23 @@
+using ProtoBuf;
+using taltalia.enums;
+using taltalia.exeptions;
+using taltalia.cms.server;
+using taltalia.cms;
+using taltalia.model.holder;
+using taltalia.utils;
+using taltalia.model;
+
+namespace taltalia.model
+{
+    [ProtoContract]
+    public class SharedUnitTarget
+    {
+        [ProtoMember(1)]
+        public int ID { get; set; }
+
+        [ProtoMember(2)]
+        public int Distance { get; set; }
+
+        public SharedArenaUnit Unit;
+    }
+}

@@ -1,0 +1,8 @@
+namespace taltalia.model.holder
+{
+    public class RateHolder
+    {
+        public int Rate;
+        public int Count;
+    }
+}

@@ -1,0 +1,21 @@
+using ProtoBuf;
+using taltalia.interfaces;
+using taltalia.enums;
+using taltalia.utils;
+using taltalia.network.data.pb;
+
+namespace taltalia.network.data
+{
+    [ProtoContract]
+    public class RequestTakeFriendReward : IData
+    {
+        [ProtoMember(1, IsRequired=true)]
+        public int ChestID { get; set; }
+
+        public override byte GetID()
+        {
+            return 10;
+        }
+    }
+
+}

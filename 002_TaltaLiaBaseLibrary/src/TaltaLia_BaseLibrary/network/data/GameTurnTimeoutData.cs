@@ -1,0 +1,16 @@
+using ProtoBuf;
+using taltalia.interfaces;
+
+namespace taltalia.network.data
+{
+	[ProtoContract]
+	public class GameTurnTimeoutData : IData
+	{
+		[ProtoMember(1)]
+		public long TurnID { get; set; }
+		[ProtoMember(2)]
+		public int TurnTime { get; set; }
+
+		public override byte GetID() { return SharedCore.PACKET_GAME_TURN_TIMEOUT; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace taltalia.enums {
+	public enum ChickenType {
+		none,
+		facebook,
+		twitter,
+        instagramm,
+        bonus1,
+        bonus2
+	}
+}

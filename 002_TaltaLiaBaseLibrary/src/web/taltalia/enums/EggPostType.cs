@@ -1,0 +1,7 @@
+namespace taltalia.enums {
+	public enum EggPostType : byte {
+		facebook = 1,
+		twitter = 2,
+        instagramm = 3
+	}
+}

@@ -1,0 +1,6 @@
+namespace taltalia.enums {
+	public enum FieldTurnType {
+		Turn = 0,
+		Collector = 1
+	}
+}

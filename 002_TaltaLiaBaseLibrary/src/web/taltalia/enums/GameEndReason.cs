@@ -1,0 +1,12 @@
+namespace taltalia.enums {
+	public enum GameEndReason {
+		OPPONENT_DISCONNECTED = 1,
+		OPPONENT_LEAVED,
+		YOU_LEAVED,
+		BASE_DESTROYED,
+		TURNS_FAILED,
+		CLIENT_READY_FAILED,
+		NO_UNITS_TO_FIGHT,
+		REASON_3
+	}
+}

@@ -1,0 +1,5 @@
+namespace taltalia.interfaces {
+    public interface IDataSerializer {
+		byte[] SerializeObject(object o);
+	}
+}
