@@ -553,28 +553,28 @@ public sealed partial class TaltaliaSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pbn__writer);
             switch (__pbn__local_4)
             {
-                case global::taltalia.enums.AdminTrigger.AddEssenceCrate:
+                case global::taltalia.enums.AdminTrigger.AddAllCollectableItems:
                     ProtoBuf.ProtoWriter.WriteInt32(0, __pbn__writer);
                     break;
-                case global::taltalia.enums.AdminTrigger.AddZombieCrate:
+                case global::taltalia.enums.AdminTrigger.ClearFriendInviteDelay:
                     ProtoBuf.ProtoWriter.WriteInt32(1, __pbn__writer);
                     break;
-                case global::taltalia.enums.AdminTrigger.AddZombie:
+                case global::taltalia.enums.AdminTrigger.TwistMainCollection:
                     ProtoBuf.ProtoWriter.WriteInt32(2, __pbn__writer);
                     break;
-                case global::taltalia.enums.AdminTrigger.AddVoltAura:
+                case global::taltalia.enums.AdminTrigger.TwistSupportCollection:
                     ProtoBuf.ProtoWriter.WriteInt32(3, __pbn__writer);
                     break;
-                case global::taltalia.enums.AdminTrigger.AddVolcano:
+                case global::taltalia.enums.AdminTrigger.JoinArenaWithBot:
                     ProtoBuf.ProtoWriter.WriteInt32(4, __pbn__writer);
                     break;
-                case global::taltalia.enums.AdminTrigger.AddCloud:
+                case global::taltalia.enums.AdminTrigger.SummonMyUnitByBot:
                     ProtoBuf.ProtoWriter.WriteInt32(5, __pbn__writer);
                     break;
-                case global::taltalia.enums.AdminTrigger.MasterBlaster:
+                case global::taltalia.enums.AdminTrigger.AdminSummonPet:
                     ProtoBuf.ProtoWriter.WriteInt32(6, __pbn__writer);
                     break;
-                case global::taltalia.enums.AdminTrigger.BackupAdmins:
+                case global::taltalia.enums.AdminTrigger.AdminSummonUnit:
                     ProtoBuf.ProtoWriter.WriteInt32(7, __pbn__writer);
                     break;
                 default:
@@ -622,28 +622,28 @@ public sealed partial class TaltaliaSerializer : ProtoBuf.Meta.TypeModel
                             switch (__pbn__raw)
                             {
                                 case 0:
-                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AddEssenceCrate;
+                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AddAllCollectableItems;
                                     break;
                                 case 1:
-                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AddZombieCrate;
+                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.ClearFriendInviteDelay;
                                     break;
                                 case 2:
-                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AddZombie;
+                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.TwistMainCollection;
                                     break;
                                 case 3:
-                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AddVoltAura;
+                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.TwistSupportCollection;
                                     break;
                                 case 4:
-                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AddVolcano;
+                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.JoinArenaWithBot;
                                     break;
                                 case 5:
-                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AddCloud;
+                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.SummonMyUnitByBot;
                                     break;
                                 case 6:
-                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.MasterBlaster;
+                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AdminSummonPet;
                                     break;
                                 case 7:
-                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.BackupAdmins;
+                                    __pbn__local_4 = global::taltalia.enums.AdminTrigger.AdminSummonUnit;
                                     break;
                                 default:
                                     __pbn__reader.ThrowEnumException(typeof(global::taltalia.enums.AdminTrigger), __pbn__raw);
@@ -705,49 +705,49 @@ public sealed partial class TaltaliaSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, __pbn__writer);
             switch (__pbn__local_4)
             {
-                case global::taltalia.enums.TriggerType.AddSponsorDust:
+                case global::taltalia.enums.TriggerType.LeaveArenaPool:
                     ProtoBuf.ProtoWriter.WriteInt32(0, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.AddZCBonus:
+                case global::taltalia.enums.TriggerType.JoinArenaPool:
                     ProtoBuf.ProtoWriter.WriteInt32(1, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.AddECBonus:
+                case global::taltalia.enums.TriggerType.LeaveGame:
                     ProtoBuf.ProtoWriter.WriteInt32(2, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.AddCheats:
+                case global::taltalia.enums.TriggerType.OpenChickFacebook:
                     ProtoBuf.ProtoWriter.WriteInt32(3, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.Surrender:
+                case global::taltalia.enums.TriggerType.OpenChickInstagramm:
                     ProtoBuf.ProtoWriter.WriteInt32(4, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.Rage:
+                case global::taltalia.enums.TriggerType.OpenChickTwitter:
                     ProtoBuf.ProtoWriter.WriteInt32(5, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.PotionUpgrade:
+                case global::taltalia.enums.TriggerType.ShowNewlyGifts:
                     ProtoBuf.ProtoWriter.WriteInt32(6, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.RestartGame:
+                case global::taltalia.enums.TriggerType.TwistCollections:
                     ProtoBuf.ProtoWriter.WriteInt32(7, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.AddTokenBonus:
+                case global::taltalia.enums.TriggerType.ExchangeMainCollection:
                     ProtoBuf.ProtoWriter.WriteInt32(8, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.AddBrainBonus:
+                case global::taltalia.enums.TriggerType.ExchangeSupportCollection:
                     ProtoBuf.ProtoWriter.WriteInt32(9, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.AddChickBonus:
+                case global::taltalia.enums.TriggerType.ObtainArenaRankReward:
                     ProtoBuf.ProtoWriter.WriteInt32(10, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.TntUlt:
+                case global::taltalia.enums.TriggerType.ArenaUnitRemoved:
                     ProtoBuf.ProtoWriter.WriteInt32(11, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.MagicEsc:
+                case global::taltalia.enums.TriggerType.GetFriendsSeadistance:
                     ProtoBuf.ProtoWriter.WriteInt32(12, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.MirrorDuplicate:
+                case global::taltalia.enums.TriggerType.UpdateMySeaDistance:
                     ProtoBuf.ProtoWriter.WriteInt32(13, __pbn__writer);
                     break;
-                case global::taltalia.enums.TriggerType.CakeBirthdayGift:
+                case global::taltalia.enums.TriggerType.ReadyForArenaGame:
                     ProtoBuf.ProtoWriter.WriteInt32(14, __pbn__writer);
                     break;
                 default:
@@ -795,49 +795,49 @@ public sealed partial class TaltaliaSerializer : ProtoBuf.Meta.TypeModel
                             switch (__pbn__raw)
                             {
                                 case 0:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.AddSponsorDust;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.LeaveArenaPool;
                                     break;
                                 case 1:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.AddZCBonus;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.JoinArenaPool;
                                     break;
                                 case 2:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.AddECBonus;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.LeaveGame;
                                     break;
                                 case 3:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.AddCheats;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.OpenChickFacebook;
                                     break;
                                 case 4:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.Surrender;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.OpenChickInstagramm;
                                     break;
                                 case 5:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.Rage;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.OpenChickTwitter;
                                     break;
                                 case 6:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.PotionUpgrade;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.ShowNewlyGifts;
                                     break;
                                 case 7:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.RestartGame;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.TwistCollections;
                                     break;
                                 case 8:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.AddTokenBonus;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.ExchangeMainCollection;
                                     break;
                                 case 9:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.AddBrainBonus;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.ExchangeSupportCollection;
                                     break;
                                 case 10:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.AddChickBonus;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.ObtainArenaRankReward;
                                     break;
                                 case 11:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.TntUlt;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.ArenaUnitRemoved;
                                     break;
                                 case 12:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.MagicEsc;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.GetFriendsSeadistance;
                                     break;
                                 case 13:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.MirrorDuplicate;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.UpdateMySeaDistance;
                                     break;
                                 case 14:
-                                    __pbn__local_4 = global::taltalia.enums.TriggerType.CakeBirthdayGift;
+                                    __pbn__local_4 = global::taltalia.enums.TriggerType.ReadyForArenaGame;
                                     break;
                                 default:
                                     __pbn__reader.ThrowEnumException(typeof(global::taltalia.enums.TriggerType), __pbn__raw);

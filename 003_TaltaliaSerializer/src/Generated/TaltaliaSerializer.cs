@@ -73,31 +73,31 @@ public sealed partial class TaltaliaSerializer : TypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
 			switch (kind)
 			{
-				case taltalia.enums.ItemParamKind.damage:
+				case taltalia.enums.ItemParamKind.None:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)0, dest);
 					break;
-				case taltalia.enums.ItemParamKind.damagePercent:
+				case taltalia.enums.ItemParamKind.Attack:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)1, dest);
 					break;
-				case taltalia.enums.ItemParamKind.damageRecvPercent:
+				case taltalia.enums.ItemParamKind.AttackSpeed:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)2, dest);
 					break;
-				case taltalia.enums.ItemParamKind.maxHp:
+				case taltalia.enums.ItemParamKind.Hp:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)3, dest);
 					break;
-				case taltalia.enums.ItemParamKind.maxHpPercent:
+				case taltalia.enums.ItemParamKind.Armor:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)4, dest);
 					break;
-				case taltalia.enums.ItemParamKind.regenPercent:
+				case taltalia.enums.ItemParamKind.CritChance:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)5, dest);
 					break;
-				case taltalia.enums.ItemParamKind.shotSlow:
+				case taltalia.enums.ItemParamKind.Evade:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)6, dest);
 					break;
-				case taltalia.enums.ItemParamKind.speedPercent:
+				case taltalia.enums.ItemParamKind.CooldownTime:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)7, dest);
 					break;
-				case taltalia.enums.ItemParamKind.stunTimePercent:
+				case taltalia.enums.ItemParamKind.Range:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)8, dest);
 					break;
 				default:
@@ -130,31 +130,31 @@ public sealed partial class TaltaliaSerializer : TypeModel
 						switch (value)
 						{
 							case (Int32)0:
-								kind = taltalia.enums.ItemParamKind.damage;
+								kind = taltalia.enums.ItemParamKind.None;
 								break;
 							case (Int32)1:
-								kind = taltalia.enums.ItemParamKind.damagePercent;
+								kind = taltalia.enums.ItemParamKind.Attack;
 								break;
 							case (Int32)2:
-								kind = taltalia.enums.ItemParamKind.damageRecvPercent;
+								kind = taltalia.enums.ItemParamKind.AttackSpeed;
 								break;
 							case (Int32)3:
-								kind = taltalia.enums.ItemParamKind.maxHp;
+								kind = taltalia.enums.ItemParamKind.Hp;
 								break;
 							case (Int32)4:
-								kind = taltalia.enums.ItemParamKind.maxHpPercent;
+								kind = taltalia.enums.ItemParamKind.Armor;
 								break;
 							case (Int32)5:
-								kind = taltalia.enums.ItemParamKind.regenPercent;
+								kind = taltalia.enums.ItemParamKind.CritChance;
 								break;
 							case (Int32)6:
-								kind = taltalia.enums.ItemParamKind.shotSlow;
+								kind = taltalia.enums.ItemParamKind.Evade;
 								break;
 							case (Int32)7:
-								kind = taltalia.enums.ItemParamKind.speedPercent;
+								kind = taltalia.enums.ItemParamKind.CooldownTime;
 								break;
 							case (Int32)8:
-								kind = taltalia.enums.ItemParamKind.stunTimePercent;
+								kind = taltalia.enums.ItemParamKind.Range;
 								break;
 							default:
 								source.ThrowEnumException(typeof(taltalia.enums.ItemParamKind), value);
@@ -310,22 +310,22 @@ public sealed partial class TaltaliaSerializer : TypeModel
 			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
 			switch (type)
 			{
-				case taltalia.enums.ChickenType.Normal:
+				case taltalia.enums.ChickenType.none:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)0, dest);
 					break;
-				case taltalia.enums.ChickenType.Cake:
+				case taltalia.enums.ChickenType.facebook:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)1, dest);
 					break;
-				case taltalia.enums.ChickenType.Mask:
+				case taltalia.enums.ChickenType.twitter:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)2, dest);
 					break;
-				case taltalia.enums.ChickenType.Mexican:
+				case taltalia.enums.ChickenType.instagramm:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)3, dest);
 					break;
-				case taltalia.enums.ChickenType.Death:
+				case taltalia.enums.ChickenType.bonus1:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)4, dest);
 					break;
-				case taltalia.enums.ChickenType.Rain:
+				case taltalia.enums.ChickenType.bonus2:
 					ProtoBuf.ProtoWriter.WriteInt32((Int32)5, dest);
 					break;
 				default:
@@ -359,22 +359,22 @@ public sealed partial class TaltaliaSerializer : TypeModel
 						switch (value)
 						{
 							case (Int32)0:
-								type = taltalia.enums.ChickenType.Normal;
+								type = taltalia.enums.ChickenType.none;
 								break;
 							case (Int32)1:
-								type = taltalia.enums.ChickenType.Cake;
+								type = taltalia.enums.ChickenType.facebook;
 								break;
 							case (Int32)2:
-								type = taltalia.enums.ChickenType.Mask;
+								type = taltalia.enums.ChickenType.twitter;
 								break;
 							case (Int32)3:
-								type = taltalia.enums.ChickenType.Mexican;
+								type = taltalia.enums.ChickenType.instagramm;
 								break;
 							case (Int32)4:
-								type = taltalia.enums.ChickenType.Death;
+								type = taltalia.enums.ChickenType.bonus1;
 								break;
 							case (Int32)5:
-								type = taltalia.enums.ChickenType.Rain;
+								type = taltalia.enums.ChickenType.bonus2;
 								break;
 							default:
 								source.ThrowEnumException(typeof(taltalia.enums.ChickenType), value);

@@ -1,16 +1,9 @@
 using taltalia.enums;
 using taltalia.field;
 using taltalia.field.events;
-using taltalia.hud.frame.effects;
-using taltalia.hud.frame.effects.chips;
 using taltalia.model;
 using taltalia.model.collections;
 using taltalia.model.inventory;
-using taltalia.model.quests;
-using taltalia.scenes.bingo.model;
-using taltalia.scenes.duel.consts;
-using taltalia.scenes.duel.model.events;
-using taltalia.scenes.duel.symbols;
 using ProtoBuf.Meta;
 
 public sealed partial class TaltaliaSerializer : TypeModel
@@ -74,7 +67,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         int num = value.ID;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -82,7 +75,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         num = value.Count;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -154,7 +147,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         int num = value.Diff;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -162,7 +155,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         num = value.Size;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -245,7 +238,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         int num = value.Index;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -253,7 +246,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         num = value.ID;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -329,7 +322,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         int num = value.SpinCost;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -415,7 +408,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         int num = value.Index;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -423,7 +416,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         num = value.X;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -431,7 +424,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         num = value.Y;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -439,73 +432,73 @@ public sealed partial class TaltaliaSerializer : TypeModel
         taltalia.enums.ChipKind subValue = value.Kind;
         if(subValue != (taltalia.enums.ChipKind)0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             switch (subValue)
             {
-                case taltalia.enums.ChipKind.NONE:
+                case taltalia.enums.ChipKind.None:
                     global::ProtoBuf.ProtoWriter.WriteInt32(-1, dest);
                     break;
-                case taltalia.enums.ChipKind.DEFAULT:
+                case taltalia.enums.ChipKind.Blue:
                     global::ProtoBuf.ProtoWriter.WriteInt32(100, dest);
                     break;
-                case taltalia.enums.ChipKind.BOMB:
+                case taltalia.enums.ChipKind.Green:
                     global::ProtoBuf.ProtoWriter.WriteInt32(101, dest);
                     break;
-                case taltalia.enums.ChipKind.RICOCHET:
+                case taltalia.enums.ChipKind.Purple:
                     global::ProtoBuf.ProtoWriter.WriteInt32(102, dest);
                     break;
-                case taltalia.enums.ChipKind.STROKE:
+                case taltalia.enums.ChipKind.Red:
                     global::ProtoBuf.ProtoWriter.WriteInt32(103, dest);
                     break;
-                case taltalia.enums.ChipKind.MAGNET:
+                case taltalia.enums.ChipKind.RedSpecial:
                     global::ProtoBuf.ProtoWriter.WriteInt32(104, dest);
                     break;
-                case taltalia.enums.ChipKind.PILES:
+                case taltalia.enums.ChipKind.Empty:
                     global::ProtoBuf.ProtoWriter.WriteInt32(105, dest);
                     break;
-                case taltalia.enums.ChipKind.COMBO:
+                case taltalia.enums.ChipKind.Chest:
                     global::ProtoBuf.ProtoWriter.WriteInt32(106, dest);
                     break;
-                case taltalia.enums.ChipKind.ALARM:
+                case taltalia.enums.ChipKind.Dreaminess:
                     global::ProtoBuf.ProtoWriter.WriteInt32(107, dest);
                     break;
-                case taltalia.enums.ChipKind.TIMEFIELD:
+                case taltalia.enums.ChipKind.Arrow:
                     global::ProtoBuf.ProtoWriter.WriteInt32(201, dest);
                     break;
-                case taltalia.enums.ChipKind.SHADOW:
+                case taltalia.enums.ChipKind.Bomb:
                     global::ProtoBuf.ProtoWriter.WriteInt32(202, dest);
                     break;
-                case taltalia.enums.ChipKind.DUMMY:
+                case taltalia.enums.ChipKind.Lightning:
                     global::ProtoBuf.ProtoWriter.WriteInt32(203, dest);
                     break;
-                case taltalia.enums.ChipKind.CORROSION:
+                case taltalia.enums.ChipKind.Hammer:
                     global::ProtoBuf.ProtoWriter.WriteInt32(204, dest);
                     break;
-                case taltalia.enums.ChipKind.WATERDROP:
+                case taltalia.enums.ChipKind.BlueBonus:
                     global::ProtoBuf.ProtoWriter.WriteInt32(205, dest);
                     break;
-                case taltalia.enums.ChipKind.TRIPLECHIPS:
+                case taltalia.enums.ChipKind.GreenBonus:
                     global::ProtoBuf.ProtoWriter.WriteInt32(206, dest);
                     break;
-                case taltalia.enums.ChipKind.DOOMSDAY:
+                case taltalia.enums.ChipKind.PurpleBonus:
                     global::ProtoBuf.ProtoWriter.WriteInt32(207, dest);
                     break;
-                case taltalia.enums.ChipKind.POLTERGEIST:
+                case taltalia.enums.ChipKind.RedBonus:
                     global::ProtoBuf.ProtoWriter.WriteInt32(208, dest);
                     break;
-                case taltalia.enums.ChipKind.WORMHOLE:
+                case taltalia.enums.ChipKind.HelmetBonus:
                     global::ProtoBuf.ProtoWriter.WriteInt32(209, dest);
                     break;
-                case taltalia.enums.ChipKind.CONTROLLER:
+                case taltalia.enums.ChipKind.PipeBonus:
                     global::ProtoBuf.ProtoWriter.WriteInt32(210, dest);
                     break;
-                case taltalia.enums.ChipKind.CHAMELEON:
+                case taltalia.enums.ChipKind.BonusDreaminess:
                     global::ProtoBuf.ProtoWriter.WriteInt32(211, dest);
                     break;
-                case taltalia.enums.ChipKind.BULLET:
+                case taltalia.enums.ChipKind.BonusChest:
                     global::ProtoBuf.ProtoWriter.WriteInt32(212, dest);
                     break;
-                case taltalia.enums.ChipKind.POLARITY:
+                case taltalia.enums.ChipKind.LightningToUnit:
                     global::ProtoBuf.ProtoWriter.WriteInt32(213, dest);
                     break;
                 default:
@@ -518,7 +511,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         num = value.BonusLevel;
         if(num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         else {
@@ -588,70 +581,70 @@ public sealed partial class TaltaliaSerializer : TypeModel
                             source.ThrowEnumException(typeof(taltalia.enums.ChipKind), integer);
                             break;
                         case -1:
-                            subValue = taltalia.enums.ChipKind.NONE;
+                            subValue = taltalia.enums.ChipKind.None;
                             break;
                         case 100:
-                            subValue = taltalia.enums.ChipKind.DEFAULT;
+                            subValue = taltalia.enums.ChipKind.Blue;
                             break;
                         case 101:
-                            subValue = taltalia.enums.ChipKind.BOMB;
+                            subValue = taltalia.enums.ChipKind.Green;
                             break;
                         case 102:
-                            subValue = taltalia.enums.ChipKind.RICOCHET;
+                            subValue = taltalia.enums.ChipKind.Purple;
                             break;
                         case 103:
-                            subValue = taltalia.enums.ChipKind.STROKE;
+                            subValue = taltalia.enums.ChipKind.Red;
                             break;
                         case 104:
-                            subValue = taltalia.enums.ChipKind.MAGNET;
+                            subValue = taltalia.enums.ChipKind.RedSpecial;
                             break;
                         case 105:
-                            subValue = taltalia.enums.ChipKind.PILES;
+                            subValue = taltalia.enums.ChipKind.Empty;
                             break;
                         case 106:
-                            subValue = taltalia.enums.ChipKind.COMBO;
+                            subValue = taltalia.enums.ChipKind.Chest;
                             break;
                         case 107:
-                            subValue = taltalia.enums.ChipKind.ALARM;
+                            subValue = taltalia.enums.ChipKind.Dreaminess;
                             break;
                         case 201:
-                            subValue = taltalia.enums.ChipKind.TIMEFIELD;
+                            subValue = taltalia.enums.ChipKind.Arrow;
                             break;
                         case 202:
-                            subValue = taltalia.enums.ChipKind.SHADOW;
+                            subValue = taltalia.enums.ChipKind.Bomb;
                             break;
                         case 203:
-                            subValue = taltalia.enums.ChipKind.DUMMY;
+                            subValue = taltalia.enums.ChipKind.Lightning;
                             break;
                         case 204:
-                            subValue = taltalia.enums.ChipKind.CORROSION;
+                            subValue = taltalia.enums.ChipKind.Hammer;
                             break;
                         case 205:
-                            subValue = taltalia.enums.ChipKind.WATERDROP;
+                            subValue = taltalia.enums.ChipKind.BlueBonus;
                             break;
                         case 206:
-                            subValue = taltalia.enums.ChipKind.TRIPLECHIPS;
+                            subValue = taltalia.enums.ChipKind.GreenBonus;
                             break;
                         case 207:
-                            subValue = taltalia.enums.ChipKind.DOOMSDAY;
+                            subValue = taltalia.enums.ChipKind.PurpleBonus;
                             break;
                         case 208:
-                            subValue = taltalia.enums.ChipKind.POLTERGEIST;
+                            subValue = taltalia.enums.ChipKind.RedBonus;
                             break;
                         case 209:
-                            subValue = taltalia.enums.ChipKind.WORMHOLE;
+                            subValue = taltalia.enums.ChipKind.HelmetBonus;
                             break;
                         case 210:
-                            subValue = taltalia.enums.ChipKind.CONTROLLER;
+                            subValue = taltalia.enums.ChipKind.PipeBonus;
                             break;
                         case 211:
-                            subValue = taltalia.enums.ChipKind.CHAMELEON;
+                            subValue = taltalia.enums.ChipKind.BonusDreaminess;
                             break;
                         case 212:
-                            subValue = taltalia.enums.ChipKind.BULLET;
+                            subValue = taltalia.enums.ChipKind.BonusChest;
                             break;
                         case 213:
-                            subValue = taltalia.enums.ChipKind.POLARITY;
+                            subValue = taltalia.enums.ChipKind.LightningToUnit;
                             break;
                     }
                     value.Kind = subValue;

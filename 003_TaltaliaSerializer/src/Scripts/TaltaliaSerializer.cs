@@ -200,15 +200,15 @@ public sealed partial class TaltaliaSerializer: ProtoBuf.Meta.TypeModel
 			}
 		}
 		taltalia.enums.FieldTurnType tmp0 = value.Type;
-		if (tmp0 != taltalia.enums.FieldTurnType.Simple)
+		if (tmp0 != taltalia.enums.FieldTurnType.Turn)
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
 			switch (tmp0)
 			{
-				case taltalia.enums.FieldTurnType.Simple:
+				case taltalia.enums.FieldTurnType.Turn:
 					ProtoBuf.ProtoWriter.WriteInt32(0, writer);
 					break;
-				case taltalia.enums.FieldTurnType.Buy:
+				case taltalia.enums.FieldTurnType.Collector:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
 				default:
@@ -269,8 +269,8 @@ public sealed partial class TaltaliaSerializer: ProtoBuf.Meta.TypeModel
 					int tmp1f = source.ReadInt32();
 					switch(tmp1f)
 					{
-						case 0: tmp1 = taltalia.enums.FieldTurnType.Simple; break;
-						case 1: tmp1 = taltalia.enums.FieldTurnType.Buy; break;
+						case 0: tmp1 = taltalia.enums.FieldTurnType.Turn; break;
+						case 1: tmp1 = taltalia.enums.FieldTurnType.Collector; break;
 						default: source.ThrowEnumException(typeof(taltalia.enums.FieldTurnType), tmp1f); tmp1 = default(taltalia.enums.FieldTurnType); break;
 					}
 					value.Type = tmp1;
@@ -379,21 +379,21 @@ public sealed partial class TaltaliaSerializer: ProtoBuf.Meta.TypeModel
 	{
 		if(((object)value).GetType() != typeof(taltalia.network.data.PlayerStatusData)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(taltalia.network.data.PlayerStatusData), ((object)value).GetType());
 		taltalia.enums.PlayerStatus tmp0 = value.Status;
-		if (tmp0 != taltalia.enums.PlayerStatus.None)
+		if (tmp0 != default(taltalia.enums.PlayerStatus))
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch (tmp0)
 			{
-				case taltalia.enums.PlayerStatus.Winner:
+				case taltalia.enums.PlayerStatus.ALREADY_JOINED_POOL:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case taltalia.enums.PlayerStatus.Loser:
+				case taltalia.enums.PlayerStatus.JOINED_POOL:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case taltalia.enums.PlayerStatus.Draw:
+				case taltalia.enums.PlayerStatus.LEAVED_POOL:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case taltalia.enums.PlayerStatus.NowPlay:
+				case taltalia.enums.PlayerStatus.ADMIN_CLEARED_ALL_FRIEND_INVITES:
 					ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
 				default:
@@ -424,10 +424,10 @@ public sealed partial class TaltaliaSerializer: ProtoBuf.Meta.TypeModel
 					int tmp0f = source.ReadInt32();
 					switch(tmp0f)
 					{
-						case 1: tmp0 = taltalia.enums.PlayerStatus.Winner; break;
-						case 2: tmp0 = taltalia.enums.PlayerStatus.Loser; break;
-						case 3: tmp0 = taltalia.enums.PlayerStatus.Draw; break;
-						case 4: tmp0 = taltalia.enums.PlayerStatus.NowPlay; break;
+						case 1: tmp0 = taltalia.enums.PlayerStatus.ALREADY_JOINED_POOL; break;
+						case 2: tmp0 = taltalia.enums.PlayerStatus.JOINED_POOL; break;
+						case 3: tmp0 = taltalia.enums.PlayerStatus.LEAVED_POOL; break;
+						case 4: tmp0 = taltalia.enums.PlayerStatus.ADMIN_CLEARED_ALL_FRIEND_INVITES; break;
 						default: source.ThrowEnumException(typeof(taltalia.enums.PlayerStatus), tmp0f); tmp0 = default(taltalia.enums.PlayerStatus); break;
 					}
 					value.Status = tmp0;
@@ -460,105 +460,105 @@ public sealed partial class TaltaliaSerializer: ProtoBuf.Meta.TypeModel
 	{
 		if(((object)value).GetType() != typeof(taltalia.network.data.ErrorCodeData)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(taltalia.network.data.ErrorCodeData), ((object)value).GetType());
 		taltalia.enums.ErrorCode tmp0 = value.ErrorID;
-		if (tmp0 != taltalia.enums.ErrorCode.None)
+		if (tmp0 != default(taltalia.enums.ErrorCode))
 		{
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
 			switch (tmp0)
 			{
-				case taltalia.enums.ErrorCode.NotAuth:
+				case taltalia.enums.ErrorCode.NOT_AUTHED:
 					ProtoBuf.ProtoWriter.WriteInt32(1, writer);
 					break;
-				case taltalia.enums.ErrorCode.BadDataFormat:
+				case taltalia.enums.ErrorCode.NO_ACTIVE_GAME_FOUND:
 					ProtoBuf.ProtoWriter.WriteInt32(2, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShot:
+				case taltalia.enums.ErrorCode.NOT_YOUR_TURN:
 					ProtoBuf.ProtoWriter.WriteInt32(3, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShoot_WrongState:
+				case taltalia.enums.ErrorCode.REQUEST_IS_UNKNOWN:
 					ProtoBuf.ProtoWriter.WriteInt32(4, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShoot_GameLoaded:
+				case taltalia.enums.ErrorCode.NO_CELLS_SELECTED:
 					ProtoBuf.ProtoWriter.WriteInt32(5, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShoot_NeedShot:
+				case taltalia.enums.ErrorCode.CELL_SELECTION_FAILED:
 					ProtoBuf.ProtoWriter.WriteInt32(6, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShoot_NotEnoughBugs:
+				case taltalia.enums.ErrorCode.ALREADY_POSTED_EGG:
 					ProtoBuf.ProtoWriter.WriteInt32(7, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShoot_WrongCell:
+				case taltalia.enums.ErrorCode.REWARD_IS_AREADY_TAKEN:
 					ProtoBuf.ProtoWriter.WriteInt32(8, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShoot_WrongCount:
+				case taltalia.enums.ErrorCode.NO_REWARD_AVAIL:
 					ProtoBuf.ProtoWriter.WriteInt32(9, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShoot_NotEnoughChips:
+				case taltalia.enums.ErrorCode.TEMPLATE_NOT_FOUND:
 					ProtoBuf.ProtoWriter.WriteInt32(10, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantShoot_AlreadyBuyed:
+				case taltalia.enums.ErrorCode.NOT_ENOUGHT_CHIPS:
 					ProtoBuf.ProtoWriter.WriteInt32(11, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantTakeRewards:
+				case taltalia.enums.ErrorCode.ARMY_REQUIRED:
 					ProtoBuf.ProtoWriter.WriteInt32(12, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantTakeRewards_BadDate:
+				case taltalia.enums.ErrorCode.UNIT_COUNT_ZERO:
 					ProtoBuf.ProtoWriter.WriteInt32(13, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantTakeRewards_WrongID:
+				case taltalia.enums.ErrorCode.ACTION_BLOCKED:
 					ProtoBuf.ProtoWriter.WriteInt32(14, writer);
 					break;
-				case taltalia.enums.ErrorCode.NotImpl:
+				case taltalia.enums.ErrorCode.GIFT_NOT_FOUND:
 					ProtoBuf.ProtoWriter.WriteInt32(15, writer);
 					break;
-				case taltalia.enums.ErrorCode.WrongAuthID:
+				case taltalia.enums.ErrorCode.NO_RUNE_OF_SPEED:
 					ProtoBuf.ProtoWriter.WriteInt32(16, writer);
 					break;
-				case taltalia.enums.ErrorCode.UserNotRegister:
+				case taltalia.enums.ErrorCode.NO_ITEMS:
 					ProtoBuf.ProtoWriter.WriteInt32(17, writer);
 					break;
-				case taltalia.enums.ErrorCode.LoadingTimeout:
+				case taltalia.enums.ErrorCode.CONTENT_ERROR:
 					ProtoBuf.ProtoWriter.WriteInt32(18, writer);
 					break;
-				case taltalia.enums.ErrorCode.AutoTurn_Suspect:
+				case taltalia.enums.ErrorCode.ATTACKER_IS_DEAD:
 					ProtoBuf.ProtoWriter.WriteInt32(19, writer);
 					break;
-				case taltalia.enums.ErrorCode.Banned:
+				case taltalia.enums.ErrorCode.TARGET_IS_DEAD:
 					ProtoBuf.ProtoWriter.WriteInt32(20, writer);
 					break;
-				case taltalia.enums.ErrorCode.AnotherSession:
+				case taltalia.enums.ErrorCode.RANK_REWARD_IS_TAKEN:
 					ProtoBuf.ProtoWriter.WriteInt32(21, writer);
 					break;
-				case taltalia.enums.ErrorCode.VersionMismatch:
+				case taltalia.enums.ErrorCode.RANK_REWARD_NOT_AVAIL_FOR_YOU:
 					ProtoBuf.ProtoWriter.WriteInt32(22, writer);
 					break;
-				case taltalia.enums.ErrorCode.InternalError:
+				case taltalia.enums.ErrorCode.NO_SKILL:
 					ProtoBuf.ProtoWriter.WriteInt32(23, writer);
 					break;
-				case taltalia.enums.ErrorCode.NotEnoughShoots:
+				case taltalia.enums.ErrorCode.NO_SKILL_LOGIC:
 					ProtoBuf.ProtoWriter.WriteInt32(24, writer);
 					break;
-				case taltalia.enums.ErrorCode.BeardmanIsDead:
+				case taltalia.enums.ErrorCode.SKILL_LOGIC_NOT_AVAIL:
 					ProtoBuf.ProtoWriter.WriteInt32(25, writer);
 					break;
-				case taltalia.enums.ErrorCode.BeardmanIsNotResettable:
+				case taltalia.enums.ErrorCode.SKILL_EMPTY_TARGETS:
 					ProtoBuf.ProtoWriter.WriteInt32(26, writer);
 					break;
-				case taltalia.enums.ErrorCode.WrongShip:
+				case taltalia.enums.ErrorCode.NO_HERO:
 					ProtoBuf.ProtoWriter.WriteInt32(27, writer);
 					break;
-				case taltalia.enums.ErrorCode.AbilityIsLocked:
+				case taltalia.enums.ErrorCode.EFFECT_IS_NOT_ACTIVE:
 					ProtoBuf.ProtoWriter.WriteInt32(28, writer);
 					break;
-				case taltalia.enums.ErrorCode.AbilityIsOnCooldown:
+				case taltalia.enums.ErrorCode.TRAP_IS_ALREADY_SET:
 					ProtoBuf.ProtoWriter.WriteInt32(29, writer);
 					break;
-				case taltalia.enums.ErrorCode.NotEnoughGold:
+				case taltalia.enums.ErrorCode.PET_SUMMONED:
 					ProtoBuf.ProtoWriter.WriteInt32(30, writer);
 					break;
-				case taltalia.enums.ErrorCode.BeardmanIsNotInCapture:
+				case taltalia.enums.ErrorCode.NO_TUNNEL:
 					ProtoBuf.ProtoWriter.WriteInt32(31, writer);
 					break;
-				case taltalia.enums.ErrorCode.CantGetMoreTasks:
+				case taltalia.enums.ErrorCode.ARENA_NOT_FOUND:
 					ProtoBuf.ProtoWriter.WriteInt32(32, writer);
 					break;
 				default:

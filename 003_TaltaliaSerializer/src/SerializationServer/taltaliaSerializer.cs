@@ -30,100 +30,100 @@ public sealed partial class TaltaliaSerializer : TypeModel
                         switch (num)
                         {
                             case 1:
-                                errorCode = ErrorCode.UnhandledCommand;
+                                errorCode = ErrorCode.NOT_AUTHED;
                                 break;
                             case 2:
-                                errorCode = ErrorCode.NotAuthenticated;
+                                errorCode = ErrorCode.NO_ACTIVE_GAME_FOUND;
                                 break;
                             case 3:
-                                errorCode = ErrorCode.AlreadyAuthenticated;
+                                errorCode = ErrorCode.NOT_YOUR_TURN;
                                 break;
                             case 4:
-                                errorCode = ErrorCode.NotInLobby;
+                                errorCode = ErrorCode.REQUEST_IS_UNKNOWN;
                                 break;
                             case 5:
-                                errorCode = ErrorCode.PlayerNotFound;
+                                errorCode = ErrorCode.NO_CELLS_SELECTED;
                                 break;
                             case 6:
-                                errorCode = ErrorCode.WrongParameters;
+                                errorCode = ErrorCode.CELL_SELECTION_FAILED;
                                 break;
                             case 7:
-                                errorCode = ErrorCode.InsufficientResources;
+                                errorCode = ErrorCode.ALREADY_POSTED_EGG;
                                 break;
                             case 8:
-                                errorCode = ErrorCode.TooManyUnits;
+                                errorCode = ErrorCode.REWARD_IS_AREADY_TAKEN;
                                 break;
                             case 9:
-                                errorCode = ErrorCode.BadSubscriptionReceipt;
+                                errorCode = ErrorCode.NO_REWARD_AVAIL;
                                 break;
                             case 10:
-                                errorCode = ErrorCode.BannedWord;
+                                errorCode = ErrorCode.TEMPLATE_NOT_FOUND;
                                 break;
                             case 11:
-                                errorCode = ErrorCode.SameGold;
+                                errorCode = ErrorCode.NOT_ENOUGHT_CHIPS;
                                 break;
                             case 12:
-                                errorCode = ErrorCode.UsernameTooLong;
+                                errorCode = ErrorCode.ARMY_REQUIRED;
                                 break;
                             case 13:
-                                errorCode = ErrorCode.ClanNameTooLong;
+                                errorCode = ErrorCode.UNIT_COUNT_ZERO;
                                 break;
                             case 14:
-                                errorCode = ErrorCode.ClanTagTooLong;
+                                errorCode = ErrorCode.ACTION_BLOCKED;
                                 break;
                             case 15:
-                                errorCode = ErrorCode.UsernameAlreadyExist;
+                                errorCode = ErrorCode.GIFT_NOT_FOUND;
                                 break;
                             case 16:
-                                errorCode = ErrorCode.SaleExpired;
+                                errorCode = ErrorCode.NO_RUNE_OF_SPEED;
                                 break;
                             case 17:
-                                errorCode = ErrorCode.Maintenance;
+                                errorCode = ErrorCode.NO_ITEMS;
                                 break;
                             case 18:
-                                errorCode = ErrorCode.VersionExpired;
+                                errorCode = ErrorCode.CONTENT_ERROR;
                                 break;
                             case 19:
-                                errorCode = ErrorCode.TooEarly;
+                                errorCode = ErrorCode.ATTACKER_IS_DEAD;
                                 break;
                             case 20:
-                                errorCode = ErrorCode.BoosterAlreadyUsed;
+                                errorCode = ErrorCode.TARGET_IS_DEAD;
                                 break;
                             case 21:
-                                errorCode = ErrorCode.BoosterExpired;
+                                errorCode = ErrorCode.RANK_REWARD_IS_TAKEN;
                                 break;
                             case 22:
-                                errorCode = ErrorCode.ResourceDrop;
+                                errorCode = ErrorCode.RANK_REWARD_NOT_AVAIL_FOR_YOU;
                                 break;
                             case 23:
-                                errorCode = ErrorCode.IllegalHPIncrease;
+                                errorCode = ErrorCode.NO_SKILL;
                                 break;
                             case 24:
-                                errorCode = ErrorCode.IllegalArmorIncrease;
+                                errorCode = ErrorCode.NO_SKILL_LOGIC;
                                 break;
                             case 25:
-                                errorCode = ErrorCode.IllegalDamageIncrease;
+                                errorCode = ErrorCode.SKILL_LOGIC_NOT_AVAIL;
                                 break;
                             case 26:
-                                errorCode = ErrorCode.IllegalNewTires;
+                                errorCode = ErrorCode.SKILL_EMPTY_TARGETS;
                                 break;
                             case 27:
-                                errorCode = ErrorCode.IllegalArmyPower;
+                                errorCode = ErrorCode.NO_HERO;
                                 break;
                             case 28:
-                                errorCode = ErrorCode.ArenaIncorrectStatus;
+                                errorCode = ErrorCode.EFFECT_IS_NOT_ACTIVE;
                                 break;
                             case 29:
-                                errorCode = ErrorCode.ArenaServerError;
+                                errorCode = ErrorCode.TRAP_IS_ALREADY_SET;
                                 break;
                             case 30:
-                                errorCode = ErrorCode.ArenaIncorrectArmy;
+                                errorCode = ErrorCode.PET_SUMMONED;
                                 break;
                             case 31:
-                                errorCode = ErrorCode.ArenaCreationFailed;
+                                errorCode = ErrorCode.NO_TUNNEL;
                                 break;
                             case 32:
-                                errorCode = ErrorCode.ArenaValidationError;
+                                errorCode = ErrorCode.ARENA_NOT_FOUND;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(ErrorCode), num);
@@ -524,19 +524,19 @@ public sealed partial class TaltaliaSerializer : TypeModel
                 ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
                 switch (stateType)
                 {
-                    case UnitStateType.Live:
+                    case UnitStateType.NORMAL:
                         ProtoWriter.WriteInt32(0, writer);
                         break;
-                    case UnitStateType.MentalLock:
+                    case UnitStateType.STUNNED:
                         ProtoWriter.WriteInt32(1, writer);
                         break;
-                    case UnitStateType.PestriVremya:
+                    case UnitStateType.MICE:
                         ProtoWriter.WriteInt32(2, writer);
                         break;
-                    case UnitStateType.MaleySiHit:
+                    case UnitStateType.CHEESE:
                         ProtoWriter.WriteInt32(3, writer);
                         break;
-                    case UnitStateType.SelfDamage:
+                    case UnitStateType.SLEPT:
                         ProtoWriter.WriteInt32(4, writer);
                         break;
                     default:
@@ -550,25 +550,25 @@ public sealed partial class TaltaliaSerializer : TypeModel
                 ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
                 switch (type)
                 {
-                    case ArenaUnitType.Entity:
+                    case ArenaUnitType.UNIT:
                         ProtoWriter.WriteInt32(0, writer);
                         break;
-                    case ArenaUnitType.Hero:
+                    case ArenaUnitType.GATE:
                         ProtoWriter.WriteInt32(1, writer);
                         break;
-                    case ArenaUnitType.UnitSquadDead:
+                    case ArenaUnitType.HERO:
                         ProtoWriter.WriteInt32(2, writer);
                         break;
-                    case ArenaUnitType.UnitCrowdReput:
+                    case ArenaUnitType.PET:
                         ProtoWriter.WriteInt32(3, writer);
                         break;
-                    case ArenaUnitType.UnitGoldenCrowdReput:
+                    case ArenaUnitType.BOSS:
                         ProtoWriter.WriteInt32(4, writer);
                         break;
-                    case ArenaUnitType.SoldierSniper:
+                    case ArenaUnitType.CHEST:
                         ProtoWriter.WriteInt32(5, writer);
                         break;
-                    case ArenaUnitType.SoldierFlamer:
+                    case ArenaUnitType.CLOUD:
                         ProtoWriter.WriteInt32(6, writer);
                         break;
                     default:
@@ -720,19 +720,19 @@ public sealed partial class TaltaliaSerializer : TypeModel
                         switch (num)
                         {
                             case 0:
-                                stateType = UnitStateType.Live;
+                                stateType = UnitStateType.NORMAL;
                                 break;
                             case 1:
-                                stateType = UnitStateType.MentalLock;
+                                stateType = UnitStateType.STUNNED;
                                 break;
                             case 2:
-                                stateType = UnitStateType.PestriVremya;
+                                stateType = UnitStateType.MICE;
                                 break;
                             case 3:
-                                stateType = UnitStateType.MaleySiHit;
+                                stateType = UnitStateType.CHEESE;
                                 break;
                             case 4:
-                                stateType = UnitStateType.SelfDamage;
+                                stateType = UnitStateType.SLEPT;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(UnitStateType), num);
@@ -753,25 +753,25 @@ public sealed partial class TaltaliaSerializer : TypeModel
                         switch (num)
                         {
                             case 0:
-                                unitType = ArenaUnitType.Entity;
+                                unitType = ArenaUnitType.UNIT;
                                 break;
                             case 1:
-                                unitType = ArenaUnitType.Hero;
+                                unitType = ArenaUnitType.GATE;
                                 break;
                             case 2:
-                                unitType = ArenaUnitType.UnitSquadDead;
+                                unitType = ArenaUnitType.HERO;
                                 break;
                             case 3:
-                                unitType = ArenaUnitType.UnitCrowdReput;
+                                unitType = ArenaUnitType.PET;
                                 break;
                             case 4:
-                                unitType = ArenaUnitType.UnitGoldenCrowdReput;
+                                unitType = ArenaUnitType.BOSS;
                                 break;
                             case 5:
-                                unitType = ArenaUnitType.SoldierSniper;
+                                unitType = ArenaUnitType.CHEST;
                                 break;
                             case 6:
-                                unitType = ArenaUnitType.SoldierFlamer;
+                                unitType = ArenaUnitType.CLOUD;
                                 break;
                             default:
                                 reader.ThrowEnumException(typeof(ArenaUnitType), num);

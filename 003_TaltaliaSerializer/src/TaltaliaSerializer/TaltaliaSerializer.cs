@@ -14,14 +14,14 @@ public sealed partial class TaltaliaSerializer : TypeModel
         int field_AttackerID = a.AttackerID;
         if (field_AttackerID != (default(int)))
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt32(field_AttackerID, b);
         }
 
         int field_TargetID = a.TargetID;
         if (field_TargetID != (default(int)))
         {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
             ProtoWriter.WriteInt32(field_TargetID, b);
         }
 
@@ -55,14 +55,14 @@ public sealed partial class TaltaliaSerializer : TypeModel
         bool field_Evaded = a.Evaded;
         if (field_Evaded != (default(bool)))
         {
-            ProtoWriter.WriteFieldHeader(6, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(6, WireType.Variant, b);
             ProtoWriter.WriteBoolean(field_Evaded, b);
         }
 
         bool field_Crit = a.Crit;
         if (field_Crit != (default(bool)))
         {
-            ProtoWriter.WriteFieldHeader(7, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(7, WireType.Variant, b);
             ProtoWriter.WriteBoolean(field_Crit, b);
         }
 
@@ -127,7 +127,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
                     {
                         List<taltalia.abilities.events.AbilityEvent> vals1 = field_Abilities;
                         SubItemToken root = ProtoReader.StartSubItem(b);
-                        taltalia.abilities.events.AbilityEvent item = Read(null, b);
+                        taltalia.abilities.events.AbilityEvent item = Read((taltalia.abilities.events.AbilityEvent)null, b);
                         ProtoReader.EndSubItem(root, b);
                         vals1.Add(item);
                     }
@@ -174,29 +174,29 @@ public sealed partial class TaltaliaSerializer : TypeModel
     {
         if (a.GetType() != typeof(taltalia.network.data.RequestUnitAttack)) ThrowUnexpectedSubtype(typeof(taltalia.network.data.RequestUnitAttack), a.GetType());
         int field_UnitID = a.UnitID;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         ProtoWriter.WriteInt32(field_UnitID, b);
         int field_TargetID = a.TargetID;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
         ProtoWriter.WriteInt32(field_TargetID, b);
         int field_UnitPosition = a.UnitPosition;
-        ProtoWriter.WriteFieldHeader(3, WireType.Varint, b);
+        ProtoWriter.WriteFieldHeader(3, WireType.Variant, b);
         ProtoWriter.WriteInt32(field_UnitPosition, b);
         taltalia.enums.AttackType field_Type = a.Type;
-        ProtoWriter.WriteFieldHeader(4, WireType.Varint, b);
+        ProtoWriter.WriteFieldHeader(4, WireType.Variant, b);
         switch (field_Type)
         {
-        case taltalia.enums.AttackType.Unit:
+        case taltalia.enums.AttackType.MELEE:
             {
                 ProtoWriter.WriteInt32(0, b);
                 break;
             }
-        case taltalia.enums.AttackType.Leader:
+        case taltalia.enums.AttackType.RANGED:
             {
                 ProtoWriter.WriteInt32(1, b);
                 break;
             }
-        case taltalia.enums.AttackType.Summon:
+        case taltalia.enums.AttackType.TRAP:
             {
                 ProtoWriter.WriteInt32(2, b);
                 break;
@@ -255,17 +255,17 @@ public sealed partial class TaltaliaSerializer : TypeModel
                     {
                     case 0:
                         {
-                            field_Type = taltalia.enums.AttackType.Unit;
+                            field_Type = taltalia.enums.AttackType.MELEE;
                             break;
                         }
                     case 1:
                         {
-                            field_Type = taltalia.enums.AttackType.Leader;
+                            field_Type = taltalia.enums.AttackType.RANGED;
                             break;
                         }
                     case 2:
                         {
-                            field_Type = taltalia.enums.AttackType.Summon;
+                            field_Type = taltalia.enums.AttackType.TRAP;
                             break;
                         }
                     default:
@@ -332,32 +332,32 @@ public sealed partial class TaltaliaSerializer : TypeModel
         int field_Distance = a.Distance;
         if (field_Distance != (default(int)))
         {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, b);
             ProtoWriter.WriteInt32(field_Distance, b);
         }
 
         taltalia.enums.UnitAppearType field_AppearType = a.AppearType;
-        if (field_AppearType != taltalia.enums.UnitAppearType.Common)
+        if (field_AppearType != taltalia.enums.UnitAppearType.USER_CLICK)
         {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, b);
             switch (field_AppearType)
             {
-            case taltalia.enums.UnitAppearType.Common:
+            case taltalia.enums.UnitAppearType.USER_CLICK:
                 {
                     ProtoWriter.WriteInt32(0, b);
                     break;
                 }
-            case taltalia.enums.UnitAppearType.Parachute:
+            case taltalia.enums.UnitAppearType.ABILITY_SUMMON:
                 {
                     ProtoWriter.WriteInt32(1, b);
                     break;
                 }
-            case taltalia.enums.UnitAppearType.Flight:
+            case taltalia.enums.UnitAppearType.ADMIN:
                 {
                     ProtoWriter.WriteInt32(2, b);
                     break;
                 }
-            case taltalia.enums.UnitAppearType.BattleDrop:
+            case taltalia.enums.UnitAppearType.CHIP_EFFECT:
                 {
                     ProtoWriter.WriteInt32(3, b);
                     break;
@@ -418,7 +418,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
                     {
                         List<taltalia.abilities.events.AbilityEvent> vals1 = field_Abilities;
                         SubItemToken token1 = ProtoReader.StartSubItem(b);
-                        taltalia.abilities.events.AbilityEvent item = Read(null, b);
+                        taltalia.abilities.events.AbilityEvent item = Read((taltalia.abilities.events.AbilityEvent)null, b);
                         ProtoReader.EndSubItem(token1, b);
                         vals1.Add(item);
                     }
@@ -447,22 +447,22 @@ public sealed partial class TaltaliaSerializer : TypeModel
                     {
                     case 0:
                         {
-                            field_AppearType = taltalia.enums.UnitAppearType.Common;
+                            field_AppearType = taltalia.enums.UnitAppearType.USER_CLICK;
                             break;
                         }
                     case 1:
                         {
-                            field_AppearType = taltalia.enums.UnitAppearType.Parachute;
+                            field_AppearType = taltalia.enums.UnitAppearType.ABILITY_SUMMON;
                             break;
                         }
                     case 2:
                         {
-                            field_AppearType = taltalia.enums.UnitAppearType.Flight;
+                            field_AppearType = taltalia.enums.UnitAppearType.ADMIN;
                             break;
                         }
                     case 3:
                         {
-                            field_AppearType = taltalia.enums.UnitAppearType.BattleDrop;
+                            field_AppearType = taltalia.enums.UnitAppearType.CHIP_EFFECT;
                             break;
                         }
                     default:
@@ -496,15 +496,15 @@ public sealed partial class TaltaliaSerializer : TypeModel
     {
         if (a.GetType() != typeof(taltalia.network.data.RequestSummon)) ThrowUnexpectedSubtype(typeof(taltalia.network.data.RequestSummon), a.GetType());
         taltalia.enums.SummonType field_Type = a.Type;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         switch (field_Type)
         {
-        case taltalia.enums.SummonType.Flight:
+        case taltalia.enums.SummonType.Unit:
             {
                 ProtoWriter.WriteInt32(0, b);
                 break;
             }
-        case taltalia.enums.SummonType.BattleDrop:
+        case taltalia.enums.SummonType.Pet:
             {
                 ProtoWriter.WriteInt32(1, b);
                 break;
@@ -517,7 +517,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         }
 
         int field_ID = a.ID;
-        ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
         ProtoWriter.WriteInt32(field_ID, b);
     }
 
@@ -539,12 +539,12 @@ public sealed partial class TaltaliaSerializer : TypeModel
                     {
                     case 0:
                         {
-                            field_Type = taltalia.enums.SummonType.Flight;
+                            field_Type = taltalia.enums.SummonType.Unit;
                             break;
                         }
                     case 1:
                         {
-                            field_Type = taltalia.enums.SummonType.BattleDrop;
+                            field_Type = taltalia.enums.SummonType.Pet;
                             break;
                         }
                     default:
@@ -589,7 +589,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
         int field_RewardID = a.RewardID;
         if (field_RewardID != (default(int)))
         {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
             ProtoWriter.WriteInt32(field_RewardID, b);
         }
 
@@ -636,7 +636,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
             System.Collections.Generic.ICollection<long> vals = field_Friends;
             foreach (var obj in vals)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
                 ProtoWriter.WriteInt64(obj, b);
             }
         }
@@ -673,7 +673,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
                     else
                     {
                         SubItemToken token = ProtoReader.StartSubItem(b);
-                        while (ProtoReader.HasSubValue(WireType.Varint, b))
+                        while (ProtoReader.HasSubValue(WireType.Variant, b))
                         {
                             field_Friends.Add(b.ReadInt64());
                         }
@@ -710,7 +710,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
             List<long> vals = field_Friends;
             foreach (var obj in vals)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
                 ProtoWriter.WriteInt64(obj, b);
             }
         }
@@ -747,7 +747,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
                     else
                     {
                         SubItemToken token = ProtoReader.StartSubItem(b);
-                        while (ProtoReader.HasSubValue(WireType.Varint, b))
+                        while (ProtoReader.HasSubValue(WireType.Variant, b))
                         {
                             field_Friends.Add(b.ReadInt64());
                         }
@@ -779,7 +779,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
     {
         if (a.GetType() != typeof(taltalia.network.data.RequestAuth)) ThrowUnexpectedSubtype(typeof(taltalia.network.data.RequestAuth), a.GetType());
         long field_ID = a.ID;
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         ProtoWriter.WriteInt64(field_ID, b);
         List<long> field_Friends = a.Friends;
         if (field_Friends != null)
@@ -787,13 +787,13 @@ public sealed partial class TaltaliaSerializer : TypeModel
             List<long> vals = field_Friends;
             foreach (var obj in vals)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
                 ProtoWriter.WriteInt64(obj, b);
             }
         }
 
         int field_SeaDistance = a.SeaDistance;
-        ProtoWriter.WriteFieldHeader(3, WireType.Varint, b);
+        ProtoWriter.WriteFieldHeader(3, WireType.Variant, b);
         ProtoWriter.WriteInt32(field_SeaDistance, b);
     }
 }

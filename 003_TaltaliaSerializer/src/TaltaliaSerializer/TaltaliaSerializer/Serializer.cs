@@ -35,13 +35,13 @@ public sealed partial class TaltaliaSerializer : ProtoBuf.Meta.TypeModel
                     switch (number)
                     {
                         case 0:
-                            eventType = taltalia.enums.ChestUnitEventType.StealBoxAreaSet;
+                            eventType = taltalia.enums.ChestUnitEventType.PickUp;
                             break;
                         case 1:
-                            eventType = taltalia.enums.ChestUnitEventType.DropChips;
+                            eventType = taltalia.enums.ChestUnitEventType.Drop;
                             break;
                         case 2:
-                            eventType = taltalia.enums.ChestUnitEventType.ChangeBoxAreaSet;
+                            eventType = taltalia.enums.ChestUnitEventType.Used;
                             break;
                         default:
                             reader.ThrowEnumException(typeof(taltalia.enums.ChestUnitEventType), number);
@@ -812,75 +812,75 @@ public sealed partial class TaltaliaSerializer : ProtoBuf.Meta.TypeModel
             ProtoBuf.ProtoWriter.WriteInt64(ownerId, writer);
         }
         var kind = value.Type;
-        if (kind != taltalia.enums.ChipKind.Undefied)
+        if (kind != default(taltalia.enums.ChipKind))
         {
             ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
             switch (kind)
             {
-                case taltalia.enums.ChipKind.GeranksBelt:
+                case taltalia.enums.ChipKind.None:
                     ProtoBuf.ProtoWriter.WriteInt32(-1, writer);
                     break;
-                case taltalia.enums.ChipKind.LordDerriksRing:
+                case taltalia.enums.ChipKind.Blue:
                     ProtoBuf.ProtoWriter.WriteInt32(100, writer);
                     break;
-                case taltalia.enums.ChipKind.DasModulator:
+                case taltalia.enums.ChipKind.Green:
                     ProtoBuf.ProtoWriter.WriteInt32(101, writer);
                     break;
-                case taltalia.enums.ChipKind.FrederickMagicStones:
+                case taltalia.enums.ChipKind.Purple:
                     ProtoBuf.ProtoWriter.WriteInt32(102, writer);
                     break;
-                case taltalia.enums.ChipKind.DeathFlute:
+                case taltalia.enums.ChipKind.Red:
                     ProtoBuf.ProtoWriter.WriteInt32(103, writer);
                     break;
-                case taltalia.enums.ChipKind.SawSpikedArmband:
+                case taltalia.enums.ChipKind.RedSpecial:
                     ProtoBuf.ProtoWriter.WriteInt32(104, writer);
                     break;
-                case taltalia.enums.ChipKind.AdveniorsBag:
+                case taltalia.enums.ChipKind.Empty:
                     ProtoBuf.ProtoWriter.WriteInt32(105, writer);
                     break;
-                case taltalia.enums.ChipKind.ImpermeableSocks:
+                case taltalia.enums.ChipKind.Chest:
                     ProtoBuf.ProtoWriter.WriteInt32(106, writer);
                     break;
-                case taltalia.enums.ChipKind.SiegfriedMerryScarlet:
+                case taltalia.enums.ChipKind.Dreaminess:
                     ProtoBuf.ProtoWriter.WriteInt32(107, writer);
                     break;
-                case taltalia.enums.ChipKind.BeardmanWanted:
+                case taltalia.enums.ChipKind.Arrow:
                     ProtoBuf.ProtoWriter.WriteInt32(201, writer);
                     break;
-                case taltalia.enums.ChipKind.EyeOfFellis:
+                case taltalia.enums.ChipKind.Bomb:
                     ProtoBuf.ProtoWriter.WriteInt32(202, writer);
                     break;
-                case taltalia.enums.ChipKind.BurningDice:
+                case taltalia.enums.ChipKind.Lightning:
                     ProtoBuf.ProtoWriter.WriteInt32(203, writer);
                     break;
-                case taltalia.enums.ChipKind.FakeBox:
+                case taltalia.enums.ChipKind.Hammer:
                     ProtoBuf.ProtoWriter.WriteInt32(204, writer);
                     break;
-                case taltalia.enums.ChipKind.SahurasKnives:
+                case taltalia.enums.ChipKind.BlueBonus:
                     ProtoBuf.ProtoWriter.WriteInt32(205, writer);
                     break;
-                case taltalia.enums.ChipKind.Leonoras:
+                case taltalia.enums.ChipKind.GreenBonus:
                     ProtoBuf.ProtoWriter.WriteInt32(206, writer);
                     break;
-                case taltalia.enums.ChipKind.BimbotsKit:
+                case taltalia.enums.ChipKind.PurpleBonus:
                     ProtoBuf.ProtoWriter.WriteInt32(207, writer);
                     break;
-                case taltalia.enums.ChipKind.MagesLaboratory:
+                case taltalia.enums.ChipKind.RedBonus:
                     ProtoBuf.ProtoWriter.WriteInt32(208, writer);
                     break;
-                case taltalia.enums.ChipKind.AlienationGenerator:
+                case taltalia.enums.ChipKind.HelmetBonus:
                     ProtoBuf.ProtoWriter.WriteInt32(209, writer);
                     break;
-                case taltalia.enums.ChipKind.LavaSubmarine:
+                case taltalia.enums.ChipKind.PipeBonus:
                     ProtoBuf.ProtoWriter.WriteInt32(210, writer);
                     break;
-                case taltalia.enums.ChipKind.AstralSiphon:
+                case taltalia.enums.ChipKind.BonusDreaminess:
                     ProtoBuf.ProtoWriter.WriteInt32(211, writer);
                     break;
-                case taltalia.enums.ChipKind.GrootsMace:
+                case taltalia.enums.ChipKind.BonusChest:
                     ProtoBuf.ProtoWriter.WriteInt32(212, writer);
                     break;
-                case taltalia.enums.ChipKind.BrokenNeedle:
+                case taltalia.enums.ChipKind.LightningToUnit:
                     ProtoBuf.ProtoWriter.WriteInt32(213, writer);
                     break;
                 default:

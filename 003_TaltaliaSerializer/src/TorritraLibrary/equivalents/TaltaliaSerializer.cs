@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-namespace ProtoBuf.Meta
-{
+using ProtoBuf;
+using ProtoBuf.Meta;
 	public sealed partial class TaltaliaSerializer : TypeModel
 	{
 		private static global::taltalia.@field.events.EvtBase Read(global::taltalia.@field.events.EvtBase value, global::ProtoBuf.ProtoReader source)
@@ -139,7 +139,7 @@ namespace ProtoBuf.Meta
 			int num = message.Index;
 			if (num != 0)
 			{
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 				global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 			}
 			List<int> indexes = message.Indexes;
@@ -148,7 +148,7 @@ namespace ProtoBuf.Meta
 				List<int> list = indexes;
 				foreach (int item in list)
 				{
-					global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+					global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 					global::ProtoBuf.ProtoWriter.WriteInt32(item, dest);
 				}
 			}
@@ -157,73 +157,73 @@ namespace ProtoBuf.Meta
 			{
 				return;
 			}
-			ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
 			switch (kind)
 			{
 			case taltalia.enums.ChipKind.None:
 				ProtoWriter.WriteInt32(unchecked((int)(-1)), dest);
 				break;
-			case taltalia.enums.ChipKind.Normal:
+			case taltalia.enums.ChipKind.Blue:
 				ProtoWriter.WriteInt32(100, dest);
 				break;
-			case taltalia.enums.ChipKind.Sneaky:
+			case taltalia.enums.ChipKind.Green:
 				ProtoWriter.WriteInt32(101, dest);
 				break;
-			case taltalia.enums.ChipKind.Falling:
+			case taltalia.enums.ChipKind.Purple:
 				ProtoWriter.WriteInt32(102, dest);
 				break;
-			case taltalia.enums.ChipKind.FallFast:
+			case taltalia.enums.ChipKind.Red:
 				ProtoWriter.WriteInt32(103, dest);
 				break;
-			case taltalia.enums.ChipKind.FallSlow:
+			case taltalia.enums.ChipKind.RedSpecial:
 				ProtoWriter.WriteInt32(104, dest);
 				break;
-			case taltalia.enums.ChipKind.FallFrom:
+			case taltalia.enums.ChipKind.Empty:
 				ProtoWriter.WriteInt32(105, dest);
 				break;
-			case taltalia.enums.ChipKind.FallUp:
+			case taltalia.enums.ChipKind.Chest:
 				ProtoWriter.WriteInt32(106, dest);
 				break;
-			case taltalia.enums.ChipKind.FallTo:
+			case taltalia.enums.ChipKind.Dreaminess:
 				ProtoWriter.WriteInt32(107, dest);
 				break;
-			case taltalia.enums.ChipKind.Black:
+			case taltalia.enums.ChipKind.Arrow:
 				ProtoWriter.WriteInt32(201, dest);
 				break;
-			case taltalia.enums.ChipKind.Red:
+			case taltalia.enums.ChipKind.Bomb:
 				ProtoWriter.WriteInt32(202, dest);
 				break;
-			case taltalia.enums.ChipKind.Green:
+			case taltalia.enums.ChipKind.Lightning:
 				ProtoWriter.WriteInt32(203, dest);
 				break;
-			case taltalia.enums.ChipKind.Yellow:
+			case taltalia.enums.ChipKind.Hammer:
 				ProtoWriter.WriteInt32(204, dest);
 				break;
-			case taltalia.enums.ChipKind.Blue:
+			case taltalia.enums.ChipKind.BlueBonus:
 				ProtoWriter.WriteInt32(205, dest);
 				break;
-			case taltalia.enums.ChipKind.Magenta:
+			case taltalia.enums.ChipKind.GreenBonus:
 				ProtoWriter.WriteInt32(206, dest);
 				break;
-			case taltalia.enums.ChipKind.Cyan:
+			case taltalia.enums.ChipKind.PurpleBonus:
 				ProtoWriter.WriteInt32(207, dest);
 				break;
-			case taltalia.enums.ChipKind.Yolk:
+			case taltalia.enums.ChipKind.RedBonus:
 				ProtoWriter.WriteInt32(208, dest);
 				break;
-			case taltalia.enums.ChipKind.ColorBomb:
+			case taltalia.enums.ChipKind.HelmetBonus:
 				ProtoWriter.WriteInt32(209, dest);
 				break;
-			case taltalia.enums.ChipKind.ColoredQuag:
+			case taltalia.enums.ChipKind.PipeBonus:
 				ProtoWriter.WriteInt32(210, dest);
 				break;
-			case taltalia.enums.ChipKind.BlackMessager:
+			case taltalia.enums.ChipKind.BonusDreaminess:
 				ProtoWriter.WriteInt32(211, dest);
 				break;
-			case taltalia.enums.ChipKind.CrossBomb:
+			case taltalia.enums.ChipKind.BonusChest:
 				ProtoWriter.WriteInt32(212, dest);
 				break;
-			case taltalia.enums.ChipKind.QuadraticBomb:
+			case taltalia.enums.ChipKind.LightningToUnit:
 				ProtoWriter.WriteInt32(213, dest);
 				break;
 			default:
@@ -274,7 +274,7 @@ namespace ProtoBuf.Meta
 					else
 					{
 						global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(source);
-						while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, source))
+						while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source))
 						{
 							indexes3.Add(source.ReadInt32());
 						}
@@ -303,67 +303,67 @@ namespace ProtoBuf.Meta
 						kind = global::taltalia.enums.ChipKind.None;
 						break;
 					case 100:
-						kind = global::taltalia.enums.ChipKind.Normal;
-						break;
-					case 101:
-						kind = global::taltalia.enums.ChipKind.Sneaky;
-						break;
-					case 102:
-						kind = global::taltalia.enums.ChipKind.Falling;
-						break;
-					case 103:
-						kind = global::taltalia.enums.ChipKind.FallFast;
-						break;
-					case 104:
-						kind = global::taltalia.enums.ChipKind.FallSlow;
-						break;
-					case 105:
-						kind = global::taltalia.enums.ChipKind.FallFrom;
-						break;
-					case 106:
-						kind = global::taltalia.enums.ChipKind.FallUp;
-						break;
-					case 107:
-						kind = global::taltalia.enums.ChipKind.FallTo;
-						break;
-					case 201:
-						kind = global::taltalia.enums.ChipKind.Black;
-						break;
-					case 202:
-						kind = global::taltalia.enums.ChipKind.Red;
-						break;
-					case 203:
-						kind = global::taltalia.enums.ChipKind.Green;
-						break;
-					case 204:
-						kind = global::taltalia.enums.ChipKind.Yellow;
-						break;
-					case 205:
 						kind = global::taltalia.enums.ChipKind.Blue;
 						break;
+					case 101:
+						kind = global::taltalia.enums.ChipKind.Green;
+						break;
+					case 102:
+						kind = global::taltalia.enums.ChipKind.Purple;
+						break;
+					case 103:
+						kind = global::taltalia.enums.ChipKind.Red;
+						break;
+					case 104:
+						kind = global::taltalia.enums.ChipKind.RedSpecial;
+						break;
+					case 105:
+						kind = global::taltalia.enums.ChipKind.Empty;
+						break;
+					case 106:
+						kind = global::taltalia.enums.ChipKind.Chest;
+						break;
+					case 107:
+						kind = global::taltalia.enums.ChipKind.Dreaminess;
+						break;
+					case 201:
+						kind = global::taltalia.enums.ChipKind.Arrow;
+						break;
+					case 202:
+						kind = global::taltalia.enums.ChipKind.Bomb;
+						break;
+					case 203:
+						kind = global::taltalia.enums.ChipKind.Lightning;
+						break;
+					case 204:
+						kind = global::taltalia.enums.ChipKind.Hammer;
+						break;
+					case 205:
+						kind = global::taltalia.enums.ChipKind.BlueBonus;
+						break;
 					case 206:
-						kind = global::taltalia.enums.ChipKind.Magenta;
+						kind = global::taltalia.enums.ChipKind.GreenBonus;
 						break;
 					case 207:
-						kind = global::taltalia.enums.ChipKind.Cyan;
+						kind = global::taltalia.enums.ChipKind.PurpleBonus;
 						break;
 					case 208:
-						kind = global::taltalia.enums.ChipKind.Yolk;
+						kind = global::taltalia.enums.ChipKind.RedBonus;
 						break;
 					case 209:
-						kind = global::taltalia.enums.ChipKind.ColorBomb;
+						kind = global::taltalia.enums.ChipKind.HelmetBonus;
 						break;
 					case 210:
-						kind = global::taltalia.enums.ChipKind.ColoredQuag;
+						kind = global::taltalia.enums.ChipKind.PipeBonus;
 						break;
 					case 211:
-						kind = global::taltalia.enums.ChipKind.BlackMessager;
+						kind = global::taltalia.enums.ChipKind.BonusDreaminess;
 						break;
 					case 212:
-						kind = global::taltalia.enums.ChipKind.CrossBomb;
+						kind = global::taltalia.enums.ChipKind.BonusChest;
 						break;
 					case 213:
-						kind = global::taltalia.enums.ChipKind.QuadraticBomb;
+						kind = global::taltalia.enums.ChipKind.LightningToUnit;
 						break;
 					default:
 						source.ThrowEnumException(typeof(global::taltalia.enums.ChipKind), num2);
@@ -401,13 +401,13 @@ namespace ProtoBuf.Meta
 			int num = message.Index;
 			if (num != 0)
 			{
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 				global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 			}
 			num = message.To;
 			if (num != 0)
 			{
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
 				global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 			}
 		}
@@ -466,7 +466,7 @@ namespace ProtoBuf.Meta
 			int num = message.Index;
 			if (num != 0)
 			{
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 				global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 			}
 			taltalia.enums.ChipKind kind = message.Kind;
@@ -474,73 +474,73 @@ namespace ProtoBuf.Meta
 			{
 				return;
 			}
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			switch (kind)
 			{
 			case taltalia.enums.ChipKind.None:
 				ProtoWriter.WriteInt32(unchecked((int)(-1)), dest);
 				break;
-			case taltalia.enums.ChipKind.Normal:
+			case taltalia.enums.ChipKind.Blue:
 				ProtoWriter.WriteInt32(100, dest);
 				break;
-			case taltalia.enums.ChipKind.Sneaky:
+			case taltalia.enums.ChipKind.Green:
 				ProtoWriter.WriteInt32(101, dest);
 				break;
-			case taltalia.enums.ChipKind.Falling:
+			case taltalia.enums.ChipKind.Purple:
 				ProtoWriter.WriteInt32(102, dest);
 				break;
-			case taltalia.enums.ChipKind.FallFast:
+			case taltalia.enums.ChipKind.Red:
 				ProtoWriter.WriteInt32(103, dest);
 				break;
-			case taltalia.enums.ChipKind.FallSlow:
+			case taltalia.enums.ChipKind.RedSpecial:
 				ProtoWriter.WriteInt32(104, dest);
 				break;
-			case taltalia.enums.ChipKind.FallFrom:
+			case taltalia.enums.ChipKind.Empty:
 				ProtoWriter.WriteInt32(105, dest);
 				break;
-			case taltalia.enums.ChipKind.FallUp:
+			case taltalia.enums.ChipKind.Chest:
 				ProtoWriter.WriteInt32(106, dest);
 				break;
-			case taltalia.enums.ChipKind.FallTo:
+			case taltalia.enums.ChipKind.Dreaminess:
 				ProtoWriter.WriteInt32(107, dest);
 				break;
-			case taltalia.enums.ChipKind.Black:
+			case taltalia.enums.ChipKind.Arrow:
 				ProtoWriter.WriteInt32(201, dest);
 				break;
-			case taltalia.enums.ChipKind.Red:
+			case taltalia.enums.ChipKind.Bomb:
 				ProtoWriter.WriteInt32(202, dest);
 				break;
-			case taltalia.enums.ChipKind.Green:
+			case taltalia.enums.ChipKind.Lightning:
 				ProtoWriter.WriteInt32(203, dest);
 				break;
-			case taltalia.enums.ChipKind.Yellow:
+			case taltalia.enums.ChipKind.Hammer:
 				ProtoWriter.WriteInt32(204, dest);
 				break;
-			case taltalia.enums.ChipKind.Blue:
+			case taltalia.enums.ChipKind.BlueBonus:
 				ProtoWriter.WriteInt32(205, dest);
 				break;
-			case taltalia.enums.ChipKind.Magenta:
+			case taltalia.enums.ChipKind.GreenBonus:
 				ProtoWriter.WriteInt32(206, dest);
 				break;
-			case taltalia.enums.ChipKind.Cyan:
+			case taltalia.enums.ChipKind.PurpleBonus:
 				ProtoWriter.WriteInt32(207, dest);
 				break;
-			case taltalia.enums.ChipKind.Yolk:
+			case taltalia.enums.ChipKind.RedBonus:
 				ProtoWriter.WriteInt32(208, dest);
 				break;
-			case taltalia.enums.ChipKind.ColorBomb:
+			case taltalia.enums.ChipKind.HelmetBonus:
 				ProtoWriter.WriteInt32(209, dest);
 				break;
-			case taltalia.enums.ChipKind.ColoredQuag:
+			case taltalia.enums.ChipKind.PipeBonus:
 				ProtoWriter.WriteInt32(210, dest);
 				break;
-			case taltalia.enums.ChipKind.BlackMessager:
+			case taltalia.enums.ChipKind.BonusDreaminess:
 				ProtoWriter.WriteInt32(211, dest);
 				break;
-			case taltalia.enums.ChipKind.CrossBomb:
+			case taltalia.enums.ChipKind.BonusChest:
 				ProtoWriter.WriteInt32(212, dest);
 				break;
-			case taltalia.enums.ChipKind.QuadraticBomb:
+			case taltalia.enums.ChipKind.LightningToUnit:
 				ProtoWriter.WriteInt32(213, dest);
 				break;
 			default:
@@ -581,67 +581,67 @@ namespace ProtoBuf.Meta
 						kind = global::taltalia.enums.ChipKind.None;
 						break;
 					case 100:
-						kind = global::taltalia.enums.ChipKind.Normal;
-						break;
-					case 101:
-						kind = global::taltalia.enums.ChipKind.Sneaky;
-						break;
-					case 102:
-						kind = global::taltalia.enums.ChipKind.Falling;
-						break;
-					case 103:
-						kind = global::taltalia.enums.ChipKind.FallFast;
-						break;
-					case 104:
-						kind = global::taltalia.enums.ChipKind.FallSlow;
-						break;
-					case 105:
-						kind = global::taltalia.enums.ChipKind.FallFrom;
-						break;
-					case 106:
-						kind = global::taltalia.enums.ChipKind.FallUp;
-						break;
-					case 107:
-						kind = global::taltalia.enums.ChipKind.FallTo;
-						break;
-					case 201:
-						kind = global::taltalia.enums.ChipKind.Black;
-						break;
-					case 202:
-						kind = global::taltalia.enums.ChipKind.Red;
-						break;
-					case 203:
-						kind = global::taltalia.enums.ChipKind.Green;
-						break;
-					case 204:
-						kind = global::taltalia.enums.ChipKind.Yellow;
-						break;
-					case 205:
 						kind = global::taltalia.enums.ChipKind.Blue;
 						break;
+					case 101:
+						kind = global::taltalia.enums.ChipKind.Green;
+						break;
+					case 102:
+						kind = global::taltalia.enums.ChipKind.Purple;
+						break;
+					case 103:
+						kind = global::taltalia.enums.ChipKind.Red;
+						break;
+					case 104:
+						kind = global::taltalia.enums.ChipKind.RedSpecial;
+						break;
+					case 105:
+						kind = global::taltalia.enums.ChipKind.Empty;
+						break;
+					case 106:
+						kind = global::taltalia.enums.ChipKind.Chest;
+						break;
+					case 107:
+						kind = global::taltalia.enums.ChipKind.Dreaminess;
+						break;
+					case 201:
+						kind = global::taltalia.enums.ChipKind.Arrow;
+						break;
+					case 202:
+						kind = global::taltalia.enums.ChipKind.Bomb;
+						break;
+					case 203:
+						kind = global::taltalia.enums.ChipKind.Lightning;
+						break;
+					case 204:
+						kind = global::taltalia.enums.ChipKind.Hammer;
+						break;
+					case 205:
+						kind = global::taltalia.enums.ChipKind.BlueBonus;
+						break;
 					case 206:
-						kind = global::taltalia.enums.ChipKind.Magenta;
+						kind = global::taltalia.enums.ChipKind.GreenBonus;
 						break;
 					case 207:
-						kind = global::taltalia.enums.ChipKind.Cyan;
+						kind = global::taltalia.enums.ChipKind.PurpleBonus;
 						break;
 					case 208:
-						kind = global::taltalia.enums.ChipKind.Yolk;
+						kind = global::taltalia.enums.ChipKind.RedBonus;
 						break;
 					case 209:
-						kind = global::taltalia.enums.ChipKind.ColorBomb;
+						kind = global::taltalia.enums.ChipKind.HelmetBonus;
 						break;
 					case 210:
-						kind = global::taltalia.enums.ChipKind.ColoredQuag;
+						kind = global::taltalia.enums.ChipKind.PipeBonus;
 						break;
 					case 211:
-						kind = global::taltalia.enums.ChipKind.BlackMessager;
+						kind = global::taltalia.enums.ChipKind.BonusDreaminess;
 						break;
 					case 212:
-						kind = global::taltalia.enums.ChipKind.CrossBomb;
+						kind = global::taltalia.enums.ChipKind.BonusChest;
 						break;
 					case 213:
-						kind = global::taltalia.enums.ChipKind.QuadraticBomb;
+						kind = global::taltalia.enums.ChipKind.LightningToUnit;
 						break;
 					default:
 						source.ThrowEnumException(typeof(global::taltalia.enums.ChipKind), num2);
@@ -679,7 +679,7 @@ namespace ProtoBuf.Meta
 			int num = message.Index;
 			if (num != 0)
 			{
-				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+				global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
 				global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
 			}
 			taltalia.enums.ChipKind kind = message.Kind;
@@ -687,73 +687,73 @@ namespace ProtoBuf.Meta
 			{
 				return;
 			}
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
 			switch (kind)
 			{
 			case taltalia.enums.ChipKind.None:
 				ProtoWriter.WriteInt32(unchecked((int)(-1)), dest);
 				break;
-			case taltalia.enums.ChipKind.Normal:
+			case taltalia.enums.ChipKind.Blue:
 				ProtoWriter.WriteInt32(100, dest);
 				break;
-			case taltalia.enums.ChipKind.Sneaky:
+			case taltalia.enums.ChipKind.Green:
 				ProtoWriter.WriteInt32(101, dest);
 				break;
-			case taltalia.enums.ChipKind.Falling:
+			case taltalia.enums.ChipKind.Purple:
 				ProtoWriter.WriteInt32(102, dest);
 				break;
-			case taltalia.enums.ChipKind.FallFast:
+			case taltalia.enums.ChipKind.Red:
 				ProtoWriter.WriteInt32(103, dest);
 				break;
-			case taltalia.enums.ChipKind.FallSlow:
+			case taltalia.enums.ChipKind.RedSpecial:
 				ProtoWriter.WriteInt32(104, dest);
 				break;
-			case taltalia.enums.ChipKind.FallFrom:
+			case taltalia.enums.ChipKind.Empty:
 				ProtoWriter.WriteInt32(105, dest);
 				break;
-			case taltalia.enums.ChipKind.FallUp:
+			case taltalia.enums.ChipKind.Chest:
 				ProtoWriter.WriteInt32(106, dest);
 				break;
-			case taltalia.enums.ChipKind.FallTo:
+			case taltalia.enums.ChipKind.Dreaminess:
 				ProtoWriter.WriteInt32(107, dest);
 				break;
-			case taltalia.enums.ChipKind.Black:
+			case taltalia.enums.ChipKind.Arrow:
 				ProtoWriter.WriteInt32(201, dest);
 				break;
-			case taltalia.enums.ChipKind.Red:
+			case taltalia.enums.ChipKind.Bomb:
 				ProtoWriter.WriteInt32(202, dest);
 				break;
-			case taltalia.enums.ChipKind.Green:
+			case taltalia.enums.ChipKind.Lightning:
 				ProtoWriter.WriteInt32(203, dest);
 				break;
-			case taltalia.enums.ChipKind.Yellow:
+			case taltalia.enums.ChipKind.Hammer:
 				ProtoWriter.WriteInt32(204, dest);
 				break;
-			case taltalia.enums.ChipKind.Blue:
+			case taltalia.enums.ChipKind.BlueBonus:
 				ProtoWriter.WriteInt32(205, dest);
 				break;
-			case taltalia.enums.ChipKind.Magenta:
+			case taltalia.enums.ChipKind.GreenBonus:
 				ProtoWriter.WriteInt32(206, dest);
 				break;
-			case taltalia.enums.ChipKind.Cyan:
+			case taltalia.enums.ChipKind.PurpleBonus:
 				ProtoWriter.WriteInt32(207, dest);
 				break;
-			case taltalia.enums.ChipKind.Yolk:
+			case taltalia.enums.ChipKind.RedBonus:
 				ProtoWriter.WriteInt32(208, dest);
 				break;
-			case taltalia.enums.ChipKind.ColorBomb:
+			case taltalia.enums.ChipKind.HelmetBonus:
 				ProtoWriter.WriteInt32(209, dest);
 				break;
-			case taltalia.enums.ChipKind.ColoredQuag:
+			case taltalia.enums.ChipKind.PipeBonus:
 				ProtoWriter.WriteInt32(210, dest);
 				break;
-			case taltalia.enums.ChipKind.BlackMessager:
+			case taltalia.enums.ChipKind.BonusDreaminess:
 				ProtoWriter.WriteInt32(211, dest);
 				break;
-			case taltalia.enums.ChipKind.CrossBomb:
+			case taltalia.enums.ChipKind.BonusChest:
 				ProtoWriter.WriteInt32(212, dest);
 				break;
-			case taltalia.enums.ChipKind.QuadraticBomb:
+			case taltalia.enums.ChipKind.LightningToUnit:
 				ProtoWriter.WriteInt32(213, dest);
 				break;
 			default:
@@ -762,4 +762,3 @@ namespace ProtoBuf.Meta
 			}
 		}
 	}
-}

@@ -12,11 +12,11 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (value)
 		{
-		case taltalia.enums.SummonType.Calm:
-			ProtoWriter.WriteInt32((int)taltalia.enums.SummonType.Calm, dest);
+		case taltalia.enums.SummonType.Unit:
+			ProtoWriter.WriteInt32((int)taltalia.enums.SummonType.Unit, dest);
 			break;
-		case taltalia.enums.SummonType.Rage:
-			ProtoWriter.WriteInt32((int)taltalia.enums.SummonType.Rage, dest);
+		case taltalia.enums.SummonType.Pet:
+			ProtoWriter.WriteInt32((int)taltalia.enums.SummonType.Pet, dest);
 			break;
 		default:
 			ProtoWriter.ThrowEnumException(dest, value);
@@ -31,10 +31,10 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 0:
-			result = taltalia.enums.SummonType.Calm;
+			result = taltalia.enums.SummonType.Unit;
 			break;
 		case 1:
-			result = taltalia.enums.SummonType.Rage;
+			result = taltalia.enums.SummonType.Pet;
 			break;
 		default:
 			source.ThrowEnumException(typeof(taltalia.enums.SummonType), wireValue);
@@ -48,11 +48,11 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (value)
 		{
-		case taltalia.enums.FieldTurnType.SelfTurn:
-			ProtoWriter.WriteInt32((int)taltalia.enums.FieldTurnType.SelfTurn, dest);
+		case taltalia.enums.FieldTurnType.Turn:
+			ProtoWriter.WriteInt32((int)taltalia.enums.FieldTurnType.Turn, dest);
 			break;
-		case taltalia.enums.FieldTurnType.OpponentTurn:
-			ProtoWriter.WriteInt32((int)taltalia.enums.FieldTurnType.OpponentTurn, dest);
+		case taltalia.enums.FieldTurnType.Collector:
+			ProtoWriter.WriteInt32((int)taltalia.enums.FieldTurnType.Collector, dest);
 			break;
 		default:
 			ProtoWriter.ThrowEnumException(dest, value);
@@ -67,10 +67,10 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 0:
-			result = taltalia.enums.FieldTurnType.SelfTurn;
+			result = taltalia.enums.FieldTurnType.Turn;
 			break;
 		case 1:
-			result = taltalia.enums.FieldTurnType.OpponentTurn;
+			result = taltalia.enums.FieldTurnType.Collector;
 			break;
 		default:
 			source.ThrowEnumException(typeof(taltalia.enums.FieldTurnType), wireValue);
@@ -84,17 +84,17 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (value)
 		{
-		case taltalia.enums.PlayerStatus.Lost:
-			ProtoWriter.WriteInt32((int)taltalia.enums.PlayerStatus.Lost, dest);
+		case taltalia.enums.PlayerStatus.ALREADY_JOINED_POOL:
+			ProtoWriter.WriteInt32((int)taltalia.enums.PlayerStatus.ALREADY_JOINED_POOL, dest);
 			break;
-		case taltalia.enums.PlayerStatus.Won:
-			ProtoWriter.WriteInt32((int)taltalia.enums.PlayerStatus.Won, dest);
+		case taltalia.enums.PlayerStatus.JOINED_POOL:
+			ProtoWriter.WriteInt32((int)taltalia.enums.PlayerStatus.JOINED_POOL, dest);
 			break;
-		case taltalia.enums.PlayerStatus.Draw:
-			ProtoWriter.WriteInt32((int)taltalia.enums.PlayerStatus.Draw, dest);
+		case taltalia.enums.PlayerStatus.LEAVED_POOL:
+			ProtoWriter.WriteInt32((int)taltalia.enums.PlayerStatus.LEAVED_POOL, dest);
 			break;
-		case taltalia.enums.PlayerStatus.Inactive:
-			ProtoWriter.WriteInt32((int)taltalia.enums.PlayerStatus.Inactive, dest);
+		case taltalia.enums.PlayerStatus.ADMIN_CLEARED_ALL_FRIEND_INVITES:
+			ProtoWriter.WriteInt32((int)taltalia.enums.PlayerStatus.ADMIN_CLEARED_ALL_FRIEND_INVITES, dest);
 			break;
 		default:
 			ProtoWriter.ThrowEnumException(dest, value);
@@ -109,16 +109,16 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 1:
-			result = taltalia.enums.PlayerStatus.Lost;
+			result = taltalia.enums.PlayerStatus.ALREADY_JOINED_POOL;
 			break;
 		case 2:
-			result = taltalia.enums.PlayerStatus.Won;
+			result = taltalia.enums.PlayerStatus.JOINED_POOL;
 			break;
 		case 3:
-			result = taltalia.enums.PlayerStatus.Draw;
+			result = taltalia.enums.PlayerStatus.LEAVED_POOL;
 			break;
 		case 4:
-			result = taltalia.enums.PlayerStatus.Inactive;
+			result = taltalia.enums.PlayerStatus.ADMIN_CLEARED_ALL_FRIEND_INVITES;
 			break;
 		default:
 			source.ThrowEnumException(typeof(taltalia.enums.PlayerStatus), wireValue);
@@ -132,101 +132,101 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (value)
 		{
-		case taltalia.enums.ErrorCode.OPERATION_NOT_PERMITTED:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.OPERATION_NOT_PERMITTED, dest);
+		case taltalia.enums.ErrorCode.NOT_AUTHED:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NOT_AUTHED, dest);
 			break;
-		case taltalia.enums.ErrorCode.OPERATION_INVALID:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.OPERATION_INVALID, dest);
+		case taltalia.enums.ErrorCode.NO_ACTIVE_GAME_FOUND:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_ACTIVE_GAME_FOUND, dest);
 			break;
-		case taltalia.enums.ErrorCode.UNEXPECTED_DISCONNECT:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.UNEXPECTED_DISCONNECT, dest);
+		case taltalia.enums.ErrorCode.NOT_YOUR_TURN:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NOT_YOUR_TURN, dest);
 			break;
-		case taltalia.enums.ErrorCode.GAME_BEYOND_PERIOD_OF_WAITING_FOR_TURN:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.GAME_BEYOND_PERIOD_OF_WAITING_FOR_TURN, dest);
+		case taltalia.enums.ErrorCode.REQUEST_IS_UNKNOWN:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.REQUEST_IS_UNKNOWN, dest);
 			break;
-		case taltalia.enums.ErrorCode.GAME_RETREAT:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.GAME_RETREAT, dest);
+		case taltalia.enums.ErrorCode.NO_CELLS_SELECTED:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_CELLS_SELECTED, dest);
 			break;
-		case taltalia.enums.ErrorCode.ANOTHER_GAME_ALREADY_ACTIVE_PLAYER:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ANOTHER_GAME_ALREADY_ACTIVE_PLAYER, dest);
+		case taltalia.enums.ErrorCode.CELL_SELECTION_FAILED:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.CELL_SELECTION_FAILED, dest);
 			break;
-		case taltalia.enums.ErrorCode.GAME_IS_ALREADY_STARTED:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.GAME_IS_ALREADY_STARTED, dest);
+		case taltalia.enums.ErrorCode.ALREADY_POSTED_EGG:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ALREADY_POSTED_EGG, dest);
 			break;
-		case taltalia.enums.ErrorCode.GAME_HAS_NOT_STARTED_YET:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.GAME_HAS_NOT_STARTED_YET, dest);
+		case taltalia.enums.ErrorCode.REWARD_IS_AREADY_TAKEN:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.REWARD_IS_AREADY_TAKEN, dest);
 			break;
-		case taltalia.enums.ErrorCode.PLAYER_IS_NOT_READY:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.PLAYER_IS_NOT_READY, dest);
+		case taltalia.enums.ErrorCode.NO_REWARD_AVAIL:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_REWARD_AVAIL, dest);
 			break;
-		case taltalia.enums.ErrorCode.ROOM_NOT_FOUND:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ROOM_NOT_FOUND, dest);
+		case taltalia.enums.ErrorCode.TEMPLATE_NOT_FOUND:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.TEMPLATE_NOT_FOUND, dest);
 			break;
-		case taltalia.enums.ErrorCode.ROOM_ALREADY_EXISTS:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ROOM_ALREADY_EXISTS, dest);
+		case taltalia.enums.ErrorCode.NOT_ENOUGHT_CHIPS:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NOT_ENOUGHT_CHIPS, dest);
 			break;
-		case taltalia.enums.ErrorCode.ROOM_IS_FULL:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ROOM_IS_FULL, dest);
+		case taltalia.enums.ErrorCode.ARMY_REQUIRED:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ARMY_REQUIRED, dest);
 			break;
-		case taltalia.enums.ErrorCode.ROOM_ALREADY_LOCKED:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ROOM_ALREADY_LOCKED, dest);
+		case taltalia.enums.ErrorCode.UNIT_COUNT_ZERO:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.UNIT_COUNT_ZERO, dest);
 			break;
-		case taltalia.enums.ErrorCode.ROOM_PLAYERS_COUNT_MUST_BE_AT_2X_LEVEL:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ROOM_PLAYERS_COUNT_MUST_BE_AT_2X_LEVEL, dest);
+		case taltalia.enums.ErrorCode.ACTION_BLOCKED:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ACTION_BLOCKED, dest);
 			break;
-		case taltalia.enums.ErrorCode.ROOM_ROOM_NOT_IS_FULL:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ROOM_ROOM_NOT_IS_FULL, dest);
+		case taltalia.enums.ErrorCode.GIFT_NOT_FOUND:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.GIFT_NOT_FOUND, dest);
 			break;
-		case taltalia.enums.ErrorCode.ROOM_PLAYER_NOT_FOUND:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ROOM_PLAYER_NOT_FOUND, dest);
+		case taltalia.enums.ErrorCode.NO_RUNE_OF_SPEED:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_RUNE_OF_SPEED, dest);
 			break;
-		case taltalia.enums.ErrorCode.PLAYER_NOT_FOUND:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.PLAYER_NOT_FOUND, dest);
+		case taltalia.enums.ErrorCode.NO_ITEMS:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_ITEMS, dest);
 			break;
-		case taltalia.enums.ErrorCode.PLAYER_IS_NOT_AUTHORIZED:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.PLAYER_IS_NOT_AUTHORIZED, dest);
+		case taltalia.enums.ErrorCode.CONTENT_ERROR:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.CONTENT_ERROR, dest);
 			break;
-		case taltalia.enums.ErrorCode.PLAYER_SLOT_EXCEEDED:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.PLAYER_SLOT_EXCEEDED, dest);
+		case taltalia.enums.ErrorCode.ATTACKER_IS_DEAD:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ATTACKER_IS_DEAD, dest);
 			break;
-		case taltalia.enums.ErrorCode.CARD_NOT_FOUND:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.CARD_NOT_FOUND, dest);
+		case taltalia.enums.ErrorCode.TARGET_IS_DEAD:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.TARGET_IS_DEAD, dest);
 			break;
-		case taltalia.enums.ErrorCode.CARD_UNLOAD_FAIL:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.CARD_UNLOAD_FAIL, dest);
+		case taltalia.enums.ErrorCode.RANK_REWARD_IS_TAKEN:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.RANK_REWARD_IS_TAKEN, dest);
 			break;
-		case taltalia.enums.ErrorCode.RATING_NOT_FOUND:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.RATING_NOT_FOUND, dest);
+		case taltalia.enums.ErrorCode.RANK_REWARD_NOT_AVAIL_FOR_YOU:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.RANK_REWARD_NOT_AVAIL_FOR_YOU, dest);
 			break;
-		case taltalia.enums.ErrorCode.OPPONENT_NOT_FOUND:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.OPPONENT_NOT_FOUND, dest);
+		case taltalia.enums.ErrorCode.NO_SKILL:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_SKILL, dest);
 			break;
-		case taltalia.enums.ErrorCode.ARENA_NOT_LOADED:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ARENA_NOT_LOADED, dest);
+		case taltalia.enums.ErrorCode.NO_SKILL_LOGIC:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_SKILL_LOGIC, dest);
 			break;
-		case taltalia.enums.ErrorCode.ARENA_IS_BASE:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ARENA_IS_BASE, dest);
+		case taltalia.enums.ErrorCode.SKILL_LOGIC_NOT_AVAIL:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.SKILL_LOGIC_NOT_AVAIL, dest);
 			break;
-		case taltalia.enums.ErrorCode.ARENA_ALREADY_EXISTS:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ARENA_ALREADY_EXISTS, dest);
+		case taltalia.enums.ErrorCode.SKILL_EMPTY_TARGETS:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.SKILL_EMPTY_TARGETS, dest);
 			break;
-		case taltalia.enums.ErrorCode.ARENA_UPGRADE_ACTION_ALREADY_ACTIVE:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ARENA_UPGRADE_ACTION_ALREADY_ACTIVE, dest);
+		case taltalia.enums.ErrorCode.NO_HERO:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_HERO, dest);
 			break;
-		case taltalia.enums.ErrorCode.ARENA_IS_MAX_LVL:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ARENA_IS_MAX_LVL, dest);
+		case taltalia.enums.ErrorCode.EFFECT_IS_NOT_ACTIVE:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.EFFECT_IS_NOT_ACTIVE, dest);
 			break;
-		case taltalia.enums.ErrorCode.SYSTEM_IS_BUSY:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.SYSTEM_IS_BUSY, dest);
+		case taltalia.enums.ErrorCode.TRAP_IS_ALREADY_SET:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.TRAP_IS_ALREADY_SET, dest);
 			break;
-		case taltalia.enums.ErrorCode.ITEM_NOT_FOUND:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ITEM_NOT_FOUND, dest);
+		case taltalia.enums.ErrorCode.PET_SUMMONED:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.PET_SUMMONED, dest);
 			break;
-		case taltalia.enums.ErrorCode.NOT_ENOUGH_RESOURCES:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NOT_ENOUGH_RESOURCES, dest);
+		case taltalia.enums.ErrorCode.NO_TUNNEL:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.NO_TUNNEL, dest);
 			break;
-		case taltalia.enums.ErrorCode.UNKNOWN_ERROR:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.UNKNOWN_ERROR, dest);
+		case taltalia.enums.ErrorCode.ARENA_NOT_FOUND:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ErrorCode.ARENA_NOT_FOUND, dest);
 			break;
 		default:
 			ProtoWriter.ThrowEnumException(dest, value);
@@ -241,100 +241,100 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 1:
-			result = taltalia.enums.ErrorCode.OPERATION_NOT_PERMITTED;
+			result = taltalia.enums.ErrorCode.NOT_AUTHED;
 			break;
 		case 2:
-			result = taltalia.enums.ErrorCode.OPERATION_INVALID;
+			result = taltalia.enums.ErrorCode.NO_ACTIVE_GAME_FOUND;
 			break;
 		case 3:
-			result = taltalia.enums.ErrorCode.UNEXPECTED_DISCONNECT;
+			result = taltalia.enums.ErrorCode.NOT_YOUR_TURN;
 			break;
 		case 4:
-			result = taltalia.enums.ErrorCode.GAME_BEYOND_PERIOD_OF_WAITING_FOR_TURN;
+			result = taltalia.enums.ErrorCode.REQUEST_IS_UNKNOWN;
 			break;
 		case 5:
-			result = taltalia.enums.ErrorCode.GAME_RETREAT;
+			result = taltalia.enums.ErrorCode.NO_CELLS_SELECTED;
 			break;
 		case 6:
-			result = taltalia.enums.ErrorCode.ANOTHER_GAME_ALREADY_ACTIVE_PLAYER;
+			result = taltalia.enums.ErrorCode.CELL_SELECTION_FAILED;
 			break;
 		case 7:
-			result = taltalia.enums.ErrorCode.GAME_IS_ALREADY_STARTED;
+			result = taltalia.enums.ErrorCode.ALREADY_POSTED_EGG;
 			break;
 		case 8:
-			result = taltalia.enums.ErrorCode.GAME_HAS_NOT_STARTED_YET;
+			result = taltalia.enums.ErrorCode.REWARD_IS_AREADY_TAKEN;
 			break;
 		case 9:
-			result = taltalia.enums.ErrorCode.PLAYER_IS_NOT_READY;
+			result = taltalia.enums.ErrorCode.NO_REWARD_AVAIL;
 			break;
 		case 10:
-			result = taltalia.enums.ErrorCode.ROOM_NOT_FOUND;
+			result = taltalia.enums.ErrorCode.TEMPLATE_NOT_FOUND;
 			break;
 		case 11:
-			result = taltalia.enums.ErrorCode.ROOM_ALREADY_EXISTS;
+			result = taltalia.enums.ErrorCode.NOT_ENOUGHT_CHIPS;
 			break;
 		case 12:
-			result = taltalia.enums.ErrorCode.ROOM_IS_FULL;
+			result = taltalia.enums.ErrorCode.ARMY_REQUIRED;
 			break;
 		case 13:
-			result = taltalia.enums.ErrorCode.ROOM_ALREADY_LOCKED;
+			result = taltalia.enums.ErrorCode.UNIT_COUNT_ZERO;
 			break;
 		case 14:
-			result = taltalia.enums.ErrorCode.ROOM_PLAYERS_COUNT_MUST_BE_AT_2X_LEVEL;
+			result = taltalia.enums.ErrorCode.ACTION_BLOCKED;
 			break;
 		case 15:
-			result = taltalia.enums.ErrorCode.ROOM_ROOM_NOT_IS_FULL;
+			result = taltalia.enums.ErrorCode.GIFT_NOT_FOUND;
 			break;
 		case 16:
-			result = taltalia.enums.ErrorCode.ROOM_PLAYER_NOT_FOUND;
+			result = taltalia.enums.ErrorCode.NO_RUNE_OF_SPEED;
 			break;
 		case 17:
-			result = taltalia.enums.ErrorCode.PLAYER_NOT_FOUND;
+			result = taltalia.enums.ErrorCode.NO_ITEMS;
 			break;
 		case 18:
-			result = taltalia.enums.ErrorCode.PLAYER_IS_NOT_AUTHORIZED;
+			result = taltalia.enums.ErrorCode.CONTENT_ERROR;
 			break;
 		case 19:
-			result = taltalia.enums.ErrorCode.PLAYER_SLOT_EXCEEDED;
+			result = taltalia.enums.ErrorCode.ATTACKER_IS_DEAD;
 			break;
 		case 20:
-			result = taltalia.enums.ErrorCode.CARD_NOT_FOUND;
+			result = taltalia.enums.ErrorCode.TARGET_IS_DEAD;
 			break;
 		case 21:
-			result = taltalia.enums.ErrorCode.CARD_UNLOAD_FAIL;
+			result = taltalia.enums.ErrorCode.RANK_REWARD_IS_TAKEN;
 			break;
 		case 22:
-			result = taltalia.enums.ErrorCode.RATING_NOT_FOUND;
+			result = taltalia.enums.ErrorCode.RANK_REWARD_NOT_AVAIL_FOR_YOU;
 			break;
 		case 23:
-			result = taltalia.enums.ErrorCode.OPPONENT_NOT_FOUND;
+			result = taltalia.enums.ErrorCode.NO_SKILL;
 			break;
 		case 24:
-			result = taltalia.enums.ErrorCode.ARENA_NOT_LOADED;
+			result = taltalia.enums.ErrorCode.NO_SKILL_LOGIC;
 			break;
 		case 25:
-			result = taltalia.enums.ErrorCode.ARENA_IS_BASE;
+			result = taltalia.enums.ErrorCode.SKILL_LOGIC_NOT_AVAIL;
 			break;
 		case 26:
-			result = taltalia.enums.ErrorCode.ARENA_ALREADY_EXISTS;
+			result = taltalia.enums.ErrorCode.SKILL_EMPTY_TARGETS;
 			break;
 		case 27:
-			result = taltalia.enums.ErrorCode.ARENA_UPGRADE_ACTION_ALREADY_ACTIVE;
+			result = taltalia.enums.ErrorCode.NO_HERO;
 			break;
 		case 28:
-			result = taltalia.enums.ErrorCode.ARENA_IS_MAX_LVL;
+			result = taltalia.enums.ErrorCode.EFFECT_IS_NOT_ACTIVE;
 			break;
 		case 29:
-			result = taltalia.enums.ErrorCode.SYSTEM_IS_BUSY;
+			result = taltalia.enums.ErrorCode.TRAP_IS_ALREADY_SET;
 			break;
 		case 30:
-			result = taltalia.enums.ErrorCode.ITEM_NOT_FOUND;
+			result = taltalia.enums.ErrorCode.PET_SUMMONED;
 			break;
 		case 31:
-			result = taltalia.enums.ErrorCode.NOT_ENOUGH_RESOURCES;
+			result = taltalia.enums.ErrorCode.NO_TUNNEL;
 			break;
 		case 32:
-			result = taltalia.enums.ErrorCode.UNKNOWN_ERROR;
+			result = taltalia.enums.ErrorCode.ARENA_NOT_FOUND;
 			break;
 		default:
 			source.ThrowEnumException(typeof(taltalia.enums.ErrorCode), wireValue);
@@ -348,26 +348,26 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (value)
 		{
-		case taltalia.enums.ArenaUnitType.WORKER:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.WORKER, dest);
+		case taltalia.enums.ArenaUnitType.UNIT:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.UNIT, dest);
 			break;
-		case taltalia.enums.ArenaUnitType.CROW:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.CROW, dest);
+		case taltalia.enums.ArenaUnitType.GATE:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.GATE, dest);
 			break;
-		case taltalia.enums.ArenaUnitType.RABBIT:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.RABBIT, dest);
+		case taltalia.enums.ArenaUnitType.HERO:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.HERO, dest);
 			break;
-		case taltalia.enums.ArenaUnitType.DOG:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.DOG, dest);
+		case taltalia.enums.ArenaUnitType.PET:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.PET, dest);
 			break;
-		case taltalia.enums.ArenaUnitType.CARD:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.CARD, dest);
+		case taltalia.enums.ArenaUnitType.BOSS:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.BOSS, dest);
 			break;
-		case taltalia.enums.ArenaUnitType.SIGN:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.SIGN, dest);
+		case taltalia.enums.ArenaUnitType.CHEST:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.CHEST, dest);
 			break;
-		case taltalia.enums.ArenaUnitType.RESOURCE:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.RESOURCE, dest);
+		case taltalia.enums.ArenaUnitType.CLOUD:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ArenaUnitType.CLOUD, dest);
 			break;
 		default:
 			ProtoWriter.ThrowEnumException(dest, value);
@@ -382,25 +382,25 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 0:
-			result = taltalia.enums.ArenaUnitType.WORKER;
+			result = taltalia.enums.ArenaUnitType.UNIT;
 			break;
 		case 1:
-			result = taltalia.enums.ArenaUnitType.CROW;
+			result = taltalia.enums.ArenaUnitType.GATE;
 			break;
 		case 2:
-			result = taltalia.enums.ArenaUnitType.RABBIT;
+			result = taltalia.enums.ArenaUnitType.HERO;
 			break;
 		case 3:
-			result = taltalia.enums.ArenaUnitType.DOG;
+			result = taltalia.enums.ArenaUnitType.PET;
 			break;
 		case 4:
-			result = taltalia.enums.ArenaUnitType.CARD;
+			result = taltalia.enums.ArenaUnitType.BOSS;
 			break;
 		case 5:
-			result = taltalia.enums.ArenaUnitType.SIGN;
+			result = taltalia.enums.ArenaUnitType.CHEST;
 			break;
 		case 6:
-			result = taltalia.enums.ArenaUnitType.RESOURCE;
+			result = taltalia.enums.ArenaUnitType.CLOUD;
 			break;
 		default:
 			source.ThrowEnumException(typeof(taltalia.enums.ArenaUnitType), wireValue);
@@ -414,20 +414,20 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (value)
 		{
-		case taltalia.enums.UnitStateType.NEWB:
-			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.NEWB, dest);
+		case taltalia.enums.UnitStateType.NORMAL:
+			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.NORMAL, dest);
 			break;
-		case taltalia.enums.UnitStateType.READY:
-			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.READY, dest);
+		case taltalia.enums.UnitStateType.STUNNED:
+			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.STUNNED, dest);
 			break;
-		case taltalia.enums.UnitStateType.READY_NO_ACTIVITY:
-			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.READY_NO_ACTIVITY, dest);
+		case taltalia.enums.UnitStateType.MICE:
+			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.MICE, dest);
 			break;
-		case taltalia.enums.UnitStateType.PROTECT:
-			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.PROTECT, dest);
+		case taltalia.enums.UnitStateType.CHEESE:
+			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.CHEESE, dest);
 			break;
-		case taltalia.enums.UnitStateType.BUSY:
-			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.BUSY, dest);
+		case taltalia.enums.UnitStateType.SLEPT:
+			ProtoWriter.WriteInt32((int)taltalia.enums.UnitStateType.SLEPT, dest);
 			break;
 		default:
 			ProtoWriter.ThrowEnumException(dest, value);
@@ -442,19 +442,19 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 0:
-			result = taltalia.enums.UnitStateType.NEWB;
+			result = taltalia.enums.UnitStateType.NORMAL;
 			break;
 		case 1:
-			result = taltalia.enums.UnitStateType.READY;
+			result = taltalia.enums.UnitStateType.STUNNED;
 			break;
 		case 2:
-			result = taltalia.enums.UnitStateType.READY_NO_ACTIVITY;
+			result = taltalia.enums.UnitStateType.MICE;
 			break;
 		case 3:
-			result = taltalia.enums.UnitStateType.PROTECT;
+			result = taltalia.enums.UnitStateType.CHEESE;
 			break;
 		case 4:
-			result = taltalia.enums.UnitStateType.BUSY;
+			result = taltalia.enums.UnitStateType.SLEPT;
 			break;
 		default:
 			source.ThrowEnumException(typeof(taltalia.enums.UnitStateType), wireValue);
@@ -514,32 +514,32 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (value)
 		{
-		case taltalia.enums.ItemParamKind.DECK_SIZE:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.DECK_SIZE, dest);
+		case taltalia.enums.ItemParamKind.None:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.None, dest);
 			break;
-		case taltalia.enums.ItemParamKind.DRAW_ON_START:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.DRAW_ON_START, dest);
+		case taltalia.enums.ItemParamKind.Attack:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.Attack, dest);
 			break;
-		case taltalia.enums.ItemParamKind.DRAW_ON_NEXT_TURN:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.DRAW_ON_NEXT_TURN, dest);
+		case taltalia.enums.ItemParamKind.AttackSpeed:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.AttackSpeed, dest);
 			break;
-		case taltalia.enums.ItemParamKind.ATTACK_RATING_DMG:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.ATTACK_RATING_DMG, dest);
+		case taltalia.enums.ItemParamKind.Hp:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.Hp, dest);
 			break;
-		case taltalia.enums.ItemParamKind.INCREASE_NUMBER_OF_ATTACK:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.INCREASE_NUMBER_OF_ATTACK, dest);
+		case taltalia.enums.ItemParamKind.Armor:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.Armor, dest);
 			break;
-		case taltalia.enums.ItemParamKind.RESOURCE_INCOME:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.RESOURCE_INCOME, dest);
+		case taltalia.enums.ItemParamKind.CritChance:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.CritChance, dest);
 			break;
-		case taltalia.enums.ItemParamKind.EXCHANGE:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.EXCHANGE, dest);
+		case taltalia.enums.ItemParamKind.Evade:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.Evade, dest);
 			break;
-		case taltalia.enums.ItemParamKind.MAGNET:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.MAGNET, dest);
+		case taltalia.enums.ItemParamKind.CooldownTime:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.CooldownTime, dest);
 			break;
-		case taltalia.enums.ItemParamKind.KAPSULA:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.KAPSULA, dest);
+		case taltalia.enums.ItemParamKind.Range:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ItemParamKind.Range, dest);
 			break;
 		default:
 			ProtoWriter.ThrowEnumException(dest, value);
@@ -554,31 +554,31 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 0:
-			result = taltalia.enums.ItemParamKind.DECK_SIZE;
+			result = taltalia.enums.ItemParamKind.None;
 			break;
 		case 1:
-			result = taltalia.enums.ItemParamKind.DRAW_ON_START;
+			result = taltalia.enums.ItemParamKind.Attack;
 			break;
 		case 2:
-			result = taltalia.enums.ItemParamKind.DRAW_ON_NEXT_TURN;
+			result = taltalia.enums.ItemParamKind.AttackSpeed;
 			break;
 		case 3:
-			result = taltalia.enums.ItemParamKind.ATTACK_RATING_DMG;
+			result = taltalia.enums.ItemParamKind.Hp;
 			break;
 		case 4:
-			result = taltalia.enums.ItemParamKind.INCREASE_NUMBER_OF_ATTACK;
+			result = taltalia.enums.ItemParamKind.Armor;
 			break;
 		case 5:
-			result = taltalia.enums.ItemParamKind.RESOURCE_INCOME;
+			result = taltalia.enums.ItemParamKind.CritChance;
 			break;
 		case 6:
-			result = taltalia.enums.ItemParamKind.EXCHANGE;
+			result = taltalia.enums.ItemParamKind.Evade;
 			break;
 		case 7:
-			result = taltalia.enums.ItemParamKind.MAGNET;
+			result = taltalia.enums.ItemParamKind.CooldownTime;
 			break;
 		case 8:
-			result = taltalia.enums.ItemParamKind.KAPSULA;
+			result = taltalia.enums.ItemParamKind.Range;
 			break;
 		default:
 			source.ThrowEnumException(typeof(taltalia.enums.ItemParamKind), wireValue);
@@ -592,23 +592,23 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (value)
 		{
-		case taltalia.enums.ChickenType.None:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.None, dest);
+		case taltalia.enums.ChickenType.none:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.none, dest);
 			break;
-		case taltalia.enums.ChickenType.Common:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.Common, dest);
+		case taltalia.enums.ChickenType.facebook:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.facebook, dest);
 			break;
-		case taltalia.enums.ChickenType.Skilled:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.Skilled, dest);
+		case taltalia.enums.ChickenType.twitter:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.twitter, dest);
 			break;
-		case taltalia.enums.ChickenType.Genius:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.Genius, dest);
+		case taltalia.enums.ChickenType.instagramm:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.instagramm, dest);
 			break;
-		case taltalia.enums.ChickenType.Big:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.Big, dest);
+		case taltalia.enums.ChickenType.bonus1:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.bonus1, dest);
 			break;
-		case taltalia.enums.ChickenType.Suprime:
-			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.Suprime, dest);
+		case taltalia.enums.ChickenType.bonus2:
+			ProtoWriter.WriteInt32((int)taltalia.enums.ChickenType.bonus2, dest);
 			break;
 		default:
 			ProtoWriter.ThrowEnumException(dest, value);
@@ -623,22 +623,22 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		switch (wireValue)
 		{
 		case 0:
-			result = taltalia.enums.ChickenType.None;
+			result = taltalia.enums.ChickenType.none;
 			break;
 		case 1:
-			result = taltalia.enums.ChickenType.Common;
+			result = taltalia.enums.ChickenType.facebook;
 			break;
 		case 2:
-			result = taltalia.enums.ChickenType.Skilled;
+			result = taltalia.enums.ChickenType.twitter;
 			break;
 		case 3:
-			result = taltalia.enums.ChickenType.Genius;
+			result = taltalia.enums.ChickenType.instagramm;
 			break;
 		case 4:
-			result = taltalia.enums.ChickenType.Big;
+			result = taltalia.enums.ChickenType.bonus1;
 			break;
 		case 5:
-			result = taltalia.enums.ChickenType.Suprime;
+			result = taltalia.enums.ChickenType.bonus2;
 			break;
 		default:
 			source.ThrowEnumException(typeof(taltalia.enums.ChickenType), wireValue);
@@ -653,70 +653,70 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
 		switch (key)
 		{
-		case taltalia.enums.ChipKind.NONE:
+		case taltalia.enums.ChipKind.None:
 			ProtoWriter.WriteInt32(-1, dest);
 			break;
-		case taltalia.enums.ChipKind.WOODS:
+		case taltalia.enums.ChipKind.Blue:
 			ProtoWriter.WriteInt32(100, dest);
 			break;
-		case taltalia.enums.ChipKind.CUB:
+		case taltalia.enums.ChipKind.Green:
 			ProtoWriter.WriteInt32(101, dest);
 			break;
-		case taltalia.enums.ChipKind.FOXY:
+		case taltalia.enums.ChipKind.Purple:
 			ProtoWriter.WriteInt32(102, dest);
 			break;
-		case taltalia.enums.ChipKind.MOUSE:
+		case taltalia.enums.ChipKind.Red:
 			ProtoWriter.WriteInt32(103, dest);
 			break;
-		case taltalia.enums.ChipKind.FROG:
+		case taltalia.enums.ChipKind.RedSpecial:
 			ProtoWriter.WriteInt32(104, dest);
 			break;
-		case taltalia.enums.ChipKind.TRICK:
+		case taltalia.enums.ChipKind.Empty:
 			ProtoWriter.WriteInt32(105, dest);
 			break;
-		case taltalia.enums.ChipKind.KAPSULE:
+		case taltalia.enums.ChipKind.Chest:
 			ProtoWriter.WriteInt32(106, dest);
 			break;
-		case taltalia.enums.ChipKind.BULL_MONSTER:
+		case taltalia.enums.ChipKind.Dreaminess:
 			ProtoWriter.WriteInt32(107, dest);
 			break;
-		case taltalia.enums.ChipKind.COMMON_SPELL_RATING_DMG:
+		case taltalia.enums.ChipKind.Arrow:
 			ProtoWriter.WriteInt32(201, dest);
 			break;
-		case taltalia.enums.ChipKind.COMMON_SPELL_RATING_DRAW:
+		case taltalia.enums.ChipKind.Bomb:
 			ProtoWriter.WriteInt32(202, dest);
 			break;
-		case taltalia.enums.ChipKind.COMMON_SPELL_UPGRADE_ATTACK:
+		case taltalia.enums.ChipKind.Lightning:
 			ProtoWriter.WriteInt32(203, dest);
 			break;
-		case taltalia.enums.ChipKind.COMMON_SPELL_UPGRADE_DRAW:
+		case taltalia.enums.ChipKind.Hammer:
 			ProtoWriter.WriteInt32(204, dest);
 			break;
-		case taltalia.enums.ChipKind.COMMON_SPELL_UPGRADE_RESOURCE_INCOME:
+		case taltalia.enums.ChipKind.BlueBonus:
 			ProtoWriter.WriteInt32(205, dest);
 			break;
-		case taltalia.enums.ChipKind.COMMON_SPELL_ALL_DRAW_EVERY_TURN:
+		case taltalia.enums.ChipKind.GreenBonus:
 			ProtoWriter.WriteInt32(206, dest);
 			break;
-		case taltalia.enums.ChipKind.COMMON_ATTACK_SPELLS_DOUBLE:
+		case taltalia.enums.ChipKind.PurpleBonus:
 			ProtoWriter.WriteInt32(207, dest);
 			break;
-		case taltalia.enums.ChipKind.NEON_SPELL_DOUBLE_CARD_DMG:
+		case taltalia.enums.ChipKind.RedBonus:
 			ProtoWriter.WriteInt32(208, dest);
 			break;
-		case taltalia.enums.ChipKind.NEON_SPELL_NEW_RESOURCES:
+		case taltalia.enums.ChipKind.HelmetBonus:
 			ProtoWriter.WriteInt32(209, dest);
 			break;
-		case taltalia.enums.ChipKind.NEON_SPELL_NEW_CIRCLE_OF_RESOURCES:
+		case taltalia.enums.ChipKind.PipeBonus:
 			ProtoWriter.WriteInt32(210, dest);
 			break;
-		case taltalia.enums.ChipKind.NEON_SPELL_CIRCLE_OF_PROTECT:
+		case taltalia.enums.ChipKind.BonusDreaminess:
 			ProtoWriter.WriteInt32(211, dest);
 			break;
-		case taltalia.enums.ChipKind.NEON_SPELL_SHIELD:
+		case taltalia.enums.ChipKind.BonusChest:
 			ProtoWriter.WriteInt32(212, dest);
 			break;
-		case taltalia.enums.ChipKind.NEON_SPELL_UPGRADE_MAGNET:
+		case taltalia.enums.ChipKind.LightningToUnit:
 			ProtoWriter.WriteInt32(213, dest);
 			break;
 		default:

@@ -4,8 +4,6 @@ using System.Linq;
 using taltalia.enums;
 using ProtoBuf;
 using taltalia.cms;
-using taltalia.cms.game;
-using taltalia.exeptions;
 using taltalia.utils;
 using taltalia.field.events;
 using taltalia.abilities;

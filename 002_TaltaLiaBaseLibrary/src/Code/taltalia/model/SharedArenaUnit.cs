@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ProtoBuf;
 using taltalia.enums;
-using taltalia.exeptions;
 using taltalia.cms.server;
 using taltalia.cms;
 using taltalia.model.holder;

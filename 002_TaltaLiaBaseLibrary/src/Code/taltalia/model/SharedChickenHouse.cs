@@ -4,7 +4,6 @@ using System.Linq;
 using taltalia.cms;
 using taltalia.cms.server;
 using taltalia.enums;
-using taltalia.exeptions;
 using taltalia.interfaces;
 using taltalia.model;
 using taltalia.model.holder;

@@ -1,6 +1,5 @@
 using ProtoBuf;
 using taltalia.enums;
-using taltalia.exeptions;
 
 namespace taltalia.model
 {

@@ -1,6 +1,5 @@
 using ProtoBuf;
 using taltalia.enums;
-using taltalia.exeptions;
 using taltalia.cms.server;
 using taltalia.cms;
 using taltalia.model.holder;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using taltalia.abilities;
-using taltalia.abilities.effects;
 using taltalia.abilities.events;
 using taltalia.abilities.logic;
-using taltalia.cms.game;
 using taltalia.enums;
 using taltalia.field;
 using taltalia.interfaces;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ProtoBuf;
 using taltalia.enums;
-using taltalia.exeptions;
 using taltalia.cms.server;
 using taltalia.cms;
 using taltalia.model.holder;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using taltalia.enums;
-using taltalia.exeptions;
 using ProtoBuf;
 
 namespace taltalia.model

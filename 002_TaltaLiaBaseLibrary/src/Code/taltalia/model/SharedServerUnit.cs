@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using taltalia.enums;
-using taltalia.exeptions;
 using taltalia.cms.server;
 using taltalia.cms;
 using taltalia.model.holder;

@@ -46,7 +46,7 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
         int num = instance.ID;
         if (num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         double num2 = instance.DamageMul;
@@ -58,13 +58,13 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
         int num3 = instance.Seconds;
         if (num3 != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num3, dest);
         }
         int num4 = instance.StackCount;
         if (num4 != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(4, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num4, dest);
         }
     }
@@ -74,7 +74,7 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
         int num = instance.ID;
         if (num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         double num2 = instance.HP;
@@ -102,14 +102,14 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
         var tmpStatus = instance.Status;
         if (tmpStatus != default(global::taltalia.enums.UnitStateType))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(5, global::ProtoBuf.WireType.Variant, dest);
             switch (tmpStatus)
             {
-                case global::taltalia.enums.UnitStateType.Default: global::ProtoBuf.ProtoWriter.WriteInt32(0, dest); break;
-                case global::taltalia.enums.UnitStateType.Dead: global::ProtoBuf.ProtoWriter.WriteInt32(1, dest); break;
-                case global::taltalia.enums.UnitStateType.Rolling: global::ProtoBuf.ProtoWriter.WriteInt32(2, dest); break;
-                case global::taltalia.enums.UnitStateType.FalledDown: global::ProtoBuf.ProtoWriter.WriteInt32(3, dest); break;
-                case global::taltalia.enums.UnitStateType.Jumping: global::ProtoBuf.ProtoWriter.WriteInt32(4, dest); break;
+                case global::taltalia.enums.UnitStateType.NORMAL: global::ProtoBuf.ProtoWriter.WriteInt32(0, dest); break;
+                case global::taltalia.enums.UnitStateType.STUNNED: global::ProtoBuf.ProtoWriter.WriteInt32(1, dest); break;
+                case global::taltalia.enums.UnitStateType.MICE: global::ProtoBuf.ProtoWriter.WriteInt32(2, dest); break;
+                case global::taltalia.enums.UnitStateType.CHEESE: global::ProtoBuf.ProtoWriter.WriteInt32(3, dest); break;
+                case global::taltalia.enums.UnitStateType.SLEPT: global::ProtoBuf.ProtoWriter.WriteInt32(4, dest); break;
                 default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, tmpStatus); break;
             }
         }
@@ -132,28 +132,28 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
                     int read2 = source.ReadInt32();
                     switch (read2)
                     {
-                        case -1: instance.Kind = global::taltalia.enums.ChipKind.Unknown; break;
-                        case 100: instance.Kind = global::taltalia.enums.ChipKind.White; break;
-                        case 101: instance.Kind = global::taltalia.enums.ChipKind.Oil; break;
-                        case 102: instance.Kind = global::taltalia.enums.ChipKind.Water; break;
-                        case 103: instance.Kind = global::taltalia.enums.ChipKind.Scrap; break;
-                        case 104: instance.Kind = global::taltalia.enums.ChipKind.Heart; break;
-                        case 105: instance.Kind = global::taltalia.enums.ChipKind.Cottage; break;
-                        case 106: instance.Kind = global::taltalia.enums.ChipKind.Event; break;
-                        case 107: instance.Kind = global::taltalia.enums.ChipKind.Fire; break;
-                        case 201: instance.Kind = global::taltalia.enums.ChipKind.U; break;
-                        case 202: instance.Kind = global::taltalia.enums.ChipKind.L; break;
-                        case 203: instance.Kind = global::taltalia.enums.ChipKind.I; break;
-                        case 204: instance.Kind = global::taltalia.enums.ChipKind.T; break;
-                        case 205: instance.Kind = global::taltalia.enums.ChipKind.InvertedT; break;
-                        case 206: instance.Kind = global::taltalia.enums.ChipKind.S; break;
-                        case 207: instance.Kind = global::taltalia.enums.ChipKind.Z; break;
-                        case 208: instance.Kind = global::taltalia.enums.ChipKind.O; break;
-                        case 209: instance.Kind = global::taltalia.enums.ChipKind.R; break;
-                        case 210: instance.Kind = global::taltalia.enums.ChipKind.J; break;
-                        case 211: instance.Kind = global::taltalia.enums.ChipKind._L_; break;
-                        case 212: instance.Kind = global::taltalia.enums.ChipKind.TT; break;
-                        case 213: instance.Kind = global::taltalia.enums.ChipKind.__; break;
+                        case -1: instance.Kind = global::taltalia.enums.ChipKind.None; break;
+                        case 100: instance.Kind = global::taltalia.enums.ChipKind.Blue; break;
+                        case 101: instance.Kind = global::taltalia.enums.ChipKind.Green; break;
+                        case 102: instance.Kind = global::taltalia.enums.ChipKind.Purple; break;
+                        case 103: instance.Kind = global::taltalia.enums.ChipKind.Red; break;
+                        case 104: instance.Kind = global::taltalia.enums.ChipKind.RedSpecial; break;
+                        case 105: instance.Kind = global::taltalia.enums.ChipKind.Empty; break;
+                        case 106: instance.Kind = global::taltalia.enums.ChipKind.Chest; break;
+                        case 107: instance.Kind = global::taltalia.enums.ChipKind.Dreaminess; break;
+                        case 201: instance.Kind = global::taltalia.enums.ChipKind.Arrow; break;
+                        case 202: instance.Kind = global::taltalia.enums.ChipKind.Bomb; break;
+                        case 203: instance.Kind = global::taltalia.enums.ChipKind.Lightning; break;
+                        case 204: instance.Kind = global::taltalia.enums.ChipKind.Hammer; break;
+                        case 205: instance.Kind = global::taltalia.enums.ChipKind.BlueBonus; break;
+                        case 206: instance.Kind = global::taltalia.enums.ChipKind.GreenBonus; break;
+                        case 207: instance.Kind = global::taltalia.enums.ChipKind.PurpleBonus; break;
+                        case 208: instance.Kind = global::taltalia.enums.ChipKind.RedBonus; break;
+                        case 209: instance.Kind = global::taltalia.enums.ChipKind.HelmetBonus; break;
+                        case 210: instance.Kind = global::taltalia.enums.ChipKind.PipeBonus; break;
+                        case 211: instance.Kind = global::taltalia.enums.ChipKind.BonusDreaminess; break;
+                        case 212: instance.Kind = global::taltalia.enums.ChipKind.BonusChest; break;
+                        case 213: instance.Kind = global::taltalia.enums.ChipKind.LightningToUnit; break;
                         default: source.ThrowEnumException(typeof(global::taltalia.enums.ChipKind), read2); break;
                     }
                     continue;
@@ -199,13 +199,13 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
         int num = instance.Index;
         if (num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         int num2 = instance.To;
         if (num2 != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num2, dest);
         }
     }
@@ -224,7 +224,7 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
                     if (source.WireType == global::ProtoBuf.WireType.String)
                     {
                         var token = global::ProtoBuf.ProtoReader.StartSubItem(source);
-                        while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Varint, source)) list.Add(source.ReadInt32());
+                        while (global::ProtoBuf.ProtoReader.HasSubValue(global::ProtoBuf.WireType.Variant, source)) list.Add(source.ReadInt32());
                         global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                     }
                     else
@@ -243,28 +243,28 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
                     int read2 = source.ReadInt32();
                     switch (read2)
                     {
-                        case -1: instance.Kind = global::taltalia.enums.ChipKind.Unknown; break;
-                        case 100: instance.Kind = global::taltalia.enums.ChipKind.White; break;
-                        case 101: instance.Kind = global::taltalia.enums.ChipKind.Oil; break;
-                        case 102: instance.Kind = global::taltalia.enums.ChipKind.Water; break;
-                        case 103: instance.Kind = global::taltalia.enums.ChipKind.Scrap; break;
-                        case 104: instance.Kind = global::taltalia.enums.ChipKind.Heart; break;
-                        case 105: instance.Kind = global::taltalia.enums.ChipKind.Cottage; break;
-                        case 106: instance.Kind = global::taltalia.enums.ChipKind.Event; break;
-                        case 107: instance.Kind = global::taltalia.enums.ChipKind.Fire; break;
-                        case 201: instance.Kind = global::taltalia.enums.ChipKind.U; break;
-                        case 202: instance.Kind = global::taltalia.enums.ChipKind.L; break;
-                        case 203: instance.Kind = global::taltalia.enums.ChipKind.I; break;
-                        case 204: instance.Kind = global::taltalia.enums.ChipKind.T; break;
-                        case 205: instance.Kind = global::taltalia.enums.ChipKind.InvertedT; break;
-                        case 206: instance.Kind = global::taltalia.enums.ChipKind.S; break;
-                        case 207: instance.Kind = global::taltalia.enums.ChipKind.Z; break;
-                        case 208: instance.Kind = global::taltalia.enums.ChipKind.O; break;
-                        case 209: instance.Kind = global::taltalia.enums.ChipKind.R; break;
-                        case 210: instance.Kind = global::taltalia.enums.ChipKind.J; break;
-                        case 211: instance.Kind = global::taltalia.enums.ChipKind._L_; break;
-                        case 212: instance.Kind = global::taltalia.enums.ChipKind.TT; break;
-                        case 213: instance.Kind = global::taltalia.enums.ChipKind.__; break;
+                        case -1: instance.Kind = global::taltalia.enums.ChipKind.None; break;
+                        case 100: instance.Kind = global::taltalia.enums.ChipKind.Blue; break;
+                        case 101: instance.Kind = global::taltalia.enums.ChipKind.Green; break;
+                        case 102: instance.Kind = global::taltalia.enums.ChipKind.Purple; break;
+                        case 103: instance.Kind = global::taltalia.enums.ChipKind.Red; break;
+                        case 104: instance.Kind = global::taltalia.enums.ChipKind.RedSpecial; break;
+                        case 105: instance.Kind = global::taltalia.enums.ChipKind.Empty; break;
+                        case 106: instance.Kind = global::taltalia.enums.ChipKind.Chest; break;
+                        case 107: instance.Kind = global::taltalia.enums.ChipKind.Dreaminess; break;
+                        case 201: instance.Kind = global::taltalia.enums.ChipKind.Arrow; break;
+                        case 202: instance.Kind = global::taltalia.enums.ChipKind.Bomb; break;
+                        case 203: instance.Kind = global::taltalia.enums.ChipKind.Lightning; break;
+                        case 204: instance.Kind = global::taltalia.enums.ChipKind.Hammer; break;
+                        case 205: instance.Kind = global::taltalia.enums.ChipKind.BlueBonus; break;
+                        case 206: instance.Kind = global::taltalia.enums.ChipKind.GreenBonus; break;
+                        case 207: instance.Kind = global::taltalia.enums.ChipKind.PurpleBonus; break;
+                        case 208: instance.Kind = global::taltalia.enums.ChipKind.RedBonus; break;
+                        case 209: instance.Kind = global::taltalia.enums.ChipKind.HelmetBonus; break;
+                        case 210: instance.Kind = global::taltalia.enums.ChipKind.PipeBonus; break;
+                        case 211: instance.Kind = global::taltalia.enums.ChipKind.BonusDreaminess; break;
+                        case 212: instance.Kind = global::taltalia.enums.ChipKind.BonusChest; break;
+                        case 213: instance.Kind = global::taltalia.enums.ChipKind.LightningToUnit; break;
                         default: source.ThrowEnumException(typeof(global::taltalia.enums.ChipKind), read2); break;
                     }
                     continue;
@@ -289,7 +289,7 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
                 while (iter.MoveNext())
                 {
                     int num = iter.Current;
-                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
                     global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
                 }
             }
@@ -297,31 +297,31 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
         var tmpKind = instance.Kind;
         if (tmpKind != default(global::taltalia.enums.ChipKind))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (tmpKind)
             {
-                case global::taltalia.enums.ChipKind.Unknown: global::ProtoBuf.ProtoWriter.WriteInt32(-1, dest); break;
-                case global::taltalia.enums.ChipKind.White: global::ProtoBuf.ProtoWriter.WriteInt32(100, dest); break;
-                case global::taltalia.enums.ChipKind.Oil: global::ProtoBuf.ProtoWriter.WriteInt32(101, dest); break;
-                case global::taltalia.enums.ChipKind.Water: global::ProtoBuf.ProtoWriter.WriteInt32(102, dest); break;
-                case global::taltalia.enums.ChipKind.Scrap: global::ProtoBuf.ProtoWriter.WriteInt32(103, dest); break;
-                case global::taltalia.enums.ChipKind.Heart: global::ProtoBuf.ProtoWriter.WriteInt32(104, dest); break;
-                case global::taltalia.enums.ChipKind.Cottage: global::ProtoBuf.ProtoWriter.WriteInt32(105, dest); break;
-                case global::taltalia.enums.ChipKind.Event: global::ProtoBuf.ProtoWriter.WriteInt32(106, dest); break;
-                case global::taltalia.enums.ChipKind.Fire: global::ProtoBuf.ProtoWriter.WriteInt32(107, dest); break;
-                case global::taltalia.enums.ChipKind.U: global::ProtoBuf.ProtoWriter.WriteInt32(201, dest); break;
-                case global::taltalia.enums.ChipKind.L: global::ProtoBuf.ProtoWriter.WriteInt32(202, dest); break;
-                case global::taltalia.enums.ChipKind.I: global::ProtoBuf.ProtoWriter.WriteInt32(203, dest); break;
-                case global::taltalia.enums.ChipKind.T: global::ProtoBuf.ProtoWriter.WriteInt32(204, dest); break;
-                case global::taltalia.enums.ChipKind.InvertedT: global::ProtoBuf.ProtoWriter.WriteInt32(205, dest); break;
-                case global::taltalia.enums.ChipKind.S: global::ProtoBuf.ProtoWriter.WriteInt32(206, dest); break;
-                case global::taltalia.enums.ChipKind.Z: global::ProtoBuf.ProtoWriter.WriteInt32(207, dest); break;
-                case global::taltalia.enums.ChipKind.O: global::ProtoBuf.ProtoWriter.WriteInt32(208, dest); break;
-                case global::taltalia.enums.ChipKind.R: global::ProtoBuf.ProtoWriter.WriteInt32(209, dest); break;
-                case global::taltalia.enums.ChipKind.J: global::ProtoBuf.ProtoWriter.WriteInt32(210, dest); break;
-                case global::taltalia.enums.ChipKind._L_: global::ProtoBuf.ProtoWriter.WriteInt32(211, dest); break;
-                case global::taltalia.enums.ChipKind.TT: global::ProtoBuf.ProtoWriter.WriteInt32(212, dest); break;
-                case global::taltalia.enums.ChipKind.__: global::ProtoBuf.ProtoWriter.WriteInt32(213, dest); break;
+                case global::taltalia.enums.ChipKind.None: global::ProtoBuf.ProtoWriter.WriteInt32(-1, dest); break;
+                case global::taltalia.enums.ChipKind.Blue: global::ProtoBuf.ProtoWriter.WriteInt32(100, dest); break;
+                case global::taltalia.enums.ChipKind.Green: global::ProtoBuf.ProtoWriter.WriteInt32(101, dest); break;
+                case global::taltalia.enums.ChipKind.Purple: global::ProtoBuf.ProtoWriter.WriteInt32(102, dest); break;
+                case global::taltalia.enums.ChipKind.Red: global::ProtoBuf.ProtoWriter.WriteInt32(103, dest); break;
+                case global::taltalia.enums.ChipKind.RedSpecial: global::ProtoBuf.ProtoWriter.WriteInt32(104, dest); break;
+                case global::taltalia.enums.ChipKind.Empty: global::ProtoBuf.ProtoWriter.WriteInt32(105, dest); break;
+                case global::taltalia.enums.ChipKind.Chest: global::ProtoBuf.ProtoWriter.WriteInt32(106, dest); break;
+                case global::taltalia.enums.ChipKind.Dreaminess: global::ProtoBuf.ProtoWriter.WriteInt32(107, dest); break;
+                case global::taltalia.enums.ChipKind.Arrow: global::ProtoBuf.ProtoWriter.WriteInt32(201, dest); break;
+                case global::taltalia.enums.ChipKind.Bomb: global::ProtoBuf.ProtoWriter.WriteInt32(202, dest); break;
+                case global::taltalia.enums.ChipKind.Lightning: global::ProtoBuf.ProtoWriter.WriteInt32(203, dest); break;
+                case global::taltalia.enums.ChipKind.Hammer: global::ProtoBuf.ProtoWriter.WriteInt32(204, dest); break;
+                case global::taltalia.enums.ChipKind.BlueBonus: global::ProtoBuf.ProtoWriter.WriteInt32(205, dest); break;
+                case global::taltalia.enums.ChipKind.GreenBonus: global::ProtoBuf.ProtoWriter.WriteInt32(206, dest); break;
+                case global::taltalia.enums.ChipKind.PurpleBonus: global::ProtoBuf.ProtoWriter.WriteInt32(207, dest); break;
+                case global::taltalia.enums.ChipKind.RedBonus: global::ProtoBuf.ProtoWriter.WriteInt32(208, dest); break;
+                case global::taltalia.enums.ChipKind.HelmetBonus: global::ProtoBuf.ProtoWriter.WriteInt32(209, dest); break;
+                case global::taltalia.enums.ChipKind.PipeBonus: global::ProtoBuf.ProtoWriter.WriteInt32(210, dest); break;
+                case global::taltalia.enums.ChipKind.BonusDreaminess: global::ProtoBuf.ProtoWriter.WriteInt32(211, dest); break;
+                case global::taltalia.enums.ChipKind.BonusChest: global::ProtoBuf.ProtoWriter.WriteInt32(212, dest); break;
+                case global::taltalia.enums.ChipKind.LightningToUnit: global::ProtoBuf.ProtoWriter.WriteInt32(213, dest); break;
                 default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, tmpKind); break;
             }
         }
@@ -343,28 +343,28 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
                     int read2 = source.ReadInt32();
                     switch (read2)
                     {
-                        case -1: instance.Kind = global::taltalia.enums.ChipKind.Unknown; break;
-                        case 100: instance.Kind = global::taltalia.enums.ChipKind.White; break;
-                        case 101: instance.Kind = global::taltalia.enums.ChipKind.Oil; break;
-                        case 102: instance.Kind = global::taltalia.enums.ChipKind.Water; break;
-                        case 103: instance.Kind = global::taltalia.enums.ChipKind.Scrap; break;
-                        case 104: instance.Kind = global::taltalia.enums.ChipKind.Heart; break;
-                        case 105: instance.Kind = global::taltalia.enums.ChipKind.Cottage; break;
-                        case 106: instance.Kind = global::taltalia.enums.ChipKind.Event; break;
-                        case 107: instance.Kind = global::taltalia.enums.ChipKind.Fire; break;
-                        case 201: instance.Kind = global::taltalia.enums.ChipKind.U; break;
-                        case 202: instance.Kind = global::taltalia.enums.ChipKind.L; break;
-                        case 203: instance.Kind = global::taltalia.enums.ChipKind.I; break;
-                        case 204: instance.Kind = global::taltalia.enums.ChipKind.T; break;
-                        case 205: instance.Kind = global::taltalia.enums.ChipKind.InvertedT; break;
-                        case 206: instance.Kind = global::taltalia.enums.ChipKind.S; break;
-                        case 207: instance.Kind = global::taltalia.enums.ChipKind.Z; break;
-                        case 208: instance.Kind = global::taltalia.enums.ChipKind.O; break;
-                        case 209: instance.Kind = global::taltalia.enums.ChipKind.R; break;
-                        case 210: instance.Kind = global::taltalia.enums.ChipKind.J; break;
-                        case 211: instance.Kind = global::taltalia.enums.ChipKind._L_; break;
-                        case 212: instance.Kind = global::taltalia.enums.ChipKind.TT; break;
-                        case 213: instance.Kind = global::taltalia.enums.ChipKind.__; break;
+                        case -1: instance.Kind = global::taltalia.enums.ChipKind.None; break;
+                        case 100: instance.Kind = global::taltalia.enums.ChipKind.Blue; break;
+                        case 101: instance.Kind = global::taltalia.enums.ChipKind.Green; break;
+                        case 102: instance.Kind = global::taltalia.enums.ChipKind.Purple; break;
+                        case 103: instance.Kind = global::taltalia.enums.ChipKind.Red; break;
+                        case 104: instance.Kind = global::taltalia.enums.ChipKind.RedSpecial; break;
+                        case 105: instance.Kind = global::taltalia.enums.ChipKind.Empty; break;
+                        case 106: instance.Kind = global::taltalia.enums.ChipKind.Chest; break;
+                        case 107: instance.Kind = global::taltalia.enums.ChipKind.Dreaminess; break;
+                        case 201: instance.Kind = global::taltalia.enums.ChipKind.Arrow; break;
+                        case 202: instance.Kind = global::taltalia.enums.ChipKind.Bomb; break;
+                        case 203: instance.Kind = global::taltalia.enums.ChipKind.Lightning; break;
+                        case 204: instance.Kind = global::taltalia.enums.ChipKind.Hammer; break;
+                        case 205: instance.Kind = global::taltalia.enums.ChipKind.BlueBonus; break;
+                        case 206: instance.Kind = global::taltalia.enums.ChipKind.GreenBonus; break;
+                        case 207: instance.Kind = global::taltalia.enums.ChipKind.PurpleBonus; break;
+                        case 208: instance.Kind = global::taltalia.enums.ChipKind.RedBonus; break;
+                        case 209: instance.Kind = global::taltalia.enums.ChipKind.HelmetBonus; break;
+                        case 210: instance.Kind = global::taltalia.enums.ChipKind.PipeBonus; break;
+                        case 211: instance.Kind = global::taltalia.enums.ChipKind.BonusDreaminess; break;
+                        case 212: instance.Kind = global::taltalia.enums.ChipKind.BonusChest; break;
+                        case 213: instance.Kind = global::taltalia.enums.ChipKind.LightningToUnit; break;
                         default: source.ThrowEnumException(typeof(global::taltalia.enums.ChipKind), read2); break;
                     }
                     continue;
@@ -384,37 +384,37 @@ public sealed partial class TaltaliaSerializer : global::ProtoBuf.Meta.TypeModel
         int num = instance.Index;
         if (num != 0)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
             global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
         }
         var tmpKind = instance.Kind;
         if (tmpKind != default(global::taltalia.enums.ChipKind))
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, dest);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, dest);
             switch (tmpKind)
             {
-                case global::taltalia.enums.ChipKind.Unknown: global::ProtoBuf.ProtoWriter.WriteInt32(-1, dest); break;
-                case global::taltalia.enums.ChipKind.White: global::ProtoBuf.ProtoWriter.WriteInt32(100, dest); break;
-                case global::taltalia.enums.ChipKind.Oil: global::ProtoBuf.ProtoWriter.WriteInt32(101, dest); break;
-                case global::taltalia.enums.ChipKind.Water: global::ProtoBuf.ProtoWriter.WriteInt32(102, dest); break;
-                case global::taltalia.enums.ChipKind.Scrap: global::ProtoBuf.ProtoWriter.WriteInt32(103, dest); break;
-                case global::taltalia.enums.ChipKind.Heart: global::ProtoBuf.ProtoWriter.WriteInt32(104, dest); break;
-                case global::taltalia.enums.ChipKind.Cottage: global::ProtoBuf.ProtoWriter.WriteInt32(105, dest); break;
-                case global::taltalia.enums.ChipKind.Event: global::ProtoBuf.ProtoWriter.WriteInt32(106, dest); break;
-                case global::taltalia.enums.ChipKind.Fire: global::ProtoBuf.ProtoWriter.WriteInt32(107, dest); break;
-                case global::taltalia.enums.ChipKind.U: global::ProtoBuf.ProtoWriter.WriteInt32(201, dest); break;
-                case global::taltalia.enums.ChipKind.L: global::ProtoBuf.ProtoWriter.WriteInt32(202, dest); break;
-                case global::taltalia.enums.ChipKind.I: global::ProtoBuf.ProtoWriter.WriteInt32(203, dest); break;
-                case global::taltalia.enums.ChipKind.T: global::ProtoBuf.ProtoWriter.WriteInt32(204, dest); break;
-                case global::taltalia.enums.ChipKind.InvertedT: global::ProtoBuf.ProtoWriter.WriteInt32(205, dest); break;
-                case global::taltalia.enums.ChipKind.S: global::ProtoBuf.ProtoWriter.WriteInt32(206, dest); break;
-                case global::taltalia.enums.ChipKind.Z: global::ProtoBuf.ProtoWriter.WriteInt32(207, dest); break;
-                case global::taltalia.enums.ChipKind.O: global::ProtoBuf.ProtoWriter.WriteInt32(208, dest); break;
-                case global::taltalia.enums.ChipKind.R: global::ProtoBuf.ProtoWriter.WriteInt32(209, dest); break;
-                case global::taltalia.enums.ChipKind.J: global::ProtoBuf.ProtoWriter.WriteInt32(210, dest); break;
-                case global::taltalia.enums.ChipKind._L_: global::ProtoBuf.ProtoWriter.WriteInt32(211, dest); break;
-                case global::taltalia.enums.ChipKind.TT: global::ProtoBuf.ProtoWriter.WriteInt32(212, dest); break;
-                case global::taltalia.enums.ChipKind.__: global::ProtoBuf.ProtoWriter.WriteInt32(213, dest); break;
+                case global::taltalia.enums.ChipKind.None: global::ProtoBuf.ProtoWriter.WriteInt32(-1, dest); break;
+                case global::taltalia.enums.ChipKind.Blue: global::ProtoBuf.ProtoWriter.WriteInt32(100, dest); break;
+                case global::taltalia.enums.ChipKind.Green: global::ProtoBuf.ProtoWriter.WriteInt32(101, dest); break;
+                case global::taltalia.enums.ChipKind.Purple: global::ProtoBuf.ProtoWriter.WriteInt32(102, dest); break;
+                case global::taltalia.enums.ChipKind.Red: global::ProtoBuf.ProtoWriter.WriteInt32(103, dest); break;
+                case global::taltalia.enums.ChipKind.RedSpecial: global::ProtoBuf.ProtoWriter.WriteInt32(104, dest); break;
+                case global::taltalia.enums.ChipKind.Empty: global::ProtoBuf.ProtoWriter.WriteInt32(105, dest); break;
+                case global::taltalia.enums.ChipKind.Chest: global::ProtoBuf.ProtoWriter.WriteInt32(106, dest); break;
+                case global::taltalia.enums.ChipKind.Dreaminess: global::ProtoBuf.ProtoWriter.WriteInt32(107, dest); break;
+                case global::taltalia.enums.ChipKind.Arrow: global::ProtoBuf.ProtoWriter.WriteInt32(201, dest); break;
+                case global::taltalia.enums.ChipKind.Bomb: global::ProtoBuf.ProtoWriter.WriteInt32(202, dest); break;
+                case global::taltalia.enums.ChipKind.Lightning: global::ProtoBuf.ProtoWriter.WriteInt32(203, dest); break;
+                case global::taltalia.enums.ChipKind.Hammer: global::ProtoBuf.ProtoWriter.WriteInt32(204, dest); break;
+                case global::taltalia.enums.ChipKind.BlueBonus: global::ProtoBuf.ProtoWriter.WriteInt32(205, dest); break;
+                case global::taltalia.enums.ChipKind.GreenBonus: global::ProtoBuf.ProtoWriter.WriteInt32(206, dest); break;
+                case global::taltalia.enums.ChipKind.PurpleBonus: global::ProtoBuf.ProtoWriter.WriteInt32(207, dest); break;
+                case global::taltalia.enums.ChipKind.RedBonus: global::ProtoBuf.ProtoWriter.WriteInt32(208, dest); break;
+                case global::taltalia.enums.ChipKind.HelmetBonus: global::ProtoBuf.ProtoWriter.WriteInt32(209, dest); break;
+                case global::taltalia.enums.ChipKind.PipeBonus: global::ProtoBuf.ProtoWriter.WriteInt32(210, dest); break;
+                case global::taltalia.enums.ChipKind.BonusDreaminess: global::ProtoBuf.ProtoWriter.WriteInt32(211, dest); break;
+                case global::taltalia.enums.ChipKind.BonusChest: global::ProtoBuf.ProtoWriter.WriteInt32(212, dest); break;
+                case global::taltalia.enums.ChipKind.LightningToUnit: global::ProtoBuf.ProtoWriter.WriteInt32(213, dest); break;
                 default: global::ProtoBuf.ProtoWriter.ThrowEnumException(dest, tmpKind); break;
             }
         }

@@ -543,13 +543,13 @@ public sealed partial class TaltaliaSerializer : TypeModel {
         if(_val1 != default(taltalia.enums.ChestUnitEventType)) {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             switch(_val1) {
-                case taltalia.enums.ChestUnitEventType.OpenSuccess:
+                case taltalia.enums.ChestUnitEventType.PickUp:
                     global::ProtoBuf.ProtoWriter.WriteInt32(0, writer);
                     break;
-                case taltalia.enums.ChestUnitEventType.NotEnoughItemInStorage:
+                case taltalia.enums.ChestUnitEventType.Drop:
                     global::ProtoBuf.ProtoWriter.WriteInt32(1, writer);
                     break;
-                case taltalia.enums.ChestUnitEventType.BoundChestAlreadyOpened:
+                case taltalia.enums.ChestUnitEventType.Used:
                     global::ProtoBuf.ProtoWriter.WriteInt32(2, writer);
                     break;
                 default:

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using taltalia.cms.game;
 using taltalia.enums;
 using taltalia.field.events;
 

@@ -91,7 +91,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		int unitID = value.UnitID;
 		if (unitID != 0)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(unitID, writer);
 		}
 		List<AbilityEvent> abilities = value.Abilities;
@@ -163,31 +163,31 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		GameEndReason status = value.Status;
 		if (status != 0)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			switch (status)
 			{
-			case GameEndReason.PlayerEscapedFirst:
+			case GameEndReason.OPPONENT_DISCONNECTED:
 				ProtoWriter.WriteInt32(1, writer);
 				break;
-			case GameEndReason.PlayerEscapedSecond:
+			case GameEndReason.OPPONENT_LEAVED:
 				ProtoWriter.WriteInt32(2, writer);
 				break;
-			case GameEndReason.TeamWon:
+			case GameEndReason.YOU_LEAVED:
 				ProtoWriter.WriteInt32(3, writer);
 				break;
-			case GameEndReason.LocalEscaped:
+			case GameEndReason.BASE_DESTROYED:
 				ProtoWriter.WriteInt32(4, writer);
 				break;
-			case GameEndReason.LocalLost:
+			case GameEndReason.TURNS_FAILED:
 				ProtoWriter.WriteInt32(5, writer);
 				break;
-			case GameEndReason.LocalWon:
+			case GameEndReason.CLIENT_READY_FAILED:
 				ProtoWriter.WriteInt32(6, writer);
 				break;
-			case GameEndReason.PlayerLost:
+			case GameEndReason.NO_UNITS_TO_FIGHT:
 				ProtoWriter.WriteInt32(7, writer);
 				break;
-			case GameEndReason.TeamLost:
+			case GameEndReason.REASON_3:
 				ProtoWriter.WriteInt32(8, writer);
 				break;
 			default:
@@ -198,7 +198,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		long winnerID = value.WinnerID;
 		if (winnerID != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt64(winnerID, writer);
 		}
 	}
@@ -222,28 +222,28 @@ public sealed partial class TaltaliaSerializer : TypeModel
 				switch (raw)
 				{
 				case 1:
-					status = GameEndReason.PlayerEscapedFirst;
+					status = GameEndReason.OPPONENT_DISCONNECTED;
 					break;
 				case 2:
-					status = GameEndReason.PlayerEscapedSecond;
+					status = GameEndReason.OPPONENT_LEAVED;
 					break;
 				case 3:
-					status = GameEndReason.TeamWon;
+					status = GameEndReason.YOU_LEAVED;
 					break;
 				case 4:
-					status = GameEndReason.LocalEscaped;
+					status = GameEndReason.BASE_DESTROYED;
 					break;
 				case 5:
-					status = GameEndReason.LocalLost;
+					status = GameEndReason.TURNS_FAILED;
 					break;
 				case 6:
-					status = GameEndReason.LocalWon;
+					status = GameEndReason.CLIENT_READY_FAILED;
 					break;
 				case 7:
-					status = GameEndReason.PlayerLost;
+					status = GameEndReason.NO_UNITS_TO_FIGHT;
 					break;
 				case 8:
-					status = GameEndReason.TeamLost;
+					status = GameEndReason.REASON_3;
 					break;
 				default:
 					reader.ThrowEnumException(typeof(GameEndReason), raw);
@@ -277,13 +277,13 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		long id = value.ID;
 		if (id != 0L)
 		{
-			ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 			ProtoWriter.WriteInt64(id, writer);
 		}
 		int teeth = value.Teeth;
 		if (teeth != 0)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(teeth, writer);
 		}
 		SubItemToken token;
@@ -303,7 +303,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		{
 			foreach (long invitedUser in invitedUsers)
 			{
-				ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 				ProtoWriter.WriteInt64(invitedUser, writer);
 			}
 		}
@@ -324,7 +324,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		int sentFriendInviteTaken = value.SentFriendInviteTaken;
 		if (sentFriendInviteTaken != 0)
 		{
-			ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(sentFriendInviteTaken, writer);
 		}
 		ContentData cData = value.CData;
@@ -368,7 +368,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		int sentFriendInviteCount = value.SentFriendInviteCount;
 		if (sentFriendInviteCount != 0)
 		{
-			ProtoWriter.WriteFieldHeader(12, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(12, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(sentFriendInviteCount, writer);
 		}
 	}
@@ -427,7 +427,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
 				else
 				{
 					token = ProtoReader.StartSubItem(reader);
-					while (ProtoReader.HasSubValue(WireType.Varint, reader))
+					while (ProtoReader.HasSubValue(WireType.Variant, reader))
 					{
 						invitedUsers.Add(reader.ReadInt64());
 					}
@@ -552,14 +552,14 @@ public sealed partial class TaltaliaSerializer : TypeModel
 		{
 			foreach (long recipient in sentTo)
 			{
-				ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+				ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 				ProtoWriter.WriteInt64(recipient, writer);
 			}
 		}
 		int sentInviteCount = value.SentInviteCount;
 		if (sentInviteCount != 0)
 		{
-			ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+			ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 			ProtoWriter.WriteInt32(sentInviteCount, writer);
 		}
 	}
@@ -592,7 +592,7 @@ public sealed partial class TaltaliaSerializer : TypeModel
 				else
 				{
 					SubItemToken token = ProtoReader.StartSubItem(reader);
-					while (ProtoReader.HasSubValue(WireType.Varint, reader))
+					while (ProtoReader.HasSubValue(WireType.Variant, reader))
 					{
 						sentTo.Add(reader.ReadInt64());
 					}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using taltalia.abilities.events;
 using taltalia.enums;
 using taltalia.interfaces;
-using taltalia.network.data.pb;
 using taltalia.utils;
 using ProtoBuf;
 

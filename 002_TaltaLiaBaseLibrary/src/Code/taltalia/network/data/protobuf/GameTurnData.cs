@@ -6,7 +6,6 @@ using taltalia.enums;
 using taltalia.utils;
 using taltalia.field;
 using taltalia.field.events;
-using taltalia.network.data.pb;
 
 namespace taltalia.network.data
 {

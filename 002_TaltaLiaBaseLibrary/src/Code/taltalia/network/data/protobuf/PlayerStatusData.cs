@@ -2,7 +2,6 @@ using ProtoBuf;
 using taltalia.interfaces;
 using taltalia.enums;
 using taltalia.utils;
-using taltalia.network.data.pb;
 
 namespace taltalia.network.data
 {

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using taltalia.enums;
 using taltalia.interfaces;
 using taltalia.model;
-using taltalia.network.data.pb;
 using taltalia.utils;
 using ProtoBuf;
 

@@ -1,0 +1,14 @@
+using ProtoBuf;
+
+namespace taltalia.field.events
+{
+    [ProtoContract]
+    public class EvtReshuffle : EvtBase
+    {
+        [ProtoMember(1)]
+        public int Index { get; set; }
+
+        [ProtoMember(2)]
+        public int To { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using ProtoBuf;
+using taltalia.enums;
+
+namespace taltalia.field.events
+{
+    [ProtoContract]
+    public class EvtUsedCell : EvtBase
+    {
+        [ProtoMember(1)]
+        public int Index { get; set; }
+
+        [ProtoMember(2)]
+        public ChipKind Kind { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace taltalia.utils
+{
+    public static class Constants
+    {
+    }
+}
