@@ -51,7 +51,7 @@ namespace taltalia.tools
 					if (wasDot) second += c;
 					else first += c;
 				}
-				else
+				else if (c != '-')
 				{
 					wasDot = true;
 				}
@@ -62,7 +62,7 @@ namespace taltalia.tools
 			double res = 0;
 			if (second.Length > 0) res = Convert.ToDouble(first + Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator + second);
 			else res = Convert.ToDouble(first);
-			return res;
+			return value.StartsWith("-") ? -res : res;
 		}
 
 		public static string Reverse(string s)

@@ -33,7 +33,7 @@ namespace taltalia.model.collections
         public SharedCollectionItem Get(int index)
         {
             int target = index + Diff;
-            while (target > Size)
+            while (Size > 0 && target > Size)
                 target -= Size;
             return Items.Find(i => i.Index == target);
         }
