@@ -1,6 +1,5 @@
 using System;
 using taltalia.enums;
-using odnoklassniki;
 using UnityEngine;
 using taltalia;
 

@@ -1,5 +1,4 @@
 using taltalia.enums;
-using odnoklassniki;
 using UnityEngine;
 using taltalia;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using OK;
 
 public class HeroAbilityInfo {
     public int id;

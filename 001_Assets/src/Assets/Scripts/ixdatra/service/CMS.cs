@@ -26,7 +26,6 @@ using taltalia.cms;
 
 using ExitGames.Logging;
 using LitJson;
-using Photon.SocketServer;
 using System.Xml.Serialization;
 using taltalia.enums;
 using System.Reflection;

@@ -4,7 +4,6 @@ using QuasaRen.AU;
 using customCollection;
 using UnityEngine;
 using AU = QuasaRen.AU;
-using Adic.Parsing;
 
 public class HeroRangedDefenceAbility : HeroPasiveAbility
 {

@@ -1,6 +1,5 @@
 using taltalia;
 using taltalia.network.data.events;
-using SimpleJSON;
 using StaticData;
 using UnityEngine;
 using Tasks.Tasks;

@@ -1,5 +1,4 @@
 using taltalia.network.data.events;
-using SimpleJSON;
 using StaticData;
 using UnityEngine;
 using Tasks.Tasks;

@@ -2,7 +2,6 @@ using taltalia;
 using taltalia.abilities;
 using taltalia.network.data.events;
 using taltalia.abilities.events;
-using SimpleJSON;
 using UnityEngine;
 using Tasks.Tasks;
 
