@@ -24,5 +24,10 @@ namespace taltalia.field
 
         [ProtoMember(6)]
         public SharedTrapData Trap { get; set; }
+
+        /// <summary>
+        /// Во что превратится бонусная фишка после взрыва (не передается по сети)
+        /// </summary>
+        public ChipKind KindNext { get; set; } = ChipKind.None;
     }
 }
