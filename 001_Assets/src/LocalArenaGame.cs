@@ -82,10 +82,10 @@ public class LocalArenaGame : ArenaGame {
     if (!_isNormalGame) {
       _field.SetOnTurnConstructor((selectedCells, normalCellsCount, lineKind, eventList) => {
         int bonusLevel = _seaGameHelper.detectBonusLevel(normalCellsCount);
-        if (bonusLevel > 0 && lineKind != ChipKind.Scroll) {
+        if (bonusLevel > 0 && lineKind != ChipKind.Chest) {
           lineKind = _seaGameHelper.transformKindToBonus(lineKind);
           var cell = selectedCells.Last();
-          if (cell.Kind == ChipKind.Blank) {
+          if (cell.Kind == ChipKind.Empty) {
             cell.Kind = lineKind;
             cell.BonusLevel = bonusLevel;
             eventList.Add(new EvtNewKindForShipGame {Index = cell.Index, Kind = cell.Kind, BonusLevel = bonusLevel});
@@ -130,8 +130,8 @@ public class LocalArenaGame : ArenaGame {
     }
     else if(!isNormalGame)
     {
-      chips.Add(ChipKind.SnakeKind);
-      chips.Add(ChipKind.Scroll);
+      chips.Add(ChipKind.RedSpecial);
+      chips.Add(ChipKind.Chest);
     }
 
     for (int i = 0; i < chips.Count; i++) {

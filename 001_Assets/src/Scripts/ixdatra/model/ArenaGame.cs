@@ -34,7 +34,7 @@ namespace ixdatra.model {
         private IDisposable coreTimer;
         private IDisposable animationTimer;
         private int secondsCycle;
-        private GameStatus status = GameStatus.NOT_STARTED; //заморачиваем игру, когда ожидаем изменение состояния игры
+        private GameStatus status = GameStatus.None; //заморачиваем игру, когда ожидаем изменение состояния игры
         private Fighter[] players;
         public Fighter active;
         public Fighter winner;
@@ -80,7 +80,7 @@ namespace ixdatra.model {
                         MaxHP = fighter.Tower.HP,
                         Armor = fighter.Tower.Armor,
                         OwnerID = fighter.ID,
-                        Type = ArenaUnitType.TOWER
+                        Type = ArenaUnitType.GATE
                     };
                 }
                 units.Add(fighter.defender.ID, fighter.defender);
@@ -92,7 +92,7 @@ namespace ixdatra.model {
             // Применить параметр интенсивности вопросов на поле
             bfield.SetHammerAppearRate(gamePool.HammerRate);
 
-            bfield.AllowCellType(ChipKind.SPELL_STORE, ChipKind.SPELL_TRAP, ChipKind.ANY_QUESTION);
+            bfield.AllowCellType(ChipKind.Chest, ChipKind.Dreaminess, ChipKind.Hammer);
             if (gamePool.Chips.Count > 0) {
                 bfield.AllowCellType(BeardUtil.GetRandomEntryFromList(gamePool.Chips));
             }
@@ -102,7 +102,7 @@ namespace ixdatra.model {
                 CMSChipTransform transform = CMS.Instance().GetChipTransform(lineKind);
                 if (transform != null && normalCellsCount >= transform.Len && BeardUtil.GetRandomNumber(1, 100) <= transform.Rate) {
                     BeardmanFieldCell c = selectedCells.Last();
-                    if (c.Kind == ChipKind.NONE) {
+                    if (c.Kind == ChipKind.Empty) {
                         c.Kind = transform.Bonus;
                         eventList.Add(new EvtNewKind() {
                             Index = c.Index,
@@ -177,7 +177,7 @@ namespace ixdatra.model {
 
         // активация таймера
         private void SetTurnTimer() {
-            status = GameStatus.IN_PROGRESS;
+            status = GameStatus.PlayerTurn;
             secondsCycle = CMS.config.ArenaRoundDurationSec;
         }
 
@@ -203,7 +203,7 @@ namespace ixdatra.model {
                 if (active.FailedTurns >= CMS.config.ArenaRoundFailCountLose) {
                     SetWinner(GetOpponent(active));
                     winner.SendData(new GameEndData() {
-                        Status = GameEndReason.FAILED_MOVES,
+                        Status = GameEndReason.TURNS_FAILED,
                         WinnerID = winner.ID
                     });
                     DoEnd();
@@ -213,7 +213,7 @@ namespace ixdatra.model {
 
             if (!IsGameOver) {
                 switch (gameType) {
-                    case ArenaGameType.NORMAL_GAME:
+                    case ArenaGameType.multiplayer:
                         // Проверка на конец игры
                         IsGameOver = CalculateLoseCase3();
                         break;
@@ -233,8 +233,8 @@ namespace ixdatra.model {
         // проверка окончания игры. Победа любой стороны
         public virtual bool CalculateLoseCase3() {
             switch (gameType) {
-                case ArenaGameType.NORMAL_GAME:
-                    if (UnitCountOnTheFieldByType(ArenaUnitType.BASE_UNIT) == 0) {
+                case ArenaGameType.multiplayer:
+                    if (UnitCountOnTheFieldByType(ArenaUnitType.UNIT) == 0) {
                         // Если у обоих игроков нет юнитов на поле, то проверяем количество юнитов доступных чтобы сыграть
                         int total = 0;
                         foreach (Fighter fighter in players) {
@@ -251,7 +251,7 @@ namespace ixdatra.model {
                                 // Считаем победителя на хп его основного юнита
                                 CalculateTieWinner();
                                 BroadcastData(new GameEndData() {
-                                    Status = GameEndReason.TIE,
+                                    Status = GameEndReason.REASON_3,
                                     WinnerID = winner.ID
                                 });
                                 DoEnd();
@@ -271,9 +271,9 @@ namespace ixdatra.model {
         public override int DoCollectionTurn(ChipKind kind, long fighterID, int max) {
             int chipCount = 0;
             lock (gameTicket) {
-                if (status != GameStatus.IN_PROGRESS) return chipCount;
+                if (status != GameStatus.PlayerTurn) return chipCount;
                 if (active.ID == fighterID) {
-                    status = GameStatus.WAIT_RESPONSE;
+                    status = GameStatus.AnimationDelay;
 
                     // Заполняем поле по-новой
                     CellResponseHolder response = bfield.OnAbilityCollect(kind, active.army.Wallet, max);
@@ -284,7 +284,7 @@ namespace ixdatra.model {
                         BroadcastData(new GameTurnData() {
                             Events = response.Events,
                             Cells = bfield.GetAllCells(),
-                            Type = FieldTurnType.COLLECT
+                            Type = FieldTurnType.Collector
                         });
                         TurnPostLogic(active, response);
                     }
@@ -320,10 +320,10 @@ namespace ixdatra.model {
             // Срабатывание ачивок на поле
             foreach (ChipKind kind in response.MatchedChipKinds) {
                 switch (kind) {
-                    case ChipKind.ACHIEVEMENT_CLOUD:
+                    case ChipKind.Dreaminess:
                         OnBonusCloud(fighter);
                         break;
-                    case ChipKind.ACHIEVEMENT_CHEST:
+                    case ChipKind.Chest:
                         OnBonusChestEvent(fighter);
                         break;
                 }
@@ -334,8 +334,8 @@ namespace ixdatra.model {
         // Обработка свайпа учитывая дополнительную передачу выбранных клеток
         public void DoTurn(Fighter fighter, List<BeardmanFieldCell> cellsOnField) {
             lock (gameTicket) {
-                if (status != GameStatus.IN_PROGRESS) {
-                    fighter.SendError(ErrorCode.NOT_YOURS);
+                if (status != GameStatus.PlayerTurn) {
+                    fighter.SendError(ErrorCode.ACTION_BLOCKED);
                     return;
                 }
                 if (active.ID != fighter.ID) {
@@ -343,10 +343,16 @@ namespace ixdatra.model {
                     return;
                 }
 
-                status = GameStatus.WAIT_RESPONSE;
+                status = GameStatus.AnimationDelay;
 
                 // Заполняем поле по-новой
                 CellResponseHolder response = bfield.OnTurn(cellsOnField, fighter.army.Wallet, true);
+                if (response == null) {
+                    // путь не по правилам поля
+                    status = GameStatus.PlayerTurn;
+                    fighter.SendError(ErrorCode.CELL_SELECTION_FAILED);
+                    return;
+                }
 
                 // отправка данных результатов хода другому игроку(нужно делать после задержки анимации
                 BroadcastData(new GameTurnData() {
@@ -363,7 +369,7 @@ namespace ixdatra.model {
 
         // обработка события при попадании фишек на клетку с сундуком (пока что только фишка трапеция)
         private void OnBonusChestEvent(Fighter fighter) {
-            SharedArenaUnit treasureBox = CreateUnit(fighter.ID, 6001, unitType: ArenaUnitType.TREASURE_BOX);
+            SharedArenaUnit treasureBox = CreateUnit(fighter.ID, 6001, unitType: ArenaUnitType.CHEST);
             if (treasureBox != null) {
                 treasureBox.SetInteractEvent((myself, attacker) => {
                     lock (myself.IsOwnedLockObject) {
@@ -371,7 +377,7 @@ namespace ixdatra.model {
                             // if anybody does not carry the chest, attacker is the chest carrier
                             attacker.SetCarrying(myself);
                             BroadcastData(new ChestUnitData() {
-                                Type = ChestUnitEventType.CHEST_PICKED_UP,
+                                Type = ChestUnitEventType.PickUp,
                                 ID = myself.ID,
                                 CarrierID = attacker.ID
                             });
@@ -379,7 +385,7 @@ namespace ixdatra.model {
                             if (myself.IsCarriedMe(attacker.ID)) {
                                 RemoveUnit(myself.ID, false);
                                 BroadcastData(new ChestUnitData() {
-                                    Type = ChestUnitEventType.CHEST_DEPOSITED,
+                                    Type = ChestUnitEventType.Used,
                                     ID = myself.ID,
                                     CarrierID = attacker.ID
                                 });
@@ -387,13 +393,13 @@ namespace ixdatra.model {
                         }
                     }
                 });
-                SpawnUnit(treasureBox, 0, UnitAppearType.FALLFROM_FIELD);
+                SpawnUnit(treasureBox, 0, UnitAppearType.CHIP_EFFECT);
             }
         }
 
         // обработка события при попадании фишек на клетку облака 
         private void OnBonusCloud(Fighter fighter) {
-            SharedArenaUnit bonusCloud = CreateUnit(fighter.ID, 6000, unitType: ArenaUnitType.BONUS_CLOUD);
+            SharedArenaUnit bonusCloud = CreateUnit(fighter.ID, 6000, unitType: ArenaUnitType.CLOUD);
             if (bonusCloud != null) {
                 bonusCloud.SetInteractEvent((myself, attacker) => {
                     lock (myself.IsOwnedLockObject) {
@@ -405,7 +411,7 @@ namespace ixdatra.model {
                         RemoveUnit(attacker.ID, false);
                     }
                 });
-                SpawnUnit(bonusCloud, 0, UnitAppearType.FALLFROM_FIELD);
+                SpawnUnit(bonusCloud, 0, UnitAppearType.CHIP_EFFECT);
             }
         }
 
@@ -428,12 +434,12 @@ namespace ixdatra.model {
         public void DoLeave(Fighter fighter) {
             SetWinner(GetOpponent(fighter));
             winner.SendData(new GameEndData() {
-                Status = GameEndReason.FLEE,
+                Status = GameEndReason.OPPONENT_LEAVED,
                 WinnerID = winner.ID
             });
 
             fighter.SendData(new GameEndData() {
-                Status = GameEndReason.SELF_FLEE,
+                Status = GameEndReason.YOU_LEAVED,
                 WinnerID = winner.ID
             });
             DoEnd();
@@ -446,7 +452,7 @@ namespace ixdatra.model {
         public void DoDisconnect(Fighter fighter) {
             SetWinner(GetOpponent(fighter));
             winner.SendData(new GameEndData() {
-                Status = GameEndReason.SILENT_DISCONNECT,
+                Status = GameEndReason.OPPONENT_DISCONNECTED,
                 WinnerID = winner.ID
             });
             DoEnd();
@@ -498,7 +504,7 @@ namespace ixdatra.model {
             }
 
             var endData = new GameEndData() {
-                Status = GameEndReason.WAIT_TIMEOUT
+                Status = GameEndReason.CLIENT_READY_FAILED
             };
             if (winner != null) {
                 endData.WinnerID = winner.ID;
@@ -552,7 +558,7 @@ namespace ixdatra.model {
             active = GetOpponent(lastActive);
         }
 
-        public override SharedArenaUnit CreateUnit(long ownerId, int templateId, [Optional, DefaultParameterValue(1)] int upgradeLevel, [Optional, DefaultParameterValue(ArenaUnitType.BASE_UNIT)] ArenaUnitType unitType) {
+        public override SharedArenaUnit CreateUnit(long ownerId, int templateId, [Optional, DefaultParameterValue(1)] int upgradeLevel, [Optional, DefaultParameterValue(ArenaUnitType.UNIT)] ArenaUnitType unitType) {
             CMSUnit cmsUnit = CMS.Instance().GetUnit(templateId);
             if (cmsUnit == null) {
                 return null;
@@ -599,7 +605,7 @@ namespace ixdatra.model {
                 units.Add(unit.ID, unit);
                 BroadcastData(new SummonedUnitData() {
                     Unit = unit,
-                    AppearType = UnitAppearType.FALLFROM_SKY
+                    AppearType = UnitAppearType.ADMIN
                 });
             }
         }
@@ -636,7 +642,7 @@ namespace ixdatra.model {
                     Unit = arenaUnit,
                     Wallet = fighter.army.Wallet,
                     Abilities = abilityEvents,
-                    AppearType = UnitAppearType.FALLFROM_HERO
+                    AppearType = UnitAppearType.USER_CLICK
                 });
                 abilityEvents.Clear();
             }
@@ -666,13 +672,13 @@ namespace ixdatra.model {
                 BroadcastData(new SummonedUnitData() {
                     Unit = unit,
                     Abilities = abilityEvents,
-                    AppearType = UnitAppearType.FALLFROM_HERO
+                    AppearType = UnitAppearType.USER_CLICK
                 });
                 abilityEvents.Clear();
             }
         }
 
-        public override void SpawnUnit(SharedArenaUnit unit, int distance, UnitAppearType uat = UnitAppearType.SUDDENLY) {
+        public override void SpawnUnit(SharedArenaUnit unit, int distance, UnitAppearType uat = UnitAppearType.ABILITY_SUMMON) {
             units.Add(unit.ID, unit);
             unit.DistanceSpawned = distance;
             BroadcastData(new SummonedUnitData() {
@@ -689,13 +695,13 @@ namespace ixdatra.model {
                 SharedArenaUnit attacker = GetUnit(data.UnitID);
                 if (attacker == null) {
                     // юнита не существует!
-                    fighter.SendError(ErrorCode.INVALID_ATTACKER_ID, data.UnitID, data.TargetID);
+                    fighter.SendError(ErrorCode.ATTACKER_IS_DEAD, data.UnitID, data.TargetID);
                     return;
                 }
 
                 // действия над чужим юнитом
                 if (attacker.OwnerID != fighter.ID) {
-                    fighter.SendError(ErrorCode.NOT_YOURS);
+                    fighter.SendError(ErrorCode.ACTION_BLOCKED);
                     return;
                 }
 
@@ -703,14 +709,14 @@ namespace ixdatra.model {
                 SharedArenaUnit target = GetUnit(data.TargetID);
                 if (target == null) {
                     // плохо дело: цель не найдена!
-                    fighter.SendError(ErrorCode.INVALID_TARGET_ID, data.UnitID, data.TargetID);
+                    fighter.SendError(ErrorCode.TARGET_IS_DEAD, data.UnitID, data.TargetID);
                     return;
                 }
 
                 // особые юниты не могут жертвовать себя
                 switch (target.Type) {
-                    case ArenaUnitType.TREASURE_BOX:
-                    case ArenaUnitType.BONUS_CLOUD:
+                    case ArenaUnitType.CHEST:
+                    case ArenaUnitType.CLOUD:
                         target.OnInteract(attacker);
                         return;
                 }
@@ -743,7 +749,7 @@ namespace ixdatra.model {
                     if (attacker.skills != null) {
                         attacker.skills.ForEach(skill => {
                             AbilityLogic logic = skill.Logic;
-                            if (skill.Status == AbilityStatus.OnPassive && IsAbleToHit(skill, target) && logic.CanUse(this, attacker)) {
+                            if (skill.Status == AbilityStatus.PA && IsAbleToHit(skill, target) && logic.CanUse(this, attacker)) {
                                 damage = logic.OnAttackEvent(this, attacker, target, damage);
                             }
                         });
@@ -784,7 +790,7 @@ namespace ixdatra.model {
 
         private bool IsAbleToHit(CMSAbility skill, SharedArenaUnit target) {
             switch (target.Type) {
-                case ArenaUnitType.TOWER:
+                case ArenaUnitType.GATE:
                     return skill.CanHitGate;
                 case ArenaUnitType.HERO:
                     return skill.CanHitHero;
@@ -797,7 +803,7 @@ namespace ixdatra.model {
 
         private bool IsMainUnit(SharedArenaUnit target) {
             switch (target.Type) {
-                case ArenaUnitType.TOWER:
+                case ArenaUnitType.GATE:
                 case ArenaUnitType.HERO:
                     return true;
             }
@@ -808,11 +814,11 @@ namespace ixdatra.model {
             lock (unitTicket) {
                 SharedArenaUnit unit = GetUnit(unitID);
                 if (unit == null) {
-                    fighter.SendError(ErrorCode.INVALID_ATTACKER_ID, unitID);
+                    fighter.SendError(ErrorCode.ATTACKER_IS_DEAD, unitID);
                     return;
                 }
                 if (unit.OwnerID != fighter.ID) {
-                    fighter.SendError(ErrorCode.NOT_YOURS);
+                    fighter.SendError(ErrorCode.ACTION_BLOCKED);
                     return;
                 }
                 units.Remove(unit.ID);
@@ -845,7 +851,7 @@ namespace ixdatra.model {
                 });
 
                 if (list.Count == 0) {
-                    fighter.SendError(ErrorCode.INVALID_TARGET_LIST);
+                    fighter.SendError(ErrorCode.SKILL_EMPTY_TARGETS);
                     abilityEvents.Clear();
                     return;
                 }
@@ -875,7 +881,7 @@ namespace ixdatra.model {
                 // If number evaluates to 0 nothing will be done
                 if (chestData > 0) {
                     BroadcastData(new ChestUnitData() {
-                        Type = ChestUnitEventType.CHEST_DESTROYED,
+                        Type = ChestUnitEventType.Drop,
                         ID = chestData,
                         CarrierID = unit.ID
                     });
@@ -886,33 +892,33 @@ namespace ixdatra.model {
                 // LoseCase0 - если один из юнитов стал тру-Мертв, матч окончен.
                 SetWinner(GetOpponent(fighterOwner));
                 BroadcastData(new GameEndData() {
-                    Status = GameEndReason.ALL_UNITS_DIED,
+                    Status = GameEndReason.BASE_DESTROYED,
                     WinnerID = winner.ID
                 });
                 DoEnd();
             } else {
-                log.InfoFormat("type: {0} owner:{1} units:{2}", gameType, fighterOwner.IsUnitsExists(), UnitCountOnTheFieldByType(ArenaUnitType.BASE_UNIT, fighterOwner.ID));
+                log.InfoFormat("type: {0} owner:{1} units:{2}", gameType, fighterOwner.IsUnitsExists(), UnitCountOnTheFieldByType(ArenaUnitType.UNIT, fighterOwner.ID));
                 switch (gameType) {
-                    case ArenaGameType.NORMAL_GAME:
+                    case ArenaGameType.multiplayer:
                         // Проверяем доступных юнитов для родителя
-                        if (!fighterOwner.IsUnitsExists() && UnitCountOnTheFieldByType(ArenaUnitType.BASE_UNIT, fighterOwner.ID) == 0) {
+                        if (!fighterOwner.IsUnitsExists() && UnitCountOnTheFieldByType(ArenaUnitType.UNIT, fighterOwner.ID) == 0) {
                             // Все юниты его и на поле мертвы, доступных нет.
 
                             SetWinner(GetOpponent(fighterOwner));
                             BroadcastData(new GameEndData() {
-                                Status = GameEndReason.NO_STRENGTH,
+                                Status = GameEndReason.NO_UNITS_TO_FIGHT,
                                 WinnerID = winner.ID
                             });
                             DoEnd();
                         }
                         break;
-                    case ArenaGameType.ARENA:
+                    case ArenaGameType.singleplayer:
                         // Записываем винератора
-                        if (!fighterOwner.IsUnitsExists() && UnitCountOnTheFieldByType(ArenaUnitType.BASE_UNIT, fighterOwner.ID) == 0) {
+                        if (!fighterOwner.IsUnitsExists() && UnitCountOnTheFieldByType(ArenaUnitType.UNIT, fighterOwner.ID) == 0) {
                             // Все юниты его и на поле мертвы, доступных нет.
                             SetWinner(GetOpponent(fighterOwner));
                             fighterOwner.SendData(new GameEndData() {
-                                Status = GameEndReason.NO_STRENGTH,
+                                Status = GameEndReason.NO_UNITS_TO_FIGHT,
                                 WinnerID = winner.ID
                             });
                             DoEnd();
@@ -957,14 +963,14 @@ namespace ixdatra.model {
                 SharedArenaUnit unit = GetUnit(data.UnitID);
                 if (unit == null) {
                     // юнита не существует!
-                    fighter.SendError(ErrorCode.INVALID_ATTACKER_ID, data.UnitID);
+                    fighter.SendError(ErrorCode.ATTACKER_IS_DEAD, data.UnitID);
                     return;
                 }
 
                 // действия над чужим юнитом
                 if (unit.OwnerID != fighter.ID) {
                     log.WarnFormat("DoUnitAbility {0} {1} {2}", unit.OwnerID, fighter.ID, data.ID);
-                    fighter.SendError(ErrorCode.NOT_YOURS);
+                    fighter.SendError(ErrorCode.ACTION_BLOCKED);
                     return;
                 }
 
@@ -975,12 +981,12 @@ namespace ixdatra.model {
                     return;
                 }
                 if (skill.Logic == null) {
-                    fighter.SendError(ErrorCode.NO_LOGIC);
+                    fighter.SendError(ErrorCode.NO_SKILL_LOGIC);
                     return;
                 }
 
-                if (skill.Status != AbilityStatus.OnUse) {
-                    fighter.SendError(ErrorCode.NOT_INUSE);
+                if (skill.Status != AbilityStatus.C) {
+                    fighter.SendError(ErrorCode.SKILL_LOGIC_NOT_AVAIL);
                     return;
                 }
 
@@ -1003,7 +1009,7 @@ namespace ixdatra.model {
                     });
 
                     if (list.Count == 0) {
-                        fighter.SendError(ErrorCode.INVALID_TARGET_LIST);
+                        fighter.SendError(ErrorCode.SKILL_EMPTY_TARGETS);
                         return;
                     }
 
@@ -1038,7 +1044,7 @@ namespace ixdatra.model {
                     return;
                 }
                 if (skill.Logic == null) {
-                    fighter.SendError(ErrorCode.NO_LOGIC);
+                    fighter.SendError(ErrorCode.NO_SKILL_LOGIC);
                     return;
                 }
 
@@ -1072,7 +1078,7 @@ namespace ixdatra.model {
                     });
 
                     if (list.Count == 0) {
-                        fighter.SendError(ErrorCode.INVALID_TARGET_LIST);
+                        fighter.SendError(ErrorCode.SKILL_EMPTY_TARGETS);
                         return;
                     }
 
@@ -1107,19 +1113,19 @@ namespace ixdatra.model {
                     return;
                 }
                 if (skill.Logic == null) {
-                    fighter.SendError(ErrorCode.NO_LOGIC);
+                    fighter.SendError(ErrorCode.NO_SKILL_LOGIC);
                     return;
                 }
 
                 SharedArenaUnit target = GetUnit(data.Target.ID);
                 if (target == null) {
-                    fighter.SendError(ErrorCode.INVALID_TARGET_ID, data.Target.ID);
+                    fighter.SendError(ErrorCode.TARGET_IS_DEAD, data.Target.ID);
                     return;
                 }
 
                 SharedAbilityEffect ef = target.RemoveEffect(data.ID);
                 if (ef == null) {
-                    fighter.SendError(ErrorCode.NO_EFFECT);
+                    fighter.SendError(ErrorCode.EFFECT_IS_NOT_ACTIVE);
                     return;
                 }
 
