@@ -161,52 +161,6 @@ public class DynamicUnitCommandSyncPosition : DynamicUnitCommand
 	}
 }
 
-public class DynamicUnitCommandSyncTarget : DynamicUnitCommand
-{
-	public readonly int targetInstanceID;
-	public DynamicUnitCommandSyncTarget(int targetInstanceID)
-	{
-		this.targetInstanceID = targetInstanceID;
-	}
-
-	override public void start(DynamicUnit unit)
-	{
-		var sUnit = unit as SimpleUnit;
-		if(sUnit != null) {
-			var targetUnit = sUnit.findUnitByInstanceId(targetInstanceID);
-			if(targetUnit != null)
-				sUnit.syncTarget(targetUnit);
-			else {
-				Debug.LogErrorFormat("unit({0}).syncTarget(id={1}) not found", unit.instanceId, targetInstanceID);
-				sUnit.syncTarget(null);
-			}
-		} else {
-			Debug.LogError("not SimpleUnit");
-		}
-	}
-}
-
-public class DynamicUnitCommandTunnelEnterTrigger : DynamicUnitCommand
-{
-	public readonly int targetInstanceID;
-	public DynamicUnitCommandTunnelEnterTrigger(int targetInstanceID)
-	{
-		this.targetInstanceID = targetInstanceID;
-	}
-
-	override public void start(DynamicUnit unit)
-	{
-		var ownerUnit = unit as SimpleUnit;
-		var triggerUnit = ownerUnit != null ? ownerUnit.findUnitByInstanceId(targetInstanceID) : null;
-		if(triggerUnit != null) {
-			var sUnit = triggerUnit.GetComponent<SimpleUnit>();
-			sUnit.hideUnitUnderMask();
-		} else {
-			Debug.LogError("it's supposed that target unit is needed");
-		}
-	}
-}
-
 public class DynamicUnitCommandDeserializer {
 
 	public static DynamicUnitCommand createCommand(UnitAttackResultData x, int packetIndex)
