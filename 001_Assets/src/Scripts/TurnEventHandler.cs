@@ -75,6 +75,7 @@ public class TurnEventHandler
             }
             if (processGroup(typeof (EvtReshuffle), group => processEventReshuffle(group, eventSneaky)))
             {
+                processGroup(typeof(EvtSneaky), group => { }); // shown by reshuffleField with the reshuffle
                 yield return new WaitForSeconds(2.4f);
             }
         }

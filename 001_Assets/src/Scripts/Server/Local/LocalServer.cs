@@ -74,11 +74,11 @@ public class LocalServer : Server, ClientPeer
 
 		if (!game.IsMyTurn(f))
 		{
-			f.SendError(ErrorCode.invalid_turn, 0, 0);
+			f.SendError(ErrorCode.NOT_YOUR_TURN, 0, 0);
 		}
 		else if (turn.SelectedCells.Count == 0)
 		{
-			f.SendError(ErrorCode.empty_chips_selection, 0, 0);
+			f.SendError(ErrorCode.NO_CELLS_SELECTED, 0, 0);
 		}
 		else
 		{
@@ -119,7 +119,7 @@ public class LocalServer : Server, ClientPeer
 	{
 		var data = (RequestTriggerAdmin)CommandFactory.adminSummonUnit(unitId);
 		Fighter f = getFighter(playerId);
-		adminSummon(f, data.SubParam, data.Event == AdminTrigger.summon_unit_enemy ? SummonType.mob : SummonType.unit);
+		adminSummon(f, data.SubParam, data.Event == AdminTrigger.SummonMyUnitByBot ? SummonType.Pet : SummonType.Unit);
 	}
 
 	void adminSummon(Fighter fighter, int templateId, SummonType type)
@@ -127,18 +127,18 @@ public class LocalServer : Server, ClientPeer
 		ArenaGame game = fighter.Game;
 		if (game == null)
 		{
-			fighter.SendError(ErrorCode.have_not_battle, 0, 0);
+			fighter.SendError(ErrorCode.NO_ACTIVE_GAME_FOUND, 0, 0);
 			return;
 		}
 
 		SharedArenaUnit unitForSummon = null;
 		switch (type)
 		{
-			case SummonType.unit:
+			case SummonType.Unit:
 				CMSUnit cms = CMS.Instance().GetUnit(templateId);
 				if (cms == null)
 				{
-					fighter.SendError(ErrorCode.invalid_target, 0, 0);
+					fighter.SendError(ErrorCode.TEMPLATE_NOT_FOUND, 0, 0);
 				}
 				else
 				{
@@ -153,7 +153,7 @@ public class LocalServer : Server, ClientPeer
 						MaxHP = upgrade.HP,
 						Armor = upgrade.Armor != null ? upgrade.Armor.Value : 0,
 						Attack = upgrade.Attack,
-						Type = ArenaUnitType.unit
+						Type = ArenaUnitType.UNIT
 					};
 
 					if (upgrade.SkillID > 0)
@@ -166,18 +166,18 @@ public class LocalServer : Server, ClientPeer
 					}
 				}
 			break;
-			case SummonType.mob:
+			case SummonType.Pet:
 				CMSPet pet = CMS.Instance().GetPet(templateId);
 
 				if(fighter.Pet != null)
 				{
-					fighter.SendError(ErrorCode.already_exists, 0, 0);
+					fighter.SendError(ErrorCode.PET_SUMMONED, 0, 0);
 					break;
 				}
 
 				if (pet == null)
 				{
-					fighter.SendError(ErrorCode.invalid_target, 0, 0);
+					fighter.SendError(ErrorCode.TEMPLATE_NOT_FOUND, 0, 0);
 				}
 				else
 				{
@@ -187,7 +187,7 @@ public class LocalServer : Server, ClientPeer
 						TemplateID = pet.ID,
 						TemplateUpgradeLevel = 1,
 						Attack = pet.Attack,
-						Type = ArenaUnitType.externalUnit
+						Type = ArenaUnitType.PET
 					};
 
 					if (pet.SkillID > 0)
@@ -201,7 +201,7 @@ public class LocalServer : Server, ClientPeer
 				}
 			break;
 			default:
-				fighter.SendError(ErrorCode.invalid_param, 0, 0);
+				fighter.SendError(ErrorCode.REQUEST_IS_UNKNOWN, 0, 0);
 				break;
 		}
 
@@ -260,14 +260,14 @@ public class LocalServer : Server, ClientPeer
 	{
 		switch (data.Event)
 		{
-			case TriggerType.leave_battle:
+			case TriggerType.LeaveGame:
 				OnGameLeave(fighter);
 				break;
-			case TriggerType.remote_unit_remove_from_battle:
+			case TriggerType.ArenaUnitRemoved:
 				OnArenaUnitRemoved(fighter, data.SubParam);
 				break;
 			default:
-				fighter.SendError(ErrorCode.invalid_param, 0, 0);
+				fighter.SendError(ErrorCode.REQUEST_IS_UNKNOWN, 0, 0);
 				break;
 		}
 	}
@@ -292,7 +292,7 @@ public class LocalServer : Server, ClientPeer
 	public void OnUnitEnterTunnel(Fighter fighter, ArenaGame game, RequestUnitEnterTunnel data)
 	{
 		if (fighter.Tunnel == null) {
-			fighter.SendError(ErrorCode.no_tunnel, 0, 0);
+			fighter.SendError(ErrorCode.NO_TUNNEL, 0, 0);
 			return;
 		}
 
@@ -309,7 +309,7 @@ public class LocalServer : Server, ClientPeer
 	{
 		SendData(new GameEndData
 		{
-			Status = GameEndReason.admin_win_local,
+			Status = GameEndReason.BASE_DESTROYED,
 			WinnerID = _myId
 		});
 	}
@@ -333,7 +333,7 @@ public class LocalServer : Server, ClientPeer
 		LocalArenaGame.chipSequencePreset = _sessionData.chipSequencePreset;
 		ArenaPool arenaPool = LocalArenaGame.makeArenaPool(_sessionData.sceneId);
 
-		ArenaGameType mode = _sessionData.battlefieldType == BattlefieldType.Arena? ArenaGameType.Usual : ArenaGameType.Tower;
+		ArenaGameType mode = _sessionData.battlefieldType == BattlefieldType.Arena? ArenaGameType.multiplayer : ArenaGameType.singleplayer;
 		_game = new LocalArenaGame(_fighters[0], _fighters[1], arenaPool, mode);
 
 		LocalArenaGame.chipSequencePreset = null;
@@ -525,7 +525,7 @@ public class LocalServer : Server, ClientPeer
 			fighter.SelectedHero = data.SelectedHero;
 			fighter.Power += data.SelectedHero.Power;
 			int lvl = Math.Min(data.SelectedHero.UpgradeLevel, 90);
-			fighter.Hero = new Hero
+			fighter.Hero = new ixdatra.model.Hero
 			{
 				Template = cmsHero,
 				Attack = (int)Math.Round(cmsHero.BaseAttack + cmsHero.AttackMod * lvl),
@@ -585,19 +585,19 @@ public class LocalServer : Server, ClientPeer
 						{
 							switch (itemProfileStatParameter.Kind)
 							{
-								case ItemParamKind.param_arm_hp:
+								case ItemParamKind.Armor:
 									armorMultiplier += itemProfileStatParameter.Percent/100.0;
 									break;
-								case ItemParamKind.param_add_hp_percent:
+								case ItemParamKind.Hp:
 									hpMultiplier += itemProfileStatParameter.Percent/100.0;
 									break;
-								case ItemParamKind.param_add_attack_percent:
+								case ItemParamKind.Attack:
 									attackMultiplier += itemProfileStatParameter.Percent/100.0;
 									break;
-								case ItemParamKind.param_add_crit_percent:
+								case ItemParamKind.CritChance:
 									crit += itemProfileStatParameter.Percent;
 									break;
-								case ItemParamKind.param_evade:
+								case ItemParamKind.Evade:
 									evade += itemProfileStatParameter.Percent;
 									break;
 							}
@@ -610,7 +610,7 @@ public class LocalServer : Server, ClientPeer
 			fighter.Power += data.SelectedHero.Power;
 
 			int lvl = Math.Min(data.SelectedHero.UpgradeLevel, 90);
-			fighter.Hero = new Hero
+			fighter.Hero = new ixdatra.model.Hero
 			{
 				Template = cmsHero,
 				Attack = (cmsHero.BaseAttack + cmsHero.AttackMod * lvl)*attackMultiplier,
@@ -696,11 +696,11 @@ public class LocalServer : Server, ClientPeer
 				} else {
 					Debug.Log ("bonus level is 0: correct to 1");
 
-					if (oldEvent.Kind == ChipKind.chip_miner || 
-						oldEvent.Kind == ChipKind.chip_ark || 
-						oldEvent.Kind == ChipKind.chip_gold || 
-						oldEvent.Kind == ChipKind.chip_stone ||
-						oldEvent.Kind == ChipKind.chip_fuel)
+					if (oldEvent.Kind == ChipKind.BlueBonus || 
+						oldEvent.Kind == ChipKind.GreenBonus || 
+						oldEvent.Kind == ChipKind.RedBonus || 
+						oldEvent.Kind == ChipKind.Lightning ||
+						oldEvent.Kind == ChipKind.LightningToUnit)
 					{
 						events [i] = new EvtNewKindForShipGame {
 							Index = oldEvent.Index,
