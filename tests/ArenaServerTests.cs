@@ -71,9 +71,9 @@ public class ArenaServerTests
         return x == 2 && y >= 3 && y <= 5 ? ChipKind.Blue : Colors[(x % 2) * 2 + y % 2];
     }).ToArray();
 
-    static LocalArenaGame NewGame(Fighter f1, Fighter f2, ChipKind[] preset)
+    static LocalArenaGame NewGame(Fighter f1, Fighter f2, ChipKind[] preset, bool normalGame = true)
     {
-        LocalArenaGame.isNormalGame = true;
+        LocalArenaGame.isNormalGame = normalGame;
         LocalArenaGame.chipSequencePreset = preset;
         var game = new LocalArenaGame(f1, f2, LocalArenaGame.makeArenaPool(0), ArenaGameType.multiplayer);
         LocalArenaGame.chipSequencePreset = null;
@@ -173,5 +173,20 @@ public class ArenaServerTests
 
         Assert.Equal(GameEndReason.CLIENT_READY_FAILED, p2.Last<GameEndData>().Status);
         Assert.Null(p1.Last<GameStartData>());
+    }
+
+    [Fact]
+    public void ShipGameLineOfThreeLeavesALevelOneBonusOnItsLastCell()
+    {
+        var peer = new Peer();
+        Fighter me = NewFighter(7, peer), bot = NewFighter(1234567890L, null);
+        var game = NewGame(me, bot, Preset(), normalGame: false);
+        game.SetIAmReady(me);
+
+        game.DoTurn(me, Cells(game, 23, 24, 25));
+
+        var bonus = Assert.IsType<EvtNewKindForShipGame>(peer.Last<GameTurnData>().Events[3]);
+        Assert.Equal((25, ChipKind.BlueBonus, 1), (bonus.Index, bonus.Kind, bonus.BonusLevel));
+        Assert.Equal(ChipKind.BlueBonus, game.GetCell(25).Kind);
     }
 }
