@@ -1,9 +1,7 @@
 using UnityEngine;
-using ixdatra.gui;
 using Purchases;
 using ixdatra.serverModelFakes;
 using ixdatra.service;
-using ixdatra.serverModel;
 
 public static class DataInitilizer
 {

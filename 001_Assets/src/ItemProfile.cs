@@ -164,7 +164,7 @@ public class ItemProfile
 				case ItemParamKind.Hp: secondParams.hp = param.value; break;
 				case ItemParamKind.Armor: secondParams.armor = param.value; break;
 				case ItemParamKind.Evade: secondParams.evade = param.value; break;
-				case ItemParamKind.ArmorPenetr: secondParams.critChance = param.value; break;
+				case ItemParamKind.CritChance: secondParams.critChance = param.value; break;
 				case ItemParamKind.CooldownTime: secondParams.cooldownTime = param.value; break;
 				default: break;
 			}
@@ -246,7 +246,7 @@ public class ItemProfile
 					case ItemParamKind.AttackSpeed: param.value = secondParam.attackSpeed; break;
 					case ItemParamKind.Hp: param.value = secondParam.hp; break;
 					case ItemParamKind.Armor: param.value = secondParam.armor; break;
-					case ItemParamKind.ArmorPenetr: param.value = secondParam.critChance; break;
+					case ItemParamKind.CritChance: param.value = secondParam.critChance; break;
 					case ItemParamKind.Evade: param.value = secondParam.evade; break;
 					case ItemParamKind.CooldownTime: param.value = secondParam.cooldownTime; break;
 				}

@@ -12,7 +12,7 @@ public class ChestsWindowContent : ScrollWindowContent {
 		
 		int idx = 0;
 		for(int i = 0; i < Profile.instance.chestProfiles.Length; i++) {
-			if (Profile.instance.chestProfiles [i].info.race != RaceType.none) {
+			if (Profile.instance.chestProfiles [i].info.race != RaceKind.None) {
 				
 				if (idx == 0) { // первый предмет
 					ChestsWindowItem cwi = raceChestItem.GetComponent<ChestsWindowItem> ();

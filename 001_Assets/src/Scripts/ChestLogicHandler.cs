@@ -8,13 +8,13 @@ public static class ChestLogicHandler
 	{
 		switch(x.Type)
 		{
-			case taltalia.enums.ChestUnitEventType.Get:
+			case taltalia.enums.ChestUnitEventType.PickUp:
 				chest.collectChest(carrier);
 				carrier.enableAttack();
                 break;
-			case taltalia.enums.ChestUnitEventType.NotGet:
+			case taltalia.enums.ChestUnitEventType.Drop:
                 break;
-			case taltalia.enums.ChestUnitEventType.Use:
+			case taltalia.enums.ChestUnitEventType.Used:
 				chest.useChest(carrier);
 				game.AddRewardChest(1);
                 break;

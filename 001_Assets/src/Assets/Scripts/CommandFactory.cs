@@ -22,7 +22,7 @@ public class CommandFactory
   {
     return new RequestTrigger
     {
-      Event = TriggerType.JOIN_POOL,
+      Event = TriggerType.JoinArenaPool,
       SubParam = sceneId
     };
   }
@@ -31,7 +31,7 @@ public class CommandFactory
   {
     return new RequestTrigger
     {
-      Event = TriggerType.LEAVE_POOL
+      Event = TriggerType.LeaveArenaPool
     };
   }
 
@@ -39,7 +39,7 @@ public class CommandFactory
   {
     return new RequestTrigger
     {
-      Event = TriggerType.LEAVE_GAME
+      Event = TriggerType.LeaveGame
     };
   }
 
@@ -47,7 +47,7 @@ public class CommandFactory
   {
     return new RequestTrigger
     {
-      Event = TriggerType.RESTART_COLLECTIONS
+      Event = TriggerType.TwistCollections
     };
   }
 
@@ -57,14 +57,14 @@ public class CommandFactory
     {
       return new RequestTrigger
       {
-        Event = TriggerType.BUILD_COLLECTIONS_MAIN,
+        Event = TriggerType.ExchangeMainCollection,
       };
     }
     else
     {
       return new RequestTrigger
       {
-        Event = TriggerType.BUILD_COLLECTIONS_ARENA,
+        Event = TriggerType.ExchangeSupportCollection,
       };
     }
   }
@@ -73,7 +73,7 @@ public class CommandFactory
   {
     return new RequestTrigger
     {
-      Event = TriggerType.UPDATE_SEA_DISTANCE,
+      Event = TriggerType.UpdateMySeaDistance,
       SubParam = seaDistance
     };
   }
@@ -82,7 +82,7 @@ public class CommandFactory
   {
     return new RequestTrigger
     {
-      Event = TriggerType.GET_FRIENDS_SEA_DISTANCE,
+      Event = TriggerType.GetFriendsSeadistance,
     };
   }
 
@@ -90,7 +90,7 @@ public class CommandFactory
   {
     return new RequestTrigger
     {
-      Event = TriggerType.READY_FOR_GAME,
+      Event = TriggerType.ReadyForArenaGame,
     };
   }
 
@@ -133,7 +133,7 @@ public class CommandFactory
   {
     RequestTriggerAdmin data = new RequestTriggerAdmin
     {
-      Event = AdminTrigger.OPEN_ALL_COLLECTION_ITEMS
+      Event = AdminTrigger.AddAllCollectableItems
 
     };
     return data;
@@ -157,9 +157,9 @@ public class CommandFactory
 
   public static taltalia.interfaces.IData requestEggPost(EggPostType postType)
   {
-    TriggerType th = (postType == EggPostType.SHARE) ? TriggerType.SHARE_EGG :
-      (postType == EggPostType.LIKE ? TriggerType.LIKE_EGG :
-        TriggerType.INVITE_EGG_FRIENDS);
+    TriggerType th = (postType == EggPostType.facebook) ? TriggerType.OpenChickFacebook :
+      (postType == EggPostType.instagramm ? TriggerType.OpenChickInstagramm :
+        TriggerType.OpenChickTwitter);
 
     return new RequestTrigger
     {
@@ -181,7 +181,7 @@ public class CommandFactory
   {
     return new RequestTrigger
     {
-      Event = TriggerType.REMOVE_UNIT,
+      Event = TriggerType.ArenaUnitRemoved,
       SubParam = unitInstanceId
     };
   }
@@ -248,7 +248,7 @@ public class CommandFactory
   {
     return new RequestTriggerAdmin
     {
-      Event = AdminTrigger.ADMIN_JOIN_BOT_GAME,
+      Event = AdminTrigger.JoinArenaWithBot,
       SubParam = sceneId
     };
   }
@@ -257,14 +257,14 @@ public class CommandFactory
   {
     return new RequestTriggerAdmin
     {
-      Event = AdminTrigger.ADMIN_ADD_UNIT_TO_BOT,
+      Event = AdminTrigger.SummonMyUnitByBot,
       SubParam = unitId
     };
   }
 
   public static taltalia.interfaces.IData adminSummonUnit(int unitId)
   {
-    AdminTrigger th = UnitType.isPet(unitId) ? AdminTrigger.ADMIN_SUMMONED_PET : AdminTrigger.ADMIN_SUMMON_UNIT;
+    AdminTrigger th = UnitType.isPet(unitId) ? AdminTrigger.AdminSummonPet : AdminTrigger.AdminSummonUnit;
     return new RequestTriggerAdmin
     {
       Event = th,

@@ -68,7 +68,7 @@ public class SocialTest : MonoBehaviour {
 				SharingHelper.publish("http://google.com", "sharing test", (postId)=> {
 					Debug.LogFormat("sharing result: postId={0}", postId);
 					if(!string.IsNullOrEmpty(postId)){ 
-						_api.notifyAboutSharing(EggPostType.Attack);
+						_api.notifyAboutSharing(EggPostType.facebook);
 					}
 				});
 			}

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
 
-using taltalia.containers;
 
 
 public class SoundManager : MonoBehaviour {

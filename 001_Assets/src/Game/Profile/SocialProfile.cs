@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BasicUserData = taltalia.model.data.BasicUserData;
-using TGame;
 
 public class CollectionItem
 {
@@ -343,17 +341,17 @@ public class SocialSharedBonuses
 
         switch (bonus.Type)
 	    {
-			case taltalia.enums.ChickenType.Instagram:
+			case taltalia.enums.ChickenType.instagramm:
                 this.IsInstagram = true;
                 name = "Instagram";
                 break;
 
-			case taltalia.enums.ChickenType.Facebook:
+			case taltalia.enums.ChickenType.facebook:
 				this.IsFacebook = true;
                 name = "Facebook";
                 break;
 
-			case taltalia.enums.ChickenType.Twitter:
+			case taltalia.enums.ChickenType.twitter:
                 this.IsTwitter = true;
                 name = "Twitter";
                 break;

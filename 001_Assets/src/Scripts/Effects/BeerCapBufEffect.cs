@@ -4,7 +4,6 @@ using taltalia.model;
 using UnityEngine;
 
 using taltalia.abilities;
-using beard;
 
 public class BeerCapBufEffect : BaseUnitBufEffect
 {

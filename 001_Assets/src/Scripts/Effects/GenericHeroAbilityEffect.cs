@@ -3,7 +3,6 @@ using taltalia.model;
 using UnityEngine;
 
 using taltalia.abilities;
-using beard;
 
 public class GenericHeroAbilityEffect : BaseUnitBufEffect
 {

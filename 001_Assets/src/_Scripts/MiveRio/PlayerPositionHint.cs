@@ -55,7 +55,7 @@ public class PlayerPositionHint : MonoBehaviour
 	public void SetSide( PlayerPositionHighlight.Side side )
 	{
 		this.side = side;
-		if (side == PlayerPositionHighlight.Side.LEFT) {
+		if (side == PlayerPositionHighlight.Side.Left) {
 			transform.localScale = new Vector3 (-transform.localScale.x, transform.localScale.y, transform.localScale.z);
 			message.transform.localScale = new Vector3 (-message.transform.localScale.x, message.transform.localScale.y, message.transform.localScale.z);
 		}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameMechanics.Generators;
 
 public class Indicators : MonoBehaviour
 {

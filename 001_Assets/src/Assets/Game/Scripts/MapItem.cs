@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Newtonsoft.Json;
-using Beardless.iOS;
 
 public class MapItem : MonoBehaviour, IPointerClickHandler
 {

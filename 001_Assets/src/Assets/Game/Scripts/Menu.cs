@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameMechanics.Events;
-using Events;
 using Holoville.HOTween;
 
 public class Menu : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameMechanics.Generators;
 
 public class ResourceIndicator : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameMechanics.Generators;
 
 public class ResourcePanelDescriptor : MonoBehaviour {
 

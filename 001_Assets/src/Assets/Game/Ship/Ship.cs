@@ -28,7 +28,7 @@ public class Ship : MonoBehaviour
 
     private ShipShotDesc _nextShotDesc;
     private List<ShipShotDesc> _shotList = new List<ShipShotDesc>();
-    private ShipShotDesc _defaultShotDesc = new ShipShotDesc(ArrowType.Simple, 1, false);
+    private ShipShotDesc _defaultShotDesc = new ShipShotDesc(ArrowType.One, 1, false);
 
     private float _distance;
 
@@ -163,7 +163,7 @@ public class Ship : MonoBehaviour
         }
 
         //could be dynamically changed
-        if (_nextShotDesc.type == ArrowType.Simple)
+        if (_nextShotDesc.type == ArrowType.One)
         {
             Entity nearest = _enemy.getNearestEnemy();
 
@@ -223,9 +223,9 @@ public class Ship : MonoBehaviour
 
     private ArrowType getActualSimpleArrowType()
     {
-        ArrowType type = (ArrowType)((int)ArrowType.Simple + _simpleArrowLevel);
+        ArrowType type = (ArrowType)((int)ArrowType.One + _simpleArrowLevel);
 
-        if (!(ArrowType.Simple <= type && type <= ArrowType.Ultimate))
+        if (!(ArrowType.One <= type && type <= ArrowType.Six))
         {
             Debug.LogError("wrong simple arrow type: " + type);
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using taltalia.abilities;
-using taltalia.abilities.models;
 using taltalia.abilities.events;
 using taltalia.model;
 

@@ -1,6 +1,5 @@
 using taltalia;
 using taltalia.abilities;
-using taltalia.abilities.models;
 using taltalia.model;
 using taltalia.abilities.events;
 
@@ -80,7 +79,7 @@ public class SearchAppleAbility : BossAbility
 								CurrentIndex = 0; // HACK
 						} else {
 								var target = targets [CurrentIndex % targets.Count];
-								setUnitHealthChecked (target.ID, target.HP);
+								setUnitHealthChecked (target.ID, (float)target.HP);
 								var spawnIndex = Random.Range (0, itemsContainer.childCount);
 								for (int index = 0; index < itemsContainer.childCount; index++) {
 										itemsContainer.GetChild (index).gameObject.SetActive (index == spawnIndex);
@@ -94,7 +93,7 @@ public class SearchAppleAbility : BossAbility
 		{
 				if (type == AnimatorEventType.end) {
 						UnitStatus target = targets[0];
-						unit.setHealthChecked(_packetIndex, target.HP);
+						unit.setHealthChecked(_packetIndex, (float)target.HP);
 				}
 		}
 

@@ -29,7 +29,7 @@ public class ShahmanSpherelightingAbility : UnitAbility
 								GameObject spherelight = Instantiate (abilityPrefab);
 								spherelight.transform.position = unit.EffectAnchor.position;
 								if(coroutiner != null)
-										coroutiner.AddCaroutine(SpherelightFly (spherelight.transform, target.transform, ability.Targets [index].HP));
+										coroutiner.AddCaroutine(SpherelightFly (spherelight.transform, target.transform, (float)ability.Targets [index].HP));
 								else Debug.Log("Spherelight coroutiner has been destroyd");
 						} else {
 								Debug.LogError ("enemy not found: instanceId=" + ability.Targets [index].ID);

@@ -5,7 +5,6 @@ using Random = UnityEngine.Random;
 using taltalia.abilities;
 using taltalia.abilities.events;
 using taltalia.model;
-using CompleteProject;
 
 public class ShakeAbility : UnitAbility
 {
@@ -66,7 +65,7 @@ public class ShakeAbility : UnitAbility
 					DynamicUnit enemy = (DynamicUnit)Game.instance.findUnitBuyInstanceId(status.ID);
 					if (enemy != null)
 					{
-						DamageStalactite(enemy, status.HP);
+						DamageStalactite(enemy, (float)status.HP);
 					}
 				}
 			}
@@ -98,7 +97,7 @@ public class ShakeAbility : UnitAbility
 			var status =
 					target.Find(trg => trg.ID == unit.instanceId);
             if (status != null) {
-                unit.setHealthChecked(_packetIndex, status.HP);
+                unit.setHealthChecked(_packetIndex, (float)status.HP);
             }
         }
   }

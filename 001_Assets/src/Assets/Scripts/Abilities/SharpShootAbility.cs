@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using taltalia.abilities;
-using taltalia.abilities.models;
 using taltalia.model;
 using taltalia.abilities.events;
 
@@ -55,7 +54,7 @@ public class SharpShootAbility : UnitAbility
 	{
 		for (int i = 0; i < aEvent.Targets.Count; i++) {
 			var target = aEvent.Targets[i];
-			var enemy = setUnitHealthChecked(target.ID, target.HP);
+			var enemy = setUnitHealthChecked(target.ID, (float)target.HP);
 			if(enemy != null) {
 				showHit(enemy, target);
 			}

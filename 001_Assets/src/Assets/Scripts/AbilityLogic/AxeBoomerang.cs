@@ -35,7 +35,7 @@ namespace ixdatra.model.abilities
             AbilityEvent aevent = base.CreateDefaultEvent(attacker, 0);
             double damage = attacker.GetAttackDamage() * this.damageMul;
             Action<SharedUnitTarget> action = delegate (SharedUnitTarget target) {
-                game.OnUnitAttack(attacker, target.Unit, damage, AttackType.REGULAR, false);
+                game.OnUnitAttack(attacker, target.Unit, damage, AttackType.MELEE, false);
                 aevent.AddStatus(target.Unit, null);
             };
             targets.ForEach(action);

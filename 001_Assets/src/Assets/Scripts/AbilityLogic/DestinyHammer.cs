@@ -35,7 +35,7 @@ namespace ixdatra.model.abilities
             AbilityEvent aevent = base.CreateDefaultEvent(initiator, 0);
             Action<SharedUnitTarget> action = delegate (SharedUnitTarget target) {
                 double damage = initiator.GetAttackDamage() * (1.0 + (this.damageMul * Math.Max(1, target.Distance)));
-                game.OnUnitAttack(initiator, target.Unit, damage, AttackType.REGULAR, false);
+                game.OnUnitAttack(initiator, target.Unit, damage, AttackType.MELEE, false);
                 aevent.AddStatus(target.Unit, null);
             };
             targets.ForEach(action);

@@ -42,7 +42,7 @@ namespace ixdatra.model.abilities
                 if (counter <= 3)
                 {
                     damage *= this.damageMul;
-                    game.OnUnitAttack(initiator, target.Unit, damage, AttackType.PIERCING, false);
+                    game.OnUnitAttack(initiator, target.Unit, damage, AttackType.MELEE, false);
                     aevent.AddStatus(target.Unit, null);
                 }
                 counter++;

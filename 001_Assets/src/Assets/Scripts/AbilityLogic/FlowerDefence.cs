@@ -38,7 +38,7 @@ namespace ixdatra.model.abilities
         {
             AbilityEvent aevent = base.CreateDefaultEvent(myself, 0);
             double dmg = myself.GetAttackDamage() * (1.0 + this.damageMul);
-            game.OnUnitAttack(myself, attacker, dmg, AttackType.REGULAR, false);
+            game.OnUnitAttack(myself, attacker, dmg, AttackType.MELEE, false);
             aevent.AddStatus(attacker, null);
             game.AddAbilityEvent(aevent);
             return damage;

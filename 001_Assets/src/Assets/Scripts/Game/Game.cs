@@ -951,7 +951,7 @@ public class Game : MonoBehaviour, IFieldView
         BaseUnitProfile unitProfile = race.findUnitProfile(templateId);
         if (unitProfile != null)
         {
-            if (data.AppearType == UnitAppearType.Generated)
+            if (data.AppearType == UnitAppearType.USER_CLICK)
             {
                 unitProfile.count--;
             }
@@ -1105,7 +1105,7 @@ public class Game : MonoBehaviour, IFieldView
 
     public void spawnChip(int index, ChipKind kind, int bonusLevel=0  )
     {
-        if(bonusLevel == 0 && kind == ChipKind.RandomLightning)
+        if(bonusLevel == 0 && kind == ChipKind.Lightning)
         {
             bonusLevel = 2;
         }
@@ -1183,25 +1183,25 @@ public class Game : MonoBehaviour, IFieldView
         List<Chip> tempChipList = new List<Chip>();
         switch (kind)
         {
-            case ChipKind.Healing:
+            case ChipKind.Hammer:
                 if ((gameMode & GameMode.RaceGame) == gameMode)
                 {
                     healByHammer();
                 }
                 break;
-            case ChipKind.CrossBomb:
-            case ChipKind.SquareBomb:
+            case ChipKind.Arrow:
+            case ChipKind.Bomb:
                 blowChips(indexes, player);
                 break;
 
-            case ChipKind.RandomLightning:
+            case ChipKind.Lightning:
                 Chip chipToAttack = map.getChip(indexes[UnityEngine.Random.Range(0, indexes.Count)]);
                
                 showLightning(chip, chipToAttack);
                 blowChips(indexes, player);
                 break;
 
-            case ChipKind.RaceLightning:
+            case ChipKind.LightningToUnit:
                 if ((gameMode & GameMode.RaceGame) == gameMode)
                 {
                     strikeEnemyWithLightning(chip);
@@ -1215,9 +1215,9 @@ public class Game : MonoBehaviour, IFieldView
                 break;
 
 
-            case ChipKind.DoubleDamage:
-            case ChipKind.Shield:
-            case ChipKind.StolenChip:
+            case ChipKind.BlueBonus:
+            case ChipKind.GreenBonus:
+            case ChipKind.RedBonus:
                 if ((gameMode & GameMode.RaceGame) == gameMode)
                 {
                     Debug.LogError("wrong game mode: " + gameMode);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Service;
 
 public class ProfileSaver {
 	private const string PROFILE_KEY = "Profile";
@@ -168,9 +167,9 @@ public class ProfileSaver {
 		List<MineProfile> mines = new List<MineProfile>();
 		for (int i = 0; i < Info.levels.Length; i++) {
 			PvELevelInfo levelInfo = Info.levels[i];
-			if (levelInfo.LevelType == LevelType.GoldMine) {
+			if (levelInfo.LevelType == (int)LevelType.goldMine) {
 				mines.Add (new MineProfile (levelInfo.id, Info.goldMine, ResourceKind.Metal));
-			} else if (levelInfo.LevelType == LevelType.MetalMine) {
+			} else if (levelInfo.LevelType == (int)LevelType.metalMine) {
 				mines.Add (new MineProfile (levelInfo.id, Info.metalMine, ResourceKind.Gold));
 			}
 		}

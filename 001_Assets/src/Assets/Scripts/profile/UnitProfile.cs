@@ -1,5 +1,4 @@
 using System;
-using Valdavio;
 
 public delegate void UnitProfileEventHandler(UnitProfile unit);
 

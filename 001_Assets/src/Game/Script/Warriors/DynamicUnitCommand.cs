@@ -4,7 +4,6 @@ using taltalia.network;
 using taltalia.network.data;
 using taltalia.interfaces;
 using taltalia.enums;
-using Assets.Scripts.Utilities;
 
 namespace Assets.Scripts.Game.Warriors.Commands {
 	class DynamicUnitCommandBecameMouse {
@@ -211,7 +210,7 @@ public class DynamicUnitCommandDeserializer {
 
 	public static DynamicUnitCommand createCommand(UnitAttackResultData x, int packetIndex)
 	{
-		var command = new DynamicUnitCommandAttack(x.TargetID, x.HP, x.Abilities, x.Evaded, x.Crit);
+		var command = new DynamicUnitCommandAttack(x.TargetID, (float)x.HP, x.Abilities, x.Evaded, x.Crit);
 		command.setOwnerInstanceId(x.AttackerID);
 		command.setPacketIndex(packetIndex);
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using taltalia.data.access;
 using taltalia.model;
 
 namespace core.model.fakes

@@ -277,7 +277,7 @@ public class DynamicUnit : GroundUnit
 			UnitAttackSpeed = _originalAttackSpeed = currentProfile.StatAttackSpeed;
 			originalAttackPower = UnitAttackPower;
 			Armor = currentProfile.StatArmor;
-			attackType = currentProfile.FarAttackRange != 0 ? AttackType.ranged : AttackType.melee;
+			attackType = currentProfile.FarAttackRange != 0 ? AttackType.RANGED : AttackType.MELEE;
 		}
 	}
 

@@ -1,5 +1,4 @@
 using taltalia.model;
-using taltalia.model.fakes;
 using taltalia.network.data;
 using core.model.fakes;
 

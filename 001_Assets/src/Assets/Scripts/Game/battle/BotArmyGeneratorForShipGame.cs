@@ -1,7 +1,6 @@
 using taltalia.network.data;
 
 using core.model.fakes;
-using taltalia.model.fakes;
 
 public class BotArmyGeneratorForShipGame : BotArmyGenerator {
     public BotArmyGeneratorForShipGame() { }

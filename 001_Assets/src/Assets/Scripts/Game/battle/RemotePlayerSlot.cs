@@ -1,7 +1,6 @@
 using taltalia.model;
 using taltalia.field;
 
-using core.view;
 
 using UnityEngine;
 

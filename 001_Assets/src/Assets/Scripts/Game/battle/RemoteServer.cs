@@ -6,7 +6,6 @@ using taltalia.model;
 using taltalia.network;
 using taltalia.network.data;
 using taltalia.interfaces;
-using taltalia.commands.droid;
 using core.model.fakes;
 
 
@@ -71,7 +70,7 @@ public class RemoteServer : Server {
 
     public override void requestUnit(long playerId, int unitId) {
         if (_activePlayerId == _myId) {
-            SummonType summonType = UnitType.isPet(unitId) ? SummonType.PET : SummonType.UNIT;
+            SummonType summonType = UnitType.isPet(unitId) ? SummonType.Pet : SummonType.Unit;
             _protocol.send(CommandFactory.requestUnit(unitId, summonType));
         }
         else {

@@ -26,13 +26,13 @@ public class HeroLuckAbility : HeroPasiveAbility {
         var player = Game.instance.getPlayer(data.OwnerID);
         for (var i = 0; i < data.Count; i++) {
             switch (data.Type) {
-                case ChipKind.blue:
+                case ChipKind.Blue:
                     player.blueCount++;
                     break;
-                case ChipKind.green:
+                case ChipKind.Green:
                     player.greenCount++;
                     break;
-                case ChipKind.purple:
+                case ChipKind.Purple:
                     player.purpleCount++;
                     break;
             }

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using taltalia.abilities;
 using taltalia.abilities.events;
-using taltalia.abilities.models;
 using taltalia.model;
 
 public abstract class PetAbility : BaseAbility

@@ -10,16 +10,8 @@ using crypto;
 #endif
 using taltalia.model;
 using taltalia.network;
-using taltalia.network.data.arena;
-using taltalia.network.data.cms;
-using taltalia.network.data.store;
 using taltalia.network.data;
-using taltalia.network.queries;
-using taltalia.network.responses;
 using taltalia.model.collections;
-using taltalia.model.store;
-using taltalia.network.responses.store;
-using taltalia.cms.editor;
 
 using ExitGames.Logging;
 using taltalia.cms;

@@ -127,13 +127,13 @@ public abstract class Server: MonoBehaviour, IPacketAcceptor
 	{
 		switch ( playerStatusData.Status ) 
 		{
-			case PlayerStatus.PoolJoined:
+			case PlayerStatus.ALREADY_JOINED_POOL:
 				Debug.LogErrorFormat( "ERROR: already joined pool: state={0}", _state );
 				break;
-			case PlayerStatus.PoolLeft:
+			case PlayerStatus.JOINED_POOL:
 				_state = State.joinedPool;
 				break;
-			case PlayerStatus.Other:
+			case PlayerStatus.LEAVED_POOL:
 				_state = State.authorized;
 				break;
 			default:

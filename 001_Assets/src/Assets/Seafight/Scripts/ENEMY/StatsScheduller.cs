@@ -1,7 +1,6 @@
 using System;
 using System.CodeDom;
 using System.Collections.Generic;
-using mygameclient;
 using UnityEngine;
 
 

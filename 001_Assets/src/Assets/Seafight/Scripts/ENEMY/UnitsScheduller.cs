@@ -1,6 +1,5 @@
 using System.CodeDom;
 using System.Collections.Generic;
-using mygameclient;
 using UnityEngine;
 
 public delegate void UnitSchedulledHandler(int unitId);

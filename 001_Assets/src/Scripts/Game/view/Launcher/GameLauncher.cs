@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using taltalia.consts;
 using taltalia.enums;
 using taltalia.interfaces;
 using taltalia.network.data;
-using taltalia.network.data.u.client;
 using UnityEngine;
 
 public static class GameLauncher {

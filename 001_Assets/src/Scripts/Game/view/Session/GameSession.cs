@@ -171,10 +171,10 @@ public class GameSession : MonoBehaviour {
         Debug.LogErrorFormat("GS: processError: code={0}, Param1={1}, Param2={2}",
             errorData.ErrorID, errorData.Param1, errorData.Param2);
         switch (errorData.ErrorID) {
-            case ErrorCode.UNIT_ALREADY_DEAD_SUMMONED:
+            case ErrorCode.ATTACKER_IS_DEAD:
                 _view.unitHasToBeDead(packetIndex, errorData.Param1);
                 break;
-            case ErrorCode.UNIT_ALREADY_DEAD_CHOSE_TARGET:
+            case ErrorCode.TARGET_IS_DEAD:
                 _view.attackTargetIsDead(packetIndex, errorData.Param1, errorData.Param2);
                 break;
         }

@@ -1,6 +1,5 @@
 using taltalia.enums;
 using taltalia.network.data;
-using taltalia.network.data.u.server;
 using UnityEngine;
 
 public class SimplePlayerView : MonoBehaviour {

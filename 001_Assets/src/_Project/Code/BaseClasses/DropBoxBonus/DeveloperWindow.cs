@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UI;
-using UI.BattleHintWindow;
-using UI.Hints;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using taltalia.abilities;
 using taltalia.model;
-using taltalia.api;
 using taltalia.abilities.events;
 
 public class CageEvents : StateMachineBehaviour

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using taltalia.enums;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
-using taltalia.valueholder.model;
 using taltalia.abilities.logic;
 
 namespace ixdatra.model.abilities
@@ -31,9 +29,9 @@ namespace ixdatra.model.abilities
 		    var evt = this.CreateDefaultEvent(attacker, this.duration);
 		    
 		    var effect = this.CreateDefaultEffect(this.duration);
-		    effect.SetOnEnd(u => u.StateType = UnitStateType.ACTIVE);
+		    effect.SetOnEnd(u => u.StateType = UnitStateType.NORMAL);
 
-			target.StateType = UnitStateType.STUN;
+			target.StateType = UnitStateType.STUNNED;
 			
 			evt.AddStatus(target, effect);
 

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using taltalia.enums;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.logic;
 using taltalia.abilities.events;
@@ -44,8 +42,8 @@ namespace ixdatra.model.abilities
 			AbilityEvent evt = this.CreateDefaultEvent(myself);
 			for (int i = 0; i < this.summonCount; ++i)
 			{
-				SharedArenaUnit summon = game.CreateUnit(myself.OwnerID, this.summonID, this.summonUpLevel, ArenaUnitType.STANDARD);
-				game.SpawnUnit(summon, data.SubID, UnitAppearType.ABILITY);
+				SharedArenaUnit summon = game.CreateUnit(myself.OwnerID, this.summonID, this.summonUpLevel, ArenaUnitType.UNIT);
+				game.SpawnUnit(summon, data.SubID, UnitAppearType.ABILITY_SUMMON);
 				evt.AddStatus(summon, null);
 			}
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
-using taltalia.valueholder.model;
 using taltalia.abilities.logic;
 using taltalia.tools;
 

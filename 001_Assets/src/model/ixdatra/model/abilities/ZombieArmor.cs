@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
-using taltalia.valueholder.model;
 using taltalia.abilities.logic;
 using taltalia.abilities.events;
 using taltalia.tools;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
 using taltalia.enums;
-using taltalia.valueholder.model;
 using taltalia.abilities.logic;
 using taltalia.tools;
 

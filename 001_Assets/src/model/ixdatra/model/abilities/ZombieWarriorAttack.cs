@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.logic;
 using taltalia.tools;

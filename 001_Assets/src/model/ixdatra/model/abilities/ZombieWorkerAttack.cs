@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.events;
 using taltalia.abilities.logic;

@@ -31,7 +31,7 @@ public class HightJumpAbility : BossAbility
             {
                 foreach (var target in requestedTargets)
                 {
-                    setUnitHealthChecked(target.ID,target.HP);
+                    setUnitHealthChecked(target.ID,(float)target.HP);
                 }
             }
         }

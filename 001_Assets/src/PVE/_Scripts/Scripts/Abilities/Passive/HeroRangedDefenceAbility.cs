@@ -1,9 +1,6 @@
 using taltalia.abilities.events;
-using taltalia.abilities.exceptions;
-using QuasaRen.AU;
 using customCollection;
 using UnityEngine;
-using AU = QuasaRen.AU;
 
 public class HeroRangedDefenceAbility : HeroPasiveAbility
 {

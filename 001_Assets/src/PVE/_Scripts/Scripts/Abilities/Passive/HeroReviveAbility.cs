@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using QuasaRen.AU;
 using UnityEngine;
 using taltalia.model;
 using taltalia.abilities.events;

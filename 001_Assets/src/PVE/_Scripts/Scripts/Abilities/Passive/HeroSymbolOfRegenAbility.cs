@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using QuasaRen.AU;
 using UnityEngine;
 using taltalia.model;
 

@@ -2,7 +2,6 @@ using taltalia.abilities;
 using taltalia.abilities.events;
 using taltalia.model;
 
-using QuasaRen.AU;
 
 public class InfectUnitAbility:UnitAbility
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using taltalia.abilities.events;
 using taltalia.model;
 
-using QuasaRen.AU;
 using customCollection;
 using Random = UnityEngine.Random;
 public class JavelinManAbility : UnitAbility

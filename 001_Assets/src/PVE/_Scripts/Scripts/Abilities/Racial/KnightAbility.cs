@@ -1,6 +1,5 @@
 using taltalia.abilities.events;
 using taltalia.model;
-using QuasaRen.AU;
 using customCollection;
 using UnityEngine;
 

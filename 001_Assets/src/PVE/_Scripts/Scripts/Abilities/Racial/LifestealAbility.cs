@@ -1,7 +1,6 @@
 using taltalia.abilities.events;
 using taltalia.model;
 
-using QuasaRen.AU;
 
 public class LifestealAbility: UnitAbility
 {
@@ -11,6 +10,6 @@ public class LifestealAbility: UnitAbility
 
      protected override void OnExecution(AbilityEvent aEvent)
     {
-        unit.setHealthChecked(_packetIndex, aEvent.Targets[0].HP);
+        unit.setHealthChecked(_packetIndex, (float)aEvent.Targets[0].HP);
     }
 }

@@ -1,7 +1,6 @@
 using taltalia.abilities;
 using taltalia.abilities.events;
 using taltalia.model;
-using QuasaRen.AU;
 using UnityEngine;
 
 public class MirrorCloneAbility : UnitAbility

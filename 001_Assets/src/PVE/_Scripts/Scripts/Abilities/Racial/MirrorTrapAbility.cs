@@ -1,4 +1,3 @@
-using QuasaRen.AU;
 using taltalia.abilities;
 using taltalia.abilities.events;
 using taltalia.enums;

@@ -69,7 +69,7 @@ namespace ixdatra.model
                 {
                     this.fighters.Add(fighter.ID, fighter);
                     fighter.SendData(new IData[] { new PlayerStatusData {
-                        Status = PlayerStatus.JOINED_QUEUE,
+                        Status = PlayerStatus.JOINED_POOL,
                         Size = this.fighters.Count
                     }
                  });
@@ -77,7 +77,7 @@ namespace ixdatra.model
                 else
                 {
                     fighter.SendData(new IData[] { new PlayerStatusData {
-                        Status = PlayerStatus.IN_QUEUE,
+                        Status = PlayerStatus.ALREADY_JOINED_POOL,
                         Size = this.fighters.Count
                     }
                  });

@@ -22,7 +22,7 @@ public class HeroAbilities
 	private float wealthChance;
 	public List<HeroAbilityType> passiveAbilitiesIDs;
 	public List<HeroAbilityType> activeAbilitiesIDs;
-	private List<PlayerAbilityHandler> abilityList;
+	private List<Player.PlayerAbilityHandler> abilityList;
 	public bool isTrapAbilityCanUse;
 	public bool isTheftAbilityCanUse;
 
@@ -57,7 +57,7 @@ public class HeroAbilities
 			HeroAbilityType.Vortex
 		};
 
-		abilityList = new List<PlayerAbilityHandler> ();
+		abilityList = new List<Player.PlayerAbilityHandler> ();
 
 
 	}

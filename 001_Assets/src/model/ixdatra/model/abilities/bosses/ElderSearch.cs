@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
 using taltalia.enums;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.logic;
 using taltalia.abilities.events;
@@ -40,7 +38,7 @@ namespace ixdatra.model.abilities.bosses
 			targets.ForEach((unitTarget) =>
 			{
 				double damage = initiator.GetAttackDamage() * (1.0 + this.damageMul);
-				game.OnUnitAttack(initiator, unitTarget.Unit, damage, AttackType.NORMAL, false);
+				game.OnUnitAttack(initiator, unitTarget.Unit, damage, AttackType.MELEE, false);
 
 				evt.AddStatus(unitTarget.Unit, null);
 			});

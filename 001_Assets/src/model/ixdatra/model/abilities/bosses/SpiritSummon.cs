@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
 using taltalia.enums;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.logic;
 using taltalia.abilities.events;
@@ -36,8 +34,8 @@ namespace ixdatra.model.abilities.bosses
 
 		public override void OnUse(SharedGame game, SharedArenaUnit initiator, RequestUnitAbility data)
 		{
-			SharedArenaUnit summon = game.CreateUnit(initiator.OwnerID, this.unitId, this.upgadeLevel, ArenaUnitType.STANDARD);
-			game.SpawnUnit(summon, data.SubID, UnitAppearType.ABILITY);
+			SharedArenaUnit summon = game.CreateUnit(initiator.OwnerID, this.unitId, this.upgadeLevel, ArenaUnitType.UNIT);
+			game.SpawnUnit(summon, data.SubID, UnitAppearType.ABILITY_SUMMON);
 			game.AddAbilityEvent(this.CreateDefaultUseAbilityEvent(initiator, summon));
 		}
 	}

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
 using taltalia.enums;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.logic;
 using taltalia.abilities.events;
@@ -34,9 +32,9 @@ namespace ixdatra.model.abilities.bosses
 		{
 			if (myself.OneTimeFlag < this.maxSummon)
 			{
-				SharedArenaUnit summoned = game.CreateUnit(myself.OwnerID, attacker.TemplateID, attacker.TemplateUpgradeLevel, ArenaUnitType.STANDARD);
+				SharedArenaUnit summoned = game.CreateUnit(myself.OwnerID, attacker.TemplateID, attacker.TemplateUpgradeLevel, ArenaUnitType.UNIT);
 				myself.AddMinion(summoned);
-				game.SpawnUnit(summoned, myself.DistanceSpawned, UnitAppearType.ABILITY);
+				game.SpawnUnit(summoned, myself.DistanceSpawned, UnitAppearType.ABILITY_SUMMON);
 				game.AddAbilityEvent(this.CreateDefaultUseAbilityEvent(myself, summoned));
 
 				myself.OneTimeFlag++;

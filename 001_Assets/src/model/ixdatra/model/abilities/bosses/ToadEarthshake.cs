@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
 using taltalia.enums;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.logic;
 using taltalia.abilities.events;
@@ -41,7 +39,7 @@ namespace ixdatra.model.abilities.bosses
 			targets.ForEach(unitTarget =>
 			{
 				double damage = initiator.GetAttackDamage() *  Math.Max(1, this.distanceMax - unitTarget.Distance) * this.distanceDamageMul;
-				game.OnUnitAttack(initiator, unitTarget.Unit, damage, AttackType.NORMAL, false);
+				game.OnUnitAttack(initiator, unitTarget.Unit, damage, AttackType.MELEE, false);
 				evt.AddStatus(unitTarget.Unit, null);
 			});
 

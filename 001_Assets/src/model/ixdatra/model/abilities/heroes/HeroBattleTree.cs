@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
 using taltalia.enums;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.logic;
 using taltalia.abilities.events;
@@ -36,10 +34,10 @@ namespace ixdatra.model.abilities.heroes
 
 		public override void OnUseHero(SharedGame game, SharedArenaUnit hero, RequestHeroAbility data, HeroAbilityUpgradeTemplate upgrade)
 		{
-			SharedArenaUnit summon = game.CreateUnit(hero.OwnerID, this.unitId, this.upgadeLevel, ArenaUnitType.STANDARD);
+			SharedArenaUnit summon = game.CreateUnit(hero.OwnerID, this.unitId, this.upgadeLevel, ArenaUnitType.UNIT);
 			summon.HP = hero.MaxHP * upgrade.Value;
 			summon.MaxHP = summon.HP;
-			game.SpawnUnit(summon, data.SubID, UnitAppearType.ABILITY);
+			game.SpawnUnit(summon, data.SubID, UnitAppearType.ABILITY_SUMMON);
 			game.AddAbilityEvent(this.CreateDefaultUseAbilityEvent(hero, summon));
 		}
 	}

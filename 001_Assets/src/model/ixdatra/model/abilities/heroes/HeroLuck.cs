@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using taltalia.interfaces;
-using taltalia.model.parser;
 using taltalia.abilities;
 using taltalia.model;
 using taltalia.enums;
-using taltalia.valueholder.model;
 using taltalia.network.data;
 using taltalia.abilities.logic;
 using taltalia.abilities.events;
@@ -23,7 +21,7 @@ namespace ixdatra.model.abilities.heroes
 
 		public override void OnCollectChips(SharedGame game, SharedFighter fighter, HeroAbilityUpgradeTemplate upTemplate, CellResponseHolder response)
 		{
-			if (response.ChipStreak != ChipKind.NA)
+			if (response.ChipStreak != ChipKind.None)
 			{
 				RateHolder rateHolder = this.ParseRateHolder(upTemplate.Value.ToString("0"));
 				int count = rateHolder.Count;

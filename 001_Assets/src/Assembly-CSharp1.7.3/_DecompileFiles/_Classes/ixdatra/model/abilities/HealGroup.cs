@@ -74,7 +74,7 @@ namespace ixdatra.model.abilities
 			List<SharedArenaUnit> friendlyUnits = game.GetFriendlyUnits(owner.OwnerID);
 			friendlyUnits.ForEach(delegate(SharedArenaUnit u)
 			{
-				if (u.ID != owner.ID && u.Type == ArenaUnitType.Normal)
+				if (u.ID != owner.ID && u.Type == ArenaUnitType.UNIT)
 				{
 					Heal(owner, u, game, healMinDead, healMaxDead);
 					abilityEvent.AddStatus(u);

@@ -20,7 +20,7 @@ namespace ixdatra.model.abilities
 			double damage = attacker.GetAttackDamage();
 			targets.ForEach(delegate(SharedUnitTarget target)
 			{
-				game.OnUnitAttack(attacker, target.Unit, damage, AttackType.Hit, false);
+				game.OnUnitAttack(attacker, target.Unit, damage, AttackType.MELEE, false);
 				evt.AddStatus(target.Unit);
 			});
 			game.AddAbilityEvent(evt);

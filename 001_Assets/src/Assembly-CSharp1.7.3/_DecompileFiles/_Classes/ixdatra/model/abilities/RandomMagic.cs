@@ -38,13 +38,13 @@ namespace ixdatra.model.abilities
 			if (randomNormalTarget != null)
 			{
 				AbilityEvent abilityEvent = CreateDefaultEvent(attacker, 0);
-				randomNormalTarget.StateType = ((randomNormalTarget.OwnerID == attacker.OwnerID) ? UnitStateType.UseSkill : UnitStateType.Rampage);
+				randomNormalTarget.StateType = ((randomNormalTarget.OwnerID == attacker.OwnerID) ? UnitStateType.MICE : UnitStateType.CHEESE);
 				SharedAbilityEffect sharedAbilityEffect = CreateDefaultEffect(duration);
 				sharedAbilityEffect.SetOnEnd(delegate(SharedArenaUnit u)
 				{
-					if (u.StateType == UnitStateType.UseSkill || u.StateType == UnitStateType.Rampage)
+					if (u.StateType == UnitStateType.MICE || u.StateType == UnitStateType.CHEESE)
 					{
-						u.StateType = UnitStateType.Normal;
+						u.StateType = UnitStateType.NORMAL;
 					}
 				});
 				randomNormalTarget.AddEffect(sharedAbilityEffect);
@@ -58,7 +58,7 @@ namespace ixdatra.model.abilities
 		{
 			List<SharedArenaUnit> allUnits = game.GetAllUnits();
 			BeardUtil.Shuffle(allUnits);
-			return allUnits.Find((SharedArenaUnit u) => u.ID != attacker.ID && !lockedTargets.Contains(u.TemplateID) && u.StateType == UnitStateType.Normal && u.Type == ArenaUnitType.Normal);
+			return allUnits.Find((SharedArenaUnit u) => u.ID != attacker.ID && !lockedTargets.Contains(u.TemplateID) && u.StateType == UnitStateType.NORMAL && u.Type == ArenaUnitType.UNIT);
 		}
 	}
 }

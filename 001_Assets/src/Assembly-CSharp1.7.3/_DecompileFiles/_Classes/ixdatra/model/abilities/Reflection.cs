@@ -34,7 +34,7 @@ namespace ixdatra.model.abilities
 			}
 			if (reflected > 0.0)
 			{
-				game.OnUnitAttack(myself, attacker, reflected, AttackType.Hit, false);
+				game.OnUnitAttack(myself, attacker, reflected, AttackType.MELEE, false);
 				game.AddAbilityEvent(CreateDefaultUseAbilityEvent(myself, attacker));
 			}
 			return damage;

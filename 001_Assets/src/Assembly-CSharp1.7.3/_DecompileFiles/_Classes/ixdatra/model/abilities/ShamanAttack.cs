@@ -26,12 +26,12 @@ namespace ixdatra.model.abilities
 		public override double OnAttackEvent(SharedGame game, SharedArenaUnit attacker, SharedArenaUnit unit, double damage)
 		{
 			AbilityEvent abilityEvent = CreateDefaultEvent(attacker, 0);
-			List<SharedArenaUnit> allEnemyUnits = game.GetAllEnemyUnits(attacker.OwnerID, ArenaUnitType.Normal);
+			List<SharedArenaUnit> allEnemyUnits = game.GetAllEnemyUnits(attacker.OwnerID, ArenaUnitType.UNIT);
 			BeardUtil.Shuffle(allEnemyUnits);
 			int count = 0;
 			foreach (SharedArenaUnit item in allEnemyUnits)
 			{
-				game.OnUnitAttack(attacker, item, damage, AttackType.Skill, false);
+				game.OnUnitAttack(attacker, item, damage, AttackType.MELEE, false);
 				abilityEvent.AddStatus(item);
 				if (++count >= targetCount)
 				{

@@ -32,9 +32,9 @@ namespace ixdatra.model.abilities
 			SharedAbilityEffect sharedAbilityEffect = CreateDefaultEffect(duration);
 			sharedAbilityEffect.SetOnEnd(delegate(SharedArenaUnit u)
 			{
-				u.StateType = UnitStateType.Normal;
+				u.StateType = UnitStateType.NORMAL;
 			});
-			target.StateType = UnitStateType.Sleep;
+			target.StateType = UnitStateType.SLEPT;
 			abilityEvent.AddStatus(target, sharedAbilityEffect);
 			game.AddAbilityEvent(abilityEvent);
 			return damage;

@@ -46,7 +46,7 @@ namespace ixdatra.model.abilities
 				if (hitTarget)
 				{
 					double amount2 = target.MaxHP * damageMul;
-					game.OnUnitAttack(myself, target, amount2, AttackType.Hit, false);
+					game.OnUnitAttack(myself, target, amount2, AttackType.MELEE, false);
 					abilityEvent.AddStatus(target);
 				}
 				else
@@ -60,7 +60,7 @@ namespace ixdatra.model.abilities
 			case 2:
 			{
 				double amount2 = target.MaxHP * damageMul;
-				game.OnUnitAttack(myself, target, amount2, AttackType.Hit, false);
+				game.OnUnitAttack(myself, target, amount2, AttackType.MELEE, false);
 				abilityEvent.AddStatus(target);
 				double amount = myself.MaxHP * healMul;
 				game.OnUnitHeal(myself, amount);

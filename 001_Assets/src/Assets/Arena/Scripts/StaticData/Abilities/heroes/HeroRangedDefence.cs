@@ -41,7 +41,7 @@ namespace ixdatra.model.abilities.heroes
 
 		public override double OnDefendEvent (SharedGame game, SharedArenaUnit attacker, SharedArenaUnit myself, double damage, AttackType type)
 		{
-			if (type == AttackType.Ranged)
+			if (type == AttackType.RANGED)
 			{
 				var upDesc = game.GetAbilityUpgrade(myself, ID);
 				if (upDesc != null && BeardUtil.GetRandomNumber(1, 100) <= upDesc.Value)

@@ -49,7 +49,7 @@ namespace ixdatra.model.abilities.heroes
 					var effect = CreateDefaultEffect(-1, 0);
 					effect.DamageDiv = damageReduce;
 					newUnit.AddEffect(effect);
-					game.SpawnUnit(newUnit, data.SubID, UnitAppearType.Placed);
+					game.SpawnUnit(newUnit, data.SubID, UnitAppearType.ABILITY_SUMMON);
 					abilityEvent.AddStatus(newUnit, effect);
 				}
 			});

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tasks.Tasks;
 
 public class BaseEffectManager
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Tasks.Tasks;
-using Tasks;
 using taltalia.network.data;
 
 public class BaseMapAbility : BaseEffect

@@ -1,11 +1,8 @@
 using UnityEngine;
-using Tasks.Tasks;
 using taltalia.network;
 using taltalia;
 using taltalia.model;
 using Newtonsoft.Json;
-using taltalia.network.data.events;
-using StaticData;
 using taltalia.abilities;
 using taltalia.abilities.events;
 

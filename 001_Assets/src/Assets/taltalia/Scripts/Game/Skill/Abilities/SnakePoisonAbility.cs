@@ -1,8 +1,5 @@
 using taltalia;
-using taltalia.network.data.events;
-using StaticData;
 using UnityEngine;
-using Tasks.Tasks;
 using taltalia.network;
 using taltalia.abilities.events;
 using taltalia.abilities;

@@ -1,6 +1,5 @@
 using taltalia;
 using taltalia.abilities;
-using taltalia.network.data.events;
 using taltalia.abilities.events;
 using UnityEngine;
 

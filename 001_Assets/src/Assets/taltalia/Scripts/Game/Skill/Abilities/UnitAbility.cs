@@ -1,10 +1,7 @@
 using taltalia.abilities;
 using taltalia.abilities.events;
-using taltalia.network.data.events;
 using Newtonsoft.Json;
-using StaticData;
 using UnityEngine;
-using Tasks.Tasks;
 using Newtonsoft.Json.Linq;
 using taltalia.model;
 

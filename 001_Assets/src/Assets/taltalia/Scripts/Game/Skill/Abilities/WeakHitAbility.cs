@@ -1,7 +1,4 @@
-using taltalia.network.data.events;
-using StaticData;
 using UnityEngine;
-using Tasks.Tasks;
 using taltalia;
 using taltalia.network;
 using taltalia.abilities.events;

@@ -1,9 +1,7 @@
 using taltalia;
 using taltalia.abilities;
-using taltalia.network.data.events;
 using taltalia.abilities.events;
 using UnityEngine;
-using Tasks.Tasks;
 
 /// <summary>
 /// Волчий страх

@@ -22,7 +22,7 @@ public class BoarThrowBackAbility : UnitAbility
 
 			if (!(targetUnit is Boss) && !(targetUnit is Hero) && isInTheMiddle)
 			{
-				StartCoroutine(throwBack(targetUnit, target.HP));
+				StartCoroutine(throwBack(targetUnit, (float)target.HP));
 				showAbilityEffect();
 			}
 		}

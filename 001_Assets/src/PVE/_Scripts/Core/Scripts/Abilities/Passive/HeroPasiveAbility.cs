@@ -1,7 +1,6 @@
 using taltalia.abilities.events;
 using taltalia.model;
 using UnityEngine;
-using AU = QuasaRen.AU;
 
 
 public enum PasiveEffectInstantiationMode

@@ -6,7 +6,7 @@ public static class ChipKindMapper
     {
         switch(kind)
         {
-            case ChipKind.Empty:
+            case ChipKind.None:
                 return ChipKindLocal.None;
             case ChipKind.Blue:
                 return ChipKindLocal.Blue;
@@ -16,15 +16,15 @@ public static class ChipKindMapper
                 return ChipKindLocal.Purple;
             case ChipKind.Red:
                 return ChipKindLocal.Red;
-            case ChipKind.BlackHole:
+            case ChipKind.Empty:
                 return ChipKindLocal.Empty;
             case ChipKind.Arrow:
                 return ChipKindLocal.Arrow;
             case ChipKind.Bomb:
                 return ChipKindLocal.Bomb;
-            case ChipKind.Shuffler:
+            case ChipKind.Hammer:
                 return ChipKindLocal.Hammer;
-            case ChipKind.Sword:
+            case ChipKind.Lightning:
                 return ChipKindLocal.Lightning;
             case ChipKind.BlueBonus:
                 return ChipKindLocal.BlueBonus;
@@ -32,17 +32,17 @@ public static class ChipKindMapper
                 return ChipKindLocal.GreenBonus;
             case ChipKind.RedBonus:
                 return ChipKindLocal.RedBonus;
-            case ChipKind.TreeChip:
+            case ChipKind.Chest:
                 return ChipKindLocal.Chest;
-            case ChipKind.Ice:
+            case ChipKind.Dreaminess:
                 return ChipKindLocal.Dreaminess;
-            case ChipKind.BonusDream:
+            case ChipKind.BonusDreaminess:
                 return ChipKindLocal.BonusDreaminess;
-            case ChipKind.BonusTreeChip:
+            case ChipKind.BonusChest:
                 return ChipKindLocal.BonusChest;
             case ChipKind.RedSpecial:
                 return ChipKindLocal.RedSpecial;
-            case ChipKind.LightningSpec:
+            case ChipKind.LightningToUnit:
                 return ChipKindLocal.LightningToUnit;
             default:
                 UnityEngine.Debug.LogError("unsupported taltalia.enums.ChipKind=" + kind);
@@ -65,15 +65,15 @@ public static class ChipKindMapper
             case ChipKindLocal.Red:
                 return ChipKind.Red;
             case ChipKindLocal.Empty:
-                return ChipKind.BlackHole;
+                return ChipKind.Empty;
             case ChipKindLocal.Arrow:
                 return ChipKind.Arrow;
             case ChipKindLocal.Bomb:
                 return ChipKind.Bomb;
             case ChipKindLocal.Hammer:
-                return ChipKind.Shuffler;
+                return ChipKind.Hammer;
             case ChipKindLocal.Lightning:
-                return ChipKind.Sword;
+                return ChipKind.Lightning;
             case ChipKindLocal.BlueBonus:
                 return ChipKind.BlueBonus;
             case ChipKindLocal.GreenBonus:
@@ -81,17 +81,17 @@ public static class ChipKindMapper
             case ChipKindLocal.RedBonus:
                 return ChipKind.RedBonus;
             case ChipKindLocal.Chest:
-                return ChipKind.TreeChip;
+                return ChipKind.Chest;
             case ChipKindLocal.Dreaminess:
-                return ChipKind.Ice;
+                return ChipKind.Dreaminess;
             case ChipKindLocal.BonusDreaminess:
-                return ChipKind.BonusDream;
+                return ChipKind.BonusDreaminess;
             case ChipKindLocal.BonusChest:
-                return ChipKind.BonusTreeChip;
+                return ChipKind.BonusChest;
             case ChipKindLocal.RedSpecial:
                 return ChipKind.RedSpecial;
             case ChipKindLocal.LightningToUnit:
-                return ChipKind.LightningSpec;
+                return ChipKind.LightningToUnit;
             default:
                 UnityEngine.Debug.LogError("unsupported ChipKind=" + kind);
                 return ChipKind.Empty;

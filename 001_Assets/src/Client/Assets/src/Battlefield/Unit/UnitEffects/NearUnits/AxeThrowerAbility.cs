@@ -62,7 +62,7 @@ public class AxeThrowerAbility : UnitAbility
 		for (int i = 0; i < a.Targets.Count; i++)
 		{
 			UnitStatus item = a.Targets[i];
-			setUnitHealthChecked(item.ID, item.HP);
+			setUnitHealthChecked(item.ID, (float)item.HP);
 		}
 	}
 }

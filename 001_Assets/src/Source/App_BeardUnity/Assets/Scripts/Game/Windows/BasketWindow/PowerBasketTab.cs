@@ -209,18 +209,18 @@ public class PowerBasketTab : MonoBehaviour, ISocialTab
 
     private void OnInstagramSuccessPost()
     {
-        socialApi.notifyAboutSharing(EggPostType.Instagram);
+        socialApi.notifyAboutSharing(EggPostType.instagramm);
     }
 
     private void OnFacebookSuccessPost()
     {
         Debug.LogWarning("OnFacebookSuccessPost");
-        socialApi.notifyAboutSharing(EggPostType.Facebook);
+        socialApi.notifyAboutSharing(EggPostType.facebook);
     }
 
     private void OnTwitterSuccessPost()
     {
-        socialApi.notifyAboutSharing(EggPostType.Twitter);
+        socialApi.notifyAboutSharing(EggPostType.twitter);
     }
 
     void TESTSendFakeFacebook()
@@ -230,7 +230,7 @@ public class PowerBasketTab : MonoBehaviour, ISocialTab
         taltalia.model.SharedChick chick = new taltalia.model.SharedChick();
         chick.Percent = 10;
         chick.BonusType = 10;
-        chick.Type = ChickenType.Facebook;
+        chick.Type = ChickenType.facebook;
 
         data.Chicks.Add(chick);
 

@@ -35,11 +35,11 @@ class SeaGameBonusHelper
             case ChipKind.Green:
                 return ChipKind.GreenBonus;
             case ChipKind.Purple:
-                return ChipKind.Sword;
+                return ChipKind.Lightning;
             case ChipKind.Red:
                 return ChipKind.RedBonus;
             case ChipKind.RedSpecial:
-                return ChipKind.LightningSpec;
+                return ChipKind.LightningToUnit;
             default:
                 return kind;
         }

@@ -1,0 +1,7 @@
+public enum InfoPanelAnchor
+{
+    Center,
+    Bottom,
+    RightBottom,
+    AnyCorner,
+}

@@ -1,0 +1,6 @@
+public enum scrollDirection
+{
+    left = -1,
+    none = 0,
+    right = 1,
+}

@@ -1,0 +1,1 @@
+public delegate DynamicUnitCommand AttackPreviewEvent(int targetInstanceId);

@@ -1,0 +1,8 @@
+public enum TransformationKind
+{
+    none,
+    chese,
+    mouse,
+    Acheese,
+    Amouse,
+}

@@ -1,0 +1,6 @@
+public enum RaidDifficulty
+{
+    Normal,
+    Hard,
+    Raidmaster,
+}

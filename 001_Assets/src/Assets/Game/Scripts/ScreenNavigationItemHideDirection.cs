@@ -1,0 +1,7 @@
+public enum ScreenNavigationItemHideDirection
+{
+    Up,
+    Down,
+    Left,
+    Right,
+}

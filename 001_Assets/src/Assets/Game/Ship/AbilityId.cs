@@ -1,0 +1,4 @@
+public enum AbilityId
+{
+    AbilityDefenceRange = (int)ShipAbilityType.Balista,
+}

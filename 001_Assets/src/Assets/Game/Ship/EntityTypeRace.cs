@@ -1,0 +1,5 @@
+public enum EntityTypeRace
+{
+    Monster,
+    Box,
+}

@@ -1,0 +1,7 @@
+public enum HeroItemKind
+{
+    Beard,
+    Clothes,
+    Boots,
+    Shoes,
+}

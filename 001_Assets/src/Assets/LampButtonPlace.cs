@@ -1,0 +1,7 @@
+public enum LampButtonPlace
+{
+    Awards,
+    Chest,
+    SeaEnd,
+    Warning,
+}

@@ -1,0 +1,1 @@
+public delegate void DeleteEvent(int instanceId, int templateId, object data);

@@ -1,0 +1,9 @@
+public enum ObjectType
+{
+    unit,
+    buoy,
+    cage,
+    deatheffect,
+    heroAbilityTemplate,
+    tower,
+}

@@ -1,0 +1,5 @@
+public enum RaceDirection
+{
+    Left = -1,
+    Right = 1,
+}

@@ -1,0 +1,4 @@
+namespace customCollection
+{
+    public delegate void UnitsCollectionEvent(UnitCollectionChangeData[] data);
+}

@@ -1,0 +1,9 @@
+public enum BattlefieldType
+{
+    Usual,
+    Pve,
+    Arena,
+    Raid,
+    Zombie,
+    Ship,
+}

@@ -1,0 +1,5 @@
+public enum MapAbilityType
+{
+    Chest,
+    Dreaminess,
+}

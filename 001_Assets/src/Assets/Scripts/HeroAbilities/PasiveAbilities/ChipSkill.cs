@@ -1,0 +1,5 @@
+public enum ChipSkill
+{
+    luck,
+    major,
+}

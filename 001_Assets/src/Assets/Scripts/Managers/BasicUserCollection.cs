@@ -1,0 +1,4 @@
+public interface BasicUserCollection
+{
+	BasicUserData[] getUsers();
+}

@@ -1,0 +1,6 @@
+public interface BasicUserData
+{
+	string getId();
+	string getName();
+	string getPictureUrl();
+}

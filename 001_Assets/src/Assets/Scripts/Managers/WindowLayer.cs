@@ -1,0 +1,7 @@
+public enum WindowLayer
+{
+    Root = 0,
+    Interface = 1,
+    PopUp = 2,
+    Top = 3,
+}

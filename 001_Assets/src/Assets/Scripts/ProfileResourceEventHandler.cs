@@ -1,0 +1,1 @@
+public delegate void ProfileResourceEventHandler(Profile profile, ResourceKind kind, int delta);

@@ -1,0 +1,7 @@
+public enum ShipAbility
+{
+    Body = 8050,
+    Ballista,
+    Eyepiece,
+    Tail,
+}

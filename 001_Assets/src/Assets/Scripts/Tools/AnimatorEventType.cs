@@ -1,0 +1,7 @@
+public enum AnimatorEventType
+{
+    start = 0,
+    update,
+    end,
+    custom,
+}

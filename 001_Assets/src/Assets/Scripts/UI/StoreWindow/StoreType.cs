@@ -1,0 +1,5 @@
+public enum StoreType
+{
+    city,
+    arena,
+}

@@ -1,0 +1,7 @@
+public enum SessionType
+{
+    none,
+    local,
+    remote,
+    localArenaSimulation,
+}

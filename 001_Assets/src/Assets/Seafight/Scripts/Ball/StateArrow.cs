@@ -1,0 +1,6 @@
+public enum StateArrow
+{
+    Running,
+    Stoped,
+    Attacking,
+}

@@ -1,0 +1,5 @@
+public interface IUnitWidget
+{
+    void Init(BaseUnitProfile unit);
+    void UpdateView();
+}

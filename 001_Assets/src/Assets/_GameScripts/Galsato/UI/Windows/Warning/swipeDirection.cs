@@ -1,0 +1,5 @@
+public enum swipeDirection
+{
+    left = -1,
+    right = 1,
+}

@@ -1,0 +1,5 @@
+public enum WindowsParallaxLayer
+{
+    Undefined = 0,
+    Layer1,
+}

@@ -1,0 +1,7 @@
+public enum AdventureState
+{
+    Locked = 0,
+    Unlocked,
+    Completed,
+    Captured,
+}

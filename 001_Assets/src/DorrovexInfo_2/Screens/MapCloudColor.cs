@@ -1,0 +1,10 @@
+public enum MapCloudColor
+{
+    Normal = 0,
+    Grey,
+    Green,
+    Blue,
+    Red,
+    Purple,
+    Black,
+}

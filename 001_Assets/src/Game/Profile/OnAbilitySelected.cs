@@ -1,0 +1,1 @@
+public delegate void OnAbilitySelected(int abilityId, bool isSelected);

@@ -1,0 +1,1 @@
+public delegate void OnAbilityUpgraded(int abilityId, int level);

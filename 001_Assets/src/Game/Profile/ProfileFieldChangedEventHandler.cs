@@ -1,0 +1,1 @@
+public delegate void ProfileFieldChangedEventHandler(SocialProfile profile, string field, object oldValue, object newValue);

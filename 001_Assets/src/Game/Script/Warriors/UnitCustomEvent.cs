@@ -1,0 +1,8 @@
+public enum UnitCustomEvent
+{
+    setState,
+    syncPosition,
+    targetSync,
+    tunnelTrigger,
+    giveBeer,
+}

@@ -1,0 +1,6 @@
+public enum HeroKind
+{
+    Warrior = 1,
+    Ranger = 2,
+    Mage = 3,
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void OnRaycastEvent(Collider2D hit, object additionalData);

@@ -1,0 +1,6 @@
+public enum TimeSlotState
+{
+    Started,
+    Completed,
+    Canceled,
+}

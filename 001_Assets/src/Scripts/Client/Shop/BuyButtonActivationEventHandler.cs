@@ -1,0 +1,1 @@
+public delegate void BuyButtonActivationEventHandler(BuyButton sender, bool isActivated);

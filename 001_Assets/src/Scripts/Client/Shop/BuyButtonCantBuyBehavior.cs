@@ -1,0 +1,6 @@
+public enum BuyButtonCantBuyBehavior
+{
+    enable,
+    disable,
+    hide,
+}

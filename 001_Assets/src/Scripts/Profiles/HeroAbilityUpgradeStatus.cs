@@ -1,0 +1,6 @@
+public enum HeroAbilityUpgradeStatus
+{
+    enabled,
+    disabledByPrice,
+    disabledByMaxLevel,
+}

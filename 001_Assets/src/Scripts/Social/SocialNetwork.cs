@@ -1,0 +1,5 @@
+public enum SocialNetwork
+{
+    OK,
+    FB,
+}

@@ -1,0 +1,5 @@
+public interface ISocialTab
+{
+    void SetActive(bool isActive);
+    void GetSocialApi(SocialApi socialApi);
+}

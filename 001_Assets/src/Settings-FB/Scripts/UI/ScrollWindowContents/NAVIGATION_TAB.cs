@@ -1,0 +1,5 @@
+public enum NAVIGATION_TAB
+{
+    GIFTS = 0,
+    INVITES = 1,
+}

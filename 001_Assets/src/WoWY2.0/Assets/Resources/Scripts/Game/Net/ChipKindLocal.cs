@@ -1,0 +1,22 @@
+public enum ChipKindLocal
+{
+    None = -1,
+    Blue = 0,
+    Green = 1,
+    Purple = 2,
+    Red = 3,
+    Empty = 4,
+    Arrow = 5,
+    Bomb = 6,
+    Hammer = 7,
+    Lightning = 8,
+    BlueBonus = 9,
+    GreenBonus = 10,
+    RedBonus = 12,
+    Chest = 15,
+    Dreaminess = 16,
+    BonusDreaminess = 17,
+    BonusChest = 18,
+    RedSpecial = 19,
+    LightningToUnit = 20,
+}

@@ -1,0 +1,7 @@
+public enum ShipAbilityType
+{
+    Ship = 8050,
+    Balista,
+    Eyepiece,
+    Tail,
+}
