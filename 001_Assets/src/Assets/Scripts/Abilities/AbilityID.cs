@@ -1,11 +1,11 @@
 public enum AbilityID
 {
-    hypnoSleep,
-    narrow,
-    openWound,
-    poison,
-    stunTurtle,
-    transformation,
-    wolfFright,
-    featherRunEffect = 11303,
+    hypnoSleep = UnitAbilityID.HypnoAbility,
+    narrow = UnitAbilityID.NarrowingAbility,
+    openWound = UnitAbilityID.HardWound,
+    poison = UnitAbilityID.SnakePoison,
+    stunTurtle = UnitAbilityID.UnitStunAbility,
+    transformation = UnitAbilityID.MagyDamageChangeAbility,
+    wolfFright = UnitAbilityID.WolfFright,
+    featherRunEffect = UnitAbilityID.TurtleChimeraInsanity,
 }
