@@ -38,6 +38,6 @@ public enum ResourceKind
     Chests,
     RealMoney,
     Rating,
-    Absent,
+    Absent = -1,
     SpecialChest = 5000,
 }
