@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void AbilityEventHandler();
+public delegate void AbilityEventHandler(int abilityID);
 
 public class AbilityButton : MonoBehaviour
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using taltalia.enums;
 using UnityEngine;
 
-public delegate void HumanPlayerPosEventHandler(object source, Vector2 pos);
+public delegate void HumanPlayerPosEventHandler(HumanPlayer source, Vector2 pos);
 
 public class HumanPlayer : Player
 {
