@@ -98,6 +98,7 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static string persistentDataPath { get { return Folder("persistent"); } }
         public static string temporaryCachePath { get { return Folder("cache"); } }
+        public static string streamingAssetsPath { get { return Folder("StreamingAssets"); } }
         static string Folder(string n) { string p = Path.Combine(Engine.DataFolder, n); Directory.CreateDirectory(p); return p; }
 
         public static string loadedLevelName { get { return SceneManager.activeName; } }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BasicUserData = taltalia.model.data.BasicUserData;
 using TGame;
 
 public class CollectionItem

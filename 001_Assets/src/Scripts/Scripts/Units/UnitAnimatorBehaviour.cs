@@ -2,15 +2,13 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-public class UnitAnimatorBehaviour : StateMachineBehaviour 
+public class UnitAnimatorBehaviour : BaseAnimatorEventer 
 {
 	public UnitAnimatorEvent AnimatorEvent;
 	public Action<UnitState> OnCurrentStateEnd;
 
 	public UnitState State;
 	private string currentPlayed;
-
-	private Dictionary <string, UnitAnimatorEvent> _customStates = new Dictionary<string, UnitAnimatorEvent>();
 
 	UnitAnimatorEvent GetListenerByState(string stateName){
 		return _customStates [stateName];
@@ -70,14 +68,6 @@ public class UnitAnimatorBehaviour : StateMachineBehaviour
 		return info;
 	}
 
-	public void AddNewCustomState(string stateName, UnitAnimatorEvent handler){
-		if (_customStates.ContainsKey (stateName)) {
-			_customStates [stateName] += handler;
-		} else {
-			_customStates.Add (stateName, handler);
-		}
-	}
-
 	public void DeleteCustomStateListener(string stateName, UnitAnimatorEvent listener){
 		UnitAnimatorEvent customState = GetListenerByState (stateName);
 		if (customState != null) {
@@ -86,10 +76,6 @@ public class UnitAnimatorBehaviour : StateMachineBehaviour
 		if (_customStates [stateName] == null || _customStates [stateName].GetInvocationList ().Length < 1) {
 			DeleteCustomState (stateName);
 		}
-	}
-
-	public void DeleteCustomState(string stateName){
-		_customStates.Remove (stateName);
 	}
 
 	public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex){

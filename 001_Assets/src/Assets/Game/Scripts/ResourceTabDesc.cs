@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ResourceTabDesc
+{
+	public int tabIndex;
+	public ResourceKind resource;
+}

@@ -1,0 +1,9 @@
+public class CEvent
+{
+	public object data;
+
+	public CEvent(object data)
+	{
+		this.data = data;
+	}
+}

@@ -1,0 +1,7 @@
+// chips of each colour that calling a warrior takes
+public class WarriorCost
+{
+	public int blue;
+	public int green;
+	public int purple;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class CoroutineHostProvider
+{
+	public static MonoBehaviour defaultCoroutineHost;
+}

@@ -1,0 +1,3 @@
+public enum AnimatorEventType { start = 0, update, end, custom }
+
+public delegate void UnitAnimatorEvent(AnimatorEventType type);

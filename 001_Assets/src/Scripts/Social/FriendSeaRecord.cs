@@ -1,0 +1,5 @@
+public class FriendSeaRecord
+{
+	public long userId;
+	public int distance;
+}
