@@ -49,7 +49,7 @@ public class SortingOrderAdjuster : MonoBehaviour
 		List<Renderer> own = new List<Renderer>(GetComponentsInChildren<Renderer>(true));
 		foreach (Renderer renderer in other.GetComponentsInChildren<Renderer>(true))
 		{
-			if (!own.Contains(renderer)) top = Mathf.Max(top, renderer.sortingOrder);
+			if (!own.Contains(renderer) && renderer.sortingOrder > top) top = renderer.sortingOrder;
 		}
 		value = top + 1;
 		Adjust();

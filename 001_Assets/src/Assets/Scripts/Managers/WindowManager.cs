@@ -64,7 +64,7 @@ public class WindowManager
         }
 	}
 
-	public Window PushWindow(string name, WindowLayer layer)
+	public Window PushWindow(string name, WindowLayer layer = WindowLayer.Interface)
 	{
 		Resources.UnloadUnusedAssets();
 
@@ -297,7 +297,7 @@ public class WindowManager
         }
     }
 
-	public void PushScene(string sceneName, OnSceneReady onSceneReady)
+	public void PushScene(string sceneName, OnSceneReady onSceneReady = null)
 	{
         if (!canPushScene)
         {

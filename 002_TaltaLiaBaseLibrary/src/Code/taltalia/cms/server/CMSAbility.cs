@@ -43,6 +43,9 @@ namespace taltalia.cms.server
 
     public class CMSArenaRankReward
     {
+        public int Min;
+        public int Max;
+        public int RewardID;
     }
 
     public class CMSArenaReward
