@@ -89,4 +89,28 @@ public class ServicesTests
         Assert.Null(got);
         Assert.Equal(1, plain);
     }
+
+    [Fact]
+    public void FunctorRunsOnceItsDelayHasPassedAndAgainIfItAsksTo()
+    {
+        int runs = 0;
+        HOFunctorMgr.Instance.AddFunctor(1f, arg => ++runs == 1 ? 0.5f : 0f);
+
+        HOFunctorMgr.Instance.ProcessFunctors(0.6f);
+        Assert.Equal(0, runs);
+        HOFunctorMgr.Instance.ProcessFunctors(0.6f);
+        Assert.Equal(1, runs);
+        HOFunctorMgr.Instance.ProcessFunctors(0.6f);
+        Assert.Equal(2, runs);
+        HOFunctorMgr.Instance.ProcessFunctors(5f);
+        Assert.Equal(2, runs);
+    }
+
+    [Fact]
+    public void CountsAreWrittenInGroupsOfThreeDigits()
+    {
+        Assert.Equal("950", Utils.formatCountText(950));
+        Assert.Equal("12 500", Utils.formatCountText(12500));
+        Assert.Equal("1 000 000", Utils.formatCountText(1000000));
+    }
 }

@@ -25,9 +25,10 @@ public class App : MonoBehaviour
 		SpriteLoader.init();
 		ObjectLoader.init();
 		ProductManager.Init();
-		TrainProfile.init();
-		Profile.init();
+		// the profile's saver and the units in training read their time slots from the time manager
 		TimeManager.init(timeManager);
+		Profile.init();
+		TrainProfile.init();
 		SocialLogging.init();
 
 		fbEngine = new FBEngine();
