@@ -48,7 +48,7 @@ public static class Locations {
 
 	private static int findBoss(Game game) {
 		if(Profile.instance.isBossCurrentLocation) {
-			LevelInfo info = Info.GetLevelData(Profile.instance.CurrentLevelId);
+			PvELevelInfo info = Info.GetLevelData(Profile.instance.CurrentLevelId);
 			return info.bossId;
 		}
 

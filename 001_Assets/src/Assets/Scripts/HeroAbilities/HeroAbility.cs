@@ -44,6 +44,10 @@ public abstract class HeroAbility : BaseAbility {
         OnTerminateDisable();
     }
 
+    protected void sendRequestHeroAbility() {
+        sendRequestHeroAbility(new List<SharedUnitTarget>());
+    }
+
     protected void sendRequestHeroAbility(List<SharedUnitTarget> targets, bool asAttack = false, int SubID = 0) {
         DynamicUnitCommandRequestHeroAbility cmd = new DynamicUnitCommandRequestHeroAbility(GetAbilityID(), targets, SubID);
         if (asAttack) {

@@ -207,7 +207,7 @@ public class ProfileSaver {
 		}
 		profile.seaBoosts = new SeaBoostProfile[Info.seaBoosts.Length];
 		for (int i = 0; i < Info.seaBoosts.Length; i++) {
-			var boost = new SeaBoostProfile(Info.seaBoosts[i], defaultCount: 10);
+			var boost = new SeaBoostProfile(Info.seaBoosts[i], initCount: 10);
 			boost.OnCountChange += profile.SeaBoostChange;
 			boost.OnBusyChange += profile.SeaBoostChange;
 			boost.OnCountChange += OnSeaBoostChange;

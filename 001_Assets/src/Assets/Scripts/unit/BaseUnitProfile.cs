@@ -57,6 +57,9 @@ public abstract class BaseUnitProfile {
     public virtual int Price2 { get { return 1; } }
     public virtual int Price3 { get { return 1; } }
 
+    // a profile that has no upgrade starts none
+    public virtual TimeSlot StartUpgrade() { return null; }
+
 
     public WarriorCost cost {
         get {

@@ -259,6 +259,10 @@ public class DynamicUnitCommandRequestAbility : DynamicUnitCommand
 	public readonly int abilityId;
 	public readonly List<taltalia.model.SharedUnitTarget> targets;
 	public readonly int SubID;
+	public DynamicUnitCommandRequestAbility(int abilityId) : this(abilityId, new List<taltalia.model.SharedUnitTarget>())
+	{
+	}
+
 	public DynamicUnitCommandRequestAbility(int abilityId, List<taltalia.model.SharedUnitTarget> targets, int SubID = 0)
 	{
 		this.abilityId = abilityId;

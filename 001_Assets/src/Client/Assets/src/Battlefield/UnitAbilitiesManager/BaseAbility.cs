@@ -121,6 +121,11 @@ public abstract class BaseAbility : MonoBehaviour
 		return new DynamicUnitCommandRequestAbility(GetAbilityID(), targets, SubID);
 	}
 
+	protected void SendRequestAbility()
+	{
+		SendRequestAbility(new List<SharedUnitTarget>());
+	}
+
 	protected void SendRequestAbility(List<SharedUnitTarget> targets, bool asAttack = false, int SubID = 0)
 	{
 		DynamicUnitCommandRequestAbility perform_command = CreateAbilityCommand(targets, SubID);

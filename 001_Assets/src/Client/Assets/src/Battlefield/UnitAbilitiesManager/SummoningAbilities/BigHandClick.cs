@@ -10,6 +10,12 @@ public class BigHandClickAbility : BossAbility
 {
 	bool isAnimationPlay = false;
 
+	// the boss's click has no ability id of the server
+	public override int GetAbilityID()
+	{
+		return 0;
+	}
+
 	protected override void OnInitialize()
 	{
 		base.OnInitialize();
