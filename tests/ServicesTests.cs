@@ -113,4 +113,22 @@ public class ServicesTests
         Assert.Equal("12 500", Utils.formatCountText(12500));
         Assert.Equal("1 000 000", Utils.formatCountText(1000000));
     }
+
+    [Fact]
+    public void SortingOrderIsShiftedFromTheOrderTheRendererWasMadeWith()
+    {
+        var unit = new GameObject("unit");
+        var body = new GameObject("body");
+        body.transform.SetParent(unit.transform, false);
+        var renderer = body.AddComponent<SpriteRenderer>();
+        renderer.sortingOrder = 5;
+        var adjuster = unit.AddComponent<SortingOrderAdjuster>();
+
+        adjuster.value = 10;
+        adjuster.Adjust();
+        Assert.Equal(15, renderer.sortingOrder);
+        adjuster.value = -16;
+        adjuster.Adjust();
+        Assert.Equal(-11, renderer.sortingOrder);
+    }
 }
