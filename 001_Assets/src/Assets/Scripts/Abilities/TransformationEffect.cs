@@ -41,6 +41,12 @@ internal class TransformationEffect : IUnitBufEffect {
         }
     }
 
+    public bool isHighPriorityBuf {
+        get {
+            return false;
+        }
+    }
+
     public ConcreteBufType type {
         get {
             return ConcreteBufType.Trasformation;
@@ -74,6 +80,10 @@ internal class TransformationEffect : IUnitBufEffect {
         _owner.DeleteTransformation();
         _owner.UnitAttackDistance = _savedAttackDistance;
         _owner.attackType = _savedAttackType;
+    }
+
+    // Terminate itself gives the unit back its form
+    public void OnTerminate() {
     }
 
     public void Unuse() {

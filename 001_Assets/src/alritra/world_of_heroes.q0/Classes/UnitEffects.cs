@@ -6,7 +6,9 @@ public delegate void BuffEffectEvent(IUnitBufEffect effect);
 public interface IUnitBufEffect
 {
     bool isHighPriorityBuf { get; }
-    float timeLeft { get; }
+    float timeLeft { get; set; }
+    float duration { get; set; }
+    float attackSpeedMul { get; set; }
 
     ConcreteBufType type { get;  }
     int abilityId { get; }
