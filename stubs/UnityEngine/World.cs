@@ -26,6 +26,14 @@ namespace UnityEngine
             pixels = new Color32[this.width * this.height];
         }
         public Color[] GetPixels() { return pixels.Select(p => (Color)p).ToArray(); }
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            var block = new Color[blockWidth * blockHeight];
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    block[j * blockWidth + i] = pixels[Math.Min(y + j, height - 1) * width + Math.Min(x + i, width - 1)];
+            return block;
+        }
         public void SetPixels(Color[] colors) { pixels = colors.Select(c => (Color32)c).ToArray(); }
         public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
         public void SetPixels32(Color32[] colors) { pixels = (Color32[])colors.Clone(); }
@@ -81,6 +89,7 @@ namespace UnityEngine
         T Get<T>(string name, T fallback) { return props.TryGetValue(name, out object v) && v is T t ? t : fallback; }
         public void SetFloat(string name, float value) { props[name] = value; }
         public float GetFloat(string name) { return Get(name, 0f); }
+        public bool HasProperty(string name) { return props.ContainsKey(name); }
         public void SetTexture(string name, Texture value) { props[name] = value; }
         public void SetTextureOffset(string name, Vector2 value) { props[name + "_ST"] = value; }
         public void CopyPropertiesFromMaterial(Material m) { foreach (var p in m.props) props[p.Key] = p.Value; }
@@ -92,6 +101,7 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = new Vector2[0];
         public int[] triangles { get; set; } = new int[0];
         public void RecalculateBounds() { }
+        public void RecalculateNormals() { }
     }
 
     public class Renderer : Component
@@ -351,6 +361,7 @@ namespace UnityEngine
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public ShapeModule shape { get { return new ShapeModule(this); } }
         public void Play() { playing = true; }
+        public void Play(bool withChildren) { playing = true; }
         public void Stop() { playing = false; }
         public void Pause() { }
         public void Simulate(float t) { time += t; }

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
+using taltalia.abilities;
 using taltalia.abilities.events;
 using taltalia.model;
 

@@ -12,7 +12,7 @@ namespace core.model.fakes
 			{
 				ID = hp.Id,
 			    UpgradeLevel = hp.Level,
-			    Power = hp.TotalPower,
+			    Power = (long)hp.TotalPower,
 			    AbilityUps = createAbilityData(hp.AbilityIds)
 			};
 			return null;

@@ -32,7 +32,7 @@ public class TimeSlotPanel : MonoBehaviour
     private readonly Vector3 hiddenPosition = new Vector3(0, -200, 0);
 
     private TimeSlot                 mTimeSlot = null;
-    private ResourceCount            mCooldownCost = null;
+    private ResourceCount            mCooldownCost;
     private bool                     shown = false;
     private Tweener                  showTween = null;
     private void OnEnable()

@@ -81,7 +81,7 @@ public class SimpleUnit : DynamicUnit
 				}
 				break;
 			case UnitState.gotoBase:if (checkIfBaseArrived()){
-					addChangeStateCommand(UnitState.stayOnBase, ignoreBusy:true);
+					addChangeStateCommand(UnitState.stayOnBase, true);
 					callOnArriveOnBase();
 				}
 				break;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using taltalia.abilities;
 using taltalia.abilities.events;
 using taltalia.model;
 
