@@ -16,6 +16,9 @@ using taltalia.network.data;
 using UnityEngine;
 using Xunit;
 
+// The tests share the engine stand-in's frame loop and the game's singletons: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The offline battle server: LocalArenaGame (the server's ArenaGame rules) with CMS data read by the CMS loader
 // and PoolFiber timers run by FiberScheduller frames. LocalServer itself does not compile yet (it needs Server,
 // CommandFactory, Profile and the bot army generators), so the game is driven through the calls LocalServer makes.

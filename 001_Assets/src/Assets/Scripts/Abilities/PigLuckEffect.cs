@@ -4,7 +4,7 @@ public class PigLuckEffect : BaseUnitBufEffect {
 
     float luckChance;
 
-    public PigLuckEffect(float duration, DynamicUnit unit, GameObject effectPrefab, float luckChance) : base(duration, unit, effectPrefab) {
+    public PigLuckEffect(float duration, DynamicUnit unit, GameObject effectPrefab, float luckChance = 100) : base(duration, unit, effectPrefab) {
         this.luckChance = luckChance;
     }
 

@@ -31,7 +31,7 @@ public class AxeThrowerAbility : UnitAbility
 
 	private void OnDestroy()
 	{
-		unit.DeleteCustomState();
+		unit.DeleteCustomState(null);
 	}
 
 	private void detectAffectedUnits(List<SharedUnitTarget> targets)
