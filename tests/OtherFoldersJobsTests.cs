@@ -95,7 +95,8 @@ public class OtherFoldersJobsTests
             "{\"ID\":12,\"Upgrade\":[{\"Level\":1,\"HP\":100,\"Attack\":10,\"SkillID\":503}]}]," +
             "\"Skills\":[{\"ID\":501,\"Type\":\"LastHit\",\"Chance\":100,\"Status\":\"PA\",\"Parameters\":{\"HealthLow\":\"0.3\",\"DamageMul\":\"2\"}}," +
             "{\"ID\":502,\"Type\":\"Reflection\",\"Chance\":100,\"Status\":\"PA\",\"Parameters\":{\"DamageReflectionMul\":\"0.5\"}}," +
-            "{\"ID\":503,\"Type\":\"Rage\",\"Chance\":100,\"Status\":\"PA\",\"Parameters\":{\"DelayMin\":\"60\",\"StackMax\":\"2\",\"DamageMul\":\"0.5\"}}]}");
+            "{\"ID\":503,\"Type\":\"Rage\",\"Chance\":100,\"Status\":\"PA\",\"Parameters\":{\"DelayMin\":\"60\",\"StackMax\":\"2\",\"DamageMul\":\"0.5\"}}," +
+            "{\"ID\":504,\"Type\":\"GolemRegen\",\"Chance\":100,\"Status\":\"APP\",\"Parameters\":{\"BaseHP\":\"0.5\",\"HpPerSec\":\"0.1\"}}]}");
         FileIO.init();
         ServerCmsLoader.init(new CachableResourceLoader("cms-abilities.json", "config/cms-abilities", null));
         CMS.Instance().SetLoadEndEvent(_ => { });
@@ -153,6 +154,30 @@ public class OtherFoldersJobsTests
         Assert.Equal(100 - 10 - 15 - 20 - 20.0, target.HP);
         attack(rage, other);
         Assert.Equal(90.0, other.HP);
+    }
+
+    // J5: a summon is paid from the wallet; GolemRegen comes in at half health with a regeneration that a hit stops
+    [Fact]
+    public void SummonedGolemStartsAtHalfHealthRegeneratingUntilHit()
+    {
+        LoadCms();
+        Fighter f1 = Bot(1), f2 = Bot(2);
+        LocalArenaGame.isNormalGame = true;
+        var game = new LocalArenaGame(f1, f2, LocalArenaGame.makeArenaPool(0), ArenaGameType.multiplayer);
+        f1.army.Wallet.Add(ChipKind.Blue, 5);
+        var golem = new SharedServerUnit { ID = 13, HP = 100, Count = 1, SummonCosts = new Dictionary<ChipKind, int> { [ChipKind.Blue] = 3 },
+                                           Skills = new List<taltalia.cms.server.CMSAbility> { CMS.Instance().GetAbility(504) } };
+
+        game.DoUnitSummon(f1, golem, f1.ID);
+        Assert.Equal((2, 0), (f1.army.Wallet.GetCount(ChipKind.Blue), golem.Count));
+        var unit = game.GetAllUnits().Single(u => u.TemplateID == 13);
+        Assert.Equal(50.0, unit.HP);
+        Assert.Equal(-1, unit.GetEffect(504).Seconds);
+
+        var attacker = Summon(game, f2, 12);
+        game.DoUnitAttack(f2, new RequestUnitAttack { UnitID = attacker.ID, TargetID = unit.ID, Type = AttackType.MELEE });
+        Assert.Equal(40.0, unit.HP);
+        Assert.Equal(0, unit.GetEffect(504).Seconds);
     }
 
     // J7: unit commands go to the server as custom events and come back as the same command

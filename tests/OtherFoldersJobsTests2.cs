@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using taltalia.abilities;
+using taltalia.abilities.events;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// More jobs of the client's other folders (code map E, section 1).
+public class OtherFoldersJobsTests2
+{
+    // J4: a tavern's capacity per level, and no upgrade past its last level
+    [Fact]
+    public void TavernCapacityGrowsWithItsLevelUntilTheLastOne()
+    {
+        var tavern = new TavernInfo { Id = 1 };
+        tavern.Upgrades.Add(new TavernUpgradeInfo { Level = 1, Capacity = 5, Price = 10 });
+        tavern.Upgrades.Add(new TavernUpgradeInfo { Level = 2, Capacity = 8, Price = 20 });
+        Info.taverns = new[] { tavern };
+        var profile = new TavernProfile();
+        var upgraded = new List<RaceKind>();
+        profile.OnTavernUpgradet += upgraded.Add;
+
+        Assert.Equal(5, profile.GetCapacity(RaceKind.Warriors));
+        Assert.Equal(3, profile.GetUpgradeDeltaValue(RaceKind.Warriors));
+        Assert.True(profile.CanUpgrade(RaceKind.Warriors));
+
+        profile.UpgradeLevel(RaceKind.Warriors);
+        Assert.Equal(8, profile.GetCapacity(RaceKind.Warriors));
+        Assert.Equal(0, profile.GetUpgradeDeltaValue(RaceKind.Warriors));
+        Assert.False(profile.CanUpgrade(RaceKind.Warriors));
+        Assert.Equal(new[] { RaceKind.Warriors }, upgraded);
+    }
+
+    // J8: a battle unit takes damage (less what its hit handler absorbs), dies at zero, and ignores stale server health
+    [Fact]
+    public void UnitTakesDamageDiesAtZeroAndIgnoresStaleHealth()
+    {
+        var unit = new GameObject("unit").AddComponent<BaseUnit>();
+        BaseUnit dead = null;
+        unit.OnUnitDeath += u => dead = u;
+        unit.configureHp(100, 100);
+
+        unit.TakeDamage(30);
+        Assert.Equal(70f, unit.Health);
+        unit.onTakeHit = () => 0.5f;
+        unit.TakeDamage(20);
+        Assert.Equal(60f, unit.Health);
+
+        unit.setHealthChecked(2, 50);
+        unit.setHealthChecked(1, 90);
+        Assert.Equal(50f, unit.Health);
+        Assert.Null(dead);
+
+        unit.onTakeHit = null;
+        unit.TakeDamage(80);
+        Assert.Same(unit, dead);
+
+        var killed = new List<AbilityEvent> { new AbilityEvent { Targets = new List<UnitStatus> { new UnitStatus { ID = 4, HP = 10 }, new UnitStatus { ID = 5, HP = 0 } } } };
+        Assert.True(AbilityExecutor.isUnitKilledInAbilities(5, killed));
+        Assert.False(AbilityExecutor.isUnitKilledInAbilities(4, killed));
+    }
+
+    static void Tap(float x, float y)
+    {
+        Engine.SetPointer(new Vector3(x, y, 0), true);
+        Engine.RunFrame();
+        Engine.SetPointer(new Vector3(x, y, 0), false);
+        Engine.RunFrame();
+    }
+
+    // J22: the secret corner taps L,L,L,R,R,L,L,R,R,R show the developer console; a wrong tap starts again
+    [Fact]
+    public void SecretCornerTapsShowTheDeveloperConsole()
+    {
+        var console = new GameObject("DeveloperWindow");
+        console.SetActive(false);
+        var activator = new GameObject("activator").AddComponent<DeveloperButtonActivator>();
+        activator.objectToActivate = console;
+        DeveloperButtonActivator.isActivated = false;
+        Engine.RunFrame();
+
+        float top = Screen.height - 10, left = 10, right = Screen.width - 10;
+        Action<string> taps = code => { foreach (char c in code) Tap(c == 'L' ? left : right, top); };
+
+        taps("LLLRRLL");
+        Tap(Screen.width / 2, Screen.height / 2);
+        taps("RRR");
+        Assert.False(console.activeSelf);
+
+        taps("LLLRRLLRRR");
+        Assert.True(console.activeSelf);
+        Assert.True(DeveloperButtonActivator.isActivated);
+        UnityEngine.Object.Destroy(activator.gameObject);
+        Engine.RunFrame();
+    }
+
+    // J23: the timer widget writes the time left as minutes and seconds, and the fast-finish price
+    [Fact]
+    public void TimerWidgetShowsMinutesSecondsAndPrice()
+    {
+        var go = new GameObject("timer");
+        var timer = go.AddComponent<TimerWidget>();
+        timer.TimeLabel = new GameObject("time").AddComponent<Text>();
+        timer.PriceLabel = new GameObject("price").AddComponent<Text>();
+
+        timer.Init(() => 125, () => 30);
+        timer.LateUpdate();
+        Assert.Equal(("2m 5s", "30"), (timer.TimeLabel.text, timer.PriceLabel.text));
+    }
+
+    // J23: a gzip archive is unpacked to the same bytes
+    [Fact]
+    public void GzipArchiveIsUnpackedToTheSameBytes()
+    {
+        FileIO.init();
+        string dir = Path.Combine(Path.GetTempPath(), "gzip-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        byte[] data = Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray();
+        string gz = Path.Combine(dir, "a.gz"), output = Path.Combine(dir, "a.bin");
+        using (var file = File.Create(gz))
+        using (var zip = new GZipStream(file, CompressionMode.Compress))
+            zip.Write(data, 0, data.Length);
+
+        Assert.True(GZIP.decompressArchive(gz, output));
+        Assert.Equal(data, File.ReadAllBytes(output));
+        Assert.False(GZIP.decompressArchive(output, Path.Combine(dir, "b.bin")));
+    }
+}
