@@ -263,6 +263,15 @@ public class OtherFoldersJobsTests
         Assert.Equal(HashUtil.md5HexDigest("tok12"), PurchaseReceipt.Parse(Receipt("")).TransactionID);
     }
 
+    // the host's part: the netConfig prefab as the Inspector sets it (the address the validator and the time server are under)
+    static bool netConfigAdded;
+    internal static void NetConfigPrefab()
+    {
+        if (!netConfigAdded)
+            Engine.AddBuilder("Config/netConfig", go => go.AddComponent<NetConfig>().connections = new[] { new ConnectionDesc { cmsUrl = "" } });
+        netConfigAdded = true;
+    }
+
     static void Frames(float seconds)
     {
         for (float t = 0; t < seconds; t += Engine.FrameStep)
@@ -273,8 +282,7 @@ public class OtherFoldersJobsTests
     [Fact]
     public void PurchaseSucceedsOnlyWhenPaidAndValidated()
     {
-        // the host's part: the netConfig prefab as the Inspector sets it (the validator's address is the CMS address)
-        Engine.AddBuilder("Config/netConfig", go => go.AddComponent<NetConfig>().connections = new[] { new ConnectionDesc { cmsUrl = "" } });
+        NetConfigPrefab();
         var manager = new GameObject("purchases").AddComponent<PurchasesManager>();
         var failed = new List<(string, string)>();
         var bought = new List<(string, string)>();

@@ -64,6 +64,57 @@ public class OtherFoldersJobsTests2
         Assert.False(AbilityExecutor.isUnitKilledInAbilities(4, killed));
     }
 
+    // The player's profile as App makes it (Profile.init with a running TimeManager), on static data with one tower level
+    static Profile NewProfile()
+    {
+        Engine.DataFolder = Path.Combine(Path.GetTempPath(), "other-folders-profile-" + Guid.NewGuid().ToString("N"));
+        foreach (var f in typeof(Info).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+            if (f.FieldType.IsArray)
+                f.SetValue(null, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+        Info.towerUpgrades = new[] { new TowerUpgradeInfo { id = 1, level = 1 } };
+        OtherFoldersJobsTests.NetConfigPrefab();
+        if (TimeManager.instance == null)
+            TimeManager.init(new GameObject("TimeManager").AddComponent<TimeManager>());
+        Profile.init();
+        return Profile.instance;
+    }
+
+    // J4: a mine's collected output goes into the profile's resources and the mine starts working again
+    [Fact]
+    public void CollectingAMineAddsItsOutputAndStartsMiningAgain()
+    {
+        var profile = NewProfile();
+        var mine = new MineProfile(3, new MineInfo { resourceKind = ResourceKind.Gold,
+            upgrades = new[] { new MineInfo.MineUpgrade { level = 1, time = 60, quantity = 2, capacity = 10 } } }, ResourceKind.Gold);
+        int gold = profile.gold;
+        mine.collected = 5;
+
+        mine.collect();
+        Assert.Equal(gold + 5, profile.gold);
+        Assert.Equal(0, mine.collected);
+        Assert.True(mine.isMiningNow);
+        mine.stopMining();
+    }
+
+    // J10: a theft takes the whole chips of its chance and the rest as a chance, never more than the player has
+    [Fact]
+    public void ChipTheftTakesWholeChipsAndNoMoreThanThePlayerHas()
+    {
+        NewProfile();
+        var player = new GameObject("player").AddComponent<Player>();
+        player.blueCount = player.greenCount = player.purpleCount = 5;
+
+        var stolen = player.ChipsSteal(200);
+        Assert.Equal(2, stolen.blue + stolen.green + stolen.purple);
+        Assert.Equal((5 - stolen.blue, 5 - stolen.green, 5 - stolen.purple), (player.blueCount, player.greenCount, player.purpleCount));
+
+        player.blueCount = 1;
+        player.greenCount = player.purpleCount = 0;
+        stolen = player.ChipsSteal(300);
+        Assert.Equal((1, 0, 0), (stolen.blue, stolen.green, stolen.purple));
+        Assert.Equal(0, player.blueCount);
+    }
+
     static void Tap(float x, float y)
     {
         Engine.SetPointer(new Vector3(x, y, 0), true);
