@@ -149,6 +149,31 @@ public class OtherFoldersJobsTests2
         Engine.RunFrame();
     }
 
+    // J14: the rate-us hint is offered on every third launch, never again after "don't show again"
+    [Fact]
+    public void RateUsHintComesEveryThirdLaunchUntilTurnedOff()
+    {
+        Engine.DataFolder = Path.Combine(Path.GetTempPath(), "other-folders-rate-" + Guid.NewGuid().ToString("N"));
+        foreach (string part in new[] { "GUI/Hints/RateUsHintCloud", "GUI/Hints/HintCharacter1", "GUI/Hints/HintCharacter2" })
+            Engine.AddComponents(part, part.EndsWith("Cloud") ? typeof(HintCloud) : typeof(HintCharacter));
+        // the hint overlay as a prefab placeholder carries it (its fade, button and container filled in)
+        var hint = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/Hint")).GetComponent<Hint>();
+        Func<bool> launchAndAsk = () =>
+        {
+            RateUsController.instance = null;
+            new GameObject("RateUs").AddComponent<RateUsController>().ShowHint();
+            bool shown = hint.container.Find("RateUsHintCloud") != null;
+            UnityEngine.Object.Destroy(hint.gameObject);
+            Engine.RunFrame();
+            hint = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/Hint")).GetComponent<Hint>();
+            return shown;
+        };
+
+        Assert.Equal(new[] { false, false, true, false, false }, Enumerable.Range(0, 5).Select(_ => launchAndAsk()).ToArray());
+        RateUsController.instance.DontShowAgain();
+        Assert.False(launchAndAsk());
+    }
+
     // J23: the timer widget writes the time left as minutes and seconds, and the fast-finish price
     [Fact]
     public void TimerWidgetShowsMinutesSecondsAndPrice()
