@@ -41,11 +41,19 @@ public class OtherFoldersJobsTests
         Assert.False(ResourceChecker.isValidResource(100));
     }
 
-    // J3: item upgrade curve, capped at the item's top level
+    // J3: item upgrade curve, capped at the item's top level; a reroll of second params keeps the held one
     [Fact]
-    public void ItemUpgradeGrowsAttackAndPriceAndStopsAtTheTopLevel()
+    public void ItemUpgradeCurveStopsAtTheTopLevelAndARerollKeepsTheHeldParam()
     {
-        var item = new ItemProfile(new ItemInfo { attack = 10, attackInc = 2, maxLevel = 5, upPrice = 100, upPriceBoost = 1.5f });
+        Info.itemSecondParams = new[] { new ItemSecondParamsInfo { dropChance = 1, attack = 3, attackSpeed = 3, hp = 3, armor = 3, critChance = 3, evade = 3, cooldownTime = 3, holdPrice = 7 } };
+        var item = new ItemProfile(new ItemInfo { attack = 10, attackInc = 2, maxLevel = 5, upPrice = 100, upPriceBoost = 1.5f, secondParamsCount = 3 });
+        Assert.Equal(3, item.secondParams.Select(p => p.kind).Where(k => k != ItemParamKind.None).Distinct().Count());
+        var held = item.secondParams[1];
+        held.isHold = true;
+        item.ApplySecondParams(item.GetNewSecondParams());
+        Assert.Same(held, item.secondParams[1]);
+        Assert.Equal(3, item.secondParams.Select(p => p.kind).Distinct().Count());
+        Assert.Equal(7f, item.secondParams[0].holdPrice);
 
         var up = item.getUpgrade(3);
         Assert.Equal(14f, up.attack);
