@@ -44,9 +44,9 @@ namespace ExitGames.Concurrency.Fibers
         {
             if(_isStarted)
             {
-                for (var i = 0; i < _timers.Count; i++)
+                foreach (PoolFiberTimer timer in _timers.ToArray())
                 {
-                    _timers[i].update(dt);
+                    timer.update(dt);
                 }
             }
         }

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using core.model.fakes;
+using ExitGames.Concurrency.Fibers;
+using ixdatra.enums;
+using ixdatra.model;
+using ixdatra.model.abilities.heroes;
+using ixdatra.network;
+using ixdatra.service;
+using taltalia.enums;
+using taltalia.interfaces;
+using taltalia.model;
+using taltalia.network.data;
+using UnityEngine;
+using Xunit;
+
+// Jobs of 001_Assets/src/Assets (all but its Scripts folder): the arena abilities run by the offline server's
+// ArenaGame, the fake Photon fibers, boss data for local games, gates, sea battle spawning rules, file I/O, version check.
+public class AssetsJobsTests
+{
+    class Peer : ClientPeer
+    {
+        public readonly List<IData> Packets = new List<IData>();
+        public void SendData(params IData[] data) { Packets.AddRange(data); }
+        public void SendError(ErrorCode err, int sub1, int sub2) { }
+        public void SetState(PeerState state) { }
+    }
+
+    // the CMS data, the data folder and the FiberScheduller that the arena server tests set up
+    static AssetsJobsTests() { RuntimeHelpers.RunClassConstructor(typeof(ArenaServerTests).TypeHandle); }
+
+    static Fighter NewFighter(long id, Peer peer)
+    {
+        var f = new Fighter { ID = id, army = new SharedArmy { OwnerID = id, Units = new Dictionary<int, SharedServerUnit>(), Wallet = new SharedWallet() } };
+        typeof(Fighter).GetProperty("Tower").SetValue(f, CMS.Instance().GetTower(1));
+        f.SetConnection(peer);
+        return f;
+    }
+
+    static LocalArenaGame NewGame(Fighter f1, Fighter f2)
+    {
+        LocalArenaGame.isNormalGame = true;
+        return new LocalArenaGame(f1, f2, LocalArenaGame.makeArenaPool(0), ArenaGameType.multiplayer);
+    }
+
+    [Fact]
+    public void WormTunnelDigsOneTunnelForItsOwnerAndTellsBothPlayers()
+    {
+        Peer p1 = new Peer(), p2 = new Peer();
+        Fighter me = NewFighter(7, p1), other = NewFighter(8, p2);
+        var game = NewGame(me, other);
+        var worm = new ixdatra.model.abilities.pets.WormTunnel(1, 100, new Dictionary<string, string> { { "Distance", "4" } });
+
+        worm.OnUse(game, new SharedArenaUnit { OwnerID = 7 }, new RequestUnitAbility { SubID = 3 });
+        worm.OnUse(game, new SharedArenaUnit { OwnerID = 7 }, new RequestUnitAbility { SubID = 5 });
+
+        Assert.Equal((7L, 3, 7), (me.Tunnel.OwnerID, me.Tunnel.Start, me.Tunnel.End));
+        Assert.Null(other.Tunnel);
+        Assert.Same(me.Tunnel, p2.Packets.OfType<SummonedTunnelData>().Single().Tunnel);
+        Assert.Single(p1.Packets.OfType<SummonedTunnelData>());
+    }
+
+    [Fact]
+    public void HeroAbilitiesStealChipsAndStrengthenTargetsOnce()
+    {
+        Peer p1 = new Peer(), p2 = new Peer();
+        Fighter me = NewFighter(7, p1), other = NewFighter(8, p2);
+        var game = NewGame(me, other);
+        var hero = new SharedArenaUnit { ID = 1, OwnerID = 7 };
+
+        other.army.Wallet.Add(ChipKind.Red, 5);
+        new HeroStealChips(2, 100, new Dictionary<string, string> { { "Chips", "Red" } })
+            .OnUseHero(game, hero, new RequestHeroAbility(), new HeroAbilityUpgradeTemplate { Value = 99 });
+        Assert.Equal(1, me.army.Wallet.GetCount(ChipKind.Red));
+        Assert.Equal(4, other.army.Wallet.GetCount(ChipKind.Red));
+        Assert.Equal(1, p2.Packets.OfType<StolenChipEffectData>().Single().Count);
+
+        var target = new SharedUnitTarget { ID = 2, Unit = new SharedArenaUnit { ID = 2, OwnerID = 7 } };
+        var attack = new HeroSymbolOfAttack(3, 100, new Dictionary<string, string>());
+        game.abilityEvents.Clear();
+        for (int i = 0; i < 2; i++)
+            attack.OnUseHero(game, hero, new List<SharedUnitTarget> { target }, new RequestHeroAbility(), new HeroAbilityUpgradeTemplate { Value = 1.5 });
+        Assert.Equal(0.5, target.Unit.GetEffect(3).DamageMul, 6);
+        Assert.Equal(2, game.abilityEvents.Count);
+        Assert.Single(game.abilityEvents[0].Targets);
+        Assert.Null(game.abilityEvents[1].Targets);
+    }
+
+    [Fact]
+    public void BossGivesTheLocalGameAHeroWithItsAbilitiesAtLevelOne()
+    {
+        SkillsInfo[] kept = Info.skills;
+        Info.skills = new[] { 11, 12 }.Select(id => new SkillsInfo { Id = id, Skills = new[] { new SkillsInfo.Skill { Type = "CD", Value = 1 } } }).ToArray();
+        var boss = new BossProfile(new BossInfo { Id = 5, Attack = 2, AttackSpeed = 1, HP = 50, Range = 1, SkillId1 = 11, SkillId2 = 12 });
+
+        SharedHero hero = BossDataAccess.createHeroDataForBoss(boss);
+        Info.skills = kept;
+
+        Assert.Equal((5, 1, 200L), (hero.ID, hero.UpgradeLevel, hero.Power));
+        Assert.Equal(new[] { (11, 1), (12, 1) }, hero.AbilityUps.Select(a => (a.ID, a.UpgradeLevel)));
+        Assert.Null(BossDataAccess.createHeroDataForBoss(null));
+    }
+
+    [Fact]
+    public void FiberTimersRunOnFrameTimeAndAOneShotFiresOnce()
+    {
+        int regular = 0, once = 0;
+        var fiber = new PoolFiber();
+        fiber.Schedule(() => once++, 100);
+        fiber.ScheduleOnInterval(() => regular++, 100, 500);
+        Engine.RunFrame();
+        Assert.Equal(0, once);
+        fiber.Start();
+
+        float start = Time.time;
+        while (once == 0) Engine.RunFrame();
+        Assert.Equal(1, regular);
+        while (Time.time - start < 0.65f) Engine.RunFrame();
+        Assert.Equal((1, 2), (once, regular));
+        fiber.Dispose();
+        while (Time.time - start < 1.2f) Engine.RunFrame();
+        Assert.Equal(2, regular);
+    }
+}
