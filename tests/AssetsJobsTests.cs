@@ -124,4 +124,67 @@ public class AssetsJobsTests
         while (Time.time - start < 1.2f) Engine.RunFrame();
         Assert.Equal(2, regular);
     }
+
+    [Fact]
+    public void GateIsChosenByMapThenByGameTypeAndLoadedByOneOfItsPrefabIds()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "gates-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(root, "Resources", "Game", "Gates"));
+        File.WriteAllText(Path.Combine(root, "Resources", "Game", "Gates", "Gates.json"), "{\"Map5\":[31,32],\"Pve\":[40]}");
+        Engine.AddResourcesRoot(root);
+
+        Assert.Equal(3, GateManager.instance.getGateId(BattlefieldType.Pve, 5));
+        Assert.Equal(4, GateManager.instance.getGateId(BattlefieldType.Pve, 99));
+        Assert.Equal(-1, GateManager.instance.getGateId(BattlefieldType.Raid, 99));
+        Assert.Contains(GateManager.instance.LoadGate(3).name, new[] { "31", "32" });
+        Assert.Equal("40", GateManager.instance.LoadGate(4).name);
+    }
+
+    [Fact]
+    public void SeaEnemiesTurnSpecialPastTheirDistanceAndComeFasterDownToAFloor()
+    {
+        var units = new[]
+        {
+            new SeaUnitInfo { id = 1, distance = 50, frequency = 3, frequencySpecial = 2, frequencyInc = 0.5f, chance = 1, chanceSpecial = 0 },
+            new SeaUnitInfo { id = 2, distance = 100, frequency = 4, chance = 0, chanceSpecial = 1 },
+        };
+        var frequency = new FrequencyCalculator(units);
+        var chance = new WeightedValueGenerator(units);
+
+        frequency.notifyUnitCreated(1);
+        Assert.Equal(3f, frequency.getFrequencyForUnit(1));
+        frequency.setDistance(60);
+        Assert.Equal(2f, frequency.getFrequencyForUnit(1));
+        Assert.Equal(4f, frequency.getFrequencyForUnit(2));
+        for (int i = 0; i < 2; i++) frequency.notifyUnitCreated(1);
+        Assert.Equal(1f, frequency.getFrequencyForUnit(1));
+        for (int i = 0; i < 4; i++) frequency.notifyUnitCreated(1);
+        Assert.Equal(0.5f, frequency.getFrequencyForUnit(1));
+
+        Assert.Equal(1, chance.getRandomId());
+        chance.setDistance(150);
+        Assert.Equal(2, chance.getRandomId());
+    }
+
+    [Fact]
+    public void ChipsMapKeepsChipsByTheirTwoDigitIndex()
+    {
+        var map = new ChipsMap(8, 8);
+        var chip = new GameObject("chip").AddComponent<Chip>();
+        chip.index = 23;
+
+        map.setChip(chip);
+        Assert.Same(chip, map[1, 2]);
+        Assert.Same(chip, map.getChip(23));
+        Assert.Equal(new List<int> { 23 }, map.chipPositionsToIndexes(new List<Vector2> { new Vector2(1, 2) }));
+        map.clearChip(23);
+        Assert.Null(map[1, 2]);
+    }
+
+    [Fact]
+    public void AppConfigReadsTheActualVersionOrFallsBackToTheAppsOwn()
+    {
+        Assert.Equal("1.2.3", new AppConfig("{\"actualAppVersion\":\"1.2.3\"}").actualAppVersion);
+        Assert.Equal(Application.version, new AppConfig("not json").actualAppVersion);
+    }
 }
