@@ -187,4 +187,70 @@ public class AssetsJobsTests
         Assert.Equal("1.2.3", new AppConfig("{\"actualAppVersion\":\"1.2.3\"}").actualAppVersion);
         Assert.Equal(Application.version, new AppConfig("not json").actualAppVersion);
     }
+
+    [Fact]
+    public void WindowIsMadeFromItsPrefabUnderTheParentAndTellsItsPopOnce()
+    {
+        var parent = new GameObject("layer", typeof(RectTransform)).transform;
+        var window = new Window();
+        var pops = new List<string>();
+
+        Assert.True(window.Create("AssetsTestWindow", parent));
+        GameObject first = window.Object;
+        Assert.Equal("AssetsTestWindow", first.name);
+        Assert.Same(parent, first.transform.parent);
+        Assert.Same(window, first.GetComponent<WindowInfo>().Window);
+
+        window.AddOnPopedNotify(pops.Add);
+        window.OnPoped(Window.PopTypeClose);
+        window.OnPoped(Window.PopTypeClose);
+        Assert.Equal(new[] { Window.PopTypeClose }, pops);
+
+        Assert.True(window.Create("AssetsTestWindow", parent));
+        Engine.RunFrame();
+        Assert.False(first);
+        Assert.True(window.Object);
+    }
+
+    [Fact]
+    public void DeveloperSettingsAreSavedToPrefsAndReadBackOnAwake()
+    {
+        bool diagonal = ChipsSettings.diagonalMatching;
+        int bonus = Game.bonusCount1;
+        ChipsSettings.diagonalMatching = false;
+        Game.bonusCount1 = 7;
+        DeveloperButton.SaveSettings();
+        string json = PlayerPrefs.GetString("DeveloperSettings");
+        ChipsSettings.diagonalMatching = true;
+        Game.bonusCount1 = 3;
+
+        new GameObject("developer").AddComponent<DeveloperButton>();
+        bool readDiagonal = ChipsSettings.diagonalMatching;
+        int readBonus = Game.bonusCount1;
+        ChipsSettings.diagonalMatching = diagonal;
+        Game.bonusCount1 = bonus;
+        PlayerPrefs.DeleteKey("DeveloperSettings");
+
+        Assert.Contains("\"dm\":0", json);
+        Assert.Contains("\"b1\":7", json);
+        Assert.False(readDiagonal);
+        Assert.Equal(7, readBonus);
+    }
+
+    [Fact]
+    public void WarningClosedDuringItsFadeInClosesOnceTheFadeIsDone()
+    {
+        var warning = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/Windows/AssetsTestWarning/WarningWindow"))).GetComponent<WarningWindow>();
+        int closes = 0;
+        warning.OnClose += () => closes++;
+        Engine.RunFrame();
+
+        warning.CloseWindow();
+        Assert.Equal(0, closes);
+        for (float t = 0; t < 1.2f; t += Engine.FrameStep) Engine.RunFrame();
+        Assert.Equal(1, closes);
+        for (float t = 0; t < 1f; t += Engine.FrameStep) Engine.RunFrame();
+        Assert.Equal(1, closes);
+        Assert.Equal(0f, warning.fade.color.a, 2);
+    }
 }
