@@ -253,4 +253,52 @@ public class AssetsJobsTests
         Assert.Equal(1, closes);
         Assert.Equal(0f, warning.fade.color.a, 2);
     }
+
+    [Fact]
+    public void ListIsFilledByReusingNamedThenFreeChildrenThenCopiesAndHidesTheRest()
+    {
+        var container = new GameObject("list").transform;
+        foreach (string name in new[] { "free", "item_1" })
+            new GameObject(name).transform.SetParent(container, false);
+        Transform free = container.GetChild(0), named = container.GetChild(1);
+        var filled = new List<(int, Transform)>();
+
+        new FillListSupport(container, 3, (i, item) => filled.Add((i, item))).fill();
+        Assert.Equal(3, container.childCount);
+        Assert.Equal(new[] { 0, 1, 2 }, filled.Select(f => f.Item1));
+        Assert.Same(free, filled[0].Item2);
+        Assert.Same(named, filled[1].Item2);
+        Assert.Equal("item_2", filled[2].Item2.name);
+
+        filled.Clear();
+        new FillListSupport(container, 1, (i, item) => filled.Add((i, item))).fill();
+        Assert.Equal(3, container.childCount);
+        Assert.Single(filled);
+        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => container.GetChild(i).gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void RarityLightsOneStarLessThanItsValueAndHidesAtZero()
+    {
+        var indicator = new GameObject("rarity").AddComponent<RarityIndicator>();
+        indicator.stars = Enumerable.Range(0, 4).Select(i => new GameObject("star" + i)).ToArray();
+
+        indicator.rarity = 3;
+        Assert.Equal(new[] { true, true, false, false }, indicator.stars.Select(s => s.activeSelf));
+        Assert.True(indicator.gameObject.activeSelf);
+        indicator.rarity = 0;
+        Assert.False(indicator.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void HealthBarFillsByTheShareOfTheHealthItWasSetWith()
+    {
+        var bar = new GameObject("bar").AddComponent<HealthBar>();
+        bar.image = new GameObject("fill").AddComponent<UnityEngine.UI.Image>();
+
+        bar.SetValue(100);
+        Assert.Equal(1f, bar.image.fillAmount);
+        bar.UpdateValue(25);
+        Assert.Equal(0.25f, bar.image.fillAmount);
+    }
 }
