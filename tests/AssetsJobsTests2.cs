@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -17,6 +18,15 @@ public class AssetsJobsTests2
         Info.UpdateFromTemplate(info, false);
         TimeManager.init(new GameObject("time").AddComponent<TimeManager>());
         Profile.init();
+
+        string root = Path.Combine(Path.GetTempPath(), "assets-jobs-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(root, "Resources", "config"));
+        File.WriteAllText(Path.Combine(root, "Resources", "config", "assetsJobsStrings.xml"),
+            "<Texts><Text Id=\"timeSlotPanelHoursMinSecPattern\" en=\"{0}h {1:00}m {2:00}s\"/></Texts>");
+        File.WriteAllText(Path.Combine(root, "Resources", "config", "staticProducts.json"), "[]");
+        Engine.AddResourcesRoot(root);
+        Strings.init(new CachableResourceLoader("assetsJobsStrings.xml", "config/assetsJobsStrings", null));
+        ProductManager.Init();
     }
 
     // a template whose arrays are empty and whose parts are blank, as the JSON reader would leave them for "[]"
@@ -49,5 +59,23 @@ public class AssetsJobsTests2
         Profile.instance.currentRaidDificult = (int)RaidDifficulty.Normal;
         Assert.Equal(LevelAI.Level_4, AILevel.instance.lvlAI);
         Profile.instance.GameType = BattlefieldType.Pve;
+    }
+
+    [Fact]
+    public void TimeSlotPanelCountsDownInHoursAndOffersTheSpeedUpProduct()
+    {
+        var panel = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/AssetsJobs/TimeSlotPanel"))).GetComponent<TimeSlotPanel>();
+        int started = 0;
+        panel.OnSlotStartTime = () => started++;
+        Engine.RunFrame();
+
+        panel.setCooldownCost(50);
+        panel.setTimeSlot(new TimeSlot("assetsJobs", 3725));
+        Assert.Equal(1, started);
+        Assert.Equal("1h 02m 05s", panel.upgradeTime.text);
+        Assert.True(ProductManager.instance.ContainsProduct("speedup: " + new ResourceCount(ResourceKind.Runes, 50)));
+
+        panel.setTimeSlot(new TimeSlot("assetsJobsShort", 5));
+        Assert.Equal(1, started);
     }
 }
