@@ -78,4 +78,43 @@ public class AssetsJobsTests2
         panel.setTimeSlot(new TimeSlot("assetsJobsShort", 5));
         Assert.Equal(1, started);
     }
+
+    [Fact]
+    public void ResourceIndicatorShowsTheProfilesCountAndFollowsItsChanges()
+    {
+        Profile.instance.SetResource(ResourceKind.Runes, 123);
+        var indicator = new GameObject("runes").AddComponent<ResourceIndicator>();
+        indicator.text = new GameObject("count").AddComponent<UnityEngine.UI.Text>();
+
+        indicator.init(ResourceKind.Runes);
+        Assert.Equal("123", indicator.text.text);
+        Engine.RunFrame();
+        Profile.instance.AddResource(ResourceKind.Runes, 5);
+        Assert.Equal("128", indicator.text.text);
+        UnityEngine.Object.Destroy(indicator.gameObject);
+        Engine.RunFrame();
+    }
+
+    [Fact]
+    public void PuzzleRewardFillsWithProgressAndCanBeTakenOnlyWhenComplete()
+    {
+        // the prefab's receive button is an image with a button
+        Engine.AddBuilder("GUI/AssetsJobs/AchievePuzzleRewards", go => {
+            go.transform.Find("receiveProgressButton").gameObject.AddComponent<UnityEngine.UI.Image>().gameObject.AddComponent<UnityEngine.UI.Button>();
+        });
+        var rewards = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/AssetsJobs/AchievePuzzleRewards"))).GetComponent<AchievePuzzleRewards>();
+        var achieve = new AchieveProfile(new AchieveInfo { quantity = 4, score = 30, reward = new RewardInfo { resources = new RewardInfo.RewardResource[0] } });
+        achieve.progress = 3;
+
+        rewards.achieve = achieve;
+        var button = rewards.receiveProgressButton;
+        Assert.Equal(0.75f, button.GetComponent<UnityEngine.UI.Image>().fillAmount);
+        Assert.False(button.GetComponent<UnityEngine.UI.Button>().interactable);
+        Assert.Equal("30", rewards.progress.text);
+
+        achieve.progress = 4;
+        achieve.isComplete = true;
+        Assert.True(button.GetComponent<UnityEngine.UI.Button>().interactable);
+        Assert.False(rewards.receiveDisabledButton.activeSelf);
+    }
 }
