@@ -24,9 +24,12 @@ public class AssetsJobsTests2
         File.WriteAllText(Path.Combine(root, "Resources", "config", "assetsJobsStrings.xml"),
             "<Texts><Text Id=\"timeSlotPanelHoursMinSecPattern\" en=\"{0}h {1:00}m {2:00}s\"/></Texts>");
         File.WriteAllText(Path.Combine(root, "Resources", "config", "staticProducts.json"), "[]");
+        Directory.CreateDirectory(Path.Combine(root, "Resources", "Sound"));
+        File.WriteAllText(Path.Combine(root, "Resources", "Sound", "soundConfig.json"), "{\"sounds\":[]}");
         Engine.AddResourcesRoot(root);
         Strings.init(new CachableResourceLoader("assetsJobsStrings.xml", "config/assetsJobsStrings", null));
         ProductManager.Init();
+        new GameObject("sound").AddComponent<SoundManager>();
     }
 
     // a template whose arrays are empty and whose parts are blank, as the JSON reader would leave them for "[]"
@@ -116,5 +119,27 @@ public class AssetsJobsTests2
         achieve.isComplete = true;
         Assert.True(button.GetComponent<UnityEngine.UI.Button>().interactable);
         Assert.False(rewards.receiveDisabledButton.activeSelf);
+    }
+
+    [Fact]
+    public void ChestLampsLightFiveSecondsInThenOneASecondAndCompleteASecondAfterTheLast()
+    {
+        var lamp = new GameObject("lamp").AddComponent<LampButton>();
+        lamp.place = LampButtonPlace.Chest;
+        lamp.lamps = Enumerable.Range(0, 3).Select(i => new GameObject("lamp" + i)).ToArray();
+        float completedAt = -1;
+        lamp.OnComplete += () => completedAt = Time.time;
+        Engine.RunFrame();
+
+        lamp.StartTimer();
+        float start = Time.time;
+        var litAt = new float[3];
+        while (completedAt < 0 && Time.time - start < 10)
+        {
+            Engine.RunFrame();
+            for (int i = 0; i < 3; i++)
+                if (litAt[i] == 0 && lamp.lamps[i].activeSelf) litAt[i] = Time.time - start;
+        }
+        Assert.Equal(new[] { 5f, 6f, 7f, 8f }, litAt.Append(completedAt - start).Select(t => (float)Math.Round(t)));
     }
 }
