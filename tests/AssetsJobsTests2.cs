@@ -22,7 +22,7 @@ public class AssetsJobsTests2
         string root = Path.Combine(Path.GetTempPath(), "assets-jobs-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(root, "Resources", "config"));
         File.WriteAllText(Path.Combine(root, "Resources", "config", "assetsJobsStrings.xml"),
-            "<Texts><Text Id=\"timeSlotPanelHoursMinSecPattern\" en=\"{0}h {1:00}m {2:00}s\"/></Texts>");
+            "<Texts><Text Id=\"timeSlotPanelHoursMinSecPattern\" en=\"{0}h {1:00}m {2:00}s\"/><Text Id=\"w_title\" en=\"Hi\"/></Texts>");
         File.WriteAllText(Path.Combine(root, "Resources", "config", "staticProducts.json"), "[]");
         Directory.CreateDirectory(Path.Combine(root, "Resources", "Sound"));
         File.WriteAllText(Path.Combine(root, "Resources", "Sound", "soundConfig.json"), "{\"sounds\":[]}");
@@ -142,4 +142,23 @@ public class AssetsJobsTests2
         }
         Assert.Equal(new[] { 5f, 6f, 7f, 8f }, litAt.Append(completedAt - start).Select(t => (float)Math.Round(t)));
     }
+
+    [Fact]
+    public void LocalizerWritesItsPrefixedStringsIntoTheLabelsNamedAfterThem()
+    {
+        var window = new GameObject("window");
+        window.AddComponent<SimpleGUILocalizer>().localizationPrefix = "w_";
+        var box = new GameObject("box");
+        box.transform.SetParent(window.transform, false);
+        var labels = new[] { ("title", window), ("title", box), ("other", window) }.Select(l => {
+            var text = new GameObject(l.Item1).AddComponent<UnityEngine.UI.Text>();
+            text.transform.SetParent(l.Item2.transform, false);
+            text.text = "-";
+            return text;
+        }).ToArray();
+
+        Engine.RunFrame();
+        Assert.Equal(new[] { "Hi", "Hi", "-" }, labels.Select(l => l.text));
+    }
 }
+
