@@ -301,4 +301,27 @@ public class AssetsJobsTests
         bar.UpdateValue(25);
         Assert.Equal(0.25f, bar.image.fillAmount);
     }
+
+    [Fact]
+    public void RescaleTracerFollowsTheCanvasSizeAlongItsTracedSideOnly()
+    {
+        var canvas = new GameObject("canvas", typeof(RectTransform));
+        canvas.AddComponent<UnityEngine.UI.CanvasScaler>().referenceResolution = new Vector2(1024, 768);
+        var rect = (RectTransform)canvas.transform;
+        rect.sizeDelta = new Vector2(2048, 768);
+        var tracer = canvas.AddComponent<RescaleTracer>();
+        int sizeChanges = 0, factorChanges = 0;
+        tracer.OnScaleChange += () => sizeChanges++;
+        tracer.OnScaleFactorChange += () => factorChanges++;
+        Engine.RunFrame();
+        Assert.Equal((2f, 1f), (tracer.scaleFactorByWidth, tracer.scaleFactorByHeight));
+
+        rect.sizeDelta = new Vector2(2048, 1536);
+        Engine.RunFrame();
+        Assert.Equal((1, 0, 1f), (sizeChanges, factorChanges, tracer.scaleFactorByHeight));
+        rect.sizeDelta = new Vector2(1024, 1536);
+        Engine.RunFrame();
+        Assert.Equal((2, 1, 1f), (sizeChanges, factorChanges, tracer.scaleFactorByWidth));
+        UnityEngine.Object.Destroy(canvas);
+    }
 }
