@@ -105,7 +105,7 @@ public class AssetsJobsTests
     }
 
     [Fact]
-    public void FiberTimersRunOnFrameTimeAndAOneShotFiresOnce()
+    public void FiberTimersDueInOneFrameAllRunAndAOneShotFiresOnce()
     {
         int regular = 0, once = 0;
         var fiber = new PoolFiber();
@@ -116,7 +116,8 @@ public class AssetsJobsTests
         fiber.Start();
 
         float start = Time.time;
-        while (once == 0) Engine.RunFrame();
+        while (once == 0 && Time.time - start < 1) Engine.RunFrame();
+        Assert.Equal(1, once);
         Assert.Equal(1, regular);
         while (Time.time - start < 0.65f) Engine.RunFrame();
         Assert.Equal((1, 2), (once, regular));
