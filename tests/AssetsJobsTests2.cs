@@ -16,6 +16,7 @@ public class AssetsJobsTests2
         var info = (StaticInfoTemplate)Blank(typeof(StaticInfoTemplate), 0);
         info.tw = new[] { new StaticInfoTemplate.TowerTemplate { lv = 1 } };
         Info.UpdateFromTemplate(info, false);
+        OtherFoldersJobsTests.NetConfigPrefab();
         TimeManager.init(new GameObject("time").AddComponent<TimeManager>());
         Profile.init();
 
