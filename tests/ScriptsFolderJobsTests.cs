@@ -85,4 +85,126 @@ public class ScriptsFolderJobsTests
         Assert.Equal(1234567890L, end.WinnerID);
         Assert.Same(end, session.getGameEndData());
     }
+
+
+    [Fact]
+    public void PacketHandlerPassesEachPacketToItsAcceptorMethodWithItsIndex()
+    {
+        var acceptor = DispatchProxy.Create<IPacketAcceptor, View>();
+        var handler = new Logic.Generic.PacketHandler(acceptor);
+        GameTurnData turn = new GameTurnData();
+        ArenaJoinedData joined = new ArenaJoinedData();
+
+        handler.process(turn);
+        handler.process(new RequestTurnData()); // a request: no acceptor method
+        handler.process(joined);
+
+        var calls = ((View)(object)acceptor).Calls;
+        Assert.Equal(new object[] { 0, turn, 2, joined }, calls.SelectMany(c => c.args));
+    }
+
+    [Fact]
+    public void GameSessionKeepsTheActivePlayerAndSendsErrorsAboutDeadUnitsToTheView()
+    {
+        var session = new GameObject("session").AddComponent<GameSession>();
+        var view = DispatchProxy.Create<IFieldView, View>();
+        session.setView(view);
+        session.setMyId(1);
+
+        session.processTurnStart(0, new GameTurnStartData { TurnID = 1, TurnTime = 30 });
+        Assert.True(session.isMyMove);
+        Assert.Equal(30, session.turnDuration);
+        session.processTurnTimeout(1, new GameTurnTimeoutData { TurnID = 2, TurnTime = 20 });
+        Assert.False(session.isMyMove);
+
+        session.processError(2, new ErrorCodeData { ErrorID = ErrorCode.ATTACKER_IS_DEAD, Param1 = 5 });
+        session.processError(3, new ErrorCodeData { ErrorID = ErrorCode.TARGET_IS_DEAD, Param1 = 5, Param2 = 6 });
+        session.processError(4, new ErrorCodeData { ErrorID = ErrorCode.NOT_YOUR_TURN });
+        Assert.Equal(new[] { "finishCurrentTurn", "finishCurrentTurn", "unitHasToBeDead", "attackTargetIsDead" },
+            ((View)(object)view).Calls.Select(c => c.name));
+        Assert.Equal(new object[] { 3, 5, 6 }, ((View)(object)view).Calls[3].args);
+    }
+
+    static List<string> Replay(List<taltalia.field.events.EvtBase> events, bool showUsedCells)
+    {
+        var view = DispatchProxy.Create<IFieldView, View>();
+        var calls = ((View)(object)view).Calls;
+        var e = new TurnEventHandler(view, events, showUsedCells, () => calls.Add(("turnFinished", null)), null).processTurnEvents();
+        while (e.MoveNext()) { }
+        return calls.Select(c => c.name + (c.args == null ? "" : "(" + string.Join(",", c.args.Select(a => a is System.Collections.IList l ? l.Count + " events" : a?.ToString() ?? "null")) + ")")).ToList();
+    }
+
+    [Fact]
+    public void TurnReplayShowsTheLineExplodesItDropsChipsAndSpawnsNewOnesByColumn()
+    {
+        var calls = Replay(new List<taltalia.field.events.EvtBase> {
+            new taltalia.field.events.EvtUsedCell { Index = 11, Kind = ChipKind.Blue },
+            new taltalia.field.events.EvtUsedCell { Index = 12, Kind = ChipKind.Blue },
+            new taltalia.field.events.EvtUsedCell { Index = 13, Kind = ChipKind.Blue },
+            new taltalia.field.events.EvtFallTo { Index = 14, To = 11 },
+            new taltalia.field.events.EvtNewCell { Index = 12, Kind = ChipKind.Red },
+            new taltalia.field.events.EvtNewCell { Index = 13, Kind = ChipKind.Green },
+            new taltalia.field.events.EvtNewCell { Index = 21, Kind = ChipKind.Red },
+        }, true);
+
+        Assert.Equal(new[] { "clearMatchLine()", "addChipToMatchLine(11)", "addChipToMatchLine(12)", "addChipToMatchLine(13)",
+            "explodeCell(11,null)", "explodeCell(12,null)", "explodeCell(13,null)", "fallChip(14,11)",
+            "spawnChipAtTop(12,Red,2)", "spawnChipAtTop(13,Green,2)", "spawnChipAtTop(21,Red,1)", "turnFinished" }, calls);
+    }
+
+    [Fact]
+    public void TurnReplayShowsBonusExplosionsAndAReshuffleWithTheLastSneakyEvent()
+    {
+        var calls = Replay(new List<taltalia.field.events.EvtBase> {
+            new taltalia.field.events.EvtUsedCell { Index = 11, Kind = ChipKind.BlueBonus },
+            new taltalia.field.events.EvtExploded { Index = 11, Kind = ChipKind.BlueBonus, Indexes = new List<int> { 12, 13 } },
+            new taltalia.field.events.EvtNewKind { Index = 15, Kind = ChipKind.Red },
+            new taltalia.field.events.EvtReshuffle { Index = 21, To = 22 },
+            new taltalia.field.events.EvtReshuffle { Index = 22, To = 21 },
+            new taltalia.field.events.EvtSneaky { Indexes = new List<int> { 31 } },
+        }, false);
+
+        Assert.Equal(new[] { "processBonusCell(11,BlueBonus,2 events,null)", "spawnChip(15,Red,0)",
+            "reshuffleField(2 events,taltalia.field.events.EvtSneaky)", "turnFinished" }, calls);
+    }
+
+    [Fact]
+    public void ZlibPacksTextAndTextPiecesThatUnpackToTheSameText()
+    {
+        Assert.Equal("héllo", ZLIB.decompressString(ZLIB.compressString("héllo")));
+        Assert.Equal("abcd", ZLIB.decompressString(ZLIB.compressStrings(new[] { "ab", "cd" })));
+    }
+
+    [Fact]
+    public void ZipArchiveUnpacksItsFilesButNoneOutsideTheTargetFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "zip-" + Guid.NewGuid().ToString("N")), zip = dir + ".zip";
+        using (var zs = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(zip)))
+            foreach (string name in new[] { "a/b.txt", "../evil.txt" })
+            {
+                zs.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry(name));
+                zs.Write(new byte[] { 111, 107 }, 0, 2);
+            }
+
+        Assert.True(ZIP.decompressArchive(zip, Path.Combine(dir, "out")));
+        Assert.Equal("ok", File.ReadAllText(Path.Combine(dir, "out", "a", "b.txt")));
+        Assert.False(File.Exists(Path.Combine(dir, "evil.txt")));
+    }
+
+    [Fact]
+    public void GuestIdIsTheDeviceHashOrTheStoredNumber()
+    {
+        PlayerPrefs.DeleteKey("authData_uid");
+        AuthData.init();
+        Assert.Equal(HashUtil.md5HexDigest(SystemInfo.deviceUniqueIdentifier), AuthData.uid);
+        byte[] md5 = System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(AuthData.uid));
+        Assert.Equal(BitConverter.ToInt64(md5, 0) ^ BitConverter.ToInt64(md5, 8), AuthData.numericUid);
+        Assert.Equal("123", AuthData.key);
+
+        PlayerPrefs.SetString("authData_uid", "12345");
+        AuthData.init();
+        Assert.Equal(12345L, AuthData.numericUid);
+        PlayerPrefs.DeleteKey("authData_uid");
+        AuthData.init();
+    }
 }
