@@ -207,4 +207,34 @@ public class ScriptsFolderJobsTests
         PlayerPrefs.DeleteKey("authData_uid");
         AuthData.init();
     }
+
+    static RewardInfo Rewards(params (ResourceKind kind, int count, float chance)[] rs) => new RewardInfo {
+        resources = rs.Select(r => new RewardInfo.RewardResource { resource = new ResourceCount(r.kind, r.count), chance = r.chance }).ToArray() };
+
+    [Fact]
+    public void BattleRewardKeepsThreeChanceWinnersAndSixInAllAndMakesRoomForAnAddedOne()
+    {
+        RewardInfo info = Rewards((ResourceKind.Gold, 1, 100), (ResourceKind.Metal, 1, 100), (ResourceKind.Teeth, 1, 100),
+            (ResourceKind.Medals, 1, 100), (ResourceKind.Runes, 1, 0), (ResourceKind.Gems, 1, 0), (ResourceKind.Tomes, 1, 0),
+            (ResourceKind.Masks, 1, 0), (ResourceKind.Scrolls, 1, 50));
+
+        Reward reward = RewardCalculator.calculateReward(info, info);
+        Assert.Equal(3, reward.win.Count(r => !r.isUnconditional()));
+        Assert.Equal(new[] { ResourceKind.Runes, ResourceKind.Gems, ResourceKind.Tomes }, reward.win.Where(r => r.isUnconditional()).Select(r => r.resource.kind));
+
+        RewardCalculator.addResourceToReward(ref reward, true, 75, ResourceKind.Doubloons, 5);
+        Assert.Equal(6, reward.win.Count);
+        Assert.Equal(2, reward.win.Count(r => r.isUnconditional()));
+        Assert.Equal(ResourceKind.Doubloons, reward.win.Last().resource.kind);
+    }
+
+    [Fact]
+    public void RewardsOfOneKindAddUpAndLeaveTheRewardTableAsItWas()
+    {
+        RewardInfo info = Rewards((ResourceKind.Gold, 10, 0), (ResourceKind.Gold, 10, 0), (ResourceKind.Teeth, 0, 0));
+
+        for (int i = 0; i < 2; i++)
+            Assert.Equal(new[] { new ResourceCount(ResourceKind.Gold, 20) }, RewardCalculator.calculateReward(info).Select(r => r.resource));
+        Assert.Equal(10, info.resources[0].resource.count);
+    }
 }

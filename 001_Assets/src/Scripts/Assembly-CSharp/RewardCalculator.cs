@@ -52,7 +52,7 @@ public class RewardCalculator
 		if (rewardResource != null) {
 			rewardResource.resource += r.resource;
 		} else {
-			rewards.Add(r);
+			rewards.Add(new RewardInfo.RewardResource { resource = r.resource, chance = r.chance });
 		}
 	}
 
