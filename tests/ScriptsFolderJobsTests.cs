@@ -40,6 +40,9 @@ public class ScriptsFolderJobsTests
         t.tw = new[] { new StaticInfoTemplate.TowerTemplate { lv = 1 } };
         t.se.mal = 5;
         Info.UpdateFromTemplate(t, false);
+        // the host's asset table: the network settings prefab (no time server: the local clock is used)
+        Engine.AddComponents("Config/netConfig", typeof(NetConfig));
+        Engine.AddBuilder("Config/netConfig", g => g.GetComponent<NetConfig>().connections = new[] { new ConnectionDesc() });
         TimeManager.init(new GameObject("time").AddComponent<TimeManager>());
         AuthData.init();
         Profile.init();
@@ -236,5 +239,23 @@ public class ScriptsFolderJobsTests
         for (int i = 0; i < 2; i++)
             Assert.Equal(new[] { new ResourceCount(ResourceKind.Gold, 20) }, RewardCalculator.calculateReward(info).Select(r => r.resource));
         Assert.Equal(10, info.resources[0].resource.count);
+    }
+
+    [Fact]
+    public void TimerSlotIsSavedAndArchivedOnceItsTimeHasPassed()
+    {
+        for (int i = 0; i < 100 && !TimeManager.initialized; i++) { Engine.RunFrame(); System.Threading.Thread.Sleep(10); }
+        Assert.True(TimeManager.initialized);
+
+        TimeSlot slot = TimeManager.instance.AddSlot("b1", 1);
+        Assert.Contains("\"id\":\"b1\",\"du\":1", PlayerPrefs.GetString("TimeManager"));
+        Assert.Same(slot, TimeManager.instance.AddSlot("b1", 5));
+
+        System.Threading.Thread.Sleep(1100);
+        Engine.RunFrame();
+        Assert.Equal(TimeSlotState.Completed, slot.state);
+        Assert.Null(TimeManager.instance.GetSlot("b1"));
+        Assert.Same(slot, TimeManager.instance.GetArchiveSlot("b1"));
+        Assert.DoesNotContain("b1", PlayerPrefs.GetString("TimeManager"));
     }
 }
