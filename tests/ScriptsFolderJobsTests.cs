@@ -6,6 +6,7 @@ using System.Reflection;
 using taltalia.enums;
 using taltalia.network.data;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs of 001_Assets/src/Scripts: the offline server (LocalServer) through a session, packet routing, and the
@@ -38,6 +39,7 @@ public class ScriptsFolderJobsTests
         t.lv = new[] { new StaticInfoTemplate.LevelTemplate { id = 9001, mid = 1, glv = 1 } };
         t.ex = new[] { new StaticInfoTemplate.ExperienceTemplate { lv = 1 } };
         t.tw = new[] { new StaticInfoTemplate.TowerTemplate { lv = 1 } };
+        t.sb = new[] { 5700, 5701, 5702 }.Select(id => new StaticInfoTemplate.SeaBoostTemplate { id = id, pr = 3 }).ToArray();
         t.se.mal = 5;
         Info.UpdateFromTemplate(t, false);
         // the host's asset table: the network settings prefab (no time server: the local clock is used)
@@ -46,6 +48,7 @@ public class ScriptsFolderJobsTests
         TimeManager.init(new GameObject("time").AddComponent<TimeManager>());
         AuthData.init();
         Profile.init();
+        SimpleInventory.init();
     }
 
     [Fact]
@@ -257,5 +260,55 @@ public class ScriptsFolderJobsTests
         Assert.Null(TimeManager.instance.GetSlot("b1"));
         Assert.Same(slot, TimeManager.instance.GetArchiveSlot("b1"));
         Assert.DoesNotContain("b1", PlayerPrefs.GetString("TimeManager"));
+    }
+
+    [Fact]
+    public void ShopSellsACmsProductForItsPriceOnlyToWhoCanPay()
+    {
+        ProductManager.Init();
+        SimpleProduct chest = ProductManager.instance.GetProduct("buyChest");
+        Assert.Equal(new ResourceCount(ResourceKind.Teeth, 900), chest.price);
+        var sold = new List<SimpleProduct>();
+        SimpleShop.OnTransactionSuccess = sold.Add;
+        string failure = null;
+        int paid = 0;
+        Profile.instance.SetResource(ResourceKind.Teeth, 1000);
+
+        SimpleShop.buy(chest, () => paid++, e => failure = e);
+        SimpleShop.buy(chest, () => paid++, e => failure = e);
+
+        Assert.Equal(1, paid);
+        Assert.Equal(new[] { chest }, sold);
+        Assert.Equal("not enough resources", failure);
+        Assert.Equal(100, Profile.instance.GetResource(ResourceKind.Teeth));
+        SimpleShop.OnTransactionSuccess = null;
+    }
+
+    [Fact]
+    public void BuyButtonHidesWhileItsProductIsTooDearAndBuysItOnPress()
+    {
+        ProductManager.Init();
+        Profile.instance.SetResource(ResourceKind.Teeth, 0);
+        Engine.AddComponents("TestBuyButton", typeof(BuyButton), typeof(Button));
+        Engine.AddBuilder("TestBuyButton", g => { // as the Inspector sets it: one product, hidden when too dear, no resource icon
+            typeof(BuyButton).GetField("products", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(g.GetComponent<BuyButton>(), new[] { new ProductDesc { productId = "buyChest", resourceFormat = "{0} ({1})" } });
+            typeof(BuyButton).GetField("cantBuyBehavior", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(g.GetComponent<BuyButton>(), BuyButtonCantBuyBehavior.hide);
+            typeof(ResourceButton).GetField("resourceKind", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(g.GetComponent<BuyButton>(), ResourceKind.Absent);
+        });
+        var button = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("TestBuyButton")).GetComponent<BuyButton>();
+        var bought = new List<SimpleProduct>();
+        button.onBuySuccess.AddListener(bought.Add);
+        Engine.RunFrame();
+        Assert.False(button.gameObject.activeSelf);
+
+        Profile.instance.SetResource(ResourceKind.Teeth, 1000);
+        Assert.True(button.gameObject.activeSelf);
+        Assert.Equal("900 (1 000)", button.text);
+
+        button.BuyButtonPress();
+        Assert.Equal(new[] { ProductManager.instance.GetProduct("buyChest") }, bought);
+        Assert.False(button.gameObject.activeSelf);
+        UnityEngine.Object.Destroy(button.gameObject);
     }
 }

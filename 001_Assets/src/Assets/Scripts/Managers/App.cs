@@ -28,6 +28,7 @@ public class App : MonoBehaviour
 		// the profile's saver and the units in training read their time slots from the time manager
 		TimeManager.init(timeManager);
 		Profile.init();
+		SimpleInventory.init();
 		TrainProfile.init();
 		SocialLogging.init();
 

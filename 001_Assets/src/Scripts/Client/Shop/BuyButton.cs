@@ -113,11 +113,12 @@ public class BuyButton : ResourceButton
 	{
 		if (_activeProduct != null)
 		{
+			SimpleProduct product = _activeProduct; // paying updates the button, which may drop its active product
 			SimpleShop.buy(
 				_activeProduct,
 				() =>
 				{
-					_onBuySuccess.Invoke(_activeProduct);
+					_onBuySuccess.Invoke(product);
 				},
 				(string result) =>
 				{

@@ -43,6 +43,7 @@ public class ProductManager
 			SimpleProduct sp = ary[i];
 			_products.Add(sp.id, sp);
 		}
+		CmsProductGenerator.GenerateProducts(this);
 	}
 
 	public SimpleProduct GetProduct(string id)
