@@ -41,7 +41,12 @@ public class ScriptsFolderJobsTests
         t.tw = new[] { new StaticInfoTemplate.TowerTemplate { lv = 1 } };
         t.sb = new[] { 5700, 5701, 5702 }.Select(id => new StaticInfoTemplate.SeaBoostTemplate { id = id, pr = 3 }).ToArray();
         t.se.mal = 5;
-        Info.UpdateFromTemplate(t, false);
+        t.se.mrl = 3;
+        t.se.d1p = 100;
+        t.se.d2p = 7;
+        File.WriteAllText(Utils.GetCachedAssetsPath("scriptsTestStatic.json"), Json.ToJson(t, false));
+        Info.IsInited = false;
+        Info.init(new CachableResourceLoader("scriptsTestStatic.json", "config/scriptsTestStatic", null));
         // the host's asset table: the network settings prefab (no time server: the local clock is used)
         Engine.AddComponents("Config/netConfig", typeof(NetConfig));
         Engine.AddBuilder("Config/netConfig", g => g.GetComponent<NetConfig>().connections = new[] { new ConnectionDesc() });
@@ -310,5 +315,16 @@ public class ScriptsFolderJobsTests
         Assert.Equal(new[] { ProductManager.instance.GetProduct("buyChest") }, bought);
         Assert.False(button.gameObject.activeSelf);
         UnityEngine.Object.Destroy(button.gameObject);
+    }
+
+    [Fact]
+    public void StaticDataGivesThePricesAndTheUnitLimitOfTheBattleType()
+    {
+        Assert.Equal(new ResourceCount(ResourceKind.Gold, 100), Info.dockSlot1Price);
+        Assert.Equal(new ResourceCount(ResourceKind.Teeth, 7), Info.dockSlot2Price);
+        var limits = new[] { BattlefieldType.Arena, BattlefieldType.Raid }.Select(type => { Profile.instance.GameType = type; return Info.GetUnitsModeLimit(); });
+        Assert.Equal(new[] { 5, 3 }, limits.ToArray());
+        Assert.Equal(RarityKind.Red, InfoTypes.GetRarityByResource(ResourceKind.RedGems));
+        Assert.Equal(ItemKind.Helmet, InfoTypes.GetItemKindByResource(ResourceKind.GoldHelmetScrolls));
     }
 }
