@@ -327,4 +327,28 @@ public class ScriptsFolderJobsTests
         Assert.Equal(RarityKind.Red, InfoTypes.GetRarityByResource(ResourceKind.RedGems));
         Assert.Equal(ItemKind.Helmet, InfoTypes.GetItemKindByResource(ResourceKind.GoldHelmetScrolls));
     }
+
+    [Fact]
+    public void BossIsEnslavedAndBuildingRebuiltWhenTheirTimeSlotCompletes()
+    {
+        var boss = new BossProfile(new BossInfo { Id = 5, EnslaveTime = 60, ChainLinks = 3 });
+        int changes = 0;
+        boss.OnEnslavedChange += b => changes++;
+        TimeSlot slot = boss.StartUpgrade();
+        Assert.Equal(60, slot.duration);
+        Assert.False(boss.CanEnslave);
+        Assert.Null(boss.StartUpgrade());
+
+        slot.Complete();
+        Assert.True(boss.Enslaved);
+        Assert.Equal((1, 1, false), (boss.count, changes, boss.isUpgradeStarted));
+        Assert.Equal(1, boss.GetJSONTemplate().en);
+
+        var building = new BuildingProfile(new BuildingInfo { id = 3, duration = 10 });
+        building.Rebuild();
+        Assert.False(building.isPurchased);
+        building.rebuildTimeSlot.Complete();
+        Assert.True(building.isPurchased);
+        Assert.Null(building.rebuildTimeSlot);
+    }
 }
