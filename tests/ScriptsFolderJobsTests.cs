@@ -40,6 +40,7 @@ public class ScriptsFolderJobsTests
         t.ex = new[] { new StaticInfoTemplate.ExperienceTemplate { lv = 1 } };
         t.tw = new[] { new StaticInfoTemplate.TowerTemplate { lv = 1 } };
         t.sb = new[] { 5700, 5701, 5702 }.Select(id => new StaticInfoTemplate.SeaBoostTemplate { id = id, pr = 3 }).ToArray();
+        t.dc = new[] { 1, 2, 3 }.Select(lv => new StaticInfoTemplate.DockTemplate { id = 7, lv = lv, pr = lv * 10 }).ToArray();
         t.se.mal = 5;
         t.se.mrl = 3;
         t.se.d1p = 100;
@@ -329,26 +330,50 @@ public class ScriptsFolderJobsTests
     }
 
     [Fact]
-    public void BossIsEnslavedAndBuildingRebuiltWhenTheirTimeSlotCompletes()
+    public void BossEnslavedFromItsUpgradePanelSourceOnceTheTimeSlotCompletes()
     {
         var boss = new BossProfile(new BossInfo { Id = 5, EnslaveTime = 60, ChainLinks = 3 });
-        int changes = 0;
-        boss.OnEnslavedChange += b => changes++;
-        TimeSlot slot = boss.StartUpgrade();
-        Assert.Equal(60, slot.duration);
-        Assert.False(boss.CanEnslave);
+        var source = new GameObject("boss").AddComponent<BossEnslaveDataSource>();
+        source.setTarget(boss);
+        var events = new List<string>();
+        source.onUpgradeStarted += s => events.Add("started");
+        source.onUpgradeFinished += s => events.Add("finished");
+        Assert.Equal((1, false, new ResourceCount(ResourceKind.ChainLinks, 3)), (source.currentLevel(), source.currentLevelData().isLast, source.currentLevelData().price));
+        Assert.True(source.isUpgradePosibe());
+
+        source.upgrade();
+        Assert.False(source.isUpgradePosibe());
         Assert.Null(boss.StartUpgrade());
+        TimeManager.instance.GetSlot(boss.timeSlotId).Complete();
 
-        slot.Complete();
-        Assert.True(boss.Enslaved);
-        Assert.Equal((1, 1, false), (boss.count, changes, boss.isUpgradeStarted));
-        Assert.Equal(1, boss.GetJSONTemplate().en);
+        Assert.Equal(new[] { "started", "finished" }, events);
+        Assert.Equal((2, 1, 1), (source.currentLevel(), boss.count, boss.GetJSONTemplate().en));
+        Assert.False(source.isUpgradePosibe());
+    }
 
+    [Fact]
+    public void BuildingIsRebuiltWhenItsTimeSlotCompletes()
+    {
         var building = new BuildingProfile(new BuildingInfo { id = 3, duration = 10 });
         building.Rebuild();
         Assert.False(building.isPurchased);
         building.rebuildTimeSlot.Complete();
         Assert.True(building.isPurchased);
         Assert.Null(building.rebuildTimeSlot);
+    }
+
+    [Fact]
+    public void ShipAbilityLevelCostsThePriceOfTheNextDockLevelAndTheLastItsOwn()
+    {
+        var source = new GameObject("ship").AddComponent<ShipUpgradeDataSource>();
+        source.setTarget(7);
+        int finished = 0;
+        source.onUpgradeFinished += s => finished++;
+
+        Assert.Equal(new ResourceCount(ResourceKind.Gold, 20), source.getLevelData(1).price);
+        Assert.Equal((true, new ResourceCount(ResourceKind.Gold, 30)), (source.getLevelData(3).isLast, source.getLevelData(3).price));
+        int level = source.currentLevel();
+        source.upgrade();
+        Assert.Equal((level + 1, 1), (source.currentLevel(), finished));
     }
 }
