@@ -41,6 +41,8 @@ public class ScriptsFolderJobsTests
         t.tw = new[] { new StaticInfoTemplate.TowerTemplate { lv = 1 } };
         t.sb = new[] { 5700, 5701, 5702 }.Select(id => new StaticInfoTemplate.SeaBoostTemplate { id = id, pr = 3 }).ToArray();
         t.dc = new[] { 1, 2, 3 }.Select(lv => new StaticInfoTemplate.DockTemplate { id = 7, lv = lv, pr = lv * 10 }).ToArray();
+        t.ir = new[] { 0, 1 }.Select(sl => new StaticInfoTemplate.InviteRewardTemplate { sl = sl, cn = 900 * sl }).ToArray();
+        t.rw = new[] { new StaticInfoTemplate.RewardTemplate { id = 900, rs = new[] { new StaticInfoTemplate.RewardResourceTemplate { id = (int)ResourceKind.Teeth, qn = 50 } } } };
         t.se.mal = 5;
         t.se.mrl = 3;
         t.se.d1p = 100;
@@ -375,5 +377,31 @@ public class ScriptsFolderJobsTests
         int level = source.currentLevel();
         source.upgrade();
         Assert.Equal((level + 1, 1), (source.currentLevel(), finished));
+    }
+
+    [Fact]
+    public void SocialPacketsUpdateFriendsSeaDistancesAndRewardNewInvitesOnce()
+    {
+        var handler = new GameObject("social").AddComponent<SocialEventHandler>();
+        SocialProfile social = Profile.instance.socialProfile;
+        var friend = new taltalia.model.SharedFriend { ID = 1 };
+        social.serverFriends = new List<taltalia.model.SharedFriend> { friend };
+
+        handler.OnPacketRecieved(new FriendSeaDistanceUpdateData { Method = 1, Results = new Dictionary<long, int> { { 1, 500 }, { 2, 300 } } });
+        Assert.Equal(500, friend.SeaDistance);
+        Assert.Equal(new[] { (1L, 500), (2L, 300) }, social.seaRecords.Select(r => (r.userId, r.distance)));
+
+        PlayerPrefs.DeleteKey("INVITED_FRIENDS_KEY");
+        social.FbFriendsWithInviteIDs = null;
+        social.SendFriendInviteCount = 1;
+        Profile.instance.SetResource(ResourceKind.Teeth, 10);
+        int added = 0;
+        handler.OnFriendsInvitesAdded = () => added++;
+        for (int i = 0; i < 2; i++)
+            handler.OnPacketRecieved(new FriendInviteResultData { SentTo = new List<long> { 7 } });
+
+        Assert.Equal(new[] { 7L }, social.FbFriendsWithInviteIDs);
+        Assert.Equal(2, added);
+        Assert.Equal(60, Profile.instance.GetResource(ResourceKind.Teeth));
     }
 }
