@@ -59,8 +59,8 @@ public class ScriptsFolderJobsTests
         SimpleInventory.init();
     }
 
-    [Fact]
-    public void LocalServerPlaysAnArenaGameAgainstTheBotFromJoinToTheEnd()
+    // a session prefab as the host's asset table makes it: GameSession and LocalServer wired to each other
+    static (SessionManager, GameSession, View) StartLocalSession(GameMode mode)
     {
         Engine.AddComponents("TestLocalSession", typeof(GameSession), typeof(LocalServer));
         Engine.AddBuilder("TestLocalSession", g => {
@@ -73,18 +73,21 @@ public class ScriptsFolderJobsTests
         Profile.instance.GameType = BattlefieldType.Pve;
         ChipKind[] colors = { ChipKind.Blue, ChipKind.Green, ChipKind.Purple, ChipKind.Red };
         ChipKind[] preset = Enumerable.Range(0, 36).Select(n => n >= 8 && n <= 10 ? ChipKind.Blue : colors[(n / 6 % 2) * 2 + n % 2]).ToArray();
-        manager.startSession(new SessionData(SessionType.local, GameMode.SimpleGame, BattlefieldType.Pve, 9001, 1, preset));
-        GameSession session = manager.currentSession;
+        manager.startSession(new SessionData(SessionType.local, mode, BattlefieldType.Pve, 9001, 1, preset));
         var view = DispatchProxy.Create<IFieldView, View>();
-        session.setView(view);
-        var rec = (View)(object)view;
+        manager.currentSession.setView(view);
         Engine.RunFrame();
         Engine.RunFrame();
+        manager.currentSession.readyForArenaGame();
+        Engine.RunFrame();
+        return (manager, manager.currentSession, (View)(object)view);
+    }
 
+    [Fact]
+    public void LocalServerPlaysAnArenaGameAgainstTheBotFromJoinToTheEnd()
+    {
+        var (manager, session, rec) = StartLocalSession(GameMode.SimpleGame);
         Assert.Equal(new[] { AuthData.numericUid, 1234567890L }, session.getPlayers().Select(a => a.OwnerID));
-
-        session.readyForArenaGame();
-        Engine.RunFrame();
         Assert.Equal(session.myId, rec.Arg<GameStartDataWrapper>("processStartGame").gameStartData.TurnID);
         Assert.True(session.isMyMove);
 
@@ -98,8 +101,21 @@ public class ScriptsFolderJobsTests
         var end = rec.Arg<GameEndData>("processEndGame");
         Assert.Equal(1234567890L, end.WinnerID);
         Assert.Same(end, session.getGameEndData());
+        manager.stopCurrentSession();
     }
 
+    [Fact]
+    public void InTheShipGameTheTurnComesBackToTheLocalPlayer()
+    {
+        var (manager, session, rec) = StartLocalSession(GameMode.ShipGame);
+        session.doTurn(session.myId, new List<int> { 23, 24, 25 });
+        for (int i = 0; i < 60 && !rec.Calls.Any(c => c.name == "finishCurrentTurn"); i++)
+            Engine.RunFrame();
+
+        Assert.Contains(rec.Calls, c => c.name == "finishCurrentTurn");
+        Assert.True(session.isMyMove);
+        manager.stopCurrentSession();
+    }
 
     [Fact]
     public void PacketHandlerPassesEachPacketToItsAcceptorMethodWithItsIndex()
