@@ -420,4 +420,19 @@ public class ScriptsFolderJobsTests
         Assert.Equal(2, added);
         Assert.Equal(60, Profile.instance.GetResource(ResourceKind.Teeth));
     }
+
+    [Fact]
+    public void CachedImageListKeepsTheImagesOfThisDeviceWithTheirPaths()
+    {
+        File.WriteAllText(Utils.GetCachedAssetsPath("image.xml"), "<Images><Image Id=\"inventoryImage_12\" name=\"x.png\" version=\"2\"/>" +
+            "<Image Id=\"room._1x1_5\" name=\"r.png\" version=\"1\"/></Images>");
+
+        GameAssets.Images images = GameAssets.Images.load();
+
+        GameAssets.Image image = Assert.Single(images.Image);
+        Assert.Equal(("images/items/x.png", "images/items/scale/scale_x.png"), (image.relativePath, image.downloadRelativePath));
+        Assert.True(images.isActual(new GameAssets.Image { relativePath = "images/items/x.png", version = "2" }));
+        Assert.False(images.isActual(new GameAssets.Image { relativePath = "images/items/x.png", version = "1" }));
+        File.Delete(Utils.GetCachedAssetsPath("image.xml"));
+    }
 }
