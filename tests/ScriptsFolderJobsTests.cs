@@ -435,4 +435,20 @@ public class ScriptsFolderJobsTests
         Assert.False(images.isActual(new GameAssets.Image { relativePath = "images/items/x.png", version = "1" }));
         File.Delete(Utils.GetCachedAssetsPath("image.xml"));
     }
+
+    [Theory]
+    [InlineData(600f)]
+    [InlineData(2400f)]
+    public void RaidEnemiesAreCountedToFillThePowerOfTheLevelWithAtMostFiftyEach(float levelPower)
+    {
+        for (int run = 0; run < 20; run++) { // the power is shared out at random
+            UnitProfile[] units = new[] { 101, 102 }.Select(id => new UnitProfile(UnitInfo.FromTemplate(new StaticInfoTemplate.UnitTemplate { id = id,
+                up = new[] { 1, 2, 3 }.Select(lv => new StaticInfoTemplate.UnitUpgradeTemplate { lv = lv, at = 10 * lv, sp = 1, rn = 1, hp = 1, pw = 1 }).ToArray() }))).ToArray();
+
+            new RaidQuantityCalculator().GetUnitsQuantity(units, 1, levelPower);
+
+            Assert.All(units, u => Assert.InRange(u.count, 1, 50));
+            Assert.InRange(units.Sum(u => u.count * u.TotalPower), levelPower - 30, levelPower);
+        }
+    }
 }
