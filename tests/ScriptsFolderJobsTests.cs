@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs of 001_Assets/src/Scripts: the offline server (LocalServer) through a session, packet routing, and the
-// client services the screens rest on. Static data comes from a StaticInfoTemplate with every table empty.
+// client services the screens rest on. Static data: a StaticInfoTemplate with every table empty but those the jobs read.
 public class ScriptsFolderJobsTests
 {
     // A view that records the calls the session makes on it (Game implements IFieldView in the game).
@@ -31,6 +31,7 @@ public class ScriptsFolderJobsTests
 
     static ScriptsFolderJobsTests()
     {
+        // the data folder, the server CMS and the fiber scheduler as the arena tests set them up
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ArenaServerTests).TypeHandle);
         string root = AppContext.BaseDirectory;
         while (!Directory.Exists(Path.Combine(root, "001_Assets"))) root = Path.GetDirectoryName(root);
