@@ -129,10 +129,10 @@ public class AssetsJobsTests
     [Fact]
     public void GateIsChosenByMapThenByGameTypeAndLoadedByOneOfItsPrefabIds()
     {
-        string root = Path.Combine(Path.GetTempPath(), "gates-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(Path.Combine(root, "Resources", "Game", "Gates"));
-        File.WriteAllText(Path.Combine(root, "Resources", "Game", "Gates", "Gates.json"), "{\"Map5\":[31,32],\"Pve\":[40]}");
-        Engine.AddResourcesRoot(root);
+        // the shipped Game/Gates/Gates data file: {"Map5": [31, 32], "Pve": [40]}
+        string root = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(root, "001_Assets"))) root = Path.GetDirectoryName(root);
+        Engine.AddResourcesRoot(Path.Combine(root, "001_Assets"));
 
         Assert.Equal(3, GateManager.instance.getGateId(BattlefieldType.Pve, 5));
         Assert.Equal(4, GateManager.instance.getGateId(BattlefieldType.Pve, 99));

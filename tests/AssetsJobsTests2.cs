@@ -15,6 +15,7 @@ public class AssetsJobsTests2
         RuntimeHelpers.RunClassConstructor(typeof(ArenaServerTests).TypeHandle);
         var info = (StaticInfoTemplate)Blank(typeof(StaticInfoTemplate), 0);
         info.tw = new[] { new StaticInfoTemplate.TowerTemplate { lv = 1 } };
+        info.sb = new[] { 5700, 5701, 5702 }.Select(id => new StaticInfoTemplate.SeaBoostTemplate { id = id }).ToArray();
         Info.UpdateFromTemplate(info, false);
         OtherFoldersJobsTests.NetConfigPrefab();
         TimeManager.init(new GameObject("time").AddComponent<TimeManager>());
