@@ -59,6 +59,8 @@ namespace UnityEngine
         }
 
         static string Norm(string path) { return (path ?? "").Replace('\\', '/').Trim('/'); }
+        // The field values of the prefab at a path: a file "<name>.prefab.json" beside the text assets.
+        internal static string PrefabValues(string path) { return Index.TryGetValue(Norm(path) + ".prefab", out string f) ? f : null; }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -131,10 +133,25 @@ namespace UnityEngine
             Type own = BehaviourType(name);
             if (own != null) go.AddComponent(own);
             AddExtras(go, path, name);
+            if (Resources.PrefabValues(path) is string values) SetValues(go, values);
             foreach (Component c in go.comps.ToArray()) Fill(c, name, 0);
             if (Engine.builders.TryGetValue(path, out Action<GameObject> b) || Engine.builders.TryGetValue(name, out b))
                 try { b(go); } catch (Exception e) { Debug.LogException(e); }
             return go;
+        }
+
+        // Top-level keys are serialized field names of the root's components; values are read as the field's type.
+        static void SetValues(GameObject go, string file)
+        {
+            using System.Text.Json.JsonDocument doc = System.Text.Json.JsonDocument.Parse(File.ReadAllText(file));
+            var options = new System.Text.Json.JsonSerializerOptions { IncludeFields = true };
+            foreach (System.Text.Json.JsonProperty p in doc.RootElement.EnumerateObject())
+                foreach (Component c in go.comps)
+                    if (SerializedFields(c.GetType(), false).FirstOrDefault(f => f.Name == p.Name) is FieldInfo f)
+                    {
+                        f.SetValue(c, System.Text.Json.JsonSerializer.Deserialize(p.Value, f.FieldType, options));
+                        break;
+                    }
         }
 
         static void AddExtras(GameObject go, params string[] keys)

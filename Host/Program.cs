@@ -1,0 +1,96 @@
+// The start: does Unity's part and no more. It sets the stand-in's data folder and resources root, gives the asset
+// table (what the scenes' roots and the prefabs carry beyond the class named like them, the animation events their
+// clips fire, the scene's Inspector wiring), loads the first scene and runs frames in real time until Application.Quit
+// or the end of its input. Each input line is a UI event: `<object path or name> <method> [argument]`.
+//   dotnet run --project Host [data folder]
+using System;
+using System.Collections.Concurrent;
+using Stopwatch = System.Diagnostics.Stopwatch;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            Start(args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "taltalia-host"));
+            var lines = new BlockingCollection<string>();
+            new Thread(() => { string l; while ((l = Console.In.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+            Stopwatch clock = Stopwatch.StartNew();
+            // a line is delivered once the screen has stayed settled for a second (as a player would see it);
+            // the end of the input ends the run when the screen has stayed settled for two
+            for (int frame = 0, settled = 0; !Engine.QuitRequested; frame++)
+            {
+                settled = Settled ? settled + 1 : 0;
+                if (settled * Engine.FrameStep >= 1f && lines.TryTake(out string line)) { Send(line); settled = 0; }
+                else if (settled * Engine.FrameStep >= 2f && lines.IsCompleted) break;
+                RunFrames(1);
+                int wait = (int)(frame * Engine.FrameStep * 1000 - clock.ElapsedMilliseconds);
+                if (wait > 0) Thread.Sleep(wait);
+            }
+            Debug.Log("Windows: " + string.Join(", ", Windows()));
+            return 0;
+        }
+
+        // The windows on the UI root's layers, as "Layer/Window".
+        public static string[] Windows()
+        {
+            var found = new System.Collections.Generic.List<string>();
+            if (App.instance == null) return found.ToArray();
+            foreach (Transform layer in App.instance.uiRoot.transform)
+                foreach (Transform window in layer) found.Add(layer.name + "/" + window.name);
+            return found.ToArray();
+        }
+
+        // The asset table, the folders, and the first scene; frames are run by the caller.
+        public static void Start(string dataFolder)
+        {
+            Directory.CreateDirectory(dataFolder);
+            Engine.DataFolder = dataFolder;
+            Engine.AddResourcesRoot(Path.Combine(ProjectFolder(), "001_Assets"));
+
+            Engine.AddComponents("App", typeof(SessionManager), typeof(NetProtocol), typeof(SoundManager), typeof(ixdatra.serverModelFakes.FiberScheduller),
+                typeof(Hint), typeof(InfoPanelsManager), typeof(SocialManager), typeof(RateUsController));
+            Engine.AddComponents("PreloadCms", typeof(GameDataFilesUpdater));
+            Engine.AddBuilder("PreloadCms", root => root.GetComponent<GameDataFilesUpdater>().OnFinished.AddListener(root.GetComponent<PreloadCms>().updateFinished));
+
+            Engine.AddComponents("Config/netConfig", typeof(NetConfig));
+            Engine.AddComponents("WarningRaidWindow", typeof(WarningWindow));
+            Engine.AddComponents("LoadingBattle", typeof(BattleLoadingFader));
+            Engine.AddComponents("ArenaLoadingWindow_MoveUp", typeof(ArenaLoadingWindow));
+            Engine.AddAnimationEvent("birdEkranOn", "FadeOutComplete");
+
+            SceneManager.LoadScene("PreloadCms");
+        }
+
+        public static void RunFrames(int count)
+        {
+            for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.RunFrame();
+        }
+
+        // A UI event as a button wired in the Inspector sends it.
+        public static void Send(string line)
+        {
+            string[] parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length < 2) return;
+            GameObject target = GameObject.Find(parts[0]);
+            if (target == null) { Debug.LogError("UI event: no object " + parts[0]); return; }
+            if (parts.Length > 2) target.SendMessage(parts[1], parts[2]); else target.SendMessage(parts[1]);
+        }
+
+        // The screen is ready for the player: no scene or window transition under way.
+        public static bool Settled { get { return App.instance != null && App.instance.windowManager != null && App.instance.windowManager.canPushScene; } }
+
+        // The project's folder: the one holding Assembly-CSharp.csproj, above this program.
+        static string ProjectFolder()
+        {
+            for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "Assembly-CSharp.csproj"))) return d.FullName;
+            throw new DirectoryNotFoundException("Assembly-CSharp.csproj not found above " + AppContext.BaseDirectory);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The start through the host's own start call, on a frame budget: PreloadCms, App, StartLogin (its Play button),
+// Menu, and the main screen.
+public class HostStartTests
+{
+    static bool RunUntil(Func<bool> done, int frames)
+    {
+        for (int i = 0; i < frames && !done(); i++) Host.Program.RunFrames(1);
+        return done();
+    }
+
+    [Fact]
+    public void StartReachesArenaScreenWithANewPlayerProfile()
+    {
+        Host.Program.Start(Path.Combine(Path.GetTempPath(), "host-start-test-" + Guid.NewGuid().ToString("N")));
+
+        Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+        Host.Program.Send("StartLogin OnPlayButtonClick");
+        Assert.True(RunUntil(() => Host.Program.Windows().Contains("Interface/ArenaScreen"), 300));
+        Host.Program.RunFrames(60);
+
+        Assert.NotNull(GameObject.FindObjectOfType<ArenaScreen>());
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Equal(1000, Profile.instance.resources[ResourceKind.Gold]);
+        Assert.Equal(5, Profile.instance.resources[ResourceKind.ArenaTickets]);
+        Assert.Single(Profile.instance.heroes);
+    }
+}
