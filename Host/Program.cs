@@ -58,10 +58,14 @@ namespace Host
             Engine.AddComponents("PreloadCms", typeof(GameDataFilesUpdater));
             Engine.AddBuilder("PreloadCms", root => root.GetComponent<GameDataFilesUpdater>().OnFinished.AddListener(root.GetComponent<PreloadCms>().updateFinished));
 
+            Engine.AddComponents("Game", typeof(GameUI), typeof(ChipsParallax));
+            Engine.AddComponents("Ship", typeof(ShipUI));
+
             Engine.AddComponents("Config/netConfig", typeof(NetConfig));
             Engine.AddComponents("WarningRaidWindow", typeof(WarningWindow));
             Engine.AddComponents("LoadingBattle", typeof(BattleLoadingFader));
             Engine.AddComponents("ArenaLoadingWindow_MoveUp", typeof(ArenaLoadingWindow));
+            Engine.AddComponents("LoadingWindow/fadeAnimator", typeof(FadeAnimation));
             Engine.AddAnimationEvent("birdEkranOn", "FadeOutComplete");
 
             SceneManager.LoadScene("PreloadCms");
