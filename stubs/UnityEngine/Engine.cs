@@ -6,7 +6,8 @@
 //                                          events, end-of-frame coroutines and deferred Destroy.
 //   Engine.FrameStep                       seconds of one frame (1/30 by default).
 //   Engine.DataFolder                      folder of PlayerPrefs and Application.persistentDataPath/temporaryCachePath.
-//   Engine.AddResourcesRoot(folder)        a folder searched for folders named "Resources" (text assets).
+//   Engine.AddResourcesRoot(folder)        a folder searched for folders named "Resources" (text assets; a file
+//                                          "<path>.prefab.json" gives the field values of the prefab at <path>).
 //   Engine.AddComponents(name, types)      extra components of the scene root or prefab placeholder of that name/path.
 //   Engine.AddBuilder(name, action)        a call that finishes the scene root or prefab placeholder of that name/path.
 //   Engine.AddAnimationEvent(state, method) the method an Animator state's clip fires (SendMessage) at its end.
