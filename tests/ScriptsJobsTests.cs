@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Jobs of 001_Assets/src/Assets/Scripts: the profile, its saver, the rules screens rest on.
+public class ScriptsJobsTests
+{
+    // Static data as Info.init gets it from static.json: every list empty but the ones a test fills.
+    internal static StaticInfoTemplate Template()
+    {
+        var t = new StaticInfoTemplate { se = new StaticInfoTemplate.SettingsTemplate() };
+        foreach (FieldInfo f in typeof(StaticInfoTemplate).GetFields().Where(f => f.FieldType.IsArray))
+            f.SetValue(t, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+        t.ex = new[] { new StaticInfoTemplate.ExperienceTemplate { lv = 1, ex = 10 }, new StaticInfoTemplate.ExperienceTemplate { lv = 2, ex = 20 }, new StaticInfoTemplate.ExperienceTemplate { lv = 3, ex = 30 } };
+        t.tw = new[] { new StaticInfoTemplate.TowerTemplate { id = 1, lv = 1, hp = 100 } };
+        return t;
+    }
+
+    internal static Profile NewProfile(StaticInfoTemplate t, bool keepPrefs = false)
+    {
+        if (!keepPrefs)
+            Engine.DataFolder = Path.Combine(Path.GetTempPath(), "scripts-jobs-" + Guid.NewGuid().ToString("N"));
+        Info.UpdateFromTemplate(t, false);
+        if (TimeManager.instance == null)
+            TimeManager.init(new GameObject("time").AddComponent<TimeManager>());
+        Profile.init();
+        return Profile.instance;
+    }
+
+    [Fact]
+    public void ExperienceRaisesTheTownLevelAndEpisodesMapToLevelIds()
+    {
+        Profile p = NewProfile(Template());
+        int fired = 0;
+        p.OnTownLevelChange += _ => fired++;
+
+        p.AddResource(ResourceKind.Experience, 25);
+
+        Assert.Equal(2, p.townLevel);
+        Assert.Equal(15, p.experience);
+        Assert.Equal(1, fired);
+        Assert.Equal(9040, p.GetEpisodeID(3));
+        Assert.Equal(3, p.GetEpisodeById(9059));
+    }
+
+    internal static StaticInfoTemplate.UnitTemplate Unit(int id, float armor = 0, float time = 0) => new StaticInfoTemplate.UnitTemplate
+    {
+        id = id, rs = 1, tm = time,
+        up = new[] { new StaticInfoTemplate.UnitUpgradeTemplate { lv = 1, at = 10, sp = 1, hp = 100, rn = 1, ar = armor, pw = 2 } }
+    };
+
+    [Fact]
+    public void PowerGrowsWithAttackHpAndArmor()
+    {
+        Assert.Equal(2000f, new UnitProfile(UnitInfo.FromTemplate(Unit(5001))).TotalPower, 2);
+        Assert.Equal(2000f / 0.676f, new UnitProfile(UnitInfo.FromTemplate(Unit(5001, armor: 16))).TotalPower, 1);
+    }
+
+    [Fact]
+    public void HiredUnitsCompleteTheirPuzzleAndThePuzzleItsBanner()
+    {
+        var t = Template();
+        t.un = new[] { Unit(5001) };
+        t.ac = new[]
+        {
+            new StaticInfoTemplate.AchieveTemplate { id = 1, bn = 1, pz = 0, sc = 10, qn = 1 },
+            new StaticInfoTemplate.AchieveTemplate { id = 2, bn = 1, pz = 1, sc = 10, qn = 3, tp = (int)AchieveType.HireUnits, tr = 5001 },
+        };
+        Profile p = NewProfile(t);
+        AchieveProfile banner = p.achievesManager.GetAchieveById(1), puzzle = p.achievesManager.GetAchieveById(2);
+        int changes = 0;
+        puzzle.OnChange += _ => changes++;
+
+        p.GetUnitById(5001).count += 5;
+
+        Assert.Equal(3, puzzle.progress);
+        Assert.True(puzzle.isComplete);
+        Assert.Equal(1, changes);
+        Assert.True(banner.isComplete);
+        Assert.Contains("{\"id\":2,\"cm\":1,\"tk\":0,\"pr\":3}", PlayerPrefs.GetString("Profile.achieves"));
+    }
+}
+
+public class ScriptsSaveTests
+{
+    [Fact]
+    public void SavedResourcesComeBackAndNoSecondHeroIsMade()
+    {
+        var t = ScriptsJobsTests.Template();
+        t.hr = new[] { new StaticInfoTemplate.HeroTemplate { id = 1, kn = 1, rr = 1, at = 5, hp = 50, sp = 1, rn = 1 } };
+        Profile p = ScriptsJobsTests.NewProfile(t);
+        Assert.Single(p.heroes);
+
+        p.gold = 500;
+        Assert.Contains("{\"kn\":" + (int)ResourceKind.Gold + ",\"cn\":500}", PlayerPrefs.GetString("Profile.resources"));
+
+        p = ScriptsJobsTests.NewProfile(t, keepPrefs: true);
+        Assert.Equal(500, p.gold);
+        Assert.Single(p.heroes);
+    }
+}
