@@ -83,6 +83,60 @@ public class ScriptsJobsTests
         Assert.True(banner.isComplete);
         Assert.Contains("{\"id\":2,\"cm\":1,\"tk\":0,\"pr\":3}", PlayerPrefs.GetString("Profile.achieves"));
     }
+
+    [Fact]
+    public void TrainedUnitWaitsItsTimeIsKeptOverARestartAndJoinsTheArmy()
+    {
+        var t = Template();
+        t.un = new[] { Unit(5001, time: 60) };
+        Profile p = NewProfile(t);
+        UnitProfile unit = p.GetUnitById(5001);
+        TrainProfile.init();
+
+        TrainProfile.Instance.AddUnitToTraining(unit, 1);
+        TimeSlot slot = TrainProfile.Instance.TrainingPool.Single().timeSlot;
+        Assert.InRange(slot.restSeconds, 59, 60);
+        Assert.Contains("\"id\":5001", PlayerPrefs.GetString("TrainProfile"));
+
+        TimeManager.init(new GameObject("time").AddComponent<TimeManager>());
+        TrainProfile.init();
+        slot = TrainProfile.Instance.TrainingPool.Single().timeSlot;
+        Assert.InRange(slot.restSeconds, 59, 60);
+        UnitProfile finished = null;
+        TrainProfile.Instance.OnUnitFninshTraining += u => finished = u;
+        slot.Complete();
+
+        Assert.Equal(1, unit.count);
+        Assert.Empty(TrainProfile.Instance.TrainingPool);
+        Assert.Equal(5001, finished.Id);
+    }
+
+    [Fact]
+    public void DialogIsPushedOnTheTopLayerAnswersAndIsPoppedOnTheNextUpdate()
+    {
+        var root = new GameObject("uiRoot");
+        foreach (WindowLayer layer in Enum.GetValues(typeof(WindowLayer)))
+            new GameObject(layer.ToString(), typeof(RectTransform)).transform.SetParent(root.transform, false);
+        var windows = new WindowManager(root);
+        int ok = 0, closed = 0;
+        windows.OnWindowClose += _ => closed++;
+
+        Window w = windows.PushOkCancelDialog("Quit?", () => ok++);
+        var dialog = w.Object.GetComponent<OkCancelDialog>();
+        Assert.Equal(1, windows.WindowsCount);
+        Assert.Equal("Quit?", dialog.messageText.text);
+        Assert.Same(root.transform.Find("Top"), w.Object.transform.parent);
+        dialog.OnOkButtonClick();
+        Assert.Equal(1, ok);
+
+        windows.PopWindow(w);
+        Assert.Equal(1, windows.WindowsCount);
+        windows.OnUpdate();
+        Engine.RunFrame();
+        Assert.Equal(0, windows.WindowsCount);
+        Assert.Equal(1, closed);
+        Assert.True(dialog == null);
+    }
 }
 
 public class ScriptsSaveTests
