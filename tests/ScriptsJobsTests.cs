@@ -137,6 +137,64 @@ public class ScriptsJobsTests
         Assert.Equal(1, closed);
         Assert.True(dialog == null);
     }
+
+    [Fact]
+    public void TextsComeInTheSystemLanguageUntilOneIsChosen()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "scripts-jobs-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(root, "Resources", "config"));
+        File.WriteAllText(Path.Combine(root, "Resources", "config", "scriptsLocale.xml"),
+            "<Texts><Text Id=\"yes\" en=\"Yes\" ru=\"Да\"/><Text Id=\"ok\" en=\"OK\"/></Texts>");
+        Engine.DataFolder = Path.Combine(root, "data");
+        Engine.AddResourcesRoot(root);
+        FileIO.init();
+        Application.systemLanguage = SystemLanguage.Russian;
+        int changes = 0;
+        Language.LanguageDel count = () => changes++;
+        Language.OnLanguageChange += count;
+        try
+        {
+            Strings.init(new CachableResourceLoader("scriptsLocale.xml", "config/scriptsLocale", null));
+            Assert.Equal("Да", Strings.instance["yes"]);
+            Assert.Equal("OK", Strings.instance["ok"]);
+            Assert.Equal("NOT_FOUND_no", Strings.instance["no"]);
+
+            Language.setLanguageCode("en-us");
+            Strings.instance.UpdateLanguage();
+            Assert.Equal(1, changes);
+            Assert.Equal("Yes", Strings.instance["yes"]);
+        }
+        finally
+        {
+            Application.systemLanguage = SystemLanguage.English;
+            Language.OnLanguageChange -= count;
+        }
+    }
+
+    [Fact]
+    public void StoreItemsTakeTheirDiscountShareTheirBountyAndCountTheirStock()
+    {
+        var t = Template();
+        t.st = new[]
+        {
+            new StaticInfoTemplate.StoreTemplate { id = 1, tep = 200, ds = 25, ri = "1,2", rq = "2", sq = 5 },
+            new StaticInfoTemplate.StoreTemplate { id = 2, pr = 4.99f, ri = "1,2", rq = "10" },
+        };
+        Engine.DataFolder = Path.Combine(Path.GetTempPath(), "scripts-jobs-" + Guid.NewGuid().ToString("N"));
+        Info.UpdateFromTemplate(t, false);
+        StoreInfo teeth = Info.store[0], money = Info.store[1];
+
+        Assert.Equal((ResourceKind.Teeth, 150), (teeth.price.kind, teeth.price.count));
+        Assert.Equal(new[] { ((ResourceKind)1, 1), ((ResourceKind)2, 1) }, teeth.bounty.Select(b => (b.kind, b.count)));
+        Assert.Equal((ResourceKind.RealMoney, 499), (money.price.kind, money.price.count));
+        Assert.Equal(10, money.bounty.Sum(b => b.count));
+        Assert.All(money.bounty, b => Assert.True(b.count > 0));
+
+        var counter = new StoreInfoDiscountCounter(teeth);
+        Assert.Equal(5, counter.GetCounter());
+        counter.SaveCounter(0);
+        Assert.Equal(0, counter.GetCounter());
+    }
 }
 
 public class ScriptsSaveTests

@@ -26,7 +26,7 @@ public class StoreInfo
 		quantity = template.qn;
 		teethPrice = (int)template.tep;
 		trophyPrice = (int)template.trp;
-		realMoneyPrice = Mathf.FloorToInt(template.pr*100);	//realMoney in kopeck
+		realMoneyPrice = Mathf.RoundToInt(template.pr*100);	//realMoney in kopeck
 		discount = template.ds;
 		stockQuantity = template.sq;
 		iconId = template.ic;
