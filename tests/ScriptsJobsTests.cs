@@ -47,10 +47,14 @@ public class ScriptsJobsTests
         Assert.Equal(3, p.GetEpisodeById(9059));
     }
 
-    internal static StaticInfoTemplate.UnitTemplate Unit(int id, float armor = 0, float time = 0) => new StaticInfoTemplate.UnitTemplate
+    internal static StaticInfoTemplate.UnitTemplate Unit(int id, float armor = 0, float time = 0, float attack = 10) => new StaticInfoTemplate.UnitTemplate
     {
         id = id, rs = 1, tm = time,
-        up = new[] { new StaticInfoTemplate.UnitUpgradeTemplate { lv = 1, at = 10, sp = 1, hp = 100, rn = 1, ar = armor, pw = 2 } }
+        up = new[]
+        {
+            new StaticInfoTemplate.UnitUpgradeTemplate { lv = 1, at = attack, sp = 1, hp = 100, rn = 1, ar = armor, pw = 2 },
+            new StaticInfoTemplate.UnitUpgradeTemplate { lv = 2, at = attack * 2, sp = 1, hp = 100, rn = 1, ar = armor, pw = 2 },
+        }
     };
 
     [Fact]
@@ -194,6 +198,44 @@ public class ScriptsJobsTests
         Assert.Equal(5, counter.GetCounter());
         counter.SaveCounter(0);
         Assert.Equal(0, counter.GetCounter());
+    }
+
+    [Fact]
+    public void ArenaBotTakesAnotherUnitOfLikePowerInNumbersThatMatchThePlayersArmy()
+    {
+        var t = Template();
+        t.un = new[] { Unit(5001), Unit(5002, attack: 12), Unit(5003, attack: 25) };
+        t.bp = new[] { new StaticInfoTemplate.BotPowerTemplate { pw = 1, ch = 100 } };
+        NewProfile(t);
+        var player = new taltalia.network.data.RequestJoinArena
+        {
+            SelectedUnits = new List<taltalia.model.SharedClientUnit> { new taltalia.model.SharedClientUnit { ID = 5001, UpgradeLevel = 1, Count = 3, Power = 2000 } }
+        };
+        var bot = new taltalia.network.data.RequestJoinArena();
+
+        new BotArmyGeneratorArenaSimulation().createArmy(bot, player);
+
+        var unit = bot.SelectedUnits.Single();
+        Assert.Equal((5002, 1, 3, 2400L), (unit.ID, unit.UpgradeLevel, unit.Count, unit.Power));
+        Assert.Null(bot.SelectedHero);
+        Assert.InRange(bot.TowerUpgrade, 1, 3);
+    }
+
+    [Fact]
+    public void TutorialBotTakesThePresetTowerAndUnitsAtTheirLevelPower()
+    {
+        var t = Template();
+        t.un = new[] { Unit(5001) };
+        t.te = new[] { new StaticInfoTemplate.TutorialEnemyTemplate { id = 8001, lv = 4, u1id = 5001, u1lv = 2, u1qn = 3 } };
+        NewProfile(t);
+        var bot = new taltalia.network.data.RequestJoinArena();
+
+        new BotArmyGeneratorForTutorEnemyPreset(Info.tutorialEnemies[0]).createArmy(bot, new taltalia.network.data.RequestJoinArena());
+
+        var unit = bot.SelectedUnits.Single();
+        Assert.Equal(4, bot.TowerUpgrade);
+        Assert.Equal((5001, 2, 3, 4000L), (unit.ID, unit.UpgradeLevel, unit.Count, unit.Power));
+        Assert.Equal(1, Profile.instance.GetUnitById(5001).Level);
     }
 }
 
