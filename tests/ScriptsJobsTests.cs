@@ -237,6 +237,31 @@ public class ScriptsJobsTests
         Assert.Equal((5001, 2, 3, 4000L), (unit.ID, unit.UpgradeLevel, unit.Count, unit.Power));
         Assert.Equal(1, Profile.instance.GetUnitById(5001).Level);
     }
+
+    [Fact]
+    public void MineMinesWhileItsLevelIsCompletedAndStopsWhenTheLevelIsLost()
+    {
+        var t = Template();
+        t.se.rup = 1; t.se.ocb = 50; t.se.ocs = 10; t.se.ocm = 10;
+        t.lv = new[] { new StaticInfoTemplate.LevelTemplate { id = 9000 }, new StaticInfoTemplate.LevelTemplate { id = 9001, lt = (int)LevelType.goldMine } };
+        t.zm = new[] { new StaticInfoTemplate.LevelTemplate { id = 9001 } };
+        t.gm = new[] { new StaticInfoTemplate.MineTemplate { id = 1, lv = 1, tm = 60, qn = 5, cp = 20 } };
+        Profile p = NewProfile(t);
+        var logic = new GameObject("logic").AddComponent<GameLogic>();
+        Engine.RunFrame();
+        MineProfile mine = p.GetMineById(9001);
+        Assert.False(mine.isMiningNow);
+
+        p.GetLevel(9001).state = AdventureState.Completed;
+        Assert.True(mine.isMiningNow);
+        Assert.Equal(60, mine.timeSlot.duration);
+        Assert.Equal(ResourceKind.Gold, mine.mineResource);
+
+        p.GetLevel(9001).state = AdventureState.Captured;
+        Assert.False(mine.isMiningNow);
+        UnityEngine.Object.Destroy(logic.gameObject);
+        Engine.RunFrame();
+    }
 }
 
 public class ScriptsSaveTests
