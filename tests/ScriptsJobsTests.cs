@@ -262,6 +262,30 @@ public class ScriptsJobsTests
         UnityEngine.Object.Destroy(logic.gameObject);
         Engine.RunFrame();
     }
+
+    [Fact]
+    public void TutorialFingerStartsHiddenShowsAndGoesAwayWhenHidden()
+    {
+        var go = new GameObject("FingerHold");
+        var animator = go.AddComponent<Animator>();
+        var finger = go.AddComponent<TutorialAnimation>();
+        finger.destroyOnHide = true;
+        int hidden = 0;
+        finger.OnHideComplete += () => hidden++;
+        Assert.False(go.activeSelf);
+
+        finger.Show();
+        Assert.True(go.activeSelf);
+        Assert.True(animator.enabled);
+        Assert.True(animator.GetBool("Show"));
+
+        finger.Hide();
+        Assert.False(animator.GetBool("Show"));
+        finger.HideComplete();
+        Engine.RunFrame();
+        Assert.Equal(1, hidden);
+        Assert.True(go == null);
+    }
 }
 
 public class ScriptsSaveTests
