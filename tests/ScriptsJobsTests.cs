@@ -286,6 +286,38 @@ public class ScriptsJobsTests
         Assert.Equal(1, hidden);
         Assert.True(go == null);
     }
+
+    // the sound manager every screen plays its effects through, with a config of no sounds
+    internal static void Sounds()
+    {
+        if (SoundManager.instance != null)
+            return;
+        string root = Path.Combine(Path.GetTempPath(), "scripts-jobs-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(root, "Resources", "Sound"));
+        File.WriteAllText(Path.Combine(root, "Resources", "Sound", "soundConfig.json"), "{\"sounds\":[],\"levelMusic\":{}}");
+        Engine.AddResourcesRoot(root);
+        new GameObject("sound").AddComponent<SoundManager>();
+    }
+
+    [Fact]
+    public void ReelSpinsAndStopsOnTheDrawnItem()
+    {
+        Sounds();
+        var reel = new GameObject("reel").AddComponent<ActiveReelController>();
+        object started = null, finished = null;
+        reel.OnReelStart += x => started = x;
+        reel.OnReelFinish += x => finished = x;
+        Engine.RunFrame();
+
+        reel.StartReel(3, 12);
+        Assert.Equal(0, started);
+        for (int frame = 0; frame < 30 * 600 && finished == null; frame++)
+            Engine.RunFrame();
+
+        Assert.Equal(3, finished);
+        Assert.InRange(reel.transform.rotation.eulerAngles.z, 89.5f, 90.5f);
+        UnityEngine.Object.Destroy(reel.gameObject);
+    }
 }
 
 public class ScriptsSaveTests

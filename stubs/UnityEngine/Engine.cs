@@ -228,7 +228,7 @@ namespace UnityEngine
             {
                 behaviours.Remove(mb);
                 invokes.RemoveAll(i => i.owner == mb);
-                foreach (Coroutine co in coroutines) if (co.owner == mb) co.Stop();
+                foreach (Coroutine co in coroutines.ToArray()) if (co.owner == mb) co.Stop();
             }
             if (c is Animator a) animators.Remove(a);
         }
