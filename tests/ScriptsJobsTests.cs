@@ -287,22 +287,29 @@ public class ScriptsJobsTests
         Assert.True(go == null);
     }
 
-    // the sound manager every screen plays its effects through, with a config of no sounds
-    internal static void Sounds()
+    // the sound manager every screen plays its effects through (a config of no sounds), the shop's products (none),
+    // the sprite loader (no resource icons)
+    internal static void Services()
     {
         if (SoundManager.instance != null)
             return;
         string root = Path.Combine(Path.GetTempPath(), "scripts-jobs-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(root, "Resources", "Sound"));
+        Directory.CreateDirectory(Path.Combine(root, "Resources", "config"));
         File.WriteAllText(Path.Combine(root, "Resources", "Sound", "soundConfig.json"), "{\"sounds\":[],\"levelMusic\":{}}");
+        File.WriteAllText(Path.Combine(root, "Resources", "config", "staticProducts.json"), "[]");
+        Directory.CreateDirectory(Path.Combine(root, "Resources", "GUI", "Windows", "Store", "Icons"));
+        File.WriteAllText(Path.Combine(root, "Resources", "GUI", "Windows", "Store", "Icons", "resorceKindMapping.json"), "{}");
         Engine.AddResourcesRoot(root);
         new GameObject("sound").AddComponent<SoundManager>();
+        ProductManager.Init();
+        SpriteLoader.init();
     }
 
     [Fact]
     public void ReelSpinsAndStopsOnTheDrawnItem()
     {
-        Sounds();
+        Services();
         var reel = new GameObject("reel").AddComponent<ActiveReelController>();
         object started = null, finished = null;
         reel.OnReelStart += x => started = x;
@@ -317,6 +324,40 @@ public class ScriptsJobsTests
         Assert.Equal(3, finished);
         Assert.InRange(reel.transform.rotation.eulerAngles.z, 89.5f, 90.5f);
         UnityEngine.Object.Destroy(reel.gameObject);
+    }
+
+    [Fact]
+    public void UpgradeButtonSellsTheNextLevelAndGreysOutWhenTheTownLimitIsReached()
+    {
+        Services();
+        var t = Template();
+        t.tw = Enumerable.Range(1, 3).Select(l => new StaticInfoTemplate.TowerTemplate { id = l, lv = l, hp = 100, pr = 10 * l }).ToArray();
+        Profile p = NewProfile(t);
+        p.AddResource(ResourceKind.Experience, 10);
+        p.medals = 100;
+        // the window's prefab as the Inspector wires it: a data source beside the controller, a button with one product
+        Engine.AddBuilder("ScriptsJobs/UpgradeController", go =>
+        {
+            go.AddComponent<TowerUpgradeDataSource>();
+            var button = go.GetComponentInChildren<BuyButton>();
+            button.gameObject.AddComponent<UnityEngine.UI.Button>();
+            typeof(BuyButton).GetField("products", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(button, new[] { new ProductDesc() });
+        });
+        var window = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ScriptsJobs/UpgradeController"));
+        window.GetComponent<TowerUpgradeDataSource>().setTarget(p.tower);
+        var buy = window.GetComponentInChildren<BuyButton>();
+        for (int frame = 0; frame < 10; frame++)
+            Engine.RunFrame();
+        Assert.True(ProductManager.instance.ContainsProduct("Tower1.upgrade"));
+        Assert.True(buy.canBuyActiveProduct());
+
+        buy.BuyButtonPress();
+
+        Assert.Equal(2, p.tower.Level);
+        Assert.Equal(90, p.medals);
+        Assert.True(ProductManager.instance.ContainsProduct("Tower2.upgrade"));
+        Assert.False(buy.canBuyActiveProduct());
+        UnityEngine.Object.Destroy(window);
     }
 }
 
