@@ -288,7 +288,7 @@ public class ScriptsJobsTests
     }
 
     // the sound manager every screen plays its effects through (a config of no sounds), the shop's products (none),
-    // the sprite loader (no resource icons)
+    // the sprite loader (the gold icon)
     internal static void Services()
     {
         if (SoundManager.instance != null)
@@ -299,7 +299,7 @@ public class ScriptsJobsTests
         File.WriteAllText(Path.Combine(root, "Resources", "Sound", "soundConfig.json"), "{\"sounds\":[],\"levelMusic\":{}}");
         File.WriteAllText(Path.Combine(root, "Resources", "config", "staticProducts.json"), "[]");
         Directory.CreateDirectory(Path.Combine(root, "Resources", "GUI", "Windows", "Store", "Icons"));
-        File.WriteAllText(Path.Combine(root, "Resources", "GUI", "Windows", "Store", "Icons", "resorceKindMapping.json"), "{}");
+        File.WriteAllText(Path.Combine(root, "Resources", "GUI", "Windows", "Store", "Icons", "resorceKindMapping.json"), "{\"" + (int)ResourceKind.Gold + "\":\"gold\"}");
         Engine.AddResourcesRoot(root);
         new GameObject("sound").AddComponent<SoundManager>();
         ProductManager.Init();
@@ -358,6 +358,45 @@ public class ScriptsJobsTests
         Assert.True(ProductManager.instance.ContainsProduct("Tower2.upgrade"));
         Assert.False(buy.canBuyActiveProduct());
         UnityEngine.Object.Destroy(window);
+    }
+
+    [Fact]
+    public void RaidWindowOffersLevelsAndDangerByArmyPower()
+    {
+        Services();
+        var t = Template();
+        t.un = new[] { Unit(5001) };
+        t.rw = new[] { new StaticInfoTemplate.RewardTemplate { id = 1, rs = new[] { new StaticInfoTemplate.RewardResourceTemplate { id = (int)ResourceKind.Gold, qn = 100 } } } };
+        t.rd = new[] { new StaticInfoTemplate.LevelTemplate { id = 9100 }, new StaticInfoTemplate.LevelTemplate { id = 9101, tp = 50, wr = 1, lr = 1 } };
+        t.rs = new[] { new StaticInfoTemplate.RaidChanceTemplate { pw = 0, lv = Enumerable.Repeat(new StaticInfoTemplate.RaidChanceLevelTemplate { id = 9100, ch = 1 }, 5).ToArray() } };
+        t.rg = new[] { new StaticInfoTemplate.RaidDangerTemplate { id = 1, dn = 0 }, new StaticInfoTemplate.RaidDangerTemplate { id = 2, dn = 1 } };
+        Profile p = NewProfile(t);
+        p.GetUnitById(5001).count = 2;
+        p.GetUnitById(5001).selected = true;
+        // the window's difficulty item as the Inspector wires it: five swords and holes, one gift slot
+        Engine.AddBuilder("GUI/Windows/RaidWindowContent", go =>
+        {
+            var item = new GameObject("difficulty").AddComponent<RaidDificulityItem>();
+            item.transform.SetParent(go.GetComponent<RaidWindowContent>().content, false);
+            item.image = item.gameObject.AddComponent<UnityEngine.UI.Image>();
+            item.allSwords = new GameObject("swords");
+            item.allSwordHoles = new GameObject("holes");
+            item.swords = Enumerable.Range(0, 5).Select(n => new GameObject("sword")).ToArray();
+            item.swordHoles = Enumerable.Range(0, 5).Select(n => new GameObject("hole")).ToArray();
+            item.GiftContent = new GameObject("gifts").transform;
+            new GameObject("gift", typeof(UnityEngine.UI.Image)).transform.SetParent(item.GiftContent, false);
+        });
+        var raid = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/Windows/RaidWindowContent"));
+        var choice = raid.GetComponentInChildren<RaidDificulityItem>();
+        for (int frame = 0; frame < 30; frame++)
+            Engine.RunFrame();
+
+        Assert.Equal((9100, 1), (choice.mapId, choice.difficulty));
+        Assert.Equal((ResourceKind.Gold, 100), (choice.reward.win.Single().resource.kind, choice.reward.win.Single().resource.count));
+        Assert.True(choice.swords[1].activeSelf);
+        Assert.False(choice.swords[2].activeSelf);
+        UnityEngine.Object.Destroy(raid);
+        Engine.RunFrame();
     }
 }
 
