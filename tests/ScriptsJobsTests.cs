@@ -398,6 +398,17 @@ public class ScriptsJobsTests
         UnityEngine.Object.Destroy(raid);
         Engine.RunFrame();
     }
+
+    [Fact]
+    public void DailyGiftsShowOnceADayFromTheFirstVisit()
+    {
+        Engine.DataFolder = Path.Combine(Path.GetTempPath(), "scripts-jobs-" + Guid.NewGuid().ToString("N"));
+        Assert.False(SocialDailyGiftsWindow.CanShow());
+        Assert.False(SocialDailyGiftsWindow.CanShow());
+
+        PlayerPrefs.SetString("lastTimeGiftAppeared", DateTime.Now.AddHours(-25).ToString());
+        Assert.True(SocialDailyGiftsWindow.CanShow());
+    }
 }
 
 public class ScriptsSaveTests
