@@ -409,6 +409,32 @@ public class ScriptsJobsTests
         PlayerPrefs.SetString("lastTimeGiftAppeared", DateTime.Now.AddHours(-25).ToString());
         Assert.True(SocialDailyGiftsWindow.CanShow());
     }
+
+    [Fact]
+    public void ReelSpendsOneDoubloonASpinWhileThereAreAny()
+    {
+        Services();
+        var t = Template();
+        t.rr = new[] { new StaticInfoTemplate.RuneReelTemplate { id = (int)ResourceKind.Gold, qn = 5, wg = 12 } };
+        Profile p = NewProfile(t);
+        p.doubloons = 2;
+        Engine.AddComponents("ReelWindowContent/mainAnimatorsController/_fishIndicator", typeof(Animator));
+        Engine.AddComponents("ReelWindowContent/refreshButton", typeof(Animator));
+        var reel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/Windows/ReelWindowContent")).GetComponent<ReelWindowContent>();
+        Engine.RunFrame();
+        GameObject enabled = reel.transform.Find("doublonsBtnEnabled").gameObject, disabled = reel.transform.Find("doublonsBtnDisabled").gameObject;
+
+        reel.StartReel();
+        Assert.Equal(1, p.doubloons);
+        Assert.True(enabled.activeSelf);
+        reel.StartReel();
+        reel.StartReel();
+        Assert.Equal(0, p.doubloons);
+        Assert.False(enabled.activeSelf);
+        Assert.True(disabled.activeSelf);
+        UnityEngine.Object.Destroy(reel.gameObject);
+        Engine.RunFrame();
+    }
 }
 
 public class ScriptsSaveTests
