@@ -435,6 +435,31 @@ public class ScriptsJobsTests
         UnityEngine.Object.Destroy(reel.gameObject);
         Engine.RunFrame();
     }
+
+    [Fact]
+    public void ArenasAboveThePlayersRatingAreGreyedOut()
+    {
+        var t = Template();
+        t.rt = new[] { new StaticInfoTemplate.RatingTemplate { id = 1, ri = 0 }, new StaticInfoTemplate.RatingTemplate { id = 2, ri = 100 } };
+        NewProfile(t).rating = 50;
+        // the prefabs as the Inspector wires them: the item's index and greying material
+        Engine.AddBuilder("ScriptsJobs/arena1/KaruselItem", go => go.GetComponent<KaruselItem>().material = new Material((Shader)null));
+        Engine.AddBuilder("ScriptsJobs/arena2/KaruselItem", go =>
+        {
+            go.GetComponent<KaruselItem>().material = new Material((Shader)null);
+            go.GetComponent<KaruselItem>().index = 1;
+        });
+
+        var open = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ScriptsJobs/arena1/KaruselItem")).GetComponent<KaruselItem>();
+        var closed = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ScriptsJobs/arena2/KaruselItem")).GetComponent<KaruselItem>();
+
+        Assert.True(open.enabled);
+        Assert.Equal(0f, open.material.GetFloat("_EffectAmount"));
+        Assert.False(closed.enabled);
+        Assert.Equal(1f, closed.material.GetFloat("_EffectAmount"));
+        UnityEngine.Object.Destroy(open.gameObject);
+        UnityEngine.Object.Destroy(closed.gameObject);
+    }
 }
 
 public class ScriptsSaveTests
