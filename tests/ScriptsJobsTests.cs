@@ -6,7 +6,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs of 001_Assets/src/Assets/Scripts: the profile, its saver, the rules screens rest on.
+// Jobs of 001_Assets/src/Assets/Scripts (code map B1/B2, section 1): the profile and its saver, power, achievements,
+// training, bots, store data, mines, localization, windows and the screens' rules, through the game's own classes.
 public class ScriptsJobsTests
 {
     // Static data as Info.init gets it from static.json: every list empty but the ones a test fills.
@@ -45,6 +46,22 @@ public class ScriptsJobsTests
         Assert.Equal(1, fired);
         Assert.Equal(9040, p.GetEpisodeID(3));
         Assert.Equal(3, p.GetEpisodeById(9059));
+    }
+
+    [Fact]
+    public void SavedResourcesComeBackAndNoSecondHeroIsMade()
+    {
+        var t = Template();
+        t.hr = new[] { new StaticInfoTemplate.HeroTemplate { id = 1, kn = 1, rr = 1, at = 5, hp = 50, sp = 1, rn = 1 } };
+        Profile p = NewProfile(t);
+        Assert.Single(p.heroes);
+
+        p.gold = 500;
+        Assert.Contains("{\"kn\":" + (int)ResourceKind.Gold + ",\"cn\":500}", PlayerPrefs.GetString("Profile.resources"));
+
+        p = NewProfile(t, keepPrefs: true);
+        Assert.Equal(500, p.gold);
+        Assert.Single(p.heroes);
     }
 
     internal static StaticInfoTemplate.UnitTemplate Unit(int id, float armor = 0, float time = 0, float attack = 10) => new StaticInfoTemplate.UnitTemplate
@@ -459,24 +476,5 @@ public class ScriptsJobsTests
         Assert.Equal(1f, closed.material.GetFloat("_EffectAmount"));
         UnityEngine.Object.Destroy(open.gameObject);
         UnityEngine.Object.Destroy(closed.gameObject);
-    }
-}
-
-public class ScriptsSaveTests
-{
-    [Fact]
-    public void SavedResourcesComeBackAndNoSecondHeroIsMade()
-    {
-        var t = ScriptsJobsTests.Template();
-        t.hr = new[] { new StaticInfoTemplate.HeroTemplate { id = 1, kn = 1, rr = 1, at = 5, hp = 50, sp = 1, rn = 1 } };
-        Profile p = ScriptsJobsTests.NewProfile(t);
-        Assert.Single(p.heroes);
-
-        p.gold = 500;
-        Assert.Contains("{\"kn\":" + (int)ResourceKind.Gold + ",\"cn\":500}", PlayerPrefs.GetString("Profile.resources"));
-
-        p = ScriptsJobsTests.NewProfile(t, keepPrefs: true);
-        Assert.Equal(500, p.gold);
-        Assert.Single(p.heroes);
     }
 }
