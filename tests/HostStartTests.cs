@@ -17,6 +17,7 @@ public class HostStartTests
     [Fact]
     public void StartReachesArenaScreenWithANewPlayerProfile()
     {
+        Info.IsInited = false; // the static data of the tests before this one is not the game's
         Host.Program.Start(Path.Combine(Path.GetTempPath(), "host-start-test-" + Guid.NewGuid().ToString("N")));
 
         Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));

@@ -308,7 +308,7 @@ public class ScriptsJobsTests
     // the sprite loader (the gold icon)
     internal static void Services()
     {
-        if (SoundManager.instance != null)
+        if (SoundManager.instance != null && SpriteLoader.instance != null)
             return;
         string root = Path.Combine(Path.GetTempPath(), "scripts-jobs-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(root, "Resources", "Sound"));
