@@ -58,17 +58,38 @@ namespace Host
             Engine.AddComponents("PreloadCms", typeof(GameDataFilesUpdater));
             Engine.AddBuilder("PreloadCms", root => root.GetComponent<GameDataFilesUpdater>().OnFinished.AddListener(root.GetComponent<PreloadCms>().updateFinished));
 
+            // the session prefab of the offline server (SessionManager's localModel): GameSession and LocalServer wired to each other
+            Engine.AddComponents("Session/Local", typeof(GameSession), typeof(LocalServer));
+            Engine.AddBuilder("Session/Local", root => { Wire(root.GetComponent<GameSession>(), "server", root.GetComponent<LocalServer>()); Wire(root.GetComponent<LocalServer>(), "gameSession", root.GetComponent<GameSession>()); });
+            Engine.AddBuilder("App", root => Wire(root.GetComponent<SessionManager>(), "localModel", Resources.Load("Session/Local")));
+            Engine.AddBuilder("WaitingWindow", root => // the counter's item, copied 25 times, with its two images
+            {
+                WaitingCounterItem item = root.GetComponent<WaitingWindow>().counter.itemObject.AddComponent<WaitingCounterItem>();
+                item.onImage = new GameObject("onImage"); item.onImage.transform.SetParent(item.transform, false);
+                item.offImage = new GameObject("offImage"); item.offImage.transform.SetParent(item.transform, false);
+            });
             Engine.AddComponents("Game", typeof(GameUI), typeof(ChipsParallax));
             Engine.AddComponents("Ship", typeof(ShipUI));
 
             Engine.AddComponents("Config/netConfig", typeof(NetConfig));
             Engine.AddComponents("WarningRaidWindow", typeof(WarningWindow));
             Engine.AddComponents("LoadingBattle", typeof(BattleLoadingFader));
+            // the battle loading screen's character (one, with its animator and one background)
+            Engine.AddComponents("GUI/Windows/LoadingScreen/BattleCharacter", typeof(LoadingAnimationCharacter), typeof(Animator));
+            Engine.AddBuilder("GUI/Windows/LoadingScreen/BattleCharacter", root => Wire(root.GetComponent<LoadingAnimationCharacter>(), "_backgrounds", new System.Collections.Generic.List<GameObject> { new GameObject("background") }));
+            Engine.AddBuilder("LoadingBattle", root => root.GetComponent<BattleLoadingFader>().characters = new[] { Resources.Load<GameObject>("GUI/Windows/LoadingScreen/BattleCharacter") });
             Engine.AddComponents("ArenaLoadingWindow_MoveUp", typeof(ArenaLoadingWindow));
             Engine.AddComponents("LoadingWindow/fadeAnimator", typeof(FadeAnimation));
             Engine.AddAnimationEvent("birdEkranOn", "FadeOutComplete");
 
             SceneManager.LoadScene("PreloadCms");
+        }
+
+        // An Inspector reference: a serialized field set on the component or one of its base classes.
+        static void Wire(object component, string field, object value)
+        {
+            for (Type t = component.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) is System.Reflection.FieldInfo f) { f.SetValue(component, value); return; }
         }
 
         public static void RunFrames(int count)
