@@ -69,6 +69,43 @@ namespace Host
                 item.offImage = new GameObject("offImage"); item.offImage.transform.SetParent(item.transform, false);
             });
             Engine.AddComponents("Game", typeof(GameUI), typeof(ChipsParallax));
+            Engine.AddComponents("Game/playerControls1/moveTimeIndicator", typeof(UnityEngine.UI.Slider)); // the move time bars
+            Engine.AddComponents("Game/playerControls2/moveTimeIndicator", typeof(UnityEngine.UI.Slider));
+            Engine.AddBuilder("Game", root => // the race battle scene: no ship field
+            {
+                Game game = root.GetComponent<Game>();
+                game.gameMode = GameMode.SimpleGame;
+                root.GetComponent<GameUI>().game = game;
+                game.shipBattleField.transform.SetParent(null); game.shipBattleField = null;
+                new GameObject("Canvas").transform.SetParent(root.transform, false); // where the battle loading screen leaves its pieces
+                game.battleField.raceAnchors = new GameObject[2]; // the two races' places, left and right
+                for (int i = 0; i < 2; i++) { game.battleField.raceAnchors[i] = new GameObject("race" + (i + 1)); game.battleField.raceAnchors[i].transform.SetParent(game.battleField.transform, false); }
+            });
+            // the players carry no race of their own: Game gives them the battle field's
+            foreach (string player in new[] { "Game/HumanPlayer", "Game/AIPlayer", "Game/HumanPlayerShip" })
+                Engine.AddBuilder(player, root => { Player p = root.GetComponent<Player>(); p.race.transform.SetParent(null); p.race = null; });
+            // the tower (config/units: tower_<GameType>): a ground unit with one look per battle type
+            Engine.AddComponents("Game/Battlefield/Tower", typeof(GroundUnit));
+            Engine.AddBuilder("Game/Battlefield/Tower", root =>
+            {
+                foreach (string type in Enum.GetNames(typeof(BattlefieldType)))
+                {
+                    GameObject look = new GameObject(type);
+                    look.transform.SetParent(root.transform, false);
+                    new GameObject("look").transform.SetParent(look.transform, false);
+                }
+            });
+            Engine.AddComponents("Game/Gates/90010", typeof(GroundUnit)); // the arena's gate (Game/Gates/Gates.json)
+            // the chip prefabs, in ChipsCache's order of ChipKindLocal
+            string[] chips = { "BlueRuna", "GreenRuna", "PurpleRuna", "RedRuna", "EmptyRuna", "Arrow", "Bomb", "Hammer", "Lightning", "BlueBonus", "GreenBonus", null,
+                "RedBonus", null, null, "Chest", "Dreaminess", "BonusDreaminess", "BonusChest", "RedLightning", "LightningUnit" };
+            for (int i = 0; i < chips.Length; i++)
+            {
+                if (chips[i] == null) continue;
+                ChipKindLocal kind = (ChipKindLocal)i;
+                Engine.AddComponents("Game/Chips/Chip" + chips[i], typeof(Chip));
+                Engine.AddBuilder("Game/Chips/Chip" + chips[i], root => root.GetComponent<Chip>().kind = kind);
+            }
             Engine.AddComponents("Ship", typeof(ShipUI));
 
             Engine.AddComponents("Config/netConfig", typeof(NetConfig));

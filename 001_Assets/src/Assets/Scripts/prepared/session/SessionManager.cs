@@ -76,6 +76,7 @@ public class SessionManager : MonoBehaviour
 				Object model = ( SessionType.remote == _currentSessionType ) ? remoteModel : localModel;
 
 				GameObject gameObject = (GameObject) Object.Instantiate( model );
+				DontDestroyOnLoad( gameObject ); // the session outlives the scene loads of the battle; stopCurrentSession ends it
 
 				_currentSessionObject = gameObject.GetComponent<GameSession>();
 
