@@ -53,6 +53,15 @@ namespace Host
             Engine.DataFolder = dataFolder;
             Engine.AddResourcesRoot(Path.Combine(ProjectFolder(), "001_Assets"));
 
+            if (!tableGiven) { tableGiven = true; AssetTable(); } // once a process: each entry adds to the stand-in's table
+            SceneManager.LoadScene("PreloadCms");
+        }
+
+        static bool tableGiven;
+
+        // What the scenes' roots and the prefabs carry beyond the class named like them, and the events their clips fire.
+        static void AssetTable()
+        {
             Engine.AddComponents("App", typeof(SessionManager), typeof(NetProtocol), typeof(SoundManager), typeof(ixdatra.serverModelFakes.FiberScheduller),
                 typeof(Hint), typeof(InfoPanelsManager), typeof(SocialManager), typeof(RateUsController));
             Engine.AddComponents("PreloadCms", typeof(GameDataFilesUpdater));
@@ -68,16 +77,26 @@ namespace Host
                 item.onImage = new GameObject("onImage"); item.onImage.transform.SetParent(item.transform, false);
                 item.offImage = new GameObject("offImage"); item.offImage.transform.SetParent(item.transform, false);
             });
-            Engine.AddComponents("Game", typeof(GameUI), typeof(ChipsParallax));
-            Engine.AddComponents("Game/playerControls1/moveTimeIndicator", typeof(UnityEngine.UI.Slider)); // the move time bars
-            Engine.AddComponents("Game/playerControls2/moveTimeIndicator", typeof(UnityEngine.UI.Slider));
+            Engine.AddComponents("Game", typeof(ChipsParallax));
+            // the Game scene's second root, the battle UI (found as "UICanvas"), loaded with it
+            Engine.AddComponents("UICanvas", typeof(GameUI));
+            Engine.AddBuilder("UICanvas", root => { GameUI ui = root.GetComponent<GameUI>(); ui.game.transform.SetParent(null); ui.game = GameObject.Find("Game").GetComponent<Game>(); });
+            Engine.AddComponents("UICanvas/playerControls1/moveTimeIndicator", typeof(UnityEngine.UI.Slider)); // the move time bars
+            Engine.AddComponents("UICanvas/playerControls2/moveTimeIndicator", typeof(UnityEngine.UI.Slider));
             Engine.AddBuilder("Game", root => // the race battle scene: no ship field
             {
                 Game game = root.GetComponent<Game>();
                 game.gameMode = GameMode.SimpleGame;
-                root.GetComponent<GameUI>().game = game;
+                SceneManager.LoadScene("UICanvas", LoadSceneMode.Additive);
                 game.shipBattleField.transform.SetParent(null); game.shipBattleField = null;
                 new GameObject("Canvas").transform.SetParent(root.transform, false); // where the battle loading screen leaves its pieces
+                // the camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
+                // cell (x, y) counted from the top left has its centre at screen point (340 + 120x, 660 - 120y)
+                game.gameCamera.transform.position = new Vector3(0, 0, -10);
+                game.gameCamera.orthographicSize = game.MAP_HEIGHT * game.CELL_HEIGHT / 2;
+                BoxCollider field = root.transform.Find("fieldCollider").gameObject.AddComponent<BoxCollider>();
+                field.size = new Vector3(game.MAP_WIDTH * game.CELL_WIDTH, game.MAP_HEIGHT * game.CELL_HEIGHT, 1);
+                Wire(game, "fieldCollider", field);
                 game.battleField.raceAnchors = new GameObject[2]; // the two races' places, left and right
                 for (int i = 0; i < 2; i++) { game.battleField.raceAnchors[i] = new GameObject("race" + (i + 1)); game.battleField.raceAnchors[i].transform.SetParent(game.battleField.transform, false); }
             });
@@ -118,8 +137,6 @@ namespace Host
             Engine.AddComponents("ArenaLoadingWindow_MoveUp", typeof(ArenaLoadingWindow));
             Engine.AddComponents("LoadingWindow/fadeAnimator", typeof(FadeAnimation));
             Engine.AddAnimationEvent("birdEkranOn", "FadeOutComplete");
-
-            SceneManager.LoadScene("PreloadCms");
         }
 
         // An Inspector reference: a serialized field set on the component or one of its base classes.
@@ -135,10 +152,17 @@ namespace Host
         }
 
         // A UI event as a button wired in the Inspector sends it.
+        // `pointer press|move|release X Y`: the mouse at a screen point, its button down until released.
         public static void Send(string line)
         {
             string[] parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length < 2) return;
+            if (parts[0] == "pointer" && parts.Length == 3)
+            {
+                string[] xy = parts[2].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                Engine.SetPointer(new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture)), parts[1] != "release");
+                return;
+            }
             GameObject target = GameObject.Find(parts[0]);
             if (target == null) { Debug.LogError("UI event: no object " + parts[0]); return; }
             if (parts.Length > 2) target.SendMessage(parts[1], parts[2]); else target.SendMessage(parts[1]);
