@@ -7,6 +7,7 @@ using System;
 using System.Collections.Concurrent;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -66,6 +67,25 @@ namespace Host
                 typeof(Hint), typeof(InfoPanelsManager), typeof(SocialManager), typeof(RateUsController));
             Engine.AddComponents("PreloadCms", typeof(GameDataFilesUpdater));
             Engine.AddBuilder("PreloadCms", root => root.GetComponent<GameDataFilesUpdater>().OnFinished.AddListener(root.GetComponent<PreloadCms>().updateFinished));
+
+            // the arena carousel on the main screen: one item for each arena rating (named Arena<id>), the circles and lines
+            // at its ends, and three places for the items in view
+            Engine.AddBuilder("ArenaScreen", root => Part("GUI/Windows/Arena/Karusel", root.transform));
+            Engine.AddBuilder("GUI/Windows/Arena/Karusel", root =>
+            {
+                Karusel karusel = root.GetComponent<Karusel>();
+                karusel.circles = new[] { Part("GUI/Windows/Arena/Karusel/circle1", root.transform), Part("GUI/Windows/Arena/Karusel/circle2", root.transform) };
+                karusel.lines = new[] { Part("GUI/Windows/Arena/Karusel/line1", root.transform), Part("GUI/Windows/Arena/Karusel/line2", root.transform) };
+                karusel.itemPositions = Enumerable.Range(1, 3).Select(i => Part("GUI/Windows/Arena/Karusel/place" + i, root.transform)).ToArray();
+                karusel.items = Info.ratings.Select((rating, i) =>
+                {
+                    GameObject item = Part("GUI/Windows/Arena/Karusel/Arena" + rating.arenaId, root.transform);
+                    KaruselItem k = item.AddComponent<KaruselItem>();
+                    k.index = i;
+                    k.material = new Material((Shader)null);
+                    return item;
+                }).ToArray();
+            });
 
             // the session prefab of the offline server (SessionManager's localModel): GameSession and LocalServer wired to each other
             Engine.AddComponents("Session/Local", typeof(GameSession), typeof(LocalServer));
@@ -137,6 +157,14 @@ namespace Host
             Engine.AddComponents("ArenaLoadingWindow_MoveUp", typeof(ArenaLoadingWindow));
             Engine.AddComponents("LoadingWindow/fadeAnimator", typeof(FadeAnimation));
             Engine.AddAnimationEvent("birdEkranOn", "FadeOutComplete");
+        }
+
+        // A blank object of the prefab being built, placed under it.
+        static GameObject Part(string path, Transform parent)
+        {
+            GameObject part = Resources.Load<GameObject>(path);
+            part.transform.SetParent(parent, false);
+            return part;
         }
 
         // An Inspector reference: a serialized field set on the component or one of its base classes.

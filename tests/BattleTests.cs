@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The arena battle through the host's own calls: the main screen, GameLauncher.startArena, the local arena simulation
+// The arena battle through the host's own calls: the main screen, the arena carousel, GameLauncher.startArena, the local arena simulation
 // against the bot, the Game scene, the player's moves by pointer, and the end.
 public class BattleTests
 {
@@ -30,9 +30,10 @@ public class BattleTests
             Host.Program.Send("StartLogin OnPlayButtonClick");
         }
         else App.instance.windowManager.ReturnToMap();
-        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled, 600));
+        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled
+            && GameObject.Find("Arena1") != null, 600));
 
-        App.instance.StartCoroutine(GameLauncher.startArena(Info.ratings[0].arenaId));
+        Host.Program.Send("Arena1 Select"); // the carousel's first arena: Karusel.OnItemSelect, then GameLauncher.startArena
         // the connection attempt waits two seconds of real time for the server that is not there
         Assert.True(RunUntil(() => { System.Threading.Thread.Sleep(10); return SessionManager.instance.currentSession != null; }, 400));
         GameSession session = SessionManager.instance.currentSession;
