@@ -93,6 +93,9 @@ public class BattleTests
         GameObject.FindObjectOfType<LocalServer>().winLocalPlayer();
         Assert.True(RunUntil(() => Host.Program.Windows().Contains("Top/AwardsWindow"), 600));
         Assert.Equal(session.myId, session.getGameEndData().WinnerID);
+
+        Host.Program.Send("AwardsWindow CloseWindow"); // its button: back to the main screen
+        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && SessionManager.instance.currentSession == null, 600));
     }
 
     [Fact]
