@@ -17,9 +17,8 @@ public class BattleTests
 
     static bool started;
 
-    // From the main screen (the start once, then back to the map after each battle) to the player's first move in
-    // an arena battle against the bot.
-    static GameSession StartArenaBattle()
+    // The main screen: the start once, then back to the map after each battle.
+    static void ToMainScreen()
     {
         if (!started)
         {
@@ -32,6 +31,12 @@ public class BattleTests
         else App.instance.windowManager.ReturnToMap();
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled
             && GameObject.Find("Arena1") != null, 600));
+    }
+
+    // From the main screen to the player's first move in an arena battle against the bot.
+    static GameSession StartArenaBattle()
+    {
+        ToMainScreen();
 
         Host.Program.Send("Arena1 Select"); // the carousel's first arena: Karusel.OnItemSelect, then GameLauncher.startArena
         // the connection attempt waits two seconds of real time for the server that is not there
@@ -53,28 +58,36 @@ public class BattleTests
         Host.Program.RunFrames(2);
     }
 
-    // Three neighbouring cells (side by side) whose chips are of one normal kind, or two that are not, from the board.
-    static Vector2[] FindCells(Game game, bool sameKind, int count)
+    // Three neighbouring cells (diagonals too, as the game matches) whose chips are of one normal kind.
+    static Vector2[] FindThreeOfAKind(Game game)
     {
-        var steps = new[] { new Vector2(1, 0), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(0, -1) };
-        Func<Vector2, bool> inside = p => p.x >= 0 && p.y >= 0 && p.x < game.MAP_WIDTH && p.y < game.MAP_HEIGHT;
-        Func<List<Vector2>, List<Vector2>> extend = null;
-        extend = path =>
-        {
-            if (path.Count == count) return path;
-            foreach (Vector2 step in steps)
-            {
-                Vector2 next = path[path.Count - 1] + step;
-                if (!inside(next) || path.Contains(next) || !game.getChip(next).isNormal) continue;
-                if ((game.getChip(next).kind == game.getChip(path[0]).kind) != sameKind) continue;
-                List<Vector2> found = extend(new List<Vector2>(path) { next });
-                if (found != null) return found;
-            }
-            return null;
-        };
+        var steps = new[] { new Vector2(1, 0), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(0, -1), new Vector2(1, 1), new Vector2(1, -1), new Vector2(-1, 1), new Vector2(-1, -1) };
+        Func<Vector2, bool> sameKind = p => p.x >= 0 && p.y >= 0 && p.x < game.MAP_WIDTH && p.y < game.MAP_HEIGHT && game.getChip(p).isNormal;
         for (int x = 0; x < game.MAP_WIDTH; x++)
             for (int y = 0; y < game.MAP_HEIGHT; y++)
-                if (game.getChip(new Vector2(x, y)).isNormal && extend(new List<Vector2> { new Vector2(x, y) }) is List<Vector2> path) return path.ToArray();
+            {
+                Vector2 a = new Vector2(x, y);
+                if (!sameKind(a)) continue;
+                foreach (Vector2 s1 in steps)
+                    foreach (Vector2 s2 in steps)
+                    {
+                        Vector2 b = a + s1, c = b + s2;
+                        if (c != a && sameKind(b) && sameKind(c) && game.getChip(b).kind == game.getChip(a).kind && game.getChip(c).kind == game.getChip(a).kind)
+                            return new[] { a, b, c };
+                    }
+            }
+        return null;
+    }
+
+    // Three cells in a row whose chips are not all of one kind.
+    static Vector2[] FindMixedRow(Game game)
+    {
+        for (int y = 0; y < game.MAP_HEIGHT; y++)
+            for (int x = 0; x + 2 < game.MAP_WIDTH; x++)
+            {
+                Vector2[] row = { new Vector2(x, y), new Vector2(x + 1, y), new Vector2(x + 2, y) };
+                if (row.Select(c => game.getChip(c).kind).Distinct().Count() > 1) return row;
+            }
         return null;
     }
 
@@ -104,12 +117,29 @@ public class BattleTests
         GameSession session = StartArenaBattle();
         Game game = Game.instance;
 
-        Drag(FindCells(game, true, 2));
-        Drag(FindCells(game, false, 3));
+        Vector2[] three = FindThreeOfAKind(game);
+        Drag(three.Take(2).ToArray());
+        Drag(FindMixedRow(game));
         Host.Program.RunFrames(10);
         Assert.True(session.isMyMove);
 
-        Drag(FindCells(game, true, 3));
+        Drag(three);
         Assert.True(RunUntil(() => !session.isMyMove, 100)); // the move is made, and the turn goes to the bot
+    }
+
+    [Fact]
+    public void PvEBattleStartsOnTheSameSessionAndServer()
+    {
+        ToMainScreen();
+        // what a map building's strike does: the level, the battle type, an army, then the local game
+        Profile.instance.CurrentLevelId = 1;
+        Profile.instance.GameType = BattlefieldType.Pve;
+        Profile.instance.units[0].selected = true;
+        GameLauncher.startLocalGame(GameMode.SimpleGame);
+
+        GameSession session = SessionManager.instance.currentSession;
+        Assert.True(RunUntil(() => Application.loadedLevelName == "Game" && session.activePlayerId != 0, 1000));
+        Assert.False(session.isArena);
+        Assert.Equal(2, session.getPlayers().Length);
     }
 }
