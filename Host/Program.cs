@@ -103,6 +103,8 @@ namespace Host
             Engine.AddBuilder("UICanvas", root => { GameUI ui = root.GetComponent<GameUI>(); ui.game.transform.SetParent(null); ui.game = GameObject.Find("Game").GetComponent<Game>(); });
             Engine.AddComponents("UICanvas/playerControls1/moveTimeIndicator", typeof(UnityEngine.UI.Slider)); // the move time bars
             Engine.AddComponents("UICanvas/playerControls2/moveTimeIndicator", typeof(UnityEngine.UI.Slider));
+            Engine.AddComponents("UICanvas/playerControls1/warriorButton0", typeof(UnityEngine.UI.Button)); // the warrior buttons press as buttons
+            Engine.AddComponents("UICanvas/playerControls2/warriorButton0", typeof(UnityEngine.UI.Button));
             Engine.AddComponents("UICanvas/playerControls1/warriorButton0/particlesPrefab", typeof(ParticleSystem)); // a warrior button's vanishing effect
             Engine.AddComponents("UICanvas/playerControls2/warriorButton0/particlesPrefab", typeof(ParticleSystem));
             Engine.AddBuilder("Game", root => // the race battle scene: no ship field
@@ -138,6 +140,7 @@ namespace Host
             });
             Engine.AddComponents("Game/Gates/90010", typeof(GroundUnit)); // the gate of the arena and of map 1 (Game/Gates/Gates.json)
             Engine.AddComponents("Game/Units/Spearman", typeof(SimpleUnit), typeof(Animator)); // unit 1001 (config/units)
+            Engine.AddComponents("ChipBlow/effectAnimation", typeof(Animator)); // the blow of a collected chip plays its animation
             // the chip prefabs, in ChipsCache's order of ChipKindLocal
             string[] chips = { "BlueRuna", "GreenRuna", "PurpleRuna", "RedRuna", "EmptyRuna", "Arrow", "Bomb", "Hammer", "Lightning", "BlueBonus", "GreenBonus", null,
                 "RedBonus", null, null, "Chest", "Dreaminess", "BonusDreaminess", "BonusChest", "RedLightning", "LightningUnit" };
