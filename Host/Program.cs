@@ -141,6 +141,19 @@ namespace Host
             Engine.AddComponents("Game/Gates/90010", typeof(GroundUnit)); // the gate of the arena and of map 1 (Game/Gates/Gates.json)
             Engine.AddComponents("Game/Units/Spearman", typeof(SimpleUnit), typeof(Animator)); // unit 1001 (config/units)
             Engine.AddComponents("ChipBlow/effectAnimation", typeof(Animator)); // the blow of a collected chip plays its animation
+            // the awards: scroll sets of one to three scrolls on each side, and the collectors
+            foreach (string side in new[] { "L", "R" })
+                foreach (string ratio in new[] { "4x3", "16x9" })
+                    for (int n = 1; n <= 3; n++)
+                    {
+                        string path = "GUI/Windows/Awards/Win" + n + "_" + side + "_" + ratio;
+                        int count = n;
+                        Engine.AddComponents(path, typeof(AwardAnimation));
+                        Engine.AddBuilder(path, root => root.GetComponent<AwardAnimation>().scrolls =
+                            Enumerable.Range(1, count).Select(i => Part(path + "/" + i + "/AwardScroll", root.transform).GetComponent<AwardScroll>()).ToArray());
+                    }
+            foreach (string collector in new[] { "Collector1", "Collector3", "Collector5" })
+                Engine.AddComponents("GUI/Windows/Awards/" + collector, typeof(AwardCollector));
             // the chip prefabs, in ChipsCache's order of ChipKindLocal
             string[] chips = { "BlueRuna", "GreenRuna", "PurpleRuna", "RedRuna", "EmptyRuna", "Arrow", "Bomb", "Hammer", "Lightning", "BlueBonus", "GreenBonus", null,
                 "RedBonus", null, null, "Chest", "Dreaminess", "BonusDreaminess", "BonusChest", "RedLightning", "LightningUnit" };
