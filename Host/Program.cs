@@ -154,6 +154,8 @@ namespace Host
                     }
             foreach (string collector in new[] { "Collector1", "Collector3", "Collector5" })
                 Engine.AddComponents("GUI/Windows/Awards/" + collector, typeof(AwardCollector));
+            Engine.AddComponents("SurrenderWindow/surrenderAnimation", typeof(Animator)); // the surrender window's animation and blurred screen
+            Engine.AddComponents("SurrenderWindow/background/blurCamera", typeof(UnityStandardAssets.ImageEffects.BlurOptimized));
             // the chip prefabs, in ChipsCache's order of ChipKindLocal
             string[] chips = { "BlueRuna", "GreenRuna", "PurpleRuna", "RedRuna", "EmptyRuna", "Arrow", "Bomb", "Hammer", "Lightning", "BlueBonus", "GreenBonus", null,
                 "RedBonus", null, null, "Chest", "Dreaminess", "BonusDreaminess", "BonusChest", "RedLightning", "LightningUnit" };
