@@ -7,6 +7,7 @@ using System;
 using System.Collections.Concurrent;
 using Stopwatch = System.Diagnostics.Stopwatch;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -53,22 +54,145 @@ namespace Host
             Engine.DataFolder = dataFolder;
             Engine.AddResourcesRoot(Path.Combine(ProjectFolder(), "001_Assets"));
 
+            if (!tableGiven) { tableGiven = true; AssetTable(); } // once a process: each entry adds to the stand-in's table
+            SceneManager.LoadScene("PreloadCms");
+        }
+
+        static bool tableGiven;
+
+        // What the scenes' roots and the prefabs carry beyond the class named like them, and the events their clips fire.
+        static void AssetTable()
+        {
             Engine.AddComponents("App", typeof(SessionManager), typeof(NetProtocol), typeof(SoundManager), typeof(ixdatra.serverModelFakes.FiberScheduller),
                 typeof(Hint), typeof(InfoPanelsManager), typeof(SocialManager), typeof(RateUsController));
             Engine.AddComponents("PreloadCms", typeof(GameDataFilesUpdater));
             Engine.AddBuilder("PreloadCms", root => root.GetComponent<GameDataFilesUpdater>().OnFinished.AddListener(root.GetComponent<PreloadCms>().updateFinished));
 
-            Engine.AddComponents("Game", typeof(GameUI), typeof(ChipsParallax));
+            // the arena carousel on the main screen: one item for each arena rating (named Arena<id>), the circles and lines
+            // at its ends, and three places for the items in view
+            Engine.AddBuilder("ArenaScreen", root => Part("GUI/Windows/Arena/Karusel", root.transform));
+            Engine.AddBuilder("GUI/Windows/Arena/Karusel", root =>
+            {
+                Karusel karusel = root.GetComponent<Karusel>();
+                karusel.circles = new[] { Part("GUI/Windows/Arena/Karusel/circle1", root.transform), Part("GUI/Windows/Arena/Karusel/circle2", root.transform) };
+                karusel.lines = new[] { Part("GUI/Windows/Arena/Karusel/line1", root.transform), Part("GUI/Windows/Arena/Karusel/line2", root.transform) };
+                karusel.itemPositions = Enumerable.Range(1, 3).Select(i => Part("GUI/Windows/Arena/Karusel/place" + i, root.transform)).ToArray();
+                karusel.items = Info.ratings.Select((rating, i) =>
+                {
+                    GameObject item = Part("GUI/Windows/Arena/Karusel/Arena" + rating.arenaId, root.transform);
+                    KaruselItem k = item.AddComponent<KaruselItem>();
+                    k.index = i;
+                    k.material = new Material((Shader)null);
+                    return item;
+                }).ToArray();
+            });
+
+            // the session prefab of the offline server (SessionManager's localModel): GameSession and LocalServer wired to each other
+            Engine.AddComponents("Session/Local", typeof(GameSession), typeof(LocalServer));
+            Engine.AddBuilder("Session/Local", root => { Wire(root.GetComponent<GameSession>(), "server", root.GetComponent<LocalServer>()); Wire(root.GetComponent<LocalServer>(), "gameSession", root.GetComponent<GameSession>()); });
+            Engine.AddBuilder("App", root => Wire(root.GetComponent<SessionManager>(), "localModel", Resources.Load("Session/Local")));
+            Engine.AddBuilder("WaitingWindow", root => // the counter's item, copied 25 times, with its two images
+            {
+                WaitingCounterItem item = root.GetComponent<WaitingWindow>().counter.itemObject.AddComponent<WaitingCounterItem>();
+                item.onImage = new GameObject("onImage"); item.onImage.transform.SetParent(item.transform, false);
+                item.offImage = new GameObject("offImage"); item.offImage.transform.SetParent(item.transform, false);
+            });
+            Engine.AddComponents("Game", typeof(ChipsParallax));
+            // the Game scene's second root, the battle UI (found as "UICanvas"), loaded with it
+            Engine.AddComponents("UICanvas", typeof(GameUI));
+            Engine.AddBuilder("UICanvas", root => { GameUI ui = root.GetComponent<GameUI>(); ui.game.transform.SetParent(null); ui.game = GameObject.Find("Game").GetComponent<Game>(); });
+            Engine.AddComponents("UICanvas/playerControls1/moveTimeIndicator", typeof(UnityEngine.UI.Slider)); // the move time bars
+            Engine.AddComponents("UICanvas/playerControls2/moveTimeIndicator", typeof(UnityEngine.UI.Slider));
+            Engine.AddComponents("UICanvas/playerControls1/warriorButton0", typeof(UnityEngine.UI.Button)); // the warrior buttons press as buttons
+            Engine.AddComponents("UICanvas/playerControls2/warriorButton0", typeof(UnityEngine.UI.Button));
+            Engine.AddComponents("UICanvas/playerControls1/warriorButton0/particlesPrefab", typeof(ParticleSystem)); // a warrior button's vanishing effect
+            Engine.AddComponents("UICanvas/playerControls2/warriorButton0/particlesPrefab", typeof(ParticleSystem));
+            Engine.AddBuilder("Game", root => // the race battle scene: no ship field
+            {
+                Game game = root.GetComponent<Game>();
+                game.gameMode = GameMode.SimpleGame;
+                SceneManager.LoadScene("UICanvas", LoadSceneMode.Additive);
+                game.shipBattleField.transform.SetParent(null); game.shipBattleField = null;
+                new GameObject("Canvas").transform.SetParent(root.transform, false); // where the battle loading screen leaves its pieces
+                // the camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
+                // cell (x, y) counted from the top left has its centre at screen point (340 + 120x, 660 - 120y)
+                game.gameCamera.transform.position = new Vector3(0, 0, -10);
+                game.gameCamera.orthographicSize = game.MAP_HEIGHT * game.CELL_HEIGHT / 2;
+                BoxCollider field = root.transform.Find("fieldCollider").gameObject.AddComponent<BoxCollider>();
+                field.size = new Vector3(game.MAP_WIDTH * game.CELL_WIDTH, game.MAP_HEIGHT * game.CELL_HEIGHT, 1);
+                Wire(game, "fieldCollider", field);
+                game.battleField.raceAnchors = new GameObject[2]; // the two races' places, left and right
+                for (int i = 0; i < 2; i++) { game.battleField.raceAnchors[i] = new GameObject("race" + (i + 1)); game.battleField.raceAnchors[i].transform.SetParent(game.battleField.transform, false); }
+            });
+            // the players carry no race of their own: Game gives them the battle field's
+            foreach (string player in new[] { "Game/HumanPlayer", "Game/AIPlayer", "Game/HumanPlayerShip" })
+                Engine.AddBuilder(player, root => { Player p = root.GetComponent<Player>(); p.race.transform.SetParent(null); p.race = null; });
+            // the tower (config/units: tower_<GameType>): a ground unit with one look per battle type
+            Engine.AddComponents("Game/Battlefield/Tower", typeof(GroundUnit));
+            Engine.AddBuilder("Game/Battlefield/Tower", root =>
+            {
+                foreach (string type in Enum.GetNames(typeof(BattlefieldType)))
+                {
+                    GameObject look = new GameObject(type);
+                    look.transform.SetParent(root.transform, false);
+                    new GameObject("look").transform.SetParent(look.transform, false);
+                }
+            });
+            Engine.AddComponents("Game/Gates/90010", typeof(GroundUnit)); // the gate of the arena and of map 1 (Game/Gates/Gates.json)
+            Engine.AddComponents("Game/Units/Spearman", typeof(SimpleUnit), typeof(Animator)); // unit 1001 (config/units)
+            Engine.AddComponents("ChipBlow/effectAnimation", typeof(Animator)); // the blow of a collected chip plays its animation
+            // the awards: scroll sets of one to three scrolls on each side, and the collectors
+            foreach (string side in new[] { "L", "R" })
+                foreach (string ratio in new[] { "4x3", "16x9" })
+                    for (int n = 1; n <= 3; n++)
+                    {
+                        string path = "GUI/Windows/Awards/Win" + n + "_" + side + "_" + ratio;
+                        int count = n;
+                        Engine.AddComponents(path, typeof(AwardAnimation));
+                        Engine.AddBuilder(path, root => root.GetComponent<AwardAnimation>().scrolls =
+                            Enumerable.Range(1, count).Select(i => Part(path + "/" + i + "/AwardScroll", root.transform).GetComponent<AwardScroll>()).ToArray());
+                    }
+            foreach (string collector in new[] { "Collector1", "Collector3", "Collector5" })
+                Engine.AddComponents("GUI/Windows/Awards/" + collector, typeof(AwardCollector));
+            Engine.AddComponents("SurrenderWindow/surrenderAnimation", typeof(Animator)); // the surrender window's animation and blurred screen
+            Engine.AddComponents("SurrenderWindow/background/blurCamera", typeof(UnityStandardAssets.ImageEffects.BlurOptimized));
+            // the chip prefabs, in ChipsCache's order of ChipKindLocal
+            string[] chips = { "BlueRuna", "GreenRuna", "PurpleRuna", "RedRuna", "EmptyRuna", "Arrow", "Bomb", "Hammer", "Lightning", "BlueBonus", "GreenBonus", null,
+                "RedBonus", null, null, "Chest", "Dreaminess", "BonusDreaminess", "BonusChest", "RedLightning", "LightningUnit" };
+            for (int i = 0; i < chips.Length; i++)
+            {
+                if (chips[i] == null) continue;
+                ChipKindLocal kind = (ChipKindLocal)i;
+                Engine.AddComponents("Game/Chips/Chip" + chips[i], typeof(Chip));
+                Engine.AddBuilder("Game/Chips/Chip" + chips[i], root => root.GetComponent<Chip>().kind = kind);
+            }
             Engine.AddComponents("Ship", typeof(ShipUI));
 
             Engine.AddComponents("Config/netConfig", typeof(NetConfig));
             Engine.AddComponents("WarningRaidWindow", typeof(WarningWindow));
             Engine.AddComponents("LoadingBattle", typeof(BattleLoadingFader));
+            // the battle loading screen's character (one, with its animator and one background)
+            Engine.AddComponents("GUI/Windows/LoadingScreen/BattleCharacter", typeof(LoadingAnimationCharacter), typeof(Animator));
+            Engine.AddBuilder("GUI/Windows/LoadingScreen/BattleCharacter", root => Wire(root.GetComponent<LoadingAnimationCharacter>(), "_backgrounds", new System.Collections.Generic.List<GameObject> { new GameObject("background") }));
+            Engine.AddBuilder("LoadingBattle", root => root.GetComponent<BattleLoadingFader>().characters = new[] { Resources.Load<GameObject>("GUI/Windows/LoadingScreen/BattleCharacter") });
             Engine.AddComponents("ArenaLoadingWindow_MoveUp", typeof(ArenaLoadingWindow));
             Engine.AddComponents("LoadingWindow/fadeAnimator", typeof(FadeAnimation));
             Engine.AddAnimationEvent("birdEkranOn", "FadeOutComplete");
+        }
 
-            SceneManager.LoadScene("PreloadCms");
+        // A blank object of the prefab being built, placed under it.
+        static GameObject Part(string path, Transform parent)
+        {
+            GameObject part = Resources.Load<GameObject>(path);
+            part.transform.SetParent(parent, false);
+            return part;
+        }
+
+        // An Inspector reference: a serialized field set on the component or one of its base classes.
+        static void Wire(object component, string field, object value)
+        {
+            for (Type t = component.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) is System.Reflection.FieldInfo f) { f.SetValue(component, value); return; }
         }
 
         public static void RunFrames(int count)
@@ -77,10 +201,17 @@ namespace Host
         }
 
         // A UI event as a button wired in the Inspector sends it.
+        // `pointer press|move|release X Y`: the mouse at a screen point, its button down until released.
         public static void Send(string line)
         {
             string[] parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length < 2) return;
+            if (parts[0] == "pointer" && parts.Length == 3)
+            {
+                string[] xy = parts[2].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                Engine.SetPointer(new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture)), parts[1] != "release");
+                return;
+            }
             GameObject target = GameObject.Find(parts[0]);
             if (target == null) { Debug.LogError("UI event: no object " + parts[0]); return; }
             if (parts.Length > 2) target.SendMessage(parts[1], parts[2]); else target.SendMessage(parts[1]);

@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The arena battle through the host's own calls: the main screen, the arena carousel, GameLauncher.startArena, the local arena simulation
+// against the bot, the Game scene, the player's moves by pointer, and the end.
+public class BattleTests
+{
+    static bool RunUntil(Func<bool> done, int frames)
+    {
+        for (int i = 0; i < frames && !done(); i++) Host.Program.RunFrames(1);
+        return done();
+    }
+
+    static bool started;
+
+    // The main screen: the start once, then back to the map after each battle.
+    static void ToMainScreen()
+    {
+        if (!started)
+        {
+            started = true;
+            Info.IsInited = false;
+            Host.Program.Start(Path.Combine(Path.GetTempPath(), "battle-test-" + Guid.NewGuid().ToString("N")));
+            Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+            Host.Program.Send("StartLogin OnPlayButtonClick");
+        }
+        else App.instance.windowManager.ReturnToMap();
+        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled
+            && GameObject.Find("Arena1") != null, 600));
+    }
+
+    // From the main screen to the player's first move in an arena battle against the bot.
+    static GameSession StartArenaBattle()
+    {
+        ToMainScreen();
+
+        Host.Program.Send("Arena1 Select"); // the carousel's first arena: Karusel.OnItemSelect, then GameLauncher.startArena
+        // the connection attempt waits two seconds of real time for the server that is not there
+        Assert.True(RunUntil(() => { System.Threading.Thread.Sleep(10); return SessionManager.instance.currentSession != null; }, 400));
+        GameSession session = SessionManager.instance.currentSession;
+        Assert.True(RunUntil(() => Application.loadedLevelName == "Game" && session.isMyMove, 1000));
+        return session;
+    }
+
+    // The screen point of a cell's centre, as the host's Game scene camera shows the field.
+    static Vector3 ScreenPoint(Vector2 cell) { return new Vector3(340 + 120 * cell.x, 660 - 120 * cell.y, 0); }
+
+    static void Drag(params Vector2[] cells)
+    {
+        Engine.SetPointer(ScreenPoint(cells[0]), true);
+        Host.Program.RunFrames(2);
+        foreach (Vector2 cell in cells.Skip(1)) { Engine.SetPointer(ScreenPoint(cell), true); Host.Program.RunFrames(2); }
+        Engine.SetPointer(ScreenPoint(cells[cells.Length - 1]), false);
+        Host.Program.RunFrames(2);
+    }
+
+    // Three neighbouring cells (diagonals too, as the game matches) whose chips are of one normal kind.
+    static Vector2[] FindThreeOfAKind(Game game)
+    {
+        var steps = new[] { new Vector2(1, 0), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(0, -1), new Vector2(1, 1), new Vector2(1, -1), new Vector2(-1, 1), new Vector2(-1, -1) };
+        Func<Vector2, bool> sameKind = p => p.x >= 0 && p.y >= 0 && p.x < game.MAP_WIDTH && p.y < game.MAP_HEIGHT && game.getChip(p).isNormal;
+        for (int x = 0; x < game.MAP_WIDTH; x++)
+            for (int y = 0; y < game.MAP_HEIGHT; y++)
+            {
+                Vector2 a = new Vector2(x, y);
+                if (!sameKind(a)) continue;
+                foreach (Vector2 s1 in steps)
+                    foreach (Vector2 s2 in steps)
+                    {
+                        Vector2 b = a + s1, c = b + s2;
+                        if (c != a && sameKind(b) && sameKind(c) && game.getChip(b).kind == game.getChip(a).kind && game.getChip(c).kind == game.getChip(a).kind)
+                            return new[] { a, b, c };
+                    }
+            }
+        return null;
+    }
+
+    // Three cells in a row whose chips are not all of one kind.
+    static Vector2[] FindMixedRow(Game game)
+    {
+        for (int y = 0; y < game.MAP_HEIGHT; y++)
+            for (int x = 0; x + 2 < game.MAP_WIDTH; x++)
+            {
+                Vector2[] row = { new Vector2(x, y), new Vector2(x + 1, y), new Vector2(x + 2, y) };
+                if (row.Select(c => game.getChip(c).kind).Distinct().Count() > 1) return row;
+            }
+        return null;
+    }
+
+    [Fact]
+    public void ArenaBattleAgainstTheBotEndsOnTheAwards()
+    {
+        GameSession session = StartArenaBattle();
+        Assert.Equal(1234567890L, session.getGameAwaitData().Player2Data.UserID); // the bot's army
+        Assert.Equal(2, session.getPlayers().Length);
+
+        // the player lets the move time out; the bot moves, and the turn comes back
+        Assert.True(RunUntil(() => !session.isMyMove, 1000));
+        Assert.True(RunUntil(() => session.isMyMove, 1000));
+
+        // the developer window's win button: the player wins, the end packet arrives and the awards are pushed
+        GameObject.FindObjectOfType<LocalServer>().winLocalPlayer();
+        Assert.True(RunUntil(() => Host.Program.Windows().Contains("Top/AwardsWindow"), 600));
+        Assert.Equal(session.myId, session.getGameEndData().WinnerID);
+
+        Host.Program.Send("AwardsWindow CloseWindow"); // its button: back to the main screen
+        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && SessionManager.instance.currentSession == null, 600));
+    }
+
+    [Fact]
+    public void PlayersDragAcrossThreeChipsOfAKindIsAMoveAndShorterOrMixedDragsAreNot()
+    {
+        GameSession session = StartArenaBattle();
+        Game game = Game.instance;
+
+        Vector2[] three = FindThreeOfAKind(game);
+        Drag(three.Take(2).ToArray());
+        Drag(FindMixedRow(game));
+        Host.Program.RunFrames(10);
+        Assert.True(session.isMyMove);
+
+        Drag(three);
+        Assert.True(RunUntil(() => !session.isMyMove, 100)); // the move is made, and the turn goes to the bot
+    }
+
+    [Fact]
+    public void PvEBattleStartsOnTheSameSessionAndServer()
+    {
+        ToMainScreen();
+        // what a map building's strike does: the level, the battle type, an army, then the local game
+        Profile.instance.CurrentLevelId = 1;
+        Profile.instance.GameType = BattlefieldType.Pve;
+        Profile.instance.units[0].selected = true;
+        GameLauncher.startLocalGame(GameMode.SimpleGame);
+
+        GameSession session = SessionManager.instance.currentSession;
+        Assert.True(RunUntil(() => Application.loadedLevelName == "Game" && session.activePlayerId != 0, 1000));
+        Assert.False(session.isArena);
+        Assert.Equal(2, session.getPlayers().Length);
+    }
+}
