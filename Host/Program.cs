@@ -139,7 +139,9 @@ namespace Host
                 }
             });
             Engine.AddComponents("Game/Gates/90010", typeof(GroundUnit)); // the gate of the arena and of map 1 (Game/Gates/Gates.json)
-            Engine.AddComponents("Game/Units/Spearman", typeof(SimpleUnit), typeof(Animator)); // unit 1001 (config/units)
+            Engine.AddComponents("Game/Units/Spearman", typeof(SimpleUnit), typeof(Animator)); // unit 5001 (config/units)
+            Engine.AddComponents("Game/Units/Spearman", typeof(UnitAnimatorController));
+            Engine.AddBuilder("Game/Units/Spearman", root => { root.GetComponent<SimpleUnit>().id = 5001; Wire(root.GetComponent<UnitMotor>(), "_animator", root.GetComponent<Animator>()); });
             Engine.AddComponents("ChipBlow/effectAnimation", typeof(Animator)); // the blow of a collected chip plays its animation
             // the awards: scroll sets of one to three scrolls on each side, and the collectors
             foreach (string side in new[] { "L", "R" })
@@ -226,6 +228,22 @@ namespace Host
             for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
                 if (File.Exists(Path.Combine(d.FullName, "Assembly-CSharp.csproj"))) return d.FullName;
             throw new DirectoryNotFoundException("Assembly-CSharp.csproj not found above " + AppContext.BaseDirectory);
+        }
+    }
+
+    // A unit's animator controller: its parameters, and the attack state played when Attack turns on and at each AttackTrigger.
+    public class UnitAnimatorController : MonoBehaviour
+    {
+        Animator animator;
+        bool attacking;
+        void Awake() { animator = GetComponent<Animator>(); animator.SetBool("Attack", false); animator.ResetTrigger("AttackTrigger"); animator.SetFloat("Speed", 0); }
+        void Update()
+        {
+            if (!animator.GetBool("Attack")) { attacking = false; return; }
+            if (attacking && !animator.GetBool("AttackTrigger")) return;
+            attacking = true;
+            animator.ResetTrigger("AttackTrigger");
+            animator.Play("attack");
         }
     }
 }

@@ -98,13 +98,15 @@ public class BattleTests
         Assert.Equal(1234567890L, session.getGameAwaitData().Player2Data.UserID); // the bot's army
         Assert.Equal(2, session.getPlayers().Length);
 
-        // the player lets the move time out; the bot moves, and the turn comes back
-        Assert.True(RunUntil(() => !session.isMyMove, 1000));
-        Assert.True(RunUntil(() => session.isMyMove, 1000));
-
-        // the developer window's win button: the player wins, the end packet arrives and the awards are pushed
-        GameObject.FindObjectOfType<LocalServer>().winLocalPlayer();
+        // the player's warrior button, pressed on the player's turn, sends spearmen (summoned free) that strike the bot's
+        // gate until it falls: the player wins, the end packet arrives and the awards are pushed
+        for (int click = 0; click < 3 && session.getGameEndData() == null; click++)
+        {
+            Host.Program.Send("UICanvas/playerControls1/warriorButton0 OnPointerClick");
+            RunUntil(() => session.getGameEndData() != null, 30);
+        }
         Assert.True(RunUntil(() => Host.Program.Windows().Contains("Top/AwardsWindow"), 600));
+        Assert.Equal(taltalia.enums.GameEndReason.BASE_DESTROYED, session.getGameEndData().Status);
         Assert.Equal(session.myId, session.getGameEndData().WinnerID);
 
         Host.Program.Send("AwardsWindow CloseWindow"); // its button: back to the main screen

@@ -1324,6 +1324,7 @@ public class Game : MonoBehaviour, IFieldView
 
     private IEnumerator waitForTurnProcessing()
     {
+        yield return null; // StartCoroutine returns after the null below when nothing is processing: a frame first
         if (_isTurnProcessing)
         {
             Debug.Log("waitForTurnProcessing started");
