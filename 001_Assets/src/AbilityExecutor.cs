@@ -7,7 +7,6 @@ using taltalia.network.data;
 using System;
 using taltalia.@field;
 using taltalia.@field.events;
-using UnityEngine.Assertions;
 
 public static class AbilityExecutor {
   

@@ -343,14 +343,6 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public struct Scene
-    {
-        internal string sceneName;
-        public string name { get { return sceneName; } }
-        public bool isLoaded { get { return sceneName != null; } }
-        public bool IsValid() { return sceneName != null; }
-        public GameObject[] GetRootGameObjects() { return Engine.objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray(); }
-    }
 
     // A scene is one root object named like the scene, built like a prefab placeholder (Engine.AddComponents/AddBuilder
     // with the scene's name). Loads happen at the start of the next frame; a single load destroys the roots not kept
@@ -360,8 +352,6 @@ namespace UnityEngine.SceneManagement
         internal static string activeName = "";
         static readonly List<AsyncOperation> pending = new List<AsyncOperation>();
 
-        public static Scene GetActiveScene() { return new Scene { sceneName = activeName }; }
-        public static int sceneCount { get { return 1; } }
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName, mode).progressValue = 0.9f; }
         public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex.ToString()); }

@@ -18,7 +18,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 1f / 30f;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         internal static float levelLoadTime;
@@ -38,7 +37,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         static void Write(LogType type, string text, string stack = "")
         {
             Console.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
@@ -85,8 +83,6 @@ namespace UnityEngine
         }
 
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static string version { get; set; } = "1.0";
         public static string unityVersion { get { return "5.6.0f3"; } }
         public static string productName { get; set; } = "Game";
