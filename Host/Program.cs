@@ -151,11 +151,31 @@ namespace Host
                         string path = "GUI/Windows/Awards/Win" + n + "_" + side + "_" + ratio;
                         int count = n;
                         Engine.AddComponents(path, typeof(AwardAnimation));
+                        for (int i = 1; i <= n; i++) Engine.AddComponents(path + "/" + i + "/AwardScroll", typeof(SpriteRenderer)); // its icon
                         Engine.AddBuilder(path, root => root.GetComponent<AwardAnimation>().scrolls =
                             Enumerable.Range(1, count).Select(i => Part(path + "/" + i + "/AwardScroll", root.transform).GetComponent<AwardScroll>()).ToArray());
                     }
-            foreach (string collector in new[] { "Collector1", "Collector3", "Collector5" })
+            // a collector: an item (icon) for each reward it serves, one lamp of its timer, its animation's events on its animator;
+            // the Show clip is the animator's default state
+            foreach (var (collector, items) in new[] { ("Collector1", 2), ("Collector3", 4), ("Collector5", 7) })
+            {
                 Engine.AddComponents("GUI/Windows/Awards/" + collector, typeof(AwardCollector));
+                Engine.AddBuilder("GUI/Windows/Awards/" + collector, root =>
+                {
+                    AwardCollector c = root.GetComponent<AwardCollector>();
+                    c.animation = c.animator.gameObject.AddComponent<AwardCollectorAnimation>();
+                    Engine.SetDefaultState(c.animator, "CollectorShow");
+                    c.items = Enumerable.Range(1, items).Select(i =>
+                    {
+                        GameObject item = new GameObject("item" + i, typeof(SpriteRenderer), typeof(AwardCollectorItem));
+                        item.transform.SetParent(root.transform, false);
+                        return item.GetComponent<AwardCollectorItem>();
+                    }).ToArray();
+                    c.lampButton.lamps = new[] { new GameObject("lamp") };
+                });
+            }
+            Engine.AddAnimationEvent("CollectorShow", "OnShowComplete");
+            Engine.AddAnimationEvent("Hide", "OnHideComplete");
             Engine.AddComponents("SurrenderWindow/surrenderAnimation", typeof(Animator)); // the surrender window's animation and blurred screen
             Engine.AddComponents("SurrenderWindow/background/blurCamera", typeof(UnityStandardAssets.ImageEffects.BlurOptimized));
             // the chip prefabs, in ChipsCache's order of ChipKindLocal
@@ -178,8 +198,21 @@ namespace Host
             Engine.AddBuilder("GUI/Windows/LoadingScreen/BattleCharacter", root => Wire(root.GetComponent<LoadingAnimationCharacter>(), "_backgrounds", new System.Collections.Generic.List<GameObject> { new GameObject("background") }));
             Engine.AddBuilder("LoadingBattle", root => root.GetComponent<BattleLoadingFader>().characters = new[] { Resources.Load<GameObject>("GUI/Windows/LoadingScreen/BattleCharacter") });
             Engine.AddComponents("ArenaLoadingWindow_MoveUp", typeof(ArenaLoadingWindow));
+            // the loading window: its fade animator starts in the fade-in; a transition animation's moving element stops at its clip's end
             Engine.AddComponents("LoadingWindow/fadeAnimator", typeof(FadeAnimation));
+            Engine.AddBuilder("LoadingWindow", root => Engine.SetDefaultState(root.GetComponent<LoadingWindow>().fadeAnimator, "birdEkranOff"));
+            Engine.AddAnimationEvent("birdEkranOff", "FadeInComplete");
             Engine.AddAnimationEvent("birdEkranOn", "FadeOutComplete");
+            foreach (string animation in new[] { "Zagruzka1_1", "Zagruzka1_2", "Zagruzka1_3", "Zagruzka1_4", "Zagruzka2_1", "Zagruzka3_1", "Zagruzzka4_1", "Zagruzzka5_1" })
+            {
+                Engine.AddBuilder("GUI/Windows/LoadingScreen/" + animation, root =>
+                {
+                    GameObject element = new GameObject("movingElement", typeof(Animator), typeof(LoadingMovingElement));
+                    element.transform.SetParent(root.transform, false);
+                    Engine.SetDefaultState(element.GetComponent<Animator>(), animation);
+                });
+                Engine.AddAnimationEvent(animation, "StopMovingAnimationEvent");
+            }
         }
 
         // A blank object of the prefab being built, placed under it.

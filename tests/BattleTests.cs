@@ -37,6 +37,7 @@ public class BattleTests
     static GameSession StartArenaBattle()
     {
         ToMainScreen();
+        PlayerPrefs.DeleteKey("attempts " + Profile.instance.CurrentLevelId); // a first try: the bot plays at its first level (AILevel)
 
         Host.Program.Send("Arena1 Select"); // the carousel's first arena: Karusel.OnItemSelect, then GameLauncher.startArena
         // the connection attempt waits two seconds of real time for the server that is not there
@@ -58,8 +59,8 @@ public class BattleTests
         Host.Program.RunFrames(2);
     }
 
-    // Three neighbouring cells (diagonals too, as the game matches) whose chips are of one normal kind.
-    static Vector2[] FindThreeOfAKind(Game game)
+    // Three neighbouring cells (diagonals too, as the game matches) whose chips are of one normal kind (of `kind`, if given).
+    static Vector2[] FindThreeOfAKind(Game game, ChipKindLocal? kind = null)
     {
         var steps = new[] { new Vector2(1, 0), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(0, -1), new Vector2(1, 1), new Vector2(1, -1), new Vector2(-1, 1), new Vector2(-1, -1) };
         Func<Vector2, bool> sameKind = p => p.x >= 0 && p.y >= 0 && p.x < game.MAP_WIDTH && p.y < game.MAP_HEIGHT && game.getChip(p).isNormal;
@@ -67,7 +68,7 @@ public class BattleTests
             for (int y = 0; y < game.MAP_HEIGHT; y++)
             {
                 Vector2 a = new Vector2(x, y);
-                if (!sameKind(a)) continue;
+                if (!sameKind(a) || kind != null && game.getChip(a).kind != kind) continue;
                 foreach (Vector2 s1 in steps)
                     foreach (Vector2 s2 in steps)
                     {
@@ -98,18 +99,27 @@ public class BattleTests
         Assert.Equal(1234567890L, session.getGameAwaitData().Player2Data.UserID); // the bot's army
         Assert.Equal(2, session.getPlayers().Length);
 
-        // the player's warrior button, pressed on the player's turn, sends spearmen (summoned free) that strike the bot's
-        // gate until it falls: the player wins, the end packet arrives and the awards are pushed
-        for (int click = 0; click < 3 && session.getGameEndData() == null; click++)
+        // a spearman costs three blue chips: the player's moves collect them (three blue in a row when the field has them),
+        // and the bot answers each move with its own (at its first level it sends no spearman before the player does)
+        Player me = Game.instance.players.First(p => p is HumanPlayer);
+        for (int move = 0; move < 20 && me.blueCount < 3; move++)
         {
-            Host.Program.Send("UICanvas/playerControls1/warriorButton0 OnPointerClick");
-            RunUntil(() => session.getGameEndData() != null, 30);
+            Host.Program.RunFrames(30); // a second into the turn, as the host delivers a typed line
+            Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
+            Assert.True(RunUntil(() => !session.isMyMove, 200));
+            Assert.True(RunUntil(() => session.isMyMove, 400)); // the bot moves well within its 20 s (600 frames) turn
         }
+        Assert.Null(session.getGameEndData());
+
+        // the player's warrior button sends a spearman that strikes the bot's gate until it falls: the player wins, the end
+        // packet arrives and the awards are pushed
+        Host.Program.RunFrames(30);
+        Host.Program.Send("UICanvas/playerControls1/warriorButton0 OnPointerClick");
         Assert.True(RunUntil(() => Host.Program.Windows().Contains("Top/AwardsWindow"), 600));
         Assert.Equal(taltalia.enums.GameEndReason.BASE_DESTROYED, session.getGameEndData().Status);
         Assert.Equal(session.myId, session.getGameEndData().WinnerID);
 
-        Host.Program.Send("AwardsWindow CloseWindow"); // its button: back to the main screen
+        // the awards' collector shows the rewards, its lamps count down, it hides and the window goes back to the main screen
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && SessionManager.instance.currentSession == null, 600));
     }
 

@@ -46,6 +46,8 @@ namespace UnityEngine
         [NonSerialized] readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
         [NonSerialized] string state = "";
         [NonSerialized] int stage = 3, playedFrame; // 0 playing, 1 finished, 2 back in the default state
+        internal string defaultState; // the controller's default state (Engine.SetDefaultState), played when the Animator comes on
+        [NonSerialized] bool on;
 
         public float speed { get; set; } = 1f;
 
@@ -120,7 +122,10 @@ namespace UnityEngine
         // Called once a frame by the frame loop.
         internal void Tick()
         {
-            if (destroyed || !isActiveAndEnabled || playedFrame == Time.frameCount) return;
+            if (destroyed) return;
+            if (!isActiveAndEnabled) { on = false; return; }
+            if (!on) { on = true; if (defaultState != null && stage != 0) Play(defaultState); } // unless the code asked for a state
+            if (playedFrame == Time.frameCount) return;
             if (stage == 1) { stage = 2; state = ""; return; }
             if (stage != 0) return;
             foreach (StateMachineBehaviour b in behaviours.ToArray()) b.OnStateUpdate(this, Info(1f), 0);

@@ -11,6 +11,7 @@
 //   Engine.AddComponents(name, types)      extra components of the scene root or prefab placeholder of that name/path.
 //   Engine.AddBuilder(name, action)        a call that finishes the scene root or prefab placeholder of that name/path.
 //   Engine.AddAnimationEvent(state, method) the method an Animator state's clip fires (SendMessage) at its end.
+//   Engine.SetDefaultState(animator, state) the state its controller starts in, played whenever the Animator comes on.
 //   Engine.QuitRequested                   set by Application.Quit.
 //   Engine.SetPointer(position, pressed)   mouse position and left-button state read by Input from the next frame.
 // Elsewhere: Application.platform (settable, WindowsPlayer by default) and, for tests only,
@@ -50,6 +51,7 @@ namespace UnityEngine
             if (!animationEvents.TryGetValue(stateName, out List<string> list)) animationEvents[stateName] = list = new List<string>();
             list.Add(methodName);
         }
+        public static void SetDefaultState(Animator animator, string stateName) { animator.defaultState = stateName; }
         public static void SetPointer(Vector3 position, bool pressed) { Input.Set(position, pressed); }
 
         internal static readonly Dictionary<string, List<Type>> extraComponents = new Dictionary<string, List<Type>>(StringComparer.OrdinalIgnoreCase);

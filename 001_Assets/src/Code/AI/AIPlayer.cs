@@ -32,6 +32,7 @@ public class AIPlayer : Player
     private void DeferredInitAbilities()
     {
         _lvlAI = AILevel.instance.lvlAI;
+        _spawningManager.lvlAI = _lvlAI;
         Debug.Log("Enemy level = " + _lvlAI);
 
         if (Profile.instance.isBossCurrentLocation)
