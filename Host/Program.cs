@@ -90,7 +90,13 @@ namespace Host
             // the session prefab of the offline server (SessionManager's localModel): GameSession and LocalServer wired to each other
             Engine.AddComponents("Session/Local", typeof(GameSession), typeof(LocalServer));
             Engine.AddBuilder("Session/Local", root => { Wire(root.GetComponent<GameSession>(), "server", root.GetComponent<LocalServer>()); Wire(root.GetComponent<LocalServer>(), "gameSession", root.GetComponent<GameSession>()); });
-            Engine.AddBuilder("App", root => Wire(root.GetComponent<SessionManager>(), "localModel", Resources.Load("Session/Local")));
+            Engine.AddBuilder("App", root =>
+            {
+                Wire(root.GetComponent<SessionManager>(), "localModel", Resources.Load("Session/Local"));
+                RectTransform canvas = (RectTransform)root.GetComponent<App>().uiRoot.transform; // the UI's canvas, at its reference size
+                canvas.sizeDelta = canvas.GetComponent<UnityEngine.UI.CanvasScaler>().referenceResolution;
+            });
+            Engine.AddComponents("App/uiRoot", typeof(UnityEngine.UI.CanvasScaler), typeof(RescaleTracer));
             Engine.AddBuilder("WaitingWindow", root => // the counter's item, copied 25 times, with its two images
             {
                 WaitingCounterItem item = root.GetComponent<WaitingWindow>().counter.itemObject.AddComponent<WaitingCounterItem>();
@@ -114,16 +120,11 @@ namespace Host
                 SceneManager.LoadScene("UICanvas", LoadSceneMode.Additive);
                 game.shipBattleField.transform.SetParent(null); game.shipBattleField = null;
                 new GameObject("Canvas").transform.SetParent(root.transform, false); // where the battle loading screen leaves its pieces
-                // the camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
-                // cell (x, y) counted from the top left has its centre at screen point (340 + 120x, 660 - 120y)
-                game.gameCamera.transform.position = new Vector3(0, 0, -10);
-                game.gameCamera.orthographicSize = game.MAP_HEIGHT * game.CELL_HEIGHT / 2;
-                BoxCollider field = root.transform.Find("fieldCollider").gameObject.AddComponent<BoxCollider>();
-                field.size = new Vector3(game.MAP_WIDTH * game.CELL_WIDTH, game.MAP_HEIGHT * game.CELL_HEIGHT, 1);
-                Wire(game, "fieldCollider", field);
+                FieldView(game);
                 game.battleField.raceAnchors = new GameObject[2]; // the two races' places, left and right
                 for (int i = 0; i < 2; i++) { game.battleField.raceAnchors[i] = new GameObject("race" + (i + 1)); game.battleField.raceAnchors[i].transform.SetParent(game.battleField.transform, false); }
             });
+            Engine.AddComponents("Game/HumanPlayerShip", typeof(HumanPlayer)); // the player of the sea battle
             // the players carry no race of their own: Game gives them the battle field's
             foreach (string player in new[] { "Game/HumanPlayer", "Game/AIPlayer", "Game/HumanPlayerShip" })
                 Engine.AddBuilder(player, root => { Player p = root.GetComponent<Player>(); p.race.transform.SetParent(null); p.race = null; });
@@ -143,6 +144,15 @@ namespace Host
             Engine.AddComponents("Game/Units/Spearman", typeof(UnitAnimatorController));
             Engine.AddBuilder("Game/Units/Spearman", root => { root.GetComponent<SimpleUnit>().id = 5001; Wire(root.GetComponent<UnitMotor>(), "_animator", root.GetComponent<Animator>()); });
             Engine.AddComponents("ChipBlow/effectAnimation", typeof(Animator)); // the blow of a collected chip plays its animation
+            // the blows of the bonus chips (EffectsManager's sources), each a chip blow like it
+            var blows = new[] { "Arrow", "Bomb", "Hammer", "Helmet", "Trubka" }.Concat(
+                from color in new[] { "Blue", "Green", "Purple" } from level in "123" select color + "Bonus" + level).Concat(
+                from level in "123" from variant in "12" select "RedBonus" + level + variant);
+            foreach (string blow in blows)
+            {
+                Engine.AddComponents("Game/Effects/Chip" + blow + "Blow", typeof(ChipBlow));
+                Engine.AddComponents("Chip" + blow + "Blow/effectAnimation", typeof(Animator));
+            }
             // the awards: scroll sets of one to three scrolls on each side, and the collectors
             foreach (string side in new[] { "L", "R" })
                 foreach (string ratio in new[] { "4x3", "16x9" })
@@ -188,7 +198,76 @@ namespace Host
                 Engine.AddComponents("Game/Chips/Chip" + chips[i], typeof(Chip));
                 Engine.AddBuilder("Game/Chips/Chip" + chips[i], root => root.GetComponent<Chip>().kind = kind);
             }
+            // the sea battle scene: its UI (the scene's "GUI") on the root, the game under it, a ship game with the sea battle
+            // field; the player's ship on the left, the enemies come from the right
             Engine.AddComponents("Ship", typeof(ShipUI));
+            Engine.AddBuilder("Ship", root =>
+            {
+                Ship stray = root.GetComponent<Ship>(); // the scene holds no ship of that name: the player's ship is the battle field's
+                foreach (Component blank in new Component[] { stray.controller, stray.anim, stray.balistaArrowSprite, stray.balista })
+                    UnityEngine.Object.DestroyImmediate(blank.gameObject, true);
+                UnityEngine.Object.DestroyImmediate(stray, true);
+                root.name = "GUI";
+                ShipUI ui = root.GetComponent<ShipUI>();
+                Game game = ui.game;
+                game.name = "Game";
+                game.gameMode = GameMode.ShipGame;
+                game.battleField.transform.SetParent(null); game.battleField = null;
+                FieldView(game);
+                ShipBattleField field = game.shipBattleField;
+                field.shipUI = ui;
+                field.game = game;
+                field.player.transform.position = new Vector3(-5, 0, 0);
+                field.player.ship = Part("Game/Ship/PlayerShip", field.player.transform).GetComponent<Ship>();
+                field.enemy.transform.position = new Vector3(9, 0, 0);
+                // the list of the enemies to come: its item, the content panel with the scene's first copy of it, and its layout
+                ShipScroll scroll = field.shipScroll;
+                scroll.item = Resources.Load<GameObject>("Game/Ship/SeaUnitIcon");
+                scroll.scrollrect = scroll.gameObject.AddComponent<UnityEngine.UI.ScrollRect>();
+                scroll.ContentPanel = (RectTransform)new GameObject("ContentPanel").transform;
+                scroll.ContentPanel.SetParent(scroll.transform, false);
+                new GameObject("item").transform.SetParent(scroll.ContentPanel, false);
+                scroll.verticalLayoutGroup = scroll.ContentPanel.gameObject.AddComponent<UnityEngine.UI.VerticalLayoutGroup>();
+                scroll.contentSizeFitter = scroll.ContentPanel.gameObject.AddComponent<UnityEngine.UI.ContentSizeFitter>();
+            });
+            Engine.AddComponents("Game/Ship/SeaUnitIcon", typeof(UnityEngine.UI.LayoutElement));
+            // the player's ship: its ballista's animator plays the shot at each Run trigger, the clip's end lets the arrow go
+            Engine.AddComponents("Game/Ship/PlayerShip", typeof(Ship));
+            Engine.AddComponents("PlayerShip/balista", typeof(Animator), typeof(BalistaAnimatorController));
+            Engine.AddAnimationEvent("BalistaShot", "Shot");
+            // an arrow: one look for the simple arrows (found as "Two") and one for each special arrow, each with its image and trail
+            Engine.AddBuilder("Game/Ship/Arrow", root =>
+            {
+                foreach (string look in new[] { "Two", "Fire", "Slow", "Throw", "Dragon", "All" })
+                {
+                    GameObject arrow = new GameObject(look);
+                    arrow.transform.SetParent(root.transform, false);
+                    new GameObject("image", typeof(SpriteRenderer)).transform.SetParent(arrow.transform, false);
+                    GameObject trail = new GameObject("trail", typeof(ParticleSystem));
+                    trail.transform.SetParent(arrow.transform, false);
+                    new GameObject("systems", typeof(SpriteRenderer)).transform.SetParent(trail.transform, false);
+                }
+            });
+            // an arrow's hit and its splash in the water
+            Engine.AddBuilder("Game/Hit", root => new GameObject("Hit", typeof(SpriteRenderer)).transform.SetParent(root.transform, false));
+            Engine.AddComponents("Game/Ship/Water", typeof(SpriteRenderer));
+            Engine.AddBuilder("Game/Ship/Water", root => { for (int i = 0; i < 2; i++) new GameObject("drop" + i, typeof(SpriteRenderer)).transform.SetParent(root.transform, false); });
+            // the sea unit 1 (config/units) and the distance buoys
+            Engine.AddComponents("Game/Ship/Buoy", typeof(BuoyEntity), typeof(BuoyWithDistance));
+            // the sea battle's end: three doubloon digits, one lamp of its timer, and its balloon in the content, whose animator
+            // starts in the show when the content appears
+            Engine.AddComponents("SeaEndWindow/seaEndAnimation", typeof(Animator));
+            Engine.AddBuilder("SeaEndWindow", root =>
+            {
+                SeaEndWindow window = root.GetComponent<SeaEndWindow>();
+                window.doubloonSlots = Enumerable.Range(1, 3).Select(i => Part("SeaEndWindow/doubloonSlot", window.content.transform)).ToArray();
+                window.doubloonValues = window.doubloonSlots.Select(slot => slot.AddComponent<UnityEngine.UI.Text>()).ToArray();
+                window.lampButton.lamps = new[] { new GameObject("lamp") };
+                window.seaEndAnimation.transform.SetParent(window.content.transform, false);
+                Engine.SetDefaultState(window.seaEndAnimation.GetComponent<Animator>(), "animBalloonOn");
+            });
+            Engine.AddAnimationEvent("animBalloonOn", "ShowComplete");
+            Engine.AddAnimationEvent("animBalloonOff", "HideComplete");
 
             Engine.AddComponents("Config/netConfig", typeof(NetConfig));
             Engine.AddComponents("WarningRaidWindow", typeof(WarningWindow));
@@ -213,6 +292,17 @@ namespace Host
                 });
                 Engine.AddAnimationEvent(animation, "StopMovingAnimationEvent");
             }
+        }
+
+        // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
+        // cell (x, y) counted from the top left has its centre at screen point (340 + 120x, 660 - 120y).
+        static void FieldView(Game game)
+        {
+            game.gameCamera.transform.position = new Vector3(0, 0, -10);
+            game.gameCamera.orthographicSize = game.MAP_HEIGHT * game.CELL_HEIGHT / 2;
+            BoxCollider field = game.transform.Find("fieldCollider").gameObject.AddComponent<BoxCollider>();
+            field.size = new Vector3(game.MAP_WIDTH * game.CELL_WIDTH, game.MAP_HEIGHT * game.CELL_HEIGHT, 1);
+            Wire(game, "fieldCollider", field);
         }
 
         // A blank object of the prefab being built, placed under it.
@@ -261,6 +351,19 @@ namespace Host
             for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
                 if (File.Exists(Path.Combine(d.FullName, "Assembly-CSharp.csproj"))) return d.FullName;
             throw new DirectoryNotFoundException("Assembly-CSharp.csproj not found above " + AppContext.BaseDirectory);
+        }
+    }
+
+    // The ballista's animator controller: the shot state played at each Run trigger.
+    public class BalistaAnimatorController : MonoBehaviour
+    {
+        Animator animator;
+        void Awake() { animator = GetComponent<Animator>(); }
+        void Update()
+        {
+            if (!animator.GetBool("Run")) return;
+            animator.ResetTrigger("Run");
+            animator.Play("BalistaShot");
         }
     }
 

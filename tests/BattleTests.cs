@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // The arena battle through the host's own calls: the main screen, the arena carousel, GameLauncher.startArena, the local arena simulation
-// against the bot, the Game scene, the player's moves by pointer, and the end.
+// against the bot, the Game scene, the player's moves by pointer, and the end; the PvE and ship battles on the same session and server.
 public class BattleTests
 {
     static bool RunUntil(Func<bool> done, int frames)
@@ -28,7 +28,7 @@ public class BattleTests
             Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
             Host.Program.Send("StartLogin OnPlayButtonClick");
         }
-        else App.instance.windowManager.ReturnToMap();
+        else { Profile.instance.Episode = 6; App.instance.windowManager.ReturnToMap(); } // the arena's episode
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled
             && GameObject.Find("Arena1") != null, 600));
     }
@@ -153,5 +153,42 @@ public class BattleTests
         Assert.True(RunUntil(() => Application.loadedLevelName == "Game" && session.activePlayerId != 0, 1000));
         Assert.False(session.isArena);
         Assert.Equal(2, session.getPlayers().Length);
+    }
+
+    [Fact]
+    public void ShipBattleFromTheShipYardRunsUntilTheShipSinksAndGoesBackToTheShipYard()
+    {
+        ToMainScreen();
+        Profile.instance.seaTickets = 1;
+        App.instance.windowManager.PushWindow("ShipYard", WindowLayer.Interface); // what the city's shipyard opens
+        Assert.True(RunUntil(() => Host.Program.Settled, 300));
+        Host.Program.Send("ShipYard StartShipGame");
+        Assert.Equal(0, Profile.instance.seaTickets);
+        GameSession session = SessionManager.instance.currentSession;
+        Assert.True(RunUntil(() => Application.loadedLevelName == "Ship" && session.isMyMove, 1000));
+
+        // on the sea battle's field three runes of a kind leave a bonus chip in the last cell (a field without such three is
+        // played on with another kind's three first)
+        Game game = Game.instance;
+        ChipKindLocal[] runes = { ChipKindLocal.Blue, ChipKindLocal.Green, ChipKindLocal.Purple, ChipKindLocal.Red, ChipKindLocal.RedSpecial };
+        Vector2[] three;
+        for (int moves = 0; (three = runes.Select(kind => FindThreeOfAKind(game, kind)).FirstOrDefault(cells => cells != null)) == null; moves++)
+        {
+            Assert.True(moves < 5);
+            Drag(FindThreeOfAKind(game));
+            Host.Program.RunFrames(150); // the move's chips fall, and the next turn is the player's again
+            Assert.True(RunUntil(() => session.isMyMove, 600));
+        }
+        Drag(three);
+        Assert.True(RunUntil(() => !game.getChip(three[2]).isNormal, 300));
+
+        // the crabs come on, the ship shoots at them and sinks when enough have reached it; its distance is kept
+        Ship ship = game.shipBattleField.player.ship;
+        Assert.True(RunUntil(() => Host.Program.Windows().Contains("Top/SeaEndWindow"), 30 * 120));
+        Assert.False(ship.isAlive);
+        Assert.True(Profile.instance.maxSeaDistance > 0);
+        Assert.Equal((int)ship.distance, Profile.instance.maxSeaDistance);
+        // the end window's lamp counts down, and the game goes back to the ship yard
+        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ShipYard" }) && Application.loadedLevelName == "Menu", 600));
     }
 }

@@ -188,12 +188,12 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyNow(Object obj)
+        internal static void DestroyNow(Object obj, bool allowDestroyingAssets = false)
         {
             if (ReferenceEquals(obj, null) || obj.destroyed) return;
             if (obj is GameObject go)
             {
-                if (go.asset) return;
+                if (go.asset && !allowDestroyingAssets) return;
                 GameObject[] tree = go.Tree(true).ToArray();
                 foreach (GameObject g in tree)
                     foreach (Component c in g.comps.ToArray())
@@ -212,7 +212,7 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 if (c is Transform) { Debug.LogError("Can't destroy Transform component of '" + c.name + "'."); return; }
-                if (c.go != null && c.go.asset) return;
+                if (c.go != null && c.go.asset && !allowDestroyingAssets) return;
                 if (c is MonoBehaviour mb)
                 {
                     if (mb.isOn) { mb.isOn = false; Call(mb, "OnDisable"); }

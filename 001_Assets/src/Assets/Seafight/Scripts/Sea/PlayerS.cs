@@ -2,38 +2,39 @@ using System.Collections.Generic;
 using UnityEngine;
 
 // The player's side of the sea battle: the ship, and what the chips matched on the field make it do.
-// Info.seaChips says, for each chip kind, how many chips reach levels 1 to 3 and what each level gives.
+// Info.seaChips says, for each chip kind, what each of its levels 1 to 3 gives.
 public class PlayerS : MonoBehaviour
 {
 	public Ship ship;
 
+	private ShipBattleField _battleField;
+
 	public void Init(ShipBattleField battleField, Game game, EnemyS enemy)
 	{
 		if (ship == null) ship = GetComponentInChildren<Ship>();
+		_battleField = battleField;
 		ship.Init(this, enemy);
+	}
+
+	// the battle is over when the ship has no health left
+	void FixedUpdate()
+	{
+		if (_battleField != null && !ship.isAlive) _battleField.GameOver();
 	}
 
 	public void notifyGameOver()
 	{
+		_battleField = null;
 		ship.notifyGameOver();
 	}
 
+	// a bonus chip collected on the field (or a lightning to a unit) does what its kind does at the chip's level
 	public void applyChips(List<Chip> chips)
 	{
-		Dictionary<ChipKindLocal, int> counts = new Dictionary<ChipKindLocal, int>();
 		foreach (Chip chip in chips)
 		{
-			int count;
-			counts.TryGetValue(chip.kind, out count);
-			counts[chip.kind] = count + 1;
-		}
-
-		foreach (KeyValuePair<ChipKindLocal, int> pair in counts)
-		{
-			SeaChipInfo info = findInfo(ChipKindMapper.map(pair.Key));
-			if (info == null) continue;
-			int level = pair.Value >= info.quantity3 ? 3 : pair.Value >= info.quantity2 ? 2 : pair.Value >= info.quantity1 ? 1 : 0;
-			if (level > 0) apply(info, level);
+			SeaChipInfo info = findInfo(ChipKindMapper.map(chip.kind));
+			if (info != null) apply(info, Mathf.Clamp(chip.bonusLevel, 1, 3));
 		}
 	}
 
