@@ -204,7 +204,7 @@ namespace Host
             Engine.AddBuilder("Ship", root =>
             {
                 Ship stray = root.GetComponent<Ship>(); // the scene holds no ship of that name: the player's ship is the battle field's
-                foreach (Component blank in new Component[] { stray.controller, stray.anim, stray.balistaArrowSprite, stray.balista })
+                foreach (Component blank in new Component[] { stray.balistaArrowSprite, stray.balista })
                     UnityEngine.Object.DestroyImmediate(blank.gameObject, true);
                 UnityEngine.Object.DestroyImmediate(stray, true);
                 root.name = "GUI";
@@ -269,6 +269,32 @@ namespace Host
             Engine.AddAnimationEvent("animBalloonOn", "ShowComplete");
             Engine.AddAnimationEvent("animBalloonOff", "HideComplete");
 
+            // the scroll window's rolls: the clips of their animators send the roll's events (open, close, close and open again
+            // for a new tab, the quick close)
+            Engine.AddComponents("ScrollWindow/leftRoll", typeof(Animator));
+            Engine.AddComponents("ScrollWindow/rightRoll", typeof(Animator));
+            foreach (var (clip, events) in new[] { ("Meny_discovery", "RollOutStart OpenComplete"), ("Meny_close", "RollInComplete CloseComplete"),
+                ("Meny_close_x", "RollInComplete RollOutStart OpenComplete"), ("Meny_close3", "RollInComplete CloseComplete") })
+                foreach (string e in events.Split(' ')) Engine.AddAnimationEvent(clip, e);
+
+            // the contents of the scroll windows: the paged ones turn their pages with a page handler, and the arrows of a content
+            // with arrows show with their image and animator
+            Engine.AddComponents("StorageWindowContentWithPages", typeof(ScrollWindowPageHandler));
+            Engine.AddComponents("StorageWindowContentWithPages/itemPrefab", typeof(StorageItem));
+            Engine.AddComponents("StoreWindowContentWithPages", typeof(ScrollWindowPageHandler));
+            Engine.AddComponents("StoreWindowContentWithPages/itemPrefab", typeof(StoreItem));
+            Engine.AddComponents("AssaultWindowContent", typeof(AssaultWindowUnitsContent));
+            Engine.AddComponents("AssaultWindowContent/heroItemObject", typeof(HeroesHeroItem));
+            foreach (string content in new[] { "AssaultWindowContent" })
+                foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
+                    Engine.AddComponents(content + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            foreach (string content in new[] { "StorageWindowContentWithPages", "StoreWindowContentWithPages" })
+            {
+                foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
+                    Engine.AddComponents(content + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+                Engine.AddBuilder(content, root => root.transform.Find("itemPrefab").gameObject.SetActive(false)); // the items' template, off in the prefab
+            }
+
             Engine.AddComponents("Config/netConfig", typeof(NetConfig));
             Engine.AddComponents("WarningRaidWindow", typeof(WarningWindow));
             Engine.AddComponents("LoadingBattle", typeof(BattleLoadingFader));
@@ -276,7 +302,42 @@ namespace Host
             Engine.AddComponents("GUI/Windows/LoadingScreen/BattleCharacter", typeof(LoadingAnimationCharacter), typeof(Animator));
             Engine.AddBuilder("GUI/Windows/LoadingScreen/BattleCharacter", root => Wire(root.GetComponent<LoadingAnimationCharacter>(), "_backgrounds", new System.Collections.Generic.List<GameObject> { new GameObject("background") }));
             Engine.AddBuilder("LoadingBattle", root => root.GetComponent<BattleLoadingFader>().characters = new[] { Resources.Load<GameObject>("GUI/Windows/LoadingScreen/BattleCharacter") });
-            Engine.AddComponents("ArenaLoadingWindow_MoveUp", typeof(ArenaLoadingWindow));
+            // the City and the Map of the first episode: a child per building with its class, as their scenes hold them (the City's
+            // building ids are the data's buildings, the Strike's and the Map's its levels); a building's button sends OnButtonClick
+            var cityBuildings = new[] { (typeof(Tavern), 101), (typeof(Treasury), 102), (typeof(Shipyard), 103), (typeof(Wall), 104), (typeof(Strike), 1), (typeof(UnitHaunt), 106) };
+            var mapBuildings = new[] { (typeof(Castle), 1), (typeof(Portal), 2), (typeof(Raid), 3), (typeof(Arena), 4), (typeof(Catapult), 5), (typeof(Reel), 6), (typeof(BossLair), 7), (typeof(Mine), 8) };
+            foreach (var (building, _) in cityBuildings) Engine.AddComponents("City/" + building.Name, typeof(CityBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+            foreach (var (building, _) in mapBuildings) Engine.AddComponents("Map1/" + building.Name, typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+            Engine.AddBuilder("City", root => Buildings(root.GetComponent<City>(), cityBuildings));
+            Engine.AddComponents("Map1", typeof(Map));
+            Engine.AddBuilder("Map1", root =>
+            {
+                Map map = root.GetComponent<Map>();
+                map.id = 1;
+                UnityEngine.Object.DestroyImmediate(map.Stronghold.gameObject, true); // no city on this map
+                Buildings(map, mapBuildings);
+            });
+
+            // the loading windows between the main screen and the City or the Map: their animation shows, covers the screen
+            // (the fade-in: the screens change under it), then hides; the button pressed moves up or down with it
+            foreach (string direction in new[] { "MoveUp", "MoveDown" })
+            {
+                string window = "ArenaLoadingWindow_" + direction;
+                Engine.AddComponents(window, typeof(ArenaLoadingWindow));
+                Engine.AddComponents(window + "/arenaLoadingAnimation", typeof(ArenaLoadingAnimation), typeof(Animator), typeof(AnimatorTransition));
+                Engine.AddBuilder(window, root =>
+                {
+                    ArenaLoadingWindow loading = root.GetComponent<ArenaLoadingWindow>();
+                    loading.moveDown = direction == "MoveDown";
+                    Engine.SetDefaultState(loading.arenaLoadingAnimation.GetComponent<Animator>(), "arenaLoadingShow");
+                    AnimatorTransition transition = loading.arenaLoadingAnimation.GetComponent<AnimatorTransition>();
+                    transition.from = "arenaLoadingShow";
+                    transition.to = "arenaLoadingHide";
+                });
+            }
+            Engine.AddAnimationEvent("arenaLoadingShow", "ShowStart");
+            Engine.AddAnimationEvent("arenaLoadingShow", "ShowComplete");
+            Engine.AddAnimationEvent("arenaLoadingHide", "HideComplete");
             // the loading window: its fade animator starts in the fade-in; a transition animation's moving element stops at its clip's end
             Engine.AddComponents("LoadingWindow/fadeAnimator", typeof(FadeAnimation));
             Engine.AddBuilder("LoadingWindow", root => Engine.SetDefaultState(root.GetComponent<LoadingWindow>().fadeAnimator, "birdEkranOff"));
@@ -303,6 +364,17 @@ namespace Host
             BoxCollider field = game.transform.Find("fieldCollider").gameObject.AddComponent<BoxCollider>();
             field.size = new Vector3(game.MAP_WIDTH * game.CELL_WIDTH, game.MAP_HEIGHT * game.CELL_HEIGHT, 1);
             Wire(game, "fieldCollider", field);
+        }
+
+        // The buildings of a map: a blank object each, named after its class, with its id.
+        static void Buildings(BaseMap map, (Type type, int id)[] buildings)
+        {
+            map.buildings = buildings.Select(b =>
+            {
+                BaseBuilding building = Part(map.name + "/" + b.type.Name, map.transform).GetComponent<BaseBuilding>();
+                building.id = b.id;
+                return building;
+            }).ToArray();
         }
 
         // A blank object of the prefab being built, placed under it.
@@ -351,6 +423,18 @@ namespace Host
             for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
                 if (File.Exists(Path.Combine(d.FullName, "Assembly-CSharp.csproj"))) return d.FullName;
             throw new DirectoryNotFoundException("Assembly-CSharp.csproj not found above " + AppContext.BaseDirectory);
+        }
+    }
+
+    // An animator controller's transition: the state `to` played once the state `from` has finished.
+    public class AnimatorTransition : MonoBehaviour
+    {
+        public string from, to;
+        void Update()
+        {
+            Animator animator = GetComponent<Animator>();
+            AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
+            if (state.IsName(from) && state.normalizedTime >= 1f) animator.Play(to);
         }
     }
 

@@ -1,7 +1,7 @@
 // A stand-in for the Unity engine: Animator with parameters and a current state, and StateMachineBehaviour.
-// A played state runs for one frame, then reports itself finished (normalizedTime 1), calls OnStateExit on the
-// behaviours and sends the animation events the host registered for it (Engine.AddAnimationEvent); a frame later the
-// Animator is back in its unnamed default state.
+// A played state runs for one frame (played again without a time, the current state goes on), then reports itself
+// finished (normalizedTime 1), calls OnStateExit on the behaviours and sends the animation events the host registered
+// for it (Engine.AddAnimationEvent); a frame later the Animator is back in its unnamed default state.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -87,6 +87,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
         public void Play(string stateName, int layer, float normalizedTime)
         {
+            if (float.IsNegativeInfinity(normalizedTime) && state == stateName && stage < 2) return; // the current state goes on
             if (stage == 0) Exit();
             state = stateName ?? "";
             stage = 0;

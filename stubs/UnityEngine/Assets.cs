@@ -178,7 +178,8 @@ namespace UnityEngine
                 && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
         }
 
-        // Fills the unset serialized fields of an object that belongs to the placeholder holding `owner`.
+        // Fills the unset serialized fields of an object that belongs to the placeholder holding `owner`; a reference that the
+        // Inspector hides can't be set in a prefab and stays null.
         static void Fill(object target, Component owner, string path, int depth)
         {
             foreach (FieldInfo f in SerializedFields(target.GetType(), false))
@@ -191,7 +192,7 @@ namespace UnityEngine
                 else if (t.IsArray) blank = Array.CreateInstance(t.GetElementType(), 0);
                 else if (IsList(t)) blank = Activator.CreateInstance(t);
                 else if (IsSerializableClass(t)) { blank = Activator.CreateInstance(t, true); if (depth < 4) Fill(blank, owner, path, depth + 1); }
-                else if (typeof(Object).IsAssignableFrom(t) && depth < 3 && !t.IsAbstract && !Recursive(t, owner))
+                else if (typeof(Object).IsAssignableFrom(t) && depth < 3 && !t.IsAbstract && !Recursive(t, owner) && !f.IsDefined(typeof(HideInInspector), false))
                 {
                     if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
                     {
