@@ -37,13 +37,14 @@ namespace Host
             return 0;
         }
 
-        // The windows on the UI root's layers, as "Layer/Window".
+        // The windows on the UI root's layers, as "Layer/Window" ("Layer/ScrollWindow/Content" for a scroll window).
         public static string[] Windows()
         {
             var found = new System.Collections.Generic.List<string>();
             if (App.instance == null) return found.ToArray();
             foreach (Transform layer in App.instance.uiRoot.transform)
-                foreach (Transform window in layer) found.Add(layer.name + "/" + window.name);
+                foreach (Transform window in layer)
+                    found.Add(layer.name + "/" + window.name + (window.GetComponent<ScrollWindow>()?.content is GameObject content ? "/" + content.name.Replace("(Clone)", "") : ""));
             return found.ToArray();
         }
 
@@ -269,13 +270,24 @@ namespace Host
             Engine.AddAnimationEvent("animBalloonOn", "ShowComplete");
             Engine.AddAnimationEvent("animBalloonOff", "HideComplete");
 
-            // the scroll window's rolls: the clips of their animators send the roll's events (open, close, close and open again
-            // for a new tab, the quick close)
+            // the scroll window's rolls: the clips of their animators send the roll's events (open: rolling out at its start,
+            // close, close and open again for a new tab, the quick close)
             Engine.AddComponents("ScrollWindow/leftRoll", typeof(Animator));
             Engine.AddComponents("ScrollWindow/rightRoll", typeof(Animator));
-            foreach (var (clip, events) in new[] { ("Meny_discovery", "RollOutStart OpenComplete"), ("Meny_close", "RollInComplete CloseComplete"),
+            Engine.AddAnimationEvent("Meny_discovery", "RollOutStart", true);
+            foreach (var (clip, events) in new[] { ("Meny_discovery", "OpenComplete"), ("Meny_close", "RollInComplete CloseComplete"),
                 ("Meny_close_x", "RollInComplete RollOutStart OpenComplete"), ("Meny_close3", "RollInComplete CloseComplete") })
                 foreach (string e in events.Split(' ')) Engine.AddAnimationEvent(clip, e);
+            // its resource indicators (what the content's descriptor names for its tab)
+            Engine.AddBuilder("ScrollWindow", root => root.GetComponent<ScrollWindow>().indicators.items =
+                Enumerable.Range(1, 2).Select(i => Part("ScrollWindow/indicators/item" + i + "/ResourceIndicator", root.GetComponent<ScrollWindow>().indicators.transform)).ToArray());
+            // the contents' navigation: a button for each of its indexes (the tabs, then the ways to other windows), each in its
+            // container; a button's animator shows and hides it
+            foreach (var (content, buttons) in new[] { ("AssaultWindowContent", 5), ("ForgeWindowContent", 4), ("HeroesWindowContent", 4) })
+                Engine.AddBuilder(content, root => Navigation(content, root.GetComponent<ScrollWindowContent>().navigation, buttons));
+            Engine.AddComponents("NavigationButton", typeof(Animator));
+            Engine.AddAnimationEvent("Show", "ShowComplete");
+            Engine.AddAnimationEvent("Hide", "HideComplete");
 
             // the contents of the scroll windows: the paged ones turn their pages with a page handler, and the arrows of a content
             // with arrows show with their image and animator
@@ -285,6 +297,17 @@ namespace Host
             Engine.AddComponents("StoreWindowContentWithPages/itemPrefab", typeof(StoreItem));
             Engine.AddComponents("AssaultWindowContent", typeof(AssaultWindowUnitsContent));
             Engine.AddComponents("AssaultWindowContent/heroItemObject", typeof(HeroesHeroItem));
+            Engine.AddBuilder("AssaultWindowContent", root => // the navigation that the window shows is the one it disables buttons of
+            {
+                AssaultWindowContent content = root.GetComponent<AssaultWindowContent>();
+                UnityEngine.Object.DestroyImmediate(content.parentScrollNavigation.gameObject, true);
+                content.parentScrollNavigation = content.navigation;
+            });
+            Engine.AddComponents("AssaultWindowContent/unitItemObject", typeof(AssaultUnitItem));
+            Engine.AddComponents("AssaultWindowContent/selectedUnitItemObject", typeof(AssaultUnitItem));
+            // the images of its items: a hero's back and icon, a unit's icon
+            foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon", "selectedHeroItem/back", "selectedHeroItem/icon", "unitItemObject/icon", "selectedUnitItemObject/icon" })
+                Engine.AddComponents("AssaultWindowContent/" + image, typeof(UnityEngine.UI.Image));
             foreach (string content in new[] { "AssaultWindowContent" })
                 foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
                     Engine.AddComponents(content + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
@@ -307,7 +330,11 @@ namespace Host
             var cityBuildings = new[] { (typeof(Tavern), 101), (typeof(Treasury), 102), (typeof(Shipyard), 103), (typeof(Wall), 104), (typeof(Strike), 1), (typeof(UnitHaunt), 106) };
             var mapBuildings = new[] { (typeof(Castle), 1), (typeof(Portal), 2), (typeof(Raid), 3), (typeof(Arena), 4), (typeof(Catapult), 5), (typeof(Reel), 6), (typeof(BossLair), 7), (typeof(Mine), 8) };
             foreach (var (building, _) in cityBuildings) Engine.AddComponents("City/" + building.Name, typeof(CityBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
-            foreach (var (building, _) in mapBuildings) Engine.AddComponents("Map1/" + building.Name, typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+            foreach (var (building, _) in mapBuildings)
+            {
+                Engine.AddComponents("Map1/" + building.Name, typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+                Engine.AddComponents(building.Name + "/road", typeof(SkinnedMeshRenderer)); // the road to it, drawn as it opens
+            }
             Engine.AddBuilder("City", root => Buildings(root.GetComponent<City>(), cityBuildings));
             Engine.AddComponents("Map1", typeof(Map));
             Engine.AddBuilder("Map1", root =>
@@ -364,6 +391,18 @@ namespace Host
             BoxCollider field = game.transform.Find("fieldCollider").gameObject.AddComponent<BoxCollider>();
             field.size = new Vector3(game.MAP_WIDTH * game.CELL_WIDTH, game.MAP_HEIGHT * game.CELL_HEIGHT, 1);
             Wire(game, "fieldCollider", field);
+        }
+
+        // A navigation's buttons, indexed from 0, each in its container.
+        static void Navigation(string content, ScrollWindowNavigation navigation, int count)
+        {
+            navigation.buttonContainers = Enumerable.Range(0, count).Select(i => Part(content + "/navigation/button" + i, navigation.transform)).ToArray();
+            navigation.buttons = navigation.buttonContainers.Select((container, i) =>
+            {
+                NavigationButton button = Part(content + "/navigation/button" + i + "/NavigationButton", container.transform).GetComponent<NavigationButton>();
+                button.index = i;
+                return button;
+            }).ToArray();
         }
 
         // The buildings of a map: a blank object each, named after its class, with its id.

@@ -1,7 +1,8 @@
 // A stand-in for the Unity engine: Animator with parameters and a current state, and StateMachineBehaviour.
 // A played state runs for one frame (played again without a time, the current state goes on), then reports itself
 // finished (normalizedTime 1), calls OnStateExit on the behaviours and sends the animation events the host registered
-// for it (Engine.AddAnimationEvent); a frame later the Animator is back in its unnamed default state.
+// for its end (Engine.AddAnimationEvent; those for its start on its first frame); a frame later the Animator is back in
+// its unnamed default state.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,7 +48,7 @@ namespace UnityEngine
         [NonSerialized] string state = "";
         [NonSerialized] int stage = 3, playedFrame; // 0 playing, 1 finished, 2 back in the default state
         internal string defaultState; // the controller's default state (Engine.SetDefaultState), played when the Animator comes on
-        [NonSerialized] bool on;
+        [NonSerialized] bool on, startSent;
 
         public float speed { get; set; } = 1f;
 
@@ -91,6 +92,7 @@ namespace UnityEngine
             if (stage == 0) Exit();
             state = stateName ?? "";
             stage = 0;
+            startSent = false;
             playedFrame = Time.frameCount;
             foreach (StateMachineBehaviour b in behaviours.ToArray()) b.OnStateEnter(this, Info(0f), 0);
         }
@@ -126,6 +128,7 @@ namespace UnityEngine
             if (destroyed) return;
             if (!isActiveAndEnabled) { on = false; return; }
             if (!on) { on = true; if (defaultState != null && stage != 0) Play(defaultState); } // unless the code asked for a state
+            if (stage == 0 && !startSent) { startSent = true; Send(Engine.animationStartEvents, state); }
             if (playedFrame == Time.frameCount) return;
             if (stage == 1) { stage = 2; state = ""; return; }
             if (stage != 0) return;
@@ -133,8 +136,13 @@ namespace UnityEngine
             string played = state;
             Exit();
             playedFrame = Time.frameCount;
-            if (Engine.animationEvents.TryGetValue(played, out List<string> events))
-                foreach (string m in events) gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
+            Send(Engine.animationEvents, played);
+        }
+
+        void Send(Dictionary<string, List<string>> events, string played)
+        {
+            if (events.TryGetValue(played, out List<string> methods))
+                foreach (string m in methods) gameObject.SendMessage(m, SendMessageOptions.DontRequireReceiver);
         }
     }
 

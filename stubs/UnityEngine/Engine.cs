@@ -46,9 +46,11 @@ namespace UnityEngine
         {
             builders[name] = builders.TryGetValue(name, out Action<GameObject> b) ? b + build : build;
         }
-        public static void AddAnimationEvent(string stateName, string methodName)
+        // An event of a state's clip, at its end or (atStart) at its start.
+        public static void AddAnimationEvent(string stateName, string methodName, bool atStart = false)
         {
-            if (!animationEvents.TryGetValue(stateName, out List<string> list)) animationEvents[stateName] = list = new List<string>();
+            var events = atStart ? animationStartEvents : animationEvents;
+            if (!events.TryGetValue(stateName, out List<string> list)) events[stateName] = list = new List<string>();
             list.Add(methodName);
         }
         public static void SetDefaultState(Animator animator, string stateName) { animator.defaultState = stateName; }
@@ -57,6 +59,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, List<Type>> extraComponents = new Dictionary<string, List<Type>>(StringComparer.OrdinalIgnoreCase);
         internal static readonly Dictionary<string, Action<GameObject>> builders = new Dictionary<string, Action<GameObject>>(StringComparer.OrdinalIgnoreCase);
         internal static readonly Dictionary<string, List<string>> animationEvents = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+        internal static readonly Dictionary<string, List<string>> animationStartEvents = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
