@@ -56,6 +56,7 @@ namespace Host
             Engine.AddResourcesRoot(Path.Combine(ProjectFolder(), "001_Assets"));
 
             if (!tableGiven) { tableGiven = true; AssetTable(); } // once a process: each entry adds to the stand-in's table
+            if (App.instance != null) UnityEngine.Object.DestroyImmediate(App.instance.gameObject); // started again in one process (the tests): the last run's app goes
             SceneManager.LoadScene("PreloadCms");
         }
 
@@ -308,15 +309,17 @@ namespace Host
             // the images of its items: a hero's back and icon, a unit's icon
             foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon", "selectedHeroItem/back", "selectedHeroItem/icon", "unitItemObject/icon", "selectedUnitItemObject/icon" })
                 Engine.AddComponents("AssaultWindowContent/" + image, typeof(UnityEngine.UI.Image));
-            foreach (string content in new[] { "AssaultWindowContent" })
+            foreach (string content in new[] { "AssaultWindowContent", "StorageWindowContentWithPages", "StoreWindowContentWithPages" })
                 foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
                     Engine.AddComponents(content + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            // the store's and the storage's items' template, off in the prefab; their closing (the data's closing 1: cut, twisted
+            // or rolled up), cut within the scroll window's mask
             foreach (string content in new[] { "StorageWindowContentWithPages", "StoreWindowContentWithPages" })
             {
-                foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
-                    Engine.AddComponents(content + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
-                Engine.AddBuilder(content, root => root.transform.Find("itemPrefab").gameObject.SetActive(false)); // the items' template, off in the prefab
+                Engine.AddComponents(content, typeof(ScrollWindowClosing));
+                Engine.AddBuilder(content, root => { root.transform.Find("itemPrefab").gameObject.SetActive(false); root.GetComponent<ScrollWindowClosing>().id = 1; });
             }
+            Engine.AddComponents("ScrollWindow/contentContainer", typeof(UnityEngine.UI.Mask), typeof(UnityEngine.UI.Image));
 
             Engine.AddComponents("Config/netConfig", typeof(NetConfig));
             Engine.AddComponents("WarningRaidWindow", typeof(WarningWindow));
@@ -453,8 +456,16 @@ namespace Host
             if (parts.Length > 2) target.SendMessage(parts[1], parts[2]); else target.SendMessage(parts[1]);
         }
 
-        // The screen is ready for the player: no scene or window transition under way.
-        public static bool Settled { get { return App.instance != null && App.instance.windowManager != null && App.instance.windowManager.canPushScene; } }
+        // The screen is ready for the player: no scene or window transition under way (a scroll window's mask hides it while
+        // it rolls open or closed).
+        public static bool Settled
+        {
+            get
+            {
+                return App.instance != null && App.instance.windowManager != null && App.instance.windowManager.canPushScene
+                    && !(ScrollWindow.instance != null && ScrollWindow.instance.hideMask.activeSelf);
+            }
+        }
 
         // The project's folder: the one holding Assembly-CSharp.csproj, above this program.
         static string ProjectFolder()

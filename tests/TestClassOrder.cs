@@ -11,6 +11,6 @@ public class TestClassOrder : ITestCollectionOrderer
 {
     public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
     {
-        return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
+        return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests)) || c.DisplayName.Contains(nameof(ScreenNavigationTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }
