@@ -383,6 +383,8 @@ namespace Host
                 });
                 Engine.AddAnimationEvent(animation, "StopMovingAnimationEvent");
             }
+            CityWindows();
+            TreasuryAndCastleWindows();
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
@@ -394,6 +396,113 @@ namespace Host
             BoxCollider field = game.transform.Find("fieldCollider").gameObject.AddComponent<BoxCollider>();
             field.size = new Vector3(game.MAP_WIDTH * game.CELL_WIDTH, game.MAP_HEIGHT * game.CELL_HEIGHT, 1);
             Wire(game, "fieldCollider", field);
+        }
+
+        // The windows of the Treasury (the forge), of the Castle (the heroes) and of the Arena.
+        static void TreasuryAndCastleWindows()
+        {
+            // the forge: its closing info, its forging tab and its items list
+            Engine.AddComponents("ForgeWindowContent", typeof(ScrollWindowClosing));
+            Engine.AddComponents("ForgeWindowContent/forgingTabLeft", typeof(ForgeForgingTab));
+            Engine.AddComponents("ForgeWindowContent/itemsList", typeof(ForgeItemsList));
+            Engine.AddComponents("ForgeWindowContent/forgingTabLeft/itemObject", typeof(ForgeForgingItem)); // the lists' item templates
+            Engine.AddComponents("ForgeWindowContent/itemsList/itemObject", typeof(ForgeItem));
+            foreach (string list in new[] { "forgingTabLeft", "itemsList" })
+                foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
+                    Engine.AddComponents("ForgeWindowContent/" + list + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            // the enhance and refinement tabs (nested prefabs), in which the items list shows its selected item
+            Engine.AddComponents("ForgeRefinementTab/beforeParamObject", typeof(ForgeRefinementParamItem));
+            Engine.AddComponents("ForgeRefinementTab/afterParamObject", typeof(ForgeRefinementParamItem));
+            Engine.AddBuilder("ForgeWindowContent", root =>
+            {
+                ForgeWindowContent forge = root.GetComponent<ForgeWindowContent>();
+                ForgeItemsList list = forge.itemsList.GetComponent<ForgeItemsList>();
+                UnityEngine.Object.DestroyImmediate(list.enhanceTab.gameObject, true);
+                UnityEngine.Object.DestroyImmediate(list.refinementTab.gameObject, true);
+                list.enhanceTab = Part("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", forge.enhanceTab.transform).GetComponent<ForgeEnhanceTab>();
+                list.refinementTab = Part("ForgeWindowContent/refinementTab/ForgeRefinementTab", forge.refinementTab.transform).GetComponent<ForgeRefinementTab>();
+            });
+
+            // the heroes window: its closing info; its tabs are prefabs of their own, loaded as they are first shown
+            Engine.AddComponents("HeroesWindowContent", typeof(ScrollWindowClosing));
+            Engine.AddBuilder("HeroesWindowContent", root =>
+            {
+                HeroesWindowContent heroes = root.GetComponent<HeroesWindowContent>();
+                foreach (GameObject tab in new[] { heroes.itemsTab, heroes.skillsTab, heroes.hallTab }) UnityEngine.Object.DestroyImmediate(tab, true);
+                heroes.itemsTab = heroes.skillsTab = heroes.hallTab = null;
+            });
+            // the items tab: the hero's list and the items list (at its right), the hero's upgrade
+            Engine.AddComponents("GUI/Windows/HeroesWindowItemsTab", typeof(HeroesItemsTab), typeof(HeroesItemsRightTab), typeof(HeroUpgradeDataSource));
+            Engine.AddComponents("HeroesWindowItemsTab/heroItemObject", typeof(HeroesHeroItem));
+            Engine.AddComponents("HeroesWindowItemsTab/itemObject", typeof(HeroesItem));
+            foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
+                Engine.AddComponents("HeroesWindowItemsTab/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon" }) // a hero's back and icon
+                Engine.AddComponents("HeroesWindowItemsTab/" + image, typeof(UnityEngine.UI.Image));
+            Engine.AddBuilder("GUI/Windows/HeroesWindowItemsTab", root => // the expel shutter's three parts, each with its image
+            {
+                HeroExpelShutter shutter = root.GetComponent<HeroesItemsTab>().expelShutter;
+                shutter.shutterImages = Enumerable.Range(0, 3).Select(i => Part("HeroesWindowItemsTab/expelShutter/part" + i, shutter.transform).AddComponent<UnityEngine.UI.Image>()).ToArray();
+                shutter.shutterParts = shutter.shutterImages.Select(image => image.transform).ToArray();
+            });
+            foreach (string kind in Enum.GetNames(typeof(HeroKind))) // the hero's doll of each kind, its items drawn as sprites
+            {
+                Engine.AddComponents("GUI/Windows/Heroes/Hero" + kind, typeof(HeroDoll));
+                foreach (string part in new[] { "helmet", "weapon", "armor" }) Engine.AddComponents("Hero" + kind + "/" + part, typeof(SpriteRenderer));
+            }
+            // the arena window (a root window): the arrows of its enemies' list
+            foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
+                Engine.AddComponents("ArenaWindow/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+        }
+
+        // The windows of the main screen's and the City's buttons.
+        static void CityWindows()
+        {
+            // the achievements: the banners (one, banner 1, with its puzzle 110 and its reward, achievement 100, in both reward
+            // slots) and their arrows
+            Engine.AddBuilder("AchieveWindowContent", root =>
+            {
+                AchieveBanners banners = root.GetComponent<AchieveWindowContent>().banners;
+                ScrollWindowContentWithArrows withArrows = banners; // the arrows follow the banners' scroll
+                UnityEngine.Object.DestroyImmediate(withArrows.scroll.gameObject, true);
+                withArrows.scroll = banners.scroll;
+                BannerItem banner = Part("AchieveWindowContent/banners/BannerItem", banners.transform).GetComponent<BannerItem>();
+                banner.BannerId = 1;
+                banner.bunnerAchievsId = new[] { 100, 100 };
+                PuzzleItem puzzle = Part("AchieveWindowContent/banners/BannerItem/PuzzleItem", banner.transform).GetComponent<PuzzleItem>();
+                puzzle.puzzleId = 110;
+                banner.puzzles = new[] { puzzle };
+                banners.items = new[] { banner };
+                // the puzzle's rewards panel: its reward item (the first; more are copied from it) with its icon and count
+                PuzzleRewardsItem reward = root.GetComponent<AchieveWindowContent>().puzzleRewards.rewardsPanel.rewardItemObject.AddComponent<PuzzleRewardsItem>();
+                reward.icon = new GameObject("icon", typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+                reward.countLabel = new GameObject("countLabel", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+                reward.icon.transform.SetParent(reward.transform, false);
+                reward.countLabel.transform.SetParent(reward.transform, false);
+            });
+            // the receive buttons of the puzzle's and the banner's rewards fill as their progress; a banner reward's bag is animated
+            foreach (string rewards in new[] { "puzzleRewards", "bannerReward1", "bannerReward2" })
+                Engine.AddComponents("AchieveWindowContent/" + rewards + "/receiveProgressButton", typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Image));
+            foreach (string rewards in new[] { "bannerReward1", "bannerReward2" })
+                Engine.AddComponents("AchieveWindowContent/" + rewards + "/bag", typeof(Animator));
+            foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
+                Engine.AddComponents("AchieveWindowContent/banners/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+
+            // the tavern: its train tab, with a widget to buy and one to train for each of a race's five units; the City's race
+            // (its episode, 6) has no unit in the data, so the widgets stay off (one given no unit can't be destroyed)
+            Engine.AddComponents("TrainWindowContent/trainTab", typeof(TrainMainTab));
+            Engine.AddBuilder("TrainWindowContent", root =>
+            {
+                TrainMainTab tab = root.GetComponent<TrainWindowContent>().trainTab.GetComponent<TrainMainTab>();
+                tab.BuyUnitWidgets = Enumerable.Range(1, 5).Select(i => Part("TrainWindowContent/trainTab/buy" + i + "/BuyUnitWidget", tab.transform).GetComponent<BuyUnitWidget>()).ToArray();
+                tab.TrainUnitWidgets = Enumerable.Range(1, 5).Select(i => Part("TrainWindowContent/trainTab/train" + i + "/TrainUnitWidget", tab.transform).GetComponent<TrainUnitWidget>()).ToArray();
+                foreach (UnitWidget widget in tab.BuyUnitWidgets.Concat<UnitWidget>(tab.TrainUnitWidgets)) widget.gameObject.SetActive(false);
+            });
+
+            // the unit's upgrade (the UnitHaunt's unit): the data source of its levels
+            Engine.AddComponents("UpgradeWindowContent", typeof(UnitUpgradeDataSource));
+            foreach (string button in new[] { "buyButton", "timeSlotPanel/speedUpButton" }) // its resource buttons press as buttons
+                Engine.AddComponents("UpgradeWindowContent/" + button, typeof(UnityEngine.UI.Button));
         }
 
         // A navigation's buttons, indexed from 0, each in its container.
