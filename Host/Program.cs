@@ -385,6 +385,7 @@ namespace Host
             }
             CityWindows();
             TreasuryAndCastleWindows();
+            MapBuildingWindows();
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
@@ -453,6 +454,27 @@ namespace Host
             // the arena window (a root window): the arrows of its enemies' list
             foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
                 Engine.AddComponents("ArenaWindow/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+        }
+
+        // The windows of the map's buildings: the reel, the boss lair's enslaving and the mine (the catapult's raid window needs only data).
+        static void MapBuildingWindows()
+        {
+            // the reel: its navigation's one button (any press refreshes the items), its refresh button's animator, the bird that
+            // carries the reward (its frame events), the reward shown and the wheel's twelve slots, each with its reward item
+            Engine.AddBuilder("ReelWindowContent", root =>
+            {
+                ReelWindowContent content = root.GetComponent<ReelWindowContent>();
+                Navigation("ReelWindowContent", content.navigation, 1);
+                content.slots = Enumerable.Range(0, 12).Select(i => Part("ReelWindowContent/slot" + i, root.transform).transform).ToArray();
+            });
+            Engine.AddComponents("ReelWindowContent/refreshButton", typeof(Animator));
+            Engine.AddComponents("ReelWindowContent/mainAnimatorsController/MainBird", typeof(AttackCollision));
+            Engine.AddComponents("ReelWindowContent/rewardItem", typeof(UnityEngine.UI.Image));
+            for (int i = 0; i < 12; i++) Engine.AddComponents("ReelWindowContent/slot" + i, typeof(ReelItemReward), typeof(UnityEngine.UI.Image));
+            // the boss's enslaving: its data source (the boss's enslaving as an upgrade)
+            Engine.AddComponents("BossEnslaveWindowContent", typeof(BossEnslaveDataSource));
+            // the mine: its data source (the mine's levels as upgrades)
+            Engine.AddComponents("MineWindowContent", typeof(MineUpgradeDataSource));
         }
 
         // The windows of the main screen's and the City's buttons.

@@ -34,6 +34,7 @@ public class ScreenNavigationTests
             Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
             Host.Program.Send("StartLogin OnPlayButtonClick");
         }
+        else { Profile.instance.Episode = 6; App.instance.windowManager.ReturnToMap(); } // the arena's episode: the main screen
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled, 600));
     }
 
@@ -64,5 +65,21 @@ public class ScreenNavigationTests
         // the store's closing is cut, twisted or rolled up by chance: each way closes it
         Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
         Assert.Null(ScrollWindow.instance);
+    }
+
+    [Fact]
+    public void MapBuildingOpensItsWindowOnceItsLevelIsCompletedAndStrikesTheLevelBefore()
+    {
+        ToMainScreen();
+        Tap("ArenaScreen OnMapButtonClick", "Interface/Map1");
+
+        Profile.instance.GetLevel(1).state = AdventureState.Completed; // as a won battle leaves it
+        Tap("Map1/Castle OnButtonClick", "Interface/Map1", "Top/ScrollWindow/HeroesWindowContent");
+        Tap("ScrollWindow/closeButton OnMouseDown", "Interface/Map1");
+
+        Profile.instance.GetLevel(2).state = AdventureState.Unlocked;
+        Host.Program.Send("Map1/Portal OnButtonClick");
+        Assert.Equal(2, Profile.instance.CurrentLevelId);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "Game", 600));
     }
 }
