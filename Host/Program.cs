@@ -497,10 +497,8 @@ namespace Host
                 banners.items = new[] { banner };
                 // the puzzle's rewards panel: its reward item (the first; more are copied from it) with its icon and count
                 PuzzleRewardsItem reward = root.GetComponent<AchieveWindowContent>().puzzleRewards.rewardsPanel.rewardItemObject.AddComponent<PuzzleRewardsItem>();
-                reward.icon = new GameObject("icon", typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
-                reward.countLabel = new GameObject("countLabel", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
-                reward.icon.transform.SetParent(reward.transform, false);
-                reward.countLabel.transform.SetParent(reward.transform, false);
+                reward.icon = Part("AchieveWindowContent/rewardItem/icon", reward.transform).AddComponent<UnityEngine.UI.Image>();
+                reward.countLabel = Part("AchieveWindowContent/rewardItem/countLabel", reward.transform).AddComponent<UnityEngine.UI.Text>();
             });
             // the receive buttons of the puzzle's and the banner's rewards fill as their progress; a banner reward's bag is animated
             foreach (string rewards in new[] { "puzzleRewards", "bannerReward1", "bannerReward2" })

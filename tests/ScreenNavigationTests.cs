@@ -68,14 +68,40 @@ public class ScreenNavigationTests
     }
 
     [Fact]
-    public void MapBuildingOpensItsWindowOnceItsLevelIsCompletedAndStrikesTheLevelBefore()
+    public void CityBuildingsOpenWhatTheirSelectionOpens()
+    {
+        ToMainScreen();
+        Tap("ArenaScreen OnCityButtonClick", "Interface/City");
+
+        foreach (var (building, content) in new[] { ("Tavern", "TrainWindowContent"), ("Treasury", "ForgeWindowContent"), ("UnitHaunt", "UpgradeWindowContent") })
+        {
+            Tap("City/" + building + " OnButtonClick", "Interface/City", "Top/ScrollWindow/" + content);
+            Tap("ScrollWindow/closeButton OnMouseDown", "Interface/City");
+        }
+        Tap("City/Shipyard OnButtonClick", "Interface/ShipYard");
+        Tap("ShipYard ExitToCity", "Interface/City");
+        Tap("City/Wall OnButtonClick", "Interface/City", "Top/WallWindow");
+
+        Host.Program.Send("City/Strike OnButtonClick"); // the strike's level, the first, in a battle
+        Assert.Equal(1, Profile.instance.CurrentLevelId);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "Game", 600));
+    }
+
+    [Fact]
+    public void MapBuildingsOpenWhatTheirSelectionOpensOnceTheirLevelsAreCompletedAndStrikeThemBefore()
     {
         ToMainScreen();
         Tap("ArenaScreen OnMapButtonClick", "Interface/Map1");
 
-        Profile.instance.GetLevel(1).state = AdventureState.Completed; // as a won battle leaves it
-        Tap("Map1/Castle OnButtonClick", "Interface/Map1", "Top/ScrollWindow/HeroesWindowContent");
-        Tap("ScrollWindow/closeButton OnMouseDown", "Interface/Map1");
+        for (int level = 1; level <= 8; level++) Profile.instance.GetLevel(level).state = AdventureState.Completed; // as won battles leave them
+        foreach (var (building, content) in new[] { ("Castle", "HeroesWindowContent"), ("Portal", "AssaultWindowContent"), ("Catapult", "RaidWindowContent"),
+            ("Reel", "ReelWindowContent"), ("BossLair", "BossEnslaveWindowContent"), ("Mine", "MineWindowContent") })
+        {
+            Tap("Map1/" + building + " OnButtonClick", "Interface/Map1", "Top/ScrollWindow/" + content);
+            Tap("ScrollWindow/closeButton OnMouseDown", "Interface/Map1");
+        }
+        Tap("Map1/Arena OnButtonClick", "Root/ArenaWindow", "Interface/Map1");
+        Tap("ArenaWindow OnCityButton", "Interface/Map1");
 
         Profile.instance.GetLevel(2).state = AdventureState.Unlocked;
         Host.Program.Send("Map1/Portal OnButtonClick");
