@@ -56,7 +56,7 @@ public class ScreenNavigationTests
     }
 
     [Fact]
-    public void ScrollWindowOpensOneAtATimeOverTheScreenAndClosesBackToIt()
+    public void ScrollWindowOpensOneAtATimeOverTheScreenLeadsToAnotherByItsNavigationAndClosesBackToIt()
     {
         ToMainScreen();
 
@@ -65,6 +65,12 @@ public class ScreenNavigationTests
         // the store's closing is cut, twisted or rolled up by chance: each way closes it
         Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
         Assert.Null(ScrollWindow.instance);
+
+        // a content's navigation leads to another content: the army's heroes button closes it and opens the heroes
+        Tap("ArenaScreen OnAssaultButtonClick", "Interface/ArenaScreen", "Top/ScrollWindow/AssaultWindowContent");
+        Assert.True(RunUntil(() => GameObject.Find("button3/NavigationButton") != null, 300)); // the buttons show one after another
+        Tap("button3/NavigationButton Press", "Interface/ArenaScreen", "Top/ScrollWindow/HeroesWindowContent");
+        Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
     }
 
     [Fact]
