@@ -290,8 +290,7 @@ namespace Host
             Engine.AddAnimationEvent("Show", "ShowComplete");
             Engine.AddAnimationEvent("Hide", "HideComplete");
 
-            // the contents of the scroll windows: the paged ones turn their pages with a page handler, and the arrows of a content
-            // with arrows show with their image and animator
+            // the contents of the scroll windows: the paged ones turn their pages with a page handler
             Engine.AddComponents("StorageWindowContentWithPages", typeof(ScrollWindowPageHandler));
             Engine.AddComponents("StorageWindowContentWithPages/itemPrefab", typeof(StorageItem));
             Engine.AddComponents("StoreWindowContentWithPages", typeof(ScrollWindowPageHandler));
@@ -309,9 +308,7 @@ namespace Host
             // the images of its items: a hero's back and icon, a unit's icon
             foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon", "selectedHeroItem/back", "selectedHeroItem/icon", "unitItemObject/icon", "selectedUnitItemObject/icon" })
                 Engine.AddComponents("AssaultWindowContent/" + image, typeof(UnityEngine.UI.Image));
-            foreach (string content in new[] { "AssaultWindowContent", "StorageWindowContentWithPages", "StoreWindowContentWithPages" })
-                foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
-                    Engine.AddComponents(content + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            Arrows("AssaultWindowContent", "StorageWindowContentWithPages", "StoreWindowContentWithPages");
             // the store's and the storage's items' template, off in the prefab; their closing (the data's closing 1: cut, twisted
             // or rolled up), cut within the scroll window's mask
             foreach (string content in new[] { "StorageWindowContentWithPages", "StoreWindowContentWithPages" })
@@ -408,9 +405,7 @@ namespace Host
             Engine.AddComponents("ForgeWindowContent/itemsList", typeof(ForgeItemsList));
             Engine.AddComponents("ForgeWindowContent/forgingTabLeft/itemObject", typeof(ForgeForgingItem)); // the lists' item templates
             Engine.AddComponents("ForgeWindowContent/itemsList/itemObject", typeof(ForgeItem));
-            foreach (string list in new[] { "forgingTabLeft", "itemsList" })
-                foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
-                    Engine.AddComponents("ForgeWindowContent/" + list + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            Arrows("ForgeWindowContent/forgingTabLeft", "ForgeWindowContent/itemsList");
             // the enhance and refinement tabs (nested prefabs), in which the items list shows its selected item
             Engine.AddComponents("ForgeRefinementTab/beforeParamObject", typeof(ForgeRefinementParamItem));
             Engine.AddComponents("ForgeRefinementTab/afterParamObject", typeof(ForgeRefinementParamItem));
@@ -436,8 +431,7 @@ namespace Host
             Engine.AddComponents("GUI/Windows/HeroesWindowItemsTab", typeof(HeroesItemsTab), typeof(HeroesItemsRightTab), typeof(HeroUpgradeDataSource));
             Engine.AddComponents("HeroesWindowItemsTab/heroItemObject", typeof(HeroesHeroItem));
             Engine.AddComponents("HeroesWindowItemsTab/itemObject", typeof(HeroesItem));
-            foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
-                Engine.AddComponents("HeroesWindowItemsTab/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            Arrows("HeroesWindowItemsTab");
             foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon" }) // a hero's back and icon
                 Engine.AddComponents("HeroesWindowItemsTab/" + image, typeof(UnityEngine.UI.Image));
             Engine.AddBuilder("GUI/Windows/HeroesWindowItemsTab", root => // the expel shutter's three parts, each with its image
@@ -452,8 +446,7 @@ namespace Host
                 foreach (string part in new[] { "helmet", "weapon", "armor" }) Engine.AddComponents("Hero" + kind + "/" + part, typeof(SpriteRenderer));
             }
             // the arena window (a root window): the arrows of its enemies' list
-            foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
-                Engine.AddComponents("ArenaWindow/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            Arrows("ArenaWindow");
         }
 
         // The windows of the map's buildings: the reel, the boss lair's enslaving and the mine (the catapult's raid window needs only data).
@@ -505,8 +498,7 @@ namespace Host
                 Engine.AddComponents("AchieveWindowContent/" + rewards + "/receiveProgressButton", typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Image));
             foreach (string rewards in new[] { "bannerReward1", "bannerReward2" })
                 Engine.AddComponents("AchieveWindowContent/" + rewards + "/bag", typeof(Animator));
-            foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
-                Engine.AddComponents("AchieveWindowContent/banners/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
+            Arrows("AchieveWindowContent/banners");
 
             // the tavern: its train tab, with a widget to buy and one to train for each of a race's five units; the City's race
             // (its episode, 6) has no unit in the data, so the widgets stay off (one given no unit can't be destroyed)
@@ -523,6 +515,14 @@ namespace Host
             Engine.AddComponents("UpgradeWindowContent", typeof(UnitUpgradeDataSource));
             foreach (string button in new[] { "buyButton", "timeSlotPanel/speedUpButton" }) // its resource buttons press as buttons
                 Engine.AddComponents("UpgradeWindowContent/" + button, typeof(UnityEngine.UI.Button));
+        }
+
+        // The arrows of a scroll window's content (or of a list in it) show with their image and animator.
+        static void Arrows(params string[] owners)
+        {
+            foreach (string owner in owners)
+                foreach (string arrow in new[] { "leftOrUpArrow", "rightOrDownArrow" })
+                    Engine.AddComponents(owner + "/" + arrow, typeof(UnityEngine.UI.Image), typeof(Animator));
         }
 
         // A navigation's buttons, indexed from 0, each in its container.

@@ -4,33 +4,17 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static HostDriver;
 
 // The arena battle through the host's own calls: the main screen, the arena carousel, GameLauncher.startArena, the local arena simulation
 // against the bot, the Game scene, the player's moves by pointer, and the end; the PvE and ship battles on the same session and server.
 public class BattleTests
 {
-    static bool RunUntil(Func<bool> done, int frames)
-    {
-        for (int i = 0; i < frames && !done(); i++) Host.Program.RunFrames(1);
-        return done();
-    }
-
-    static bool started;
-
-    // The main screen: the start once, then back to the map after each battle.
+    // The main screen with the arena carousel.
     static void ToMainScreen()
     {
-        if (!started)
-        {
-            started = true;
-            Info.IsInited = false;
-            Host.Program.Start(Path.Combine(Path.GetTempPath(), "battle-test-" + Guid.NewGuid().ToString("N")));
-            Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
-            Host.Program.Send("StartLogin OnPlayButtonClick");
-        }
-        else { Profile.instance.Episode = 6; App.instance.windowManager.ReturnToMap(); } // the arena's episode
-        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled
-            && GameObject.Find("Arena1") != null, 600));
+        HostDriver.ToMainScreen();
+        Assert.True(RunUntil(() => GameObject.Find("Arena1") != null, 600));
     }
 
     // From the main screen to the player's first move in an arena battle against the bot.

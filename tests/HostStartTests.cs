@@ -3,17 +3,12 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static HostDriver;
 
 // The start through the host's own start call, on a frame budget: PreloadCms, App, StartLogin (its Play button),
 // Menu, and the main screen.
 public class HostStartTests
 {
-    static bool RunUntil(Func<bool> done, int frames)
-    {
-        for (int i = 0; i < frames && !done(); i++) Host.Program.RunFrames(1);
-        return done();
-    }
-
     [Fact]
     public void StartReachesArenaScreenWithANewPlayerProfile()
     {

@@ -1,41 +1,18 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static HostDriver;
 
 // The ways between the screens through the host's own calls, as a player's taps: the main screen to the City and to the
 // Map and back, a scroll window opened over a screen and closed back to it.
 public class ScreenNavigationTests
 {
-    static bool RunUntil(Func<bool> done, int frames)
-    {
-        for (int i = 0; i < frames && !done(); i++) Host.Program.RunFrames(1);
-        return done();
-    }
-
     // A tap once the screen has settled, then the screen it leads to, settled.
     static void Tap(string line, params string[] windows)
     {
         Assert.True(RunUntil(() => Host.Program.Settled, 600));
         Host.Program.Send(line);
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(windows) && Host.Program.Settled, 600), string.Join(", ", Host.Program.Windows()));
-    }
-
-    static bool started;
-
-    static void ToMainScreen()
-    {
-        if (!started)
-        {
-            started = true;
-            Info.IsInited = false;
-            Host.Program.Start(Path.Combine(Path.GetTempPath(), "screens-test-" + Guid.NewGuid().ToString("N")));
-            Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
-            Host.Program.Send("StartLogin OnPlayButtonClick");
-        }
-        else { Profile.instance.Episode = 6; App.instance.windowManager.ReturnToMap(); } // the arena's episode: the main screen
-        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled, 600));
     }
 
     [Fact]

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The program driven through the host's own calls, on a frame budget, for the test classes that run it whole.
+static class HostDriver
+{
+    public static bool RunUntil(Func<bool> done, int frames)
+    {
+        for (int i = 0; i < frames && !done(); i++) Host.Program.RunFrames(1);
+        return done();
+    }
+
+    static bool started;
+
+    // The main screen: the start once (a new player, past StartLogin's Play button), then back to the map.
+    public static void ToMainScreen()
+    {
+        if (!started)
+        {
+            started = true;
+            Info.IsInited = false;
+            Host.Program.Start(Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N")));
+            Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+            Host.Program.Send("StartLogin OnPlayButtonClick");
+        }
+        else { Profile.instance.Episode = 6; App.instance.windowManager.ReturnToMap(); } // the arena's episode
+        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled, 600));
+    }
+}
