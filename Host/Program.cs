@@ -383,6 +383,7 @@ namespace Host
             CityWindows();
             TreasuryAndCastleWindows();
             MapBuildingWindows();
+            StoreWindows();
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
@@ -517,6 +518,81 @@ namespace Host
                 Engine.AddComponents("UpgradeWindowContent/" + button, typeof(UnityEngine.UI.Button));
         }
 
+        // The store's and the storage's windows and the teeth window.
+        static void StoreWindows()
+        {
+            // the store: an item's buy button presses as a button, buys the item's product (the store item sets it) and tells the
+            // item (the Inspector's call); the effects of a purchase, the stars and the storage button's icon
+            Engine.AddComponents("StoreWindowContentWithPages/itemPrefab/buyButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("StoreWindowContentWithPages", root =>
+            {
+                StoreItem item = root.GetComponent<StoreWindowContentWithPages>().itemPrefab.GetComponent<StoreItem>();
+                BuyButton buy = item.transform.Find("buyButton").GetComponent<BuyButton>();
+                Wire(buy, "products", new[] { new ProductDesc { showResourceIcon = true } });
+                Engine.AddPersistentListener(buy.onBuySuccess, new UnityEngine.Events.UnityAction<SimpleProduct>(item.BuyPressed));
+            });
+            Engine.AddComponents("StoreWindowContentWithPages", typeof(BuyItemWindowAnimator));
+            Engine.AddComponents("StoreWindowContentWithPages/buyEffect", typeof(ParticleSystem));
+            Engine.AddComponents("StoreWindowContentWithPages/buttonAnimator", typeof(Animator));
+            // the storage: its items are UI elements; a tap on an owned one opens its sale panel (an info panel)
+            Engine.AddComponents("StorageWindowContentWithPages/itemPrefab", typeof(CanvasRenderer));
+            Engine.AddComponents("GUI/InfoPanels/StorageSalePanel", typeof(InfoPanel));
+            Engine.AddBuilder("GUI/InfoPanels/StorageSalePanel", root =>
+            {
+                StorageSalePanel panel = root.GetComponent<StorageSalePanel>();
+                Engine.AddPersistentListener(panel.saleButton.onClick, new UnityEngine.Events.UnityAction(panel.OnSaleButtonClick));
+            });
+
+            // the teeth window (a pop-up): an item for each of the data's teeth packs, its scroll's mask with the canvas it
+            // moves, its animator opening the scroll (the default state) and closing it at the end trigger
+            Engine.AddComponents("TeethWindow", typeof(SortingOrderAdjuster));
+            Engine.AddComponents("TeethWindow/animator", typeof(AnimatorTransition));
+            for (int i = 1; i <= 2; i++) Engine.AddComponents("TeethWindow/item" + i, typeof(TeethItem));
+            Engine.AddBuilder("TeethWindow", root =>
+            {
+                Wire(root.GetComponent<TeethWindow>(), "items", Enumerable.Range(1, 2).Select(i => Part("TeethWindow/item" + i, root.transform).GetComponent<TeethItem>()).ToArray());
+                new GameObject("canvas", typeof(RectTransform)).transform.SetParent(root.transform.Find("CanvasMask"), false);
+                ((RectTransform)root.transform.Find("ActiveRect")).sizeDelta = new Vector2(8, 6); // the scroll, in the screen's middle: a tap outside closes it
+                Animator animator = root.transform.Find("animator").GetComponent<Animator>();
+                Engine.SetDefaultState(animator, "ArrSwitokAnim_Start");
+                AnimatorTransition transition = animator.GetComponent<AnimatorTransition>();
+                transition.condition = "end";
+                transition.to = "ArrSwitokAnim_End";
+            });
+
+            // the hints: the waiting purchase's cloud with its text, and the two characters, whose animator hides them (the Hide
+            // clip's end, OnHideComplete) as its Hide parameter turns on
+            Engine.AddComponents("GUI/Hints/WaitingPurchaseHintCloud", typeof(HintCloud), typeof(WaitingPurchaseHint));
+            Engine.AddBuilder("GUI/Hints/WaitingPurchaseHintCloud", root => root.GetComponent<HintCloud>().canHideByClick = false); // it hides when the purchase ends
+            // the buy-resource hint (a product the player can't afford): a buy button for the store's product of the resource, and a
+            // button to the teeth window
+            Engine.AddComponents("GUI/Hints/BuyResourceHintCloud", typeof(HintCloud), typeof(HintBuyResource));
+            Engine.AddComponents("BuyResourceHintCloud/_buyButton", typeof(UnityEngine.UI.Button));
+            Engine.AddComponents("BuyResourceHintCloud/teethWindowBtn", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("GUI/Hints/BuyResourceHintCloud", root =>
+            {
+                HintBuyResource hint = root.GetComponent<HintBuyResource>();
+                Wire(root.transform.Find("_buyButton").GetComponent<BuyButton>(), "products", new[] { new ProductDesc { showResourceIcon = true } });
+                Engine.AddPersistentListener(hint.teethWindowBtn.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(hint.ShowTeethWindow));
+            });
+            Engine.AddComponents("App/button", typeof(UnityEngine.UI.Button)); // the hint's own button hides it
+            Engine.AddBuilder("App", root => Engine.AddPersistentListener(root.GetComponent<Hint>().button.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(root.GetComponent<Hint>().Hide)));
+            foreach (string character in new[] { "HintCharacter1", "HintCharacter2" })
+            {
+                Engine.AddComponents("GUI/Hints/" + character, typeof(HintCharacter));
+                Engine.AddComponents(character + "/characterAnimator", typeof(HintCharacterAnimation), typeof(AnimatorTransition));
+                Engine.AddBuilder("GUI/Hints/" + character, root =>
+                {
+                    HintCharacter hint = root.GetComponent<HintCharacter>();
+                    UnityEngine.Object.DestroyImmediate(hint.characterAnimation.gameObject, true);
+                    hint.characterAnimation = hint.characterAnimator.GetComponent<HintCharacterAnimation>();
+                    AnimatorTransition transition = hint.characterAnimator.GetComponent<AnimatorTransition>();
+                    transition.condition = "Hide";
+                    transition.to = "Hide";
+                });
+            }
+        }
+
         // The arrows of a scroll window's content (or of a list in it) show with their image and animator.
         static void Arrows(params string[] owners)
         {
@@ -568,7 +644,7 @@ namespace Host
             for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.RunFrame();
         }
 
-        // A UI event as a button wired in the Inspector sends it.
+        // A UI event as a button wired in the Inspector sends it; `<object> tap`: a tap on it.
         // `pointer press|move|release X Y`: the mouse at a screen point, its button down until released.
         public static void Send(string line)
         {
@@ -582,7 +658,14 @@ namespace Host
             }
             GameObject target = GameObject.Find(parts[0]);
             if (target == null) { Debug.LogError("UI event: no object " + parts[0]); return; }
-            if (parts.Length > 2) target.SendMessage(parts[1], parts[2]); else target.SendMessage(parts[1]);
+            if (parts[1] == "tap") // a tap on a UI element, as the event system sends it to the element's handlers
+            {
+                var tap = new UnityEngine.EventSystems.PointerEventData(null);
+                foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(tap);
+                foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(tap);
+                foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(tap);
+            }
+            else if (parts.Length > 2) target.SendMessage(parts[1], parts[2]); else target.SendMessage(parts[1]);
         }
 
         // The screen is ready for the player: no scene or window transition under way (a scroll window's mask hides it while
@@ -605,13 +688,23 @@ namespace Host
         }
     }
 
-    // An animator controller's transition: the state `to` played once the state `from` has finished.
+    // An animator controller's transition: the state `to` played once the state `from` has finished, or, given a
+    // condition, as the bool or trigger parameter of that name turns on (a trigger is used up).
     public class AnimatorTransition : MonoBehaviour
     {
-        public string from, to;
+        public string from, to, condition;
+        bool wasOn;
         void Update()
         {
             Animator animator = GetComponent<Animator>();
+            if (!string.IsNullOrEmpty(condition))
+            {
+                bool on = animator.GetBool(condition);
+                if (on && !wasOn) animator.Play(to);
+                wasOn = on;
+                if (on && animator.parameters.Any(p => p.name == condition && p.type == AnimatorControllerParameterType.Trigger)) { animator.ResetTrigger(condition); wasOn = false; }
+                return;
+            }
             AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
             if (state.IsName(from) && state.normalizedTime >= 1f) animator.Play(to);
         }

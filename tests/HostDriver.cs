@@ -13,6 +13,17 @@ static class HostDriver
         return done();
     }
 
+    // A tap once the screen has stayed settled for a second (as the host delivers its lines), then the screen it leads to, settled.
+    public static void Tap(string line, params string[] windows)
+    {
+        int settled = 0;
+        bool SettledForASecond() { settled = Host.Program.Settled ? settled + 1 : 0; return settled > 30; }
+        Assert.True(RunUntil(SettledForASecond, 900));
+        Host.Program.Send(line);
+        settled = 0;
+        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(windows) && SettledForASecond(), 900), string.Join(", ", Host.Program.Windows()));
+    }
+
     static bool started;
 
     // The main screen: the start once (a new player, past StartLogin's Play button), then back to the map.

@@ -7,14 +7,6 @@ using static HostDriver;
 // Map and back, a scroll window opened over a screen and closed back to it.
 public class ScreenNavigationTests
 {
-    // A tap once the screen has settled, then the screen it leads to, settled.
-    static void Tap(string line, params string[] windows)
-    {
-        Assert.True(RunUntil(() => Host.Program.Settled, 600));
-        Host.Program.Send(line);
-        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(windows) && Host.Program.Settled, 600), string.Join(", ", Host.Program.Windows()));
-    }
-
     [Fact]
     public void MainScreenGoesToTheCityAndToTheMapOfThePlayersEpisodeAndBack()
     {

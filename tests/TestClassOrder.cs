@@ -11,6 +11,7 @@ public class TestClassOrder : ITestCollectionOrderer
 {
     public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
     {
-        return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests)) || c.DisplayName.Contains(nameof(ScreenNavigationTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
+        return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests)) || c.DisplayName.Contains(nameof(ScreenNavigationTests))
+            || c.DisplayName.Contains(nameof(StoreTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }

@@ -34,7 +34,7 @@ namespace UnityEngine
     {
         internal static readonly List<string> roots = new List<string>();
         internal static Dictionary<string, string> index;
-        static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
+        internal static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
         static readonly string[] textExtensions = { ".txt", ".json", ".xml", ".bytes", ".csv", ".tsv", ".htm", ".html", ".yaml", ".yml", ".fnt", ".md" };
 
         static Dictionary<string, string> Index

@@ -12,6 +12,7 @@
 //   Engine.AddBuilder(name, action)        a call that finishes the scene root or prefab placeholder of that name/path.
 //   Engine.AddAnimationEvent(state, method) the method an Animator state's clip fires (SendMessage) at its end.
 //   Engine.SetDefaultState(animator, state) the state its controller starts in, played whenever the Animator comes on.
+//   Engine.AddPersistentListener(event, call) a call wired in the Inspector: Instantiate's copy calls the copy's object.
 //   Engine.QuitRequested                   set by Application.Quit.
 //   Engine.SetPointer(position, pressed)   mouse position and left-button state read by Input from the next frame.
 // Elsewhere: Application.platform (settable, WindowsPlayer by default) and, for tests only,
@@ -37,14 +38,17 @@ namespace UnityEngine
         static string dataFolder;
 
         public static void AddResourcesRoot(string folder) { Resources.roots.Add(folder); Resources.index = null; }
+        // An entry of the table applies to the loads after it: the placeholders loaded before are built again.
         public static void AddComponents(string name, params Type[] types)
         {
             if (!extraComponents.TryGetValue(name, out List<Type> list)) extraComponents[name] = list = new List<Type>();
             list.AddRange(types);
+            Resources.cache.Clear();
         }
         public static void AddBuilder(string name, Action<GameObject> build)
         {
             builders[name] = builders.TryGetValue(name, out Action<GameObject> b) ? b + build : build;
+            Resources.cache.Clear();
         }
         // An event of a state's clip, at its end or (atStart) at its start.
         public static void AddAnimationEvent(string stateName, string methodName, bool atStart = false)
@@ -54,6 +58,10 @@ namespace UnityEngine
             list.Add(methodName);
         }
         public static void SetDefaultState(Animator animator, string stateName) { animator.defaultState = stateName; }
+        public static void AddPersistentListener(Events.UnityEventBase unityEvent, Delegate call)
+        {
+            unityEvent.persistent.Add(new Events.PersistentCall { target = (MonoBehaviour)call.Target, method = call.Method.Name });
+        }
         public static void SetPointer(Vector3 position, bool pressed) { Input.Set(position, pressed); }
 
         internal static readonly Dictionary<string, List<Type>> extraComponents = new Dictionary<string, List<Type>>(StringComparer.OrdinalIgnoreCase);

@@ -10,13 +10,27 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-    // Listeners added at run time are not serialized: Instantiate gives the copy an empty event.
+    // Listeners added at run time are not serialized: Instantiate gives the copy an empty event. The calls wired in the
+    // Inspector (Engine.AddPersistentListener) are: the copy's calls go to the copy's own objects.
     [Serializable]
     public abstract class UnityEventBase
     {
         [NonSerialized] internal List<Delegate> listeners = new List<Delegate>();
+        internal List<PersistentCall> persistent = new List<PersistentCall>();
         internal void Add(Delegate d) { if (d != null) listeners.Add(d); }
         internal void Remove(Delegate d) { listeners.Remove(d); }
+        internal void InvokePersistent(object arg)
+        {
+            foreach (PersistentCall call in persistent.ToArray())
+                if (call.target != null) Engine.CallByName(call.target, call.method, arg, true);
+        }
+    }
+
+    [Serializable]
+    internal class PersistentCall
+    {
+        internal MonoBehaviour target;
+        internal string method;
     }
 
     [Serializable]
@@ -24,14 +38,14 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { Add(call); }
         public void RemoveListener(UnityAction call) { Remove(call); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+        public void Invoke() { InvokePersistent(null); foreach (UnityAction a in listeners.ToArray()) a(); }
     }
     [Serializable]
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
         public void RemoveListener(UnityAction<T0> call) { Remove(call); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(arg0); foreach (UnityAction<T0> a in listeners.ToArray()) a(arg0); }
     }
     [Serializable]
     public abstract class UnityEvent<T0, T1> : UnityEventBase
