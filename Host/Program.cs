@@ -97,8 +97,9 @@ namespace Host
                 Wire(root.GetComponent<SessionManager>(), "localModel", Resources.Load("Session/Local"));
                 RectTransform canvas = (RectTransform)root.GetComponent<App>().uiRoot.transform; // the UI's canvas, at its reference size
                 canvas.sizeDelta = canvas.GetComponent<UnityEngine.UI.CanvasScaler>().referenceResolution;
+                canvas.GetComponent<Canvas>().worldCamera = root.GetComponent<InfoPanelsManager>().infoPanelsCamera; // drawn by the app's camera
             });
-            Engine.AddComponents("App/uiRoot", typeof(UnityEngine.UI.CanvasScaler), typeof(RescaleTracer));
+            Engine.AddComponents("App/uiRoot", typeof(Canvas), typeof(UnityEngine.UI.CanvasScaler), typeof(RescaleTracer));
             Engine.AddBuilder("WaitingWindow", root => // the counter's item, copied 25 times, with its two images
             {
                 WaitingCounterItem item = root.GetComponent<WaitingWindow>().counter.itemObject.AddComponent<WaitingCounterItem>();
@@ -384,6 +385,7 @@ namespace Host
             TreasuryAndCastleWindows();
             MapBuildingWindows();
             StoreWindows();
+            ChestsAndAchievementsWindows();
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
@@ -474,8 +476,13 @@ namespace Host
         // The windows of the main screen's and the City's buttons.
         static void CityWindows()
         {
-            // the achievements: the banners (one, banner 1, with its puzzle 110 and its reward, achievement 100, in both reward
-            // slots) and their arrows
+            // the achievements: the banners (one, banner 1, with its puzzles 110 and 120 among its buttons, each with its image
+            // when complete, and its reward, achievement 100, in both reward slots) and their arrows
+            foreach (int id in new[] { 110, 120 })
+            {
+                Engine.AddComponents("AchieveWindowContent/banners/BannerItem/PuzzleItem" + id, typeof(PuzzleItem));
+                Engine.AddComponents("PuzzleItem" + id + "/enabled", typeof(UnityEngine.UI.Image));
+            }
             Engine.AddBuilder("AchieveWindowContent", root =>
             {
                 AchieveBanners banners = root.GetComponent<AchieveWindowContent>().banners;
@@ -485,9 +492,12 @@ namespace Host
                 BannerItem banner = Part("AchieveWindowContent/banners/BannerItem", banners.transform).GetComponent<BannerItem>();
                 banner.BannerId = 1;
                 banner.bunnerAchievsId = new[] { 100, 100 };
-                PuzzleItem puzzle = Part("AchieveWindowContent/banners/BannerItem/PuzzleItem", banner.transform).GetComponent<PuzzleItem>();
-                puzzle.puzzleId = 110;
-                banner.puzzles = new[] { puzzle };
+                banner.puzzles = new[] { 110, 120 }.Select(id =>
+                {
+                    PuzzleItem puzzle = Part("AchieveWindowContent/banners/BannerItem/PuzzleItem" + id, banner.buttons.transform).GetComponent<PuzzleItem>();
+                    puzzle.puzzleId = id;
+                    return puzzle;
+                }).ToArray();
                 banners.items = new[] { banner };
                 // the puzzle's rewards panel: its reward item (the first; more are copied from it) with its icon and count
                 PuzzleRewardsItem reward = root.GetComponent<AchieveWindowContent>().puzzleRewards.rewardsPanel.rewardItemObject.AddComponent<PuzzleRewardsItem>();
@@ -536,7 +546,7 @@ namespace Host
             Engine.AddComponents("StoreWindowContentWithPages/buttonAnimator", typeof(Animator));
             // the storage: its items are UI elements; a tap on an owned one opens its sale panel (an info panel)
             Engine.AddComponents("StorageWindowContentWithPages/itemPrefab", typeof(CanvasRenderer));
-            Engine.AddComponents("GUI/InfoPanels/StorageSalePanel", typeof(InfoPanel));
+            Engine.AddComponents("GUI/InfoPanels/StorageSalePanel", typeof(InfoPanel), typeof(BoxCollider2D)); // a tap outside its box closes it
             Engine.AddBuilder("GUI/InfoPanels/StorageSalePanel", root =>
             {
                 StorageSalePanel panel = root.GetComponent<StorageSalePanel>();
@@ -591,6 +601,56 @@ namespace Host
                     transition.to = "Hide";
                 });
             }
+        }
+
+        // The chests', the achievements' and the daily rewards' windows.
+        static void ChestsAndAchievementsWindows()
+        {
+            // the chests: the race chest's item (the first; more are copied from it) with its take button and its chest's
+            // animation (one for each item, an animator that opens it)
+            Engine.AddComponents("ChestsWindowContent/raceChestItem", typeof(ChestsWindowItem));
+            Engine.AddComponents("ChestsWindowContent/raceChestItem/takeButton", typeof(UnityEngine.UI.Button));
+            Engine.AddComponents("ChestsWindowContent/raceChestItem/speedButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("ChestsWindowContent", root =>
+            {
+                ChestsWindowContent content = root.GetComponent<ChestsWindowContent>();
+                ChestsWindowItem item = content.raceChestItem.GetComponent<ChestsWindowItem>();
+                Engine.AddPersistentListener(item.takeButton.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(item.OnTakeButtonClick));
+                content.chestAnimations = Enumerable.Range(1, 2).Select(i => Part("ChestsWindowContent/chest" + i, root.transform)).ToArray();
+                foreach (GameObject chest in content.chestAnimations) new GameObject("chest", typeof(Animator)).transform.SetParent(chest.transform, false);
+            });
+            // the opened chest's window: its reward's item (the first; more are copied from it), its lamp timer and its full
+            // screen button that close it
+            Engine.AddComponents("OpenChestWindow/itemObject", typeof(OpenChestWindowItem));
+            Engine.AddBuilder("GUI/Windows/OpenChestWindow", root =>
+            {
+                OpenChestWindow window = root.GetComponent<OpenChestWindow>();
+                window.lampButton.place = LampButtonPlace.Chest;
+                window.lampButton.lamps = new[] { new GameObject("lamp") };
+                Engine.AddPersistentListener(window.fullScreenButton.onClick, new UnityEngine.Events.UnityAction(window.OnButtonClick));
+            });
+
+            // the achievements' receive buttons take the puzzle's and the banner's rewards; the effects of a reward taken
+            Engine.AddBuilder("AchieveWindowContent", root =>
+            {
+                AchieveWindowContent content = root.GetComponent<AchieveWindowContent>();
+                Engine.AddPersistentListener(content.puzzleRewards.receiveProgressButton.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(content.puzzleRewards.OnReceiveButtonClick));
+                foreach (AchieveBannerReward reward in new[] { content.bannerReward1, content.bannerReward2 })
+                    Engine.AddPersistentListener(reward.receiveProgressButton.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(reward.OnReceiveButtonClick));
+            });
+            Engine.AddComponents("AchieveWindowContent", typeof(BuyItemWindowAnimator));
+            Engine.AddComponents("AchieveWindowContent/buyEffect", typeof(ParticleSystem));
+            Engine.AddComponents("AchieveWindowContent/buttonAnimator", typeof(Animator));
+
+            // the daily rewards: the City's button, which shows the day's reward in its panel (an info panel) with a take button
+            Engine.AddBuilder("City", root => Part("City/DailyRewardsButton", root.transform));
+            Engine.AddComponents("GUI/InfoPanels/DailyRewardsPanel", typeof(InfoPanel), typeof(BoxCollider2D));
+            Engine.AddComponents("DailyRewardsPanel/takeButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("GUI/InfoPanels/DailyRewardsPanel", root =>
+            {
+                DailyRewardsPanel panel = root.GetComponent<DailyRewardsPanel>();
+                Engine.AddPersistentListener(panel.takeButton.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(panel.OnTakeButtonClick));
+            });
         }
 
         // The arrows of a scroll window's content (or of a list in it) show with their image and animator.
@@ -664,6 +724,7 @@ namespace Host
                 foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(tap);
                 foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(tap);
                 foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(tap);
+                foreach (string message in new[] { "OnMouseDown", "OnMouseUp" }) target.SendMessage(message, SendMessageOptions.DontRequireReceiver); // and to a collider's
             }
             else if (parts.Length > 2) target.SendMessage(parts[1], parts[2]); else target.SendMessage(parts[1]);
         }

@@ -12,6 +12,6 @@ public class TestClassOrder : ITestCollectionOrderer
     public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
     {
         return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests)) || c.DisplayName.Contains(nameof(ScreenNavigationTests))
-            || c.DisplayName.Contains(nameof(StoreTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
+            || c.DisplayName.Contains(nameof(StoreTests)) || c.DisplayName.Contains(nameof(RewardsTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }
