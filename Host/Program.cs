@@ -386,6 +386,7 @@ namespace Host
             MapBuildingWindows();
             StoreWindows();
             ChestsAndAchievementsWindows();
+            SocialWindows();
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
@@ -526,6 +527,21 @@ namespace Host
             Engine.AddComponents("UpgradeWindowContent", typeof(UnitUpgradeDataSource));
             foreach (string button in new[] { "buyButton", "timeSlotPanel/speedUpButton" }) // its resource buttons press as buttons
                 Engine.AddComponents("UpgradeWindowContent/" + button, typeof(UnityEngine.UI.Button));
+        }
+
+        // The social screens: the sign-in buttons and the shipyard's social records.
+        static void SocialWindows()
+        {
+            // StartLogin's OK (sign-in) and Play buttons, dimmed through their images
+            Engine.AddComponents("StartLogin/okButton", typeof(UnityEngine.UI.Image));
+            Engine.AddComponents("StartLogin/playButton", typeof(UnityEngine.UI.Image));
+            // the settings' sign-in button (its image dims while logged in) and the social icon and button shown while logged in
+            Engine.AddComponents("SettingsWindow", typeof(SettingsSocial));
+            Engine.AddComponents("SettingsWindow/socialConnectButton", typeof(SocialConnectButton), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("SettingsWindow", root => Part("SettingsWindow/socialConnectButton", root.transform));
+            // the shipyard's social records, with their social server client
+            Engine.AddComponents("ShipYard", typeof(ShipYardSocialRecordsUpdater));
+            Engine.AddComponents("ShipYard/socialApi", typeof(SocialEventHandler));
         }
 
         // The store's and the storage's windows and the teeth window.

@@ -12,6 +12,7 @@ public class TestClassOrder : ITestCollectionOrderer
     public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
     {
         return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests)) || c.DisplayName.Contains(nameof(ScreenNavigationTests))
-            || c.DisplayName.Contains(nameof(StoreTests)) || c.DisplayName.Contains(nameof(RewardsTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
+            || c.DisplayName.Contains(nameof(StoreTests)) || c.DisplayName.Contains(nameof(RewardsTests))
+            || c.DisplayName.Contains(nameof(SocialTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }

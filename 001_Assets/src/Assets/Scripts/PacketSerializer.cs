@@ -35,6 +35,7 @@ using UnityEngine;
     _registeredPackets.Add(29, typeof(taltalia.network.data.TrapDamageDealtData));
     _registeredPackets.Add(30, typeof(taltalia.network.data.SummonedTunnelData));
     _registeredPackets.Add(31, typeof(taltalia.network.data.UnitEnteredTunnelData));
+    _registeredPackets.Add(32, typeof(taltalia.network.data.FriendSeaDistanceUpdateData));
     _registeredPackets.Add(33, typeof(taltalia.network.data.GameAwaitData));
     _registeredPackets.Add(34, typeof(taltalia.network.data.ChestUnitData));
     _registeredPackets.Add(35, typeof(taltalia.network.data.CloudInteractionResultData));
