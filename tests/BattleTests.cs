@@ -108,6 +108,36 @@ public class BattleTests
     }
 
     [Fact]
+    public void CampaignLevelWonFromItsMapBuildingIsCompletedAndTheGameGoesBackToTheMap()
+    {
+        HostDriver.ToMainScreen();
+        Tap("ArenaScreen OnMapButtonClick", "Interface/Map1");
+        Profile.instance.GetLevel(1).state = AdventureState.Unlocked; // the Castle's level, a new player's first
+        PlayerPrefs.DeleteKey("attempts 1");
+        Host.Program.Send("Map1/Castle OnButtonClick"); // its strike: the level's battle on the local session and server
+        GameSession session = SessionManager.instance.currentSession;
+        Assert.True(RunUntil(() => Application.loadedLevelName == "Game" && session.isMyMove, 1000));
+        Assert.False(session.isArena);
+
+        // the player's moves collect blue chips for a spearman (the level's enemies play their turns or let them time out)
+        Player me = Game.instance.players.First(p => p is HumanPlayer);
+        for (int move = 0; move < 20 && me.blueCount < 3; move++)
+        {
+            Assert.True(RunUntil(() => Game.instance.currentPlayer == me, 900));
+            Host.Program.RunFrames(30);
+            Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
+            Assert.True(RunUntil(() => Game.instance.currentPlayer != me, 300));
+        }
+        Assert.True(RunUntil(() => Game.instance.currentPlayer == me, 900));
+        Host.Program.RunFrames(30);
+        Host.Program.Send("UICanvas/playerControls1/warriorButton0 OnPointerClick");
+        Assert.True(RunUntil(() => session.getGameEndData() != null, 1200));
+        Assert.Equal(session.myId, session.getGameEndData().WinnerID);
+        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/Map1" }) && SessionManager.instance.currentSession == null, 900), string.Join(", ", Host.Program.Windows()));
+        Assert.Equal(AdventureState.Completed, Profile.instance.GetLevel(1).state);
+    }
+
+    [Fact]
     public void PlayersDragAcrossThreeChipsOfAKindIsAMoveAndShorterOrMixedDragsAreNot()
     {
         GameSession session = StartArenaBattle();

@@ -301,6 +301,7 @@ public class Map : BaseMap {
         ScrollWindow assaultWindow = App.instance.windowManager.PushScrollWindow("AssaultWindowContent", null);
         assaultWindow.SetNavigation(assaultWindow.content.GetComponent<AssaultWindowContent>().navigation);
         assaultWindow.contentParent = assaultWindow;
+        assaultWindow.contentMainRoot = this;
     }
 
     public void OnChestsButtonClick() {

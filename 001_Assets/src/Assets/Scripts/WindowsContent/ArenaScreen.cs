@@ -70,6 +70,7 @@ public class ArenaScreen : BaseMap
 		ScrollWindow window = App.instance.windowManager.PushScrollWindow(WindowNames.AssaultWindowContent, null);
 		window.SetNavigation(window.content.GetComponent<AssaultWindowContent>().navigation);
 		window.contentParent = window;
+		window.contentMainRoot = this;
 	}
 	
 	public void OnChestsButtonClick()

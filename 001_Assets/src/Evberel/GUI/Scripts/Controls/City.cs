@@ -70,6 +70,7 @@ public class City : BaseMap
 		ScrollWindow scrollWindow = App.instance.windowManager.PushScrollWindow("AssaultWindowContent");
 		scrollWindow.SetNavigation(scrollWindow.content.GetComponent<AssaultWindowContent>().navigation);
 		scrollWindow.contentParent = scrollWindow;
+		scrollWindow.contentMainRoot = this;
 	}
 	
 	public void OnChestsButtonClick()
