@@ -304,8 +304,8 @@ namespace Host
                 UnityEngine.Object.DestroyImmediate(content.parentScrollNavigation.gameObject, true);
                 content.parentScrollNavigation = content.navigation;
             });
-            Engine.AddComponents("AssaultWindowContent/unitItemObject", typeof(AssaultUnitItem));
-            Engine.AddComponents("AssaultWindowContent/selectedUnitItemObject", typeof(AssaultUnitItem));
+            Engine.AddComponents("AssaultWindowContent/unitItemObject", typeof(AssaultUnitItem), typeof(CanvasRenderer)); // its units, tapped
+            Engine.AddComponents("AssaultWindowContent/selectedUnitItemObject", typeof(AssaultUnitItem), typeof(CanvasRenderer));
             // the images of its items: a hero's back and icon, a unit's icon
             foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon", "selectedHeroItem/back", "selectedHeroItem/icon", "unitItemObject/icon", "selectedUnitItemObject/icon" })
                 Engine.AddComponents("AssaultWindowContent/" + image, typeof(UnityEngine.UI.Image));

@@ -13,6 +13,7 @@ public class TestClassOrder : ITestCollectionOrderer
     {
         return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests)) || c.DisplayName.Contains(nameof(ScreenNavigationTests))
             || c.DisplayName.Contains(nameof(StoreTests)) || c.DisplayName.Contains(nameof(RewardsTests))
-            || c.DisplayName.Contains(nameof(SocialTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
+            || c.DisplayName.Contains(nameof(SocialTests))
+            || c.DisplayName.Contains(nameof(ArmyTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }
