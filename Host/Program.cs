@@ -66,7 +66,7 @@ namespace Host
         static void AssetTable()
         {
             Engine.AddComponents("App", typeof(SessionManager), typeof(NetProtocol), typeof(SoundManager), typeof(ixdatra.serverModelFakes.FiberScheduller),
-                typeof(Hint), typeof(InfoPanelsManager), typeof(SocialManager), typeof(RateUsController));
+                typeof(Hint), typeof(InfoPanelsManager), typeof(SocialManager), typeof(RateUsController), typeof(AppConfigLoader));
             Engine.AddComponents("PreloadCms", typeof(GameDataFilesUpdater));
             Engine.AddBuilder("PreloadCms", root => root.GetComponent<GameDataFilesUpdater>().OnFinished.AddListener(root.GetComponent<PreloadCms>().updateFinished));
 
@@ -386,6 +386,8 @@ namespace Host
             MapBuildingWindows();
             StoreWindows();
             ChestsAndAchievementsWindows();
+            Hints();
+            DeveloperConsole();
             SocialWindows();
         }
 
@@ -585,8 +587,12 @@ namespace Host
                 transition.condition = "end";
                 transition.to = "ArrSwitokAnim_End";
             });
+        }
 
-            // the hints: the waiting purchase's cloud with its text, and the two characters, whose animator hides them (the Hide
+        // The hints over the screens (Hint.Show loads a cloud and a character).
+        static void Hints()
+        {
+            // the waiting purchase's cloud with its text, and the two characters, whose animator hides them (the Hide
             // clip's end, OnHideComplete) as its Hide parameter turns on
             Engine.AddComponents("GUI/Hints/WaitingPurchaseHintCloud", typeof(HintCloud), typeof(WaitingPurchaseHint));
             Engine.AddBuilder("GUI/Hints/WaitingPurchaseHintCloud", root => root.GetComponent<HintCloud>().canHideByClick = false); // it hides when the purchase ends
@@ -617,6 +623,29 @@ namespace Host
                     transition.to = "Hide";
                 });
             }
+            Engine.AddComponents("GUI/Hints/RateUsHintCloud", typeof(HintCloud), typeof(RateUsHint)); // the rate-us hint, every third start
+            Engine.AddComponents("GUI/Hints/UpdateVersionHintCloud", typeof(HintCloud), typeof(HintUpdateVersion)); // an old app's way to the store
+            Engine.AddBuilder("GUI/Hints/UpdateVersionHintCloud", root => root.GetComponent<HintCloud>().canHideByClick = false);
+        }
+
+        // The developer console over every screen (on the app): its activator's secret corner taps show its window, whose
+        // level list (a level's item, the first a copy of) starts a level's battle.
+        static void DeveloperConsole()
+        {
+            Engine.AddBuilder("App", root =>
+            {
+                DeveloperButtonActivator activator = Part("App/DeveloperButtonActivator", root.transform).GetComponent<DeveloperButtonActivator>();
+                UnityEngine.Object.DestroyImmediate(activator.objectToActivate, true);
+                DeveloperWindow window = Part("App/DeveloperWindow", root.transform).GetComponent<DeveloperWindow>();
+                window.gameObject.SetActive(false);
+                activator.objectToActivate = window.gameObject;
+                DeveloperMenuPanel levels = Part("App/DeveloperWindow/DeveloperMenuPanel", window.transform).GetComponent<DeveloperMenuPanel>();
+                UnityEngine.Object.DestroyImmediate(levels.transform.Find("_main").gameObject, true); // the blanks of the references set here
+                Wire(levels, "_main", window);
+                DevLevelItem item = Part("App/DeveloperWindow/DeveloperMenuPanel/DevLevelItem", levels.content).GetComponent<DevLevelItem>();
+                UnityEngine.Object.DestroyImmediate(item.transform.Find("_developermenu").gameObject, true);
+                Wire(item, "_developermenu", levels);
+            });
         }
 
         // The chests', the achievements' and the daily rewards' windows.

@@ -14,6 +14,7 @@ public class TestClassOrder : ITestCollectionOrderer
         return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests)) || c.DisplayName.Contains(nameof(ScreenNavigationTests))
             || c.DisplayName.Contains(nameof(StoreTests)) || c.DisplayName.Contains(nameof(RewardsTests))
             || c.DisplayName.Contains(nameof(SocialTests))
-            || c.DisplayName.Contains(nameof(ArmyTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
+            || c.DisplayName.Contains(nameof(ArmyTests))
+            || c.DisplayName.Contains(nameof(ConsoleTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }

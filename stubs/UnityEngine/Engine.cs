@@ -150,7 +150,9 @@ namespace UnityEngine
         {
             MethodInfo m = Find(mb, name, value, withArgument);
             if (m == null) return false;
-            Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
+            Type p = m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
+            if (value is string text && p != null && p.IsPrimitive) value = Convert.ChangeType(text, p, System.Globalization.CultureInfo.InvariantCulture); // a number given as text
+            Invoke(mb, m, p != null ? new[] { value } : null);
             return true;
         }
         internal static object CallByName(MonoBehaviour mb, string name, object value, bool withArgument, bool result)
@@ -163,6 +165,7 @@ namespace UnityEngine
             MethodInfo[] ms = Methods(mb.GetType(), name);
             if (withArgument && value != null)
                 return ms.FirstOrDefault(x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(value))
+                    ?? ms.FirstOrDefault(x => x.GetParameters().Length == 1 && value is string && x.GetParameters()[0].ParameterType.IsPrimitive)
                     ?? ms.FirstOrDefault(x => x.GetParameters().Length == 0);
             return ms.FirstOrDefault(x => x.GetParameters().Length == 0)
                 ?? (withArgument ? ms.FirstOrDefault(x => x.GetParameters().Length == 1 && !x.GetParameters()[0].ParameterType.IsValueType) : null);

@@ -51,6 +51,8 @@ public class App : MonoBehaviour
 		SocialManager.instance.Init();
 		SessionManager.instance.init();
 		PurchasesInitializer.init(purchasesManager, AuthData.uid);
+		// the app's version against the CMS's actual one: an old app is sent to the store
+		GetComponent<AppConfigLoader>().checkVersion(isActual => { if (!isActual) Hint.instance.Show("UpdateVersionHint"); });
 
 		windowManager.PushScene(Scenes.login, null);
 	}

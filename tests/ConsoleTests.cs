@@ -1,0 +1,44 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static HostDriver;
+
+// The developer console and the app's version check through the host's own calls.
+public class ConsoleTests
+{
+    [Fact]
+    public void CornerTapsShowTheDeveloperConsoleWhoseButtonsAddResourcesAndStartALevel()
+    {
+        ToMainScreen();
+        foreach (char side in "LLLRRLLRRR") // the secret taps: the top left and top right corners
+        {
+            Engine.SetPointer(new Vector3(side == 'L' ? 10 : Screen.width - 10, Screen.height - 10), true);
+            Host.Program.RunFrames(2);
+            Engine.SetPointer(new Vector3(side == 'L' ? 10 : Screen.width - 10, Screen.height - 10), false);
+            Host.Program.RunFrames(2);
+        }
+        Assert.NotNull(GameObject.Find("DeveloperWindow"));
+
+        int gold = Profile.instance.gold;
+        Host.Program.Send("DeveloperWindow SetResourceCountAdds 100");
+        Host.Program.Send("DeveloperWindow GetResource 3");
+        Assert.Equal(gold + 100, Profile.instance.gold);
+
+        Host.Program.Send("DevLevelItem OnSelectCurrentLevel"); // the first map's first level
+        Assert.Equal(1, Profile.instance.CurrentLevelId);
+        Assert.True(RunUntil(() => Application.loadedLevelName == "Game", 600));
+        GameObject.Find("DeveloperWindow").SetActive(false);
+    }
+
+    [Fact]
+    public void VersionCheckWithNoAnswerLetsTheGameGoOn()
+    {
+        ToMainScreen();
+        bool? actual = null;
+        App.instance.GetComponent<AppConfigLoader>().checkVersion(isActual => actual = isActual); // the CMS on this machine doesn't answer
+        Assert.True(RunUntil(() => { System.Threading.Thread.Sleep(5); return actual != null; }, 600));
+        Assert.True(actual);
+        Assert.Null(GameObject.Find("UpdateVersionHintCloud"));
+    }
+}
