@@ -389,6 +389,7 @@ namespace Host
             Hints();
             DeveloperConsole();
             SocialWindows();
+            CityBuildingWindows();
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
@@ -514,15 +515,14 @@ namespace Host
                 Engine.AddComponents("AchieveWindowContent/" + rewards + "/bag", typeof(Animator));
             Arrows("AchieveWindowContent/banners");
 
-            // the tavern: its train tab, with a widget to buy and one to train for each of a race's five units; the City's race
-            // (its episode, 6) has no unit in the data, so the widgets stay off (one given no unit can't be destroyed)
+            // the tavern: its train tab, with a widget to buy and one to train for each of a race's five units (the City's race
+            // is its episode, 6)
             Engine.AddComponents("TrainWindowContent/trainTab", typeof(TrainMainTab));
             Engine.AddBuilder("TrainWindowContent", root =>
             {
                 TrainMainTab tab = root.GetComponent<TrainWindowContent>().trainTab.GetComponent<TrainMainTab>();
                 tab.BuyUnitWidgets = Enumerable.Range(1, 5).Select(i => Part("TrainWindowContent/trainTab/buy" + i + "/BuyUnitWidget", tab.transform).GetComponent<BuyUnitWidget>()).ToArray();
                 tab.TrainUnitWidgets = Enumerable.Range(1, 5).Select(i => Part("TrainWindowContent/trainTab/train" + i + "/TrainUnitWidget", tab.transform).GetComponent<TrainUnitWidget>()).ToArray();
-                foreach (UnitWidget widget in tab.BuyUnitWidgets.Concat<UnitWidget>(tab.TrainUnitWidgets)) widget.gameObject.SetActive(false);
             });
 
             // the unit's upgrade (the UnitHaunt's unit): the data source of its levels
@@ -645,6 +645,67 @@ namespace Host
                 DevLevelItem item = Part("App/DeveloperWindow/DeveloperMenuPanel/DevLevelItem", levels.content).GetComponent<DevLevelItem>();
                 UnityEngine.Object.DestroyImmediate(item.transform.Find("_developermenu").gameObject, true);
                 Wire(item, "_developermenu", levels);
+            });
+        }
+
+        // The windows of the City's buildings at work: the tavern's training, the unit's upgrade, the forge, the shipyard, the settings.
+        static void CityBuildingWindows()
+        {
+            // the tavern's widgets: a buy widget's buy-all button shows as an image
+            Engine.AddComponents("BuyUnitWidget/BuyAllButton", typeof(UnityEngine.UI.Image));
+            // the unit's upgrade: its controller, which sells the data source's level for its price through the window's buy button
+            // (one product, the level's)
+            Engine.AddBuilder("UpgradeWindowContent", root =>
+            {
+                BuyButton buy = root.transform.Find("buyButton").GetComponent<BuyButton>();
+                Wire(buy, "products", new[] { new ProductDesc { showResourceIcon = true } });
+                Wire(root.AddComponent<UpgradeController>(), "buyButton", buy);
+            });
+
+            // the settings: its switchers (music, effects, the language); the language's panel (an info panel) has a page for
+            // each four of the data's languages (`al`), copied from its item
+            Engine.AddComponents("SettingsWindow", typeof(SettingsSwitcher));
+            Engine.AddComponents("GUI/InfoPanels/LanguageSelectionPanel", typeof(InfoPanel), typeof(ScrollWindowPageHandler));
+            Engine.AddComponents("LanguageSelectionPanel/itemPrefab", typeof(SettingsLanguageItem));
+            Arrows("LanguageSelectionPanel");
+
+            // the forge: the forging tab's scroll and item images
+            foreach (string image in new[] { "scrollImage", "iconImage" })
+                Engine.AddComponents("ForgeWindowContent/forgingTabLeft/" + image, typeof(UnityEngine.UI.Image));
+            Engine.AddComponents("ForgeWindowContent/itemsList/itemObject/icon", typeof(UnityEngine.UI.Image)); // the items list's item icon
+            // the enhance tab: its controller sells the selected item's next level (its data source) through its buy button
+            Engine.AddComponents("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", typeof(ItemUpgradeDataSource), typeof(UpgradeController));
+            Engine.AddComponents("ForgeEnhanceTab/buyButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", root =>
+                Wire(root.transform.Find("buyButton").GetComponent<BuyButton>(), "products", new[] { new ProductDesc { showResourceIcon = true } }));
+            // the refinement tab's item images and its parameters' backs
+            foreach (string image in new[] { "icon", "iconImage", "beforeParamObject/back", "afterParamObject/back" })
+                Engine.AddComponents("ForgeRefinementTab/" + image, typeof(UnityEngine.UI.Image));
+
+            // the shipyard: its ship, put together from the parts of the selected abilities' levels (the parts' prefabs by level in
+            // config/units: a body with the ballista's place, a ballista with the eyepiece's and the tail's), its tickets, and an
+            // item for each of the ship's abilities, whose controller sells the ability's next level (the docks, `dc`) through its
+            // buy button (the window by its path: the City's building is named like it)
+            Engine.AddComponents("gui/Windows/ShipYard", typeof(ShipYardShip), typeof(ShipYardTicketsIndicator));
+            Engine.AddComponents("GUI/Windows/ShipYard/Body", typeof(ShipYardShipPivots));
+            Engine.AddComponents("GUI/Windows/ShipYard/Ballista", typeof(ShipYardBalistaPivots));
+            var abilities = new[] { ("BodyItem", ShipAbilityType.Ship), ("BallistaItem", ShipAbilityType.Balista), ("EyepieceItem", ShipAbilityType.Eyepiece), ("TailItem", ShipAbilityType.Tail) };
+            foreach (var (item, _) in abilities)
+            {
+                Engine.AddComponents("ShipYard/" + item, typeof(ShipYardAbilityItem), typeof(ShipUpgradeDataSource), typeof(UpgradeController));
+                Engine.AddComponents(item + "/buyButton", typeof(UnityEngine.UI.Button));
+            }
+            Engine.AddBuilder("gui/Windows/ShipYard", root =>
+            {
+                ShipYardShip ship = root.GetComponent<ShipYardShip>();
+                (ship.bodyType, ship.ballistaType, ship.eyepieceType, ship.tailType) = (ObjectType.shipBody, ObjectType.shipBallista, ObjectType.shipEyepiece, ObjectType.shipTail);
+                for (int i = 0; i < abilities.Length; i++)
+                {
+                    ShipYardAbilityItem item = Part("ShipYard/" + abilities[i].Item1, root.transform).GetComponent<ShipYardAbilityItem>();
+                    item.type = abilities[i].Item2;
+                    item.hideIndex = i;
+                    Wire(item.transform.Find("buyButton").GetComponent<BuyButton>(), "products", new[] { new ProductDesc { showResourceIcon = true } });
+                }
             });
         }
 

@@ -176,6 +176,7 @@ public class BattleTests
         Profile.instance.seaTickets = 1;
         App.instance.windowManager.PushWindow("ShipYard", WindowLayer.Interface); // what the city's shipyard opens
         Assert.True(RunUntil(() => Host.Program.Settled, 300));
+        Host.Program.RunFrames(30); // as the host delivers a line: once the screen has stayed settled a second
         Host.Program.Send("ShipYard StartShipGame");
         Assert.Equal(0, Profile.instance.seaTickets);
         GameSession session = SessionManager.instance.currentSession;

@@ -15,6 +15,6 @@ public class TestClassOrder : ITestCollectionOrderer
             || c.DisplayName.Contains(nameof(StoreTests)) || c.DisplayName.Contains(nameof(RewardsTests))
             || c.DisplayName.Contains(nameof(SocialTests))
             || c.DisplayName.Contains(nameof(ArmyTests))
-            || c.DisplayName.Contains(nameof(ConsoleTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
+            || c.DisplayName.Contains(nameof(ConsoleTests)) || c.DisplayName.Contains(nameof(CityTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }

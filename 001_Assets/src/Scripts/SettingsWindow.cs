@@ -25,6 +25,7 @@ public class SettingsWindow : MonoBehaviour
 
     void OnResetOkClick()
     {
+        Profile.instance.saver.Reset();
         WindowManager.PopWindow(okCancelDialog.Object, "PopTypeClose");
         okCancelDialog = null;
 

@@ -1,7 +1,7 @@
 public enum ShipAbility
 {
     Body = 8050,
-    Ballista,
-    Eyepiece,
-    Tail,
+    Ballista = 8100, // the docks' ids (ShipYardProfile.GetCurrentSkills)
+    Eyepiece = 8150,
+    Tail = 8200,
 }

@@ -6,4 +6,8 @@ public enum ObjectType
     deatheffect,
     heroAbilityTemplate,
     tower,
+    shipBody,
+    shipBallista,
+    shipEyepiece,
+    shipTail,
 }

@@ -146,6 +146,10 @@ public class TrainProfile
 
 	public void CancelTraining(UnitProfile unitProfile, int count)
 	{
+		if (count > 1)
+		{
+			CancelTraining(unitProfile, count - 1); // the others of the count, the last ones first
+		}
 		UnitProfile lastUnitProfielOfType = GetLastUnitProfielOfType(unitProfile.Id);
 		int restSeconds = lastUnitProfielOfType.timeSlot.restSeconds;
 		lastUnitProfielOfType.timeSlot.Cancel();

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The forge's enhance tab: shows the parameters of the item selected in the list.
+// The forge's enhance tab: shows the parameters of the item selected in the list and upgrades its level.
 public class ForgeEnhanceTab : MonoBehaviour {
 	public ForgeUpgradeItemEffect upgradeEffect;
 	private ItemProfile mSelectedItem;
@@ -9,6 +9,7 @@ public class ForgeEnhanceTab : MonoBehaviour {
 		get { return mSelectedItem; }
 		set {
 			mSelectedItem = value;
+			GetComponent<UpgradeDataSource>().setTarget(mSelectedItem); // its level's upgrade, sold by the tab's controller
 			if (mSelectedItem != null) {
 				upgradeEffect.UpdateCurrentParams(mSelectedItem);
 			} else {
