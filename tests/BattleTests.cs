@@ -135,6 +135,7 @@ public class BattleTests
         Assert.Equal(session.myId, session.getGameEndData().WinnerID);
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/Map1" }) && SessionManager.instance.currentSession == null, 900), string.Join(", ", Host.Program.Windows()));
         Assert.Equal(AdventureState.Completed, Profile.instance.GetLevel(1).state);
+        Assert.True(Profile.instance.townLevel >= 2); // its reward's experience raises the town
     }
 
     [Fact]
