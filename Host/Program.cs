@@ -390,6 +390,7 @@ namespace Host
             DeveloperConsole();
             SocialWindows();
             CityBuildingWindows();
+            HeroesWindowJobs();
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
@@ -437,13 +438,15 @@ namespace Host
             // the items tab: the hero's list and the items list (at its right), the hero's upgrade
             Engine.AddComponents("GUI/Windows/HeroesWindowItemsTab", typeof(HeroesItemsTab), typeof(HeroesItemsRightTab), typeof(HeroUpgradeDataSource));
             Engine.AddComponents("HeroesWindowItemsTab/heroItemObject", typeof(HeroesHeroItem));
-            Engine.AddComponents("HeroesWindowItemsTab/itemObject", typeof(HeroesItem));
+            Engine.AddComponents("HeroesWindowItemsTab/itemObject", typeof(HeroesItem), typeof(CanvasRenderer)); // an item is a UI element
             Arrows("HeroesWindowItemsTab");
-            foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon" }) // a hero's back and icon
+            foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon", "itemObject/back", "itemObject/icon" }) // a hero's and an item's back and icon
                 Engine.AddComponents("HeroesWindowItemsTab/" + image, typeof(UnityEngine.UI.Image));
-            Engine.AddBuilder("GUI/Windows/HeroesWindowItemsTab", root => // the expel shutter's three parts, each with its image
+            Engine.AddBuilder("GUI/Windows/HeroesWindowItemsTab", root => // the expel shutter's three parts, each with its image, and its tab
             {
                 HeroExpelShutter shutter = root.GetComponent<HeroesItemsTab>().expelShutter;
+                shutter.heroesItemsTab = root.GetComponent<HeroesItemsTab>();
+                root.GetComponent<HeroesItemsTab>().doll.transform.localPosition = new Vector3(-4, 0, 0); // the doll on the window's left
                 shutter.shutterImages = Enumerable.Range(0, 3).Select(i => Part("HeroesWindowItemsTab/expelShutter/part" + i, shutter.transform).AddComponent<UnityEngine.UI.Image>()).ToArray();
                 shutter.shutterParts = shutter.shutterImages.Select(image => image.transform).ToArray();
             });
@@ -451,9 +454,74 @@ namespace Host
             {
                 Engine.AddComponents("GUI/Windows/Heroes/Hero" + kind, typeof(HeroDoll));
                 foreach (string part in new[] { "helmet", "weapon", "armor" }) Engine.AddComponents("Hero" + kind + "/" + part, typeof(SpriteRenderer));
+                Engine.AddBuilder("GUI/Windows/Heroes/Hero" + kind, root => // its parts apart: the helmet above the armor, the weapon at its side
+                {
+                    HeroDoll doll = root.GetComponent<HeroDoll>();
+                    doll.helmet.transform.localPosition = new Vector3(0, 1.5f, 0);
+                    doll.weapon.transform.localPosition = new Vector3(1.5f, 0, 0);
+                });
             }
             // the arena window (a root window): the arrows of its enemies' list
             Arrows("ArenaWindow");
+        }
+
+        // The heroes window's jobs: the hall's calls and hire, the items' equipping, the skills' upgrades.
+        static void HeroesWindowJobs()
+        {
+            // the app's tutorial, whose chapter the hall asks (a player past the tutorial has none)
+            Engine.AddComponents("App", typeof(Tutorial));
+            // the camera that draws the UI (the expel shutter's screenshot of the hero), in the app's canvas
+            Engine.AddBuilder("App", root =>
+            {
+                GameObject canvas = new GameObject("Canvas");
+                canvas.transform.SetParent(root.transform, false);
+                new GameObject("UICamera", typeof(Camera)).transform.SetParent(canvas.transform, false);
+            });
+            // the hall tab: its scroll of calls for a hero, an item for each call's product (its buy button and the Inspector's
+            // call to the hall), the tree that brings the called hero (its animator, the bird, the hero's strip) and the called
+            // hero's item, whose hire button hires the hero (the Inspector's call)
+            string[] calls = { "heroCallBlueTomes", "heroCallBlueMasks" };
+            Engine.AddComponents("GUI/Windows/HeroesWindowHallTab", typeof(HeroesHallTab));
+            Engine.AddComponents("HeroesWindowHallTab/resourcesScroll", typeof(UnityEngine.UI.ScrollRect));
+            Engine.AddComponents("HeroesWindowHallTab/heroHallTree/tree", typeof(helpToTreeAnimations), typeof(Animator));
+            Engine.AddComponents("HeroesWindowHallTab/heroHallTree/tree/Vertolet", typeof(managerLess4));
+            Engine.AddComponents("HeroesWindowHallTab/heroHallTree/tree/Poloska", typeof(HeroesHallHeroPoloska));
+            Engine.AddComponents("HeroesWindowHallTab/heroHallTree/heroItem/hireBtn", typeof(UnityEngine.UI.Image));
+            foreach (string call in calls)
+            {
+                Engine.AddComponents("HeroesWindowHallTab/resourcesScroll/" + call, typeof(HeroHailResourceItem));
+                Engine.AddComponents(call + "/buyButton", typeof(UnityEngine.UI.Button));
+            }
+            Engine.AddBuilder("GUI/Windows/HeroesWindowHallTab", root =>
+            {
+                HeroesHallTab hall = root.GetComponent<HeroesHallTab>();
+                foreach (string call in calls)
+                {
+                    BuyButton buy = Part("HeroesWindowHallTab/resourcesScroll/" + call, hall.resourcesScroll.transform).GetComponent<HeroHailResourceItem>().buyButton;
+                    Wire(buy, "products", new[] { new ProductDesc { productId = call, showResourceIcon = true } });
+                    Engine.AddPersistentListener(buy.onBuySuccess, new UnityEngine.Events.UnityAction<SimpleProduct>(hall.callHeroForProduct));
+                }
+                HeroesHallItem hero = hall.heroHallTree.heroItem;
+                Engine.AddPersistentListener(hero.hireBtn.onClick, new UnityEngine.Events.UnityAction(hero.OnButtonClick));
+            });
+
+            // the skills tab: the heroes' list (UI elements, each with its back and icon) and the selected hero's skills, each
+            // with its icons and its upgrade buttons (the Inspector's calls)
+            Engine.AddComponents("GUI/Windows/HeroesWindowSkillsTab", typeof(HeroesSkillsTab));
+            Engine.AddComponents("HeroesWindowSkillsTab/heroItemObject", typeof(HeroesHeroItem), typeof(CanvasRenderer));
+            foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon" })
+                Engine.AddComponents("HeroesWindowSkillsTab/" + image, typeof(UnityEngine.UI.Image));
+            Engine.AddComponents("HeroesWindowSkillsTab/skillItemObject", typeof(HeroesSkillsItem));
+            foreach (string icon in new[] { "icon", "disabledIcon" })
+                Engine.AddComponents("HeroesWindowSkillsTab/skillItemObject/" + icon, typeof(HeroSkillItem), typeof(UnityEngine.UI.Image), typeof(CanvasRenderer));
+            foreach (string button in new[] { "upgradeButton", "disabledUpgradeButton" })
+                Engine.AddComponents("HeroesWindowSkillsTab/skillItemObject/" + button, typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("GUI/Windows/HeroesWindowSkillsTab", root =>
+            {
+                HeroesSkillsItem skill = root.GetComponent<HeroesSkillsTab>().skillItemObject.GetComponent<HeroesSkillsItem>();
+                foreach (GameObject button in new[] { skill.upgradeButton, skill.disabledUpgradeButton })
+                    Engine.AddPersistentListener(button.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(skill.OnUpgradeButtonClick));
+            });
         }
 
         // The windows of the map's buildings: the reel, the boss lair's enslaving and the mine (the catapult's raid window needs only data).
@@ -831,6 +899,13 @@ namespace Host
                 foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(tap);
                 foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerClickHandler>()) h.OnPointerClick(tap);
                 foreach (string message in new[] { "OnMouseDown", "OnMouseUp" }) target.SendMessage(message, SendMessageOptions.DontRequireReceiver); // and to a collider's
+                if (target.GetComponent<Collider2D>() != null && Camera.main != null) // and the mouse pressed on a 2D collider's point for a frame
+                {
+                    Vector3 point = Camera.main.WorldToScreenPoint(target.transform.position);
+                    Engine.SetPointer(point, true);
+                    RunFrames(1);
+                    Engine.SetPointer(point, false);
+                }
             }
             else if (parts.Length > 2) target.SendMessage(parts[1], parts[2]); else target.SendMessage(parts[1]);
         }

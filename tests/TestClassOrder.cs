@@ -11,10 +11,8 @@ public class TestClassOrder : ITestCollectionOrderer
 {
     public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
     {
-        return testCollections.OrderBy(c => c.DisplayName.Contains(nameof(HostStartTests)) || c.DisplayName.Contains(nameof(BattleTests)) || c.DisplayName.Contains(nameof(ScreenNavigationTests))
-            || c.DisplayName.Contains(nameof(StoreTests)) || c.DisplayName.Contains(nameof(RewardsTests))
-            || c.DisplayName.Contains(nameof(SocialTests))
-            || c.DisplayName.Contains(nameof(ArmyTests))
-            || c.DisplayName.Contains(nameof(ConsoleTests)) || c.DisplayName.Contains(nameof(CityTests))).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
+        string[] hostDriven = { nameof(HostStartTests), nameof(BattleTests), nameof(ScreenNavigationTests), nameof(StoreTests), nameof(RewardsTests),
+            nameof(SocialTests), nameof(ArmyTests), nameof(ConsoleTests), nameof(CityTests), nameof(HeroesTests) };
+        return testCollections.OrderBy(c => hostDriven.Any(c.DisplayName.Contains)).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }

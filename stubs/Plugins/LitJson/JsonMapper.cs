@@ -1,6 +1,6 @@
 // Stand-in for LitJson (namespace LitJson): JsonMapper, JsonData and JsonException, only the members the game
 // calls. Like LitJson it maps objects by their public fields and public properties (a property with a
-// non-public setter is read too), and numbers map to float, int, long and double fields alike.
+// non-public setter is read too, and a public readonly field is set), and numbers map to float, int, long and double fields alike.
 // The parsing and the writing are handed on to Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
@@ -54,6 +54,7 @@ namespace LitJson
                     // a struct's property of its own type (Vector3.normalized) would nest without end
                     if (info.PropertyType == info.DeclaringType) property.Ignored = true;
                 }
+                else if (member is FieldInfo field && field.IsInitOnly) property.Writable = true; // LitJson sets a readonly field too
                 return property;
             }
         }
