@@ -633,6 +633,7 @@ namespace Host
             // the storage: its items are UI elements; a tap on an owned one opens its sale panel (an info panel)
             Engine.AddComponents("StorageWindowContentWithPages/itemPrefab", typeof(CanvasRenderer));
             Engine.AddComponents("GUI/InfoPanels/StorageSalePanel", typeof(InfoPanel), typeof(BoxCollider2D)); // a tap outside its box closes it
+            Engine.AddComponents("GUI/InfoPanels/StorageItemPanel", typeof(InfoPanel), typeof(BoxCollider2D)); // a held item's panel
             Engine.AddBuilder("GUI/InfoPanels/StorageSalePanel", root =>
             {
                 StorageSalePanel panel = root.GetComponent<StorageSalePanel>();
@@ -892,7 +893,9 @@ namespace Host
             }
             GameObject target = GameObject.Find(parts[0]);
             if (target == null) { Debug.LogError("UI event: no object " + parts[0]); return; }
-            if (parts[1] == "tap") // a tap on a UI element, as the event system sends it to the element's handlers
+            if (parts[1] == "press") // a press held on a UI element (released by a later pointer line)
+                foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            else if (parts[1] == "tap") // a tap on a UI element, as the event system sends it to the element's handlers
             {
                 var tap = new UnityEngine.EventSystems.PointerEventData(null);
                 foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(tap);

@@ -90,4 +90,19 @@ public class StoreTests
         Assert.Equal(gold + 30, Profile.instance.gold);
         Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
     }
+
+    [Fact]
+    public void StorageItemHeldShowsItsInfoPanelUntilThePointerIsReleased()
+    {
+        ToMainScreen();
+        Profile.instance.AddResource(ResourceKind.Runes, 3 - Profile.instance.GetResource(ResourceKind.Runes));
+        Tap("ArenaScreen OnResourcesButtonClick", "Interface/ArenaScreen", "Top/ScrollWindow/StorageWindowContentWithPages");
+        Tap("Item0 press", "Interface/ArenaScreen", "Top/ScrollWindow/StorageWindowContentWithPages"); // held past the hold time
+        Assert.NotNull(GameObject.Find("StorageItemPanel(Clone)"));
+        Host.Program.Send("pointer press 10 10");
+        Host.Program.RunFrames(2);
+        Host.Program.Send("pointer release 10 10");
+        Assert.True(RunUntil(() => !InfoPanelsManager.instance.IsInfoPanel, 60));
+        Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
+    }
 }
