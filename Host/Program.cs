@@ -391,6 +391,7 @@ namespace Host
             SocialWindows();
             CityBuildingWindows();
             HeroesWindowJobs();
+            MapBuildingJobs();
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,
@@ -543,6 +544,145 @@ namespace Host
             Engine.AddComponents("BossEnslaveWindowContent", typeof(BossEnslaveDataSource));
             // the mine: its data source (the mine's levels as upgrades)
             Engine.AddComponents("MineWindowContent", typeof(MineUpgradeDataSource));
+        }
+
+        // The jobs of the map's buildings: the raids, the reel's spin, the boss's enslaving, the mine's yield, the take-overs.
+        static void MapBuildingJobs()
+        {
+            // the raid window: two targets in its content, each with its five swords and their holes, its rewards' item (the
+            // first; more are copied from it) and its play button, which plays the target (the Inspector's call with its index)
+            for (int i = 0; i < 2; i++)
+            {
+                Engine.AddComponents("RaidWindowContent/item" + i, typeof(RaidDificulityItem));
+                Engine.AddComponents("RaidWindowContent/item" + i + "/playButton", typeof(UnityEngine.UI.Button));
+            }
+            Engine.AddBuilder("RaidWindowContent", root =>
+            {
+                RaidWindowContent content = root.GetComponent<RaidWindowContent>();
+                for (int i = 0; i < 2; i++)
+                {
+                    RaidDificulityItem item = Part("RaidWindowContent/item" + i, content.content).GetComponent<RaidDificulityItem>();
+                    item.swords = Enumerable.Range(1, 5).Select(n => Part("RaidWindowContent/item" + i + "/sword" + n, item.allSwords.transform)).ToArray();
+                    item.swordHoles = Enumerable.Range(1, 5).Select(n => Part("RaidWindowContent/item" + i + "/swordHole" + n, item.allSwordHoles.transform)).ToArray();
+                    new GameObject("item_0", typeof(UnityEngine.UI.Image)).transform.SetParent(item.GiftContent, false);
+                    Engine.AddPersistentListener(Part("RaidWindowContent/item" + i + "/playButton", item.transform).GetComponent<UnityEngine.UI.Button>().onClick,
+                        new UnityEngine.Events.UnityAction<int>(content.OnChoiceDifficultAndPlay), i);
+                }
+            });
+            // the raid's map: a Raid building on its first level (the buildings' ids count from the raid's map)
+            Engine.AddComponents("MapRaid", typeof(Map));
+            Engine.AddComponents("MapRaid/Raid", typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+            Engine.AddComponents("Raid/clouds", typeof(MapClouds)); // its clouds, coloured by the raid's danger
+            Engine.AddBuilder("MapRaid", root =>
+            {
+                Map map = root.GetComponent<Map>();
+                map.id = 11;
+                UnityEngine.Object.DestroyImmediate(map.Stronghold.gameObject, true);
+                Buildings(map, new[] { (typeof(Raid), 1) });
+            });
+            // the take-overs: the maps of episodes 2 and 3, a Castle each on its first level; each map's list of the three
+            // episodes (a button for each, which opens its map); the warnings of a raid and of captured levels, their
+            // animation telling them shown (then their lamp's timer closes them)
+            foreach (var (episode, level) in new[] { (2, 9), (3, 10) })
+            {
+                Engine.AddComponents("Map" + episode, typeof(Map));
+                Engine.AddComponents("Map" + episode + "/Castle", typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+                Engine.AddBuilder("Map" + episode, root =>
+                {
+                    Map map = root.GetComponent<Map>();
+                    map.id = episode;
+                    UnityEngine.Object.DestroyImmediate(map.Stronghold.gameObject, true);
+                    Buildings(map, new[] { (typeof(Castle), level) });
+                });
+            }
+            Engine.AddComponents("GUI/Map/MapNavigationButton", typeof(UnityEngine.UI.Button));
+            foreach (string map in new[] { "Map1", "Map2", "Map3" })
+                Engine.AddBuilder(map, root =>
+                {
+                    MapsList list = Part(map + "/MapsList", root.transform).GetComponent<MapsList>();
+                    UnityEngine.Object.DestroyImmediate(list.map.gameObject, true);
+                    list.map = root.GetComponent<Map>();
+                    UnityEngine.Object.DestroyImmediate(list.transform.Find("buttonPrefab").gameObject, true);
+                    Wire(list, "buttonPrefab", Resources.Load<GameObject>("GUI/Map/MapNavigationButton"));
+                });
+            Engine.AddComponents("WarningZombieWindow", typeof(WarningWindow));
+            foreach (string warning in new[] { "WarningRaidWindow", "WarningZombieWindow" })
+            {
+                Engine.AddComponents(warning + "/warningAnimator", typeof(WarningAnimation));
+                Engine.AddBuilder(warning, root =>
+                {
+                    WarningWindow window = root.GetComponent<WarningWindow>();
+                    UnityEngine.Object.DestroyImmediate(window.warningAnimation.gameObject, true);
+                    window.warningAnimation = window.warningAnimator.GetComponent<WarningAnimation>();
+                    window.lampButton.lamps = new[] { new GameObject("lamp") };
+                });
+            }
+            // a battle given up: the Game scene's cameras, which the surrender window's blurred screen draws, and the events of
+            // its animation's clips (the way back, then its end)
+            Engine.AddBuilder("Game", root =>
+            {
+                GameObject gui = new GameObject("GUI");
+                gui.transform.SetParent(root.transform, false);
+                foreach (var (camera, parent) in new[] { ("MainCamera", root.transform), ("Camera", gui.transform), ("EffectsCamera", root.transform) })
+                    new GameObject(camera, typeof(Camera)).transform.SetParent(parent, false);
+            });
+            for (int i = 1; i <= 6; i++)
+                foreach (string e in new[] { "StartExit", "AnimationComplete" }) Engine.AddAnimationEvent("anim" + i, e);
+            // the game's logic (the take-overs of completed levels, the mines mining), in the App scene
+            Engine.AddComponents("App", typeof(GameLogic));
+            // the mine: its collect button takes the yield (the Inspector's call)
+            Engine.AddComponents("MineWindowContent/collectButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("MineWindowContent", root => Engine.AddPersistentListener(root.transform.Find("collectButton").GetComponent<UnityEngine.UI.Button>().onClick,
+                new UnityEngine.Events.UnityAction(root.GetComponent<MineWindowContent>().OnCollectButtonClick)));
+            // the boss's enslaving: its upgrade controller, which buys the enslaving with the window's buy button (a button
+            // that buys the product the controller gives it)
+            Engine.AddComponents("BossEnslaveWindowContent", typeof(UpgradeController));
+            Engine.AddComponents("BossEnslaveWindowContent/buyButton", typeof(UnityEngine.UI.Button));
+            // the time slot panels of the boss's enslaving and of the mine: their speed-up buttons, and their bottom part (the
+            // monster and the clock) that the panel tells when its slot starts and completes
+            foreach (string content in new[] { "BossEnslaveWindowContent", "MineWindowContent" })
+            {
+                Engine.AddComponents(content + "/timeSlotPanel", typeof(BottonPart));
+                Engine.AddComponents(content + "/timeSlotPanel/speedUpButton", typeof(UnityEngine.UI.Button));
+                Engine.AddBuilder(content, root => Wire(root.transform.Find("timeSlotPanel").GetComponent<BottonPart>(), "timePanel", root.transform.Find("timeSlotPanel").GetComponent<TimeSlotPanel>()));
+            }
+            Engine.AddBuilder("BossEnslaveWindowContent", root =>
+            {
+                UpgradeController controller = root.GetComponent<UpgradeController>();
+                BuyButton buy = root.transform.Find("buyButton").GetComponent<BuyButton>();
+                Wire(buy, "products", new[] { new ProductDesc { showResourceIcon = true } });
+                UnityEngine.Object.DestroyImmediate(((BuyButton)typeof(UpgradeController).GetField("buyButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(controller)).gameObject, true);
+                Wire(controller, "buyButton", buy);
+            });
+            // the reel: its doubloons button spins the wheel (the Inspector's call); three coins, whose animators drop one (the
+            // state its eventer waits for) at the End trigger; the carriage rolls the reward out at its go trigger
+            for (int i = 1; i <= 3; i++) Engine.AddComponents("ReelWindowContent/mainAnimatorsController/coin" + i, typeof(Animator), typeof(AnimatorTransition));
+            Engine.AddComponents("ReelWindowContent/mainAnimatorsController/Carriage", typeof(AnimatorTransition));
+            Engine.AddComponents("ReelWindowContent/mainAnimatorsController/_fishIndicator", typeof(Animator)); // the fish moves the arrow as the coin drops
+            Engine.AddComponents("ReelWindowContent/countContainer", typeof(UnityEngine.UI.Text)); // the reward's count
+            Engine.AddBuilder("ReelWindowContent", root =>
+            {
+                ReelWindowContent content = root.GetComponent<ReelWindowContent>();
+                Engine.AddPersistentListener(root.transform.Find("doublonsButton").GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(content.StartReel));
+                Transform controller = root.transform.Find("mainAnimatorsController");
+                Wire(controller.GetComponent<ReelAnimatorsController>(), "Coins", Enumerable.Range(1, 3).Select(i =>
+                {
+                    AnimatorTransition coin = Part("ReelWindowContent/mainAnimatorsController/coin" + i, controller).GetComponent<AnimatorTransition>();
+                    coin.condition = "End";
+                    coin.to = "exit";
+                    return coin.GetComponent<Animator>();
+                }).ToArray());
+                AnimatorTransition carriage = controller.Find("Carriage").GetComponent<AnimatorTransition>();
+                carriage.condition = "go";
+                carriage.to = "outOfTelegka";
+                foreach (Transform slot in content.slots) // a slot's count label sits on its panel, which hides while the bird takes the slot's item
+                {
+                    Transform panel = new GameObject("countPanel").transform, back = new GameObject("countBack").transform;
+                    panel.SetParent(slot, false);
+                    back.SetParent(panel, false);
+                    slot.GetComponent<ReelItemReward>().countLabel.transform.SetParent(back, false);
+                }
+            });
         }
 
         // The windows of the main screen's and the City's buttons.

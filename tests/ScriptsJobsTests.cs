@@ -391,7 +391,8 @@ public class ScriptsJobsTests
         p.GetUnitById(5001).count = 2;
         p.GetUnitById(5001).selected = true;
         // the window's difficulty item as the Inspector wires it: five swords and holes, one gift slot
-        Engine.AddBuilder("GUI/Windows/RaidWindowContent", go =>
+        Engine.AddComponents("ScriptsJobs/RaidWindowContent", typeof(RaidWindowContent)); // a prefab of its own: the game's raid window stays as the host builds it
+        Engine.AddBuilder("ScriptsJobs/RaidWindowContent", go =>
         {
             var item = new GameObject("difficulty").AddComponent<RaidDificulityItem>();
             item.transform.SetParent(go.GetComponent<RaidWindowContent>().content, false);
@@ -403,7 +404,7 @@ public class ScriptsJobsTests
             item.GiftContent = new GameObject("gifts").transform;
             new GameObject("gift", typeof(UnityEngine.UI.Image)).transform.SetParent(item.GiftContent, false);
         });
-        var raid = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GUI/Windows/RaidWindowContent"));
+        var raid = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("ScriptsJobs/RaidWindowContent"));
         var choice = raid.GetComponentInChildren<RaidDificulityItem>();
         for (int frame = 0; frame < 30; frame++)
             Engine.RunFrame();

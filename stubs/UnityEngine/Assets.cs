@@ -295,7 +295,7 @@ namespace UnityEngine
         static bool TryClone(object v, Type type, Dictionary<Object, Object> map, int depth, out object result)
         {
             result = v;
-            if (v == null || v is string || type.IsPrimitive || type.IsEnum) return true;
+            if (v == null || v is string || type.IsPrimitive || type.IsEnum || v.GetType().IsPrimitive) return true; // a boxed number too
             if (v is Object o) { result = map.TryGetValue(o, out Object m) ? m : o; return true; }
             if (type.IsValueType) return true;
             if (depth > 7) return false;

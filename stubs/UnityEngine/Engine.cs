@@ -12,7 +12,8 @@
 //   Engine.AddBuilder(name, action)        a call that finishes the scene root or prefab placeholder of that name/path.
 //   Engine.AddAnimationEvent(state, method) the method an Animator state's clip fires (SendMessage) at its end.
 //   Engine.SetDefaultState(animator, state) the state its controller starts in, played whenever the Animator comes on.
-//   Engine.AddPersistentListener(event, call) a call wired in the Inspector: Instantiate's copy calls the copy's object.
+//   Engine.AddPersistentListener(event, call[, argument]) a call wired in the Inspector (with its fixed argument):
+//                                          Instantiate's copy calls the copy's object.
 //   Engine.QuitRequested                   set by Application.Quit.
 //   Engine.SetPointer(position, pressed)   mouse position and left-button state read by Input from the next frame.
 // Elsewhere: Application.platform (settable, WindowsPlayer by default) and, for tests only,
@@ -58,9 +59,9 @@ namespace UnityEngine
             list.Add(methodName);
         }
         public static void SetDefaultState(Animator animator, string stateName) { animator.defaultState = stateName; }
-        public static void AddPersistentListener(Events.UnityEventBase unityEvent, Delegate call)
+        public static void AddPersistentListener(Events.UnityEventBase unityEvent, Delegate call, object argument = null)
         {
-            unityEvent.persistent.Add(new Events.PersistentCall { target = (MonoBehaviour)call.Target, method = call.Method.Name });
+            unityEvent.persistent.Add(new Events.PersistentCall { target = (MonoBehaviour)call.Target, method = call.Method.Name, argument = argument });
         }
         public static void SetPointer(Vector3 position, bool pressed) { Input.Set(position, pressed); }
 

@@ -22,7 +22,7 @@ namespace UnityEngine.Events
         internal void InvokePersistent(object arg)
         {
             foreach (PersistentCall call in persistent.ToArray())
-                if (call.target != null) Engine.CallByName(call.target, call.method, arg, true);
+                if (call.target != null) Engine.CallByName(call.target, call.method, call.argument ?? arg, true);
         }
     }
 
@@ -31,6 +31,7 @@ namespace UnityEngine.Events
     {
         internal MonoBehaviour target;
         internal string method;
+        internal object argument; // the Inspector's fixed argument, if it gives one
     }
 
     [Serializable]
