@@ -832,6 +832,7 @@ namespace Host
                     transition.to = "Hide";
                 });
             }
+            Engine.AddComponents("GUI/Hints/ChainLinksHintCloud", typeof(HintCloud)); // where chain links come from
             Engine.AddComponents("GUI/Hints/RateUsHintCloud", typeof(HintCloud), typeof(RateUsHint)); // the rate-us hint, every third start
             Engine.AddComponents("GUI/Hints/UpdateVersionHintCloud", typeof(HintCloud), typeof(HintUpdateVersion)); // an old app's way to the store
             Engine.AddBuilder("GUI/Hints/UpdateVersionHintCloud", root => root.GetComponent<HintCloud>().canHideByClick = false);
