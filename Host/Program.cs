@@ -392,6 +392,44 @@ namespace Host
             CityBuildingWindows();
             HeroesWindowJobs();
             MapBuildingJobs();
+            BattleAbilities();
+        }
+
+        // The battle's pause and the units' abilities.
+        static void BattleAbilities()
+        {
+            // the pause: the battle UI's background sides close over the field (a cave between them) and open again, each
+            // side's machine playing its clip; the pause fade over it, its background clicked to resume
+            foreach (string side in new[] { "leftSide", "rightSide" })
+                Engine.AddComponents("UICanvas/background/" + side + "/machine", typeof(Animator));
+            Engine.AddAnimationEvent("Close", "CloseComplete");
+            Engine.AddAnimationEvent("Open", "OpenComplete");
+            Engine.AddComponents("PauseFade", typeof(CanvasGroup));
+            // the Game scene: the races' places left and right of the field's centre (its cameras are MapBuildingJobs')
+            Engine.AddBuilder("Game", root =>
+            {
+                Game game = root.GetComponent<Game>();
+                for (int i = 0; i < 2; i++) game.battleField.raceAnchors[i].transform.localPosition = new Vector3(i == 0 ? -5 : 5, 0, 0);
+            });
+            // the hero 11 (config/units: unit_<its kind>), a unit of the battle like the spearman, and its ability 21's template
+            // (heroAbilityTemplate_21), whose effect's animator stands at the battle field's centre
+            Engine.AddComponents("Game/Units/Sorcerer", typeof(Hero), typeof(Animator), typeof(UnitAnimatorController));
+            Engine.AddBuilder("Game/Units/Sorcerer", root => Wire(root.GetComponent<UnitMotor>(), "_animator", root.GetComponent<Animator>()));
+            Engine.AddComponents("Game/HeroAbilities/SymbolOfAttack", typeof(HeroSymbolOfAttackAbility));
+            Engine.AddComponents("SymbolOfAttack/_abilityPrefab", typeof(Animator));
+            // the boss 3011 (unit_3011), summoned into the cage (cage_0) that its animator's start state deploys, with the stun of
+            // its skill 11015
+            Engine.AddComponents("Game/Units/Golem", typeof(Boss), typeof(Animator), typeof(UnitAnimatorController), typeof(StunAbility));
+            Engine.AddComponents("Golem/_abilityPrefab", typeof(Animator)); // the stun's effect over its target
+            Engine.AddBuilder("Game/Units/Golem", root => { root.GetComponent<Boss>().id = 3011; Wire(root.GetComponent<UnitMotor>(), "_animator", root.GetComponent<Animator>()); });
+            Engine.AddBuilder("Game/Cage", root => Engine.SetDefaultState(root.transform.Find("animator").GetComponent<Animator>(), "Enslavement_Hero_start"));
+            // three more units of the spearmen's race (unit_5101 to 5103), the five kinds that a race's pet joins, and the pet 5501,
+            // the pig (unit_5501), whose luck covers the units beside it
+            foreach (var (unit, id) in new[] { ("Archer", 5101), ("Axeman", 5102), ("Maceman", 5103), ("Pig", 5501) })
+            {
+                Engine.AddComponents("Game/Units/" + unit, id == 5501 ? typeof(Pig) : typeof(SimpleUnit), typeof(Animator), typeof(UnitAnimatorController));
+                Engine.AddBuilder("Game/Units/" + unit, root => { root.GetComponent<SimpleUnit>().id = id; Wire(root.GetComponent<UnitMotor>(), "_animator", root.GetComponent<Animator>()); });
+            }
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,

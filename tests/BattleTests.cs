@@ -18,7 +18,7 @@ public class BattleTests
     }
 
     // From the main screen to the player's first move in an arena battle against the bot.
-    static GameSession StartArenaBattle()
+    internal static GameSession StartArenaBattle()
     {
         ToMainScreen();
         PlayerPrefs.DeleteKey("attempts " + Profile.instance.CurrentLevelId); // a first try: the bot plays at its first level (AILevel)
@@ -34,7 +34,7 @@ public class BattleTests
     // The screen point of a cell's centre, as the host's Game scene camera shows the field.
     static Vector3 ScreenPoint(Vector2 cell) { return new Vector3(340 + 120 * cell.x, 660 - 120 * cell.y, 0); }
 
-    static void Drag(params Vector2[] cells)
+    internal static void Drag(params Vector2[] cells)
     {
         Engine.SetPointer(ScreenPoint(cells[0]), true);
         Host.Program.RunFrames(2);
@@ -44,7 +44,7 @@ public class BattleTests
     }
 
     // Three neighbouring cells (diagonals too, as the game matches) whose chips are of one normal kind (of `kind`, if given).
-    static Vector2[] FindThreeOfAKind(Game game, ChipKindLocal? kind = null)
+    internal static Vector2[] FindThreeOfAKind(Game game, ChipKindLocal? kind = null)
     {
         var steps = new[] { new Vector2(1, 0), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(0, -1), new Vector2(1, 1), new Vector2(1, -1), new Vector2(-1, 1), new Vector2(-1, -1) };
         Func<Vector2, bool> sameKind = p => p.x >= 0 && p.y >= 0 && p.x < game.MAP_WIDTH && p.y < game.MAP_HEIGHT && game.getChip(p).isNormal;

@@ -138,11 +138,11 @@ public class CityTests
         Tap("ArenaScreen OnCityButtonClick", "Interface/City");
         Tap("City/Treasury OnButtonClick", forge);
         int metal = p.metal, gems = p.blueGems, teeth = p.teeth, gold = p.gold;
-        Tap("forgingTabLeft/itemObject OnButtonClick", forge); // the blue weapon scroll: the sword
+        Tap("forgingTabLeft/itemObject OnButtonClick", forge); // the blue weapon scroll: a weapon (the sword or the staff)
         Tap("forgingTabLeft OnForgeButtonClick", forge);
         Assert.Equal((metal - 50, gems - 2, 0), (p.metal, p.blueGems, p.GetResource(ResourceKind.BlueWeaponScrolls)));
         ItemProfile sword = Assert.Single(p.items);
-        Assert.Equal(1, sword.info.id);
+        Assert.Equal(ItemKind.Weapon, sword.info.kind);
 
         Assert.True(RunUntil(() => GameObject.Find("button2/NavigationButton") != null, 300));
         Tap("button2/NavigationButton Press", forge); // the refinement of the list's item, its two parameters

@@ -38,8 +38,8 @@ public class HeroesTests
         foreach (ItemInfo info in Info.items) if (Profile.instance.items.All(item => item.info != info)) Profile.instance.AddItem(info); // as the forge makes them
         ToHeroesWindow();
         HeroProfile hero = Object.FindObjectOfType<HeroesItemsTab>().selectedHero;
-        ItemProfile sword = Profile.instance.items.First(item => item.info.kind == ItemKind.Weapon);
-        Tap("HeroesWindowItemsTab(Clone)/itemObject tap", Heroes); // the first of the hero's kind: the sword
+        ItemProfile sword = Profile.instance.items.First(item => item.info.kind == ItemKind.Weapon && item.info.heroKind == hero.info.kind);
+        Tap("HeroesWindowItemsTab(Clone)/itemObject tap", Heroes); // the first of the hero's kind: its weapon
         Assert.Equal(sword, hero.weaponItem);
         Assert.True(sword.isUsed);
         Assert.Contains("\"wi\":" + sword.instanceId, PlayerPrefs.GetString("Profile.heroes"));

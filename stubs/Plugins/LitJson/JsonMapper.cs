@@ -1,6 +1,6 @@
 // Stand-in for LitJson (namespace LitJson): JsonMapper, JsonData and JsonException, only the members the game
 // calls. Like LitJson it maps objects by their public fields and public properties (a property with a
-// non-public setter is read too, and a public readonly field is set), and numbers map to float, int, long and double fields alike.
+// non-public setter is read too, and a public readonly field is set; a delegate is left out), and numbers map to float, int, long and double fields alike.
 // The parsing and the writing are handed on to Newtonsoft.Json.
 using System;
 using System.Collections.Generic;
@@ -48,6 +48,7 @@ namespace LitJson
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
                 var property = base.CreateProperty(member, memberSerialization);
+                if (typeof(Delegate).IsAssignableFrom(property.PropertyType)) property.Ignored = true; // a callback is not data
                 if (member is PropertyInfo info)
                 {
                     property.Writable = info.GetSetMethod(true) != null;

@@ -202,7 +202,7 @@ namespace ixdatra.model {
                 active.FailedTurns++; // Общий подсчет
                 if (active.FailedTurns >= CMS.config.ArenaRoundFailCountLose) {
                     SetWinner(GetOpponent(active));
-                    winner.SendData(new GameEndData() {
+                    BroadcastData(new GameEndData() {
                         Status = GameEndReason.TURNS_FAILED,
                         WinnerID = winner.ID
                     });
