@@ -537,7 +537,7 @@ namespace Host
                 foreach (string call in calls)
                 {
                     BuyButton buy = Part("HeroesWindowHallTab/resourcesScroll/" + call, hall.resourcesScroll.transform).GetComponent<HeroHailResourceItem>().buyButton;
-                    Wire(buy, "products", new[] { new ProductDesc { productId = call, showResourceIcon = true } });
+                    Sells(buy, call);
                     Engine.AddPersistentListener(buy.onBuySuccess, new UnityEngine.Events.UnityAction<SimpleProduct>(hall.callHeroForProduct));
                 }
                 HeroesHallItem hero = hall.heroHallTree.heroItem;
@@ -688,7 +688,7 @@ namespace Host
             {
                 UpgradeController controller = root.GetComponent<UpgradeController>();
                 BuyButton buy = root.transform.Find("buyButton").GetComponent<BuyButton>();
-                Wire(buy, "products", new[] { new ProductDesc { showResourceIcon = true } });
+                Sells(buy);
                 UnityEngine.Object.DestroyImmediate(((BuyButton)typeof(UpgradeController).GetField("buyButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(controller)).gameObject, true);
                 Wire(controller, "buyButton", buy);
             });
@@ -802,7 +802,7 @@ namespace Host
             {
                 StoreItem item = root.GetComponent<StoreWindowContentWithPages>().itemPrefab.GetComponent<StoreItem>();
                 BuyButton buy = item.transform.Find("buyButton").GetComponent<BuyButton>();
-                Wire(buy, "products", new[] { new ProductDesc { showResourceIcon = true } });
+                Sells(buy);
                 Engine.AddPersistentListener(buy.onBuySuccess, new UnityEngine.Events.UnityAction<SimpleProduct>(item.BuyPressed));
             });
             Engine.AddComponents("StoreWindowContentWithPages", typeof(BuyItemWindowAnimator));
@@ -851,7 +851,7 @@ namespace Host
             Engine.AddBuilder("GUI/Hints/BuyResourceHintCloud", root =>
             {
                 HintBuyResource hint = root.GetComponent<HintBuyResource>();
-                Wire(root.transform.Find("_buyButton").GetComponent<BuyButton>(), "products", new[] { new ProductDesc { showResourceIcon = true } });
+                Sells(root.transform.Find("_buyButton").GetComponent<BuyButton>());
                 Engine.AddPersistentListener(hint.teethWindowBtn.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(hint.ShowTeethWindow));
             });
             Engine.AddComponents("App/button", typeof(UnityEngine.UI.Button)); // the hint's own button hides it
@@ -906,7 +906,7 @@ namespace Host
             Engine.AddBuilder("UpgradeWindowContent", root =>
             {
                 BuyButton buy = root.transform.Find("buyButton").GetComponent<BuyButton>();
-                Wire(buy, "products", new[] { new ProductDesc { showResourceIcon = true } });
+                Sells(buy);
                 Wire(root.AddComponent<UpgradeController>(), "buyButton", buy);
             });
 
@@ -925,7 +925,7 @@ namespace Host
             Engine.AddComponents("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", typeof(ItemUpgradeDataSource), typeof(UpgradeController));
             Engine.AddComponents("ForgeEnhanceTab/buyButton", typeof(UnityEngine.UI.Button));
             Engine.AddBuilder("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", root =>
-                Wire(root.transform.Find("buyButton").GetComponent<BuyButton>(), "products", new[] { new ProductDesc { showResourceIcon = true } }));
+                Sells(root.transform.Find("buyButton").GetComponent<BuyButton>()));
             // the refinement tab's item images and its parameters' backs
             foreach (string image in new[] { "icon", "iconImage", "beforeParamObject/back", "afterParamObject/back" })
                 Engine.AddComponents("ForgeRefinementTab/" + image, typeof(UnityEngine.UI.Image));
@@ -952,7 +952,7 @@ namespace Host
                     ShipYardAbilityItem item = Part("ShipYard/" + abilities[i].Item1, root.transform).GetComponent<ShipYardAbilityItem>();
                     item.type = abilities[i].Item2;
                     item.hideIndex = i;
-                    Wire(item.transform.Find("buyButton").GetComponent<BuyButton>(), "products", new[] { new ProductDesc { showResourceIcon = true } });
+                    Sells(item.transform.Find("buyButton").GetComponent<BuyButton>());
                 }
             });
         }
@@ -1044,6 +1044,12 @@ namespace Host
             GameObject part = Resources.Load<GameObject>(path);
             part.transform.SetParent(parent, false);
             return part;
+        }
+
+        // A buy button's product (the one its owner sets, or the one given), shown with its price's icon.
+        static void Sells(BuyButton buy, string productId = null)
+        {
+            Wire(buy, "products", new[] { new ProductDesc { productId = productId, showResourceIcon = true } });
         }
 
         // An Inspector reference: a serialized field set on the component or one of its base classes.

@@ -99,9 +99,7 @@ public class CityTests
         Tap("SettingsWindow LanguagePressed", settings); // the data's languages: English and Russian
         Tap("Item1 LanguagePressed", settings);
         Assert.Equal("ru", Language.getCurrentLanguageCode());
-        Host.Program.Send("pointer press 10 10"); // a tap outside the panel closes it
-        Host.Program.RunFrames(2);
-        Tap("pointer release 10 10", settings);
+        TapOutside(settings); // a tap outside closes it
         Tap("SettingsWindow OnClose", "Interface/City");
         Tap("City OnSettingsClick", settings);
         Assert.Equal("Сбросить профиль", GameObject.Find("SettingsWindow/resetProfileLabel").GetComponent<UnityEngine.UI.Text>().text);

@@ -24,6 +24,14 @@ static class HostDriver
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(windows) && SettledForASecond(), 900), string.Join(", ", Host.Program.Windows()));
     }
 
+    // A tap on the screen's corner, outside the window or panel over it (which closes it), then the screen it leads to.
+    public static void TapOutside(params string[] windows)
+    {
+        Host.Program.Send("pointer press 10 10");
+        Host.Program.RunFrames(2);
+        Tap("pointer release 10 10", windows);
+    }
+
     static bool started;
 
     // The main screen: the start once (a new player, past StartLogin's Play button), then back to the map.

@@ -67,9 +67,7 @@ public class RewardsTests
         Assert.False(GameObject.Find("DailyRewardsPanel(Clone)").GetComponent<DailyRewardsPanel>().takeButton.activeSelf);
         Profile.instance.TakeDailyReward();
         Assert.Equal(before + reward.count, Profile.instance.GetResource(reward.kind));
-        Host.Program.Send("pointer press 10 10"); // a tap outside the panel closes it
-        Host.Program.RunFrames(2);
-        Tap("pointer release 10 10", "Interface/City");
+        TapOutside("Interface/City"); // a tap outside closes it
         Assert.False(InfoPanelsManager.instance.IsInfoPanel);
     }
 }

@@ -7,7 +7,17 @@ public class StoreTests
 {
     static readonly string[] Store = { "Interface/ArenaScreen", "Top/ScrollWindow/StoreWindowContentWithPages" };
 
+    static readonly string[] Storage = { "Interface/ArenaScreen", "Top/ScrollWindow/StorageWindowContentWithPages" };
+
     static string SavedWallet() { return PlayerPrefs.GetString("Profile.resources"); }
+
+    // The main screen's storage, the player holding three runes (its first item).
+    static void OpenStorageWithThreeRunes()
+    {
+        ToMainScreen();
+        Profile.instance.AddResource(ResourceKind.Runes, 3 - Profile.instance.GetResource(ResourceKind.Runes));
+        Tap("ArenaScreen OnResourcesButtonClick", Storage);
+    }
 
     [Fact]
     public void StoreItemsBuyTheirProductsWithTheWalletsTeethOrTrophies()
@@ -40,9 +50,7 @@ public class StoreTests
         string wallet = SavedWallet();
         Tap("ArenaScreen OnStoreButtonClick", Store);
         Tap("Item1/buyButton tap", "Interface/ArenaScreen", "PopUp/TeethWindow", "Top/ScrollWindow/StoreWindowContentWithPages"); // 200 teeth
-        Host.Program.Send("pointer press 10 10"); // a tap outside the teeth window's scroll closes it
-        Host.Program.RunFrames(2);
-        Tap("pointer release 10 10", Store);
+        TapOutside(Store); // a tap outside closes it
         Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
 
         App.instance.windowManager.PushScrollWindow("StoreWindowContentWithPages", StoreType.arena);
@@ -65,17 +73,13 @@ public class StoreTests
         Assert.True(RunUntil(() => Object.FindObjectOfType<WaitingPurchaseHint>()?.text.text == "The purchase has failed: PaymentDeclined", 300));
         Assert.True(RunUntil(() => Object.FindObjectOfType<WaitingPurchaseHint>() == null, 300));
         Assert.Equal(teeth, Profile.instance.teeth);
-        Host.Program.Send("pointer press 10 10");
-        Host.Program.RunFrames(2);
-        Tap("pointer release 10 10", "Interface/City");
+        TapOutside("Interface/City"); // a tap outside closes it
     }
 
     [Fact]
     public void StorageShowsTheResourceKindsInPagesOwnedFirstAndSellsOne()
     {
-        ToMainScreen();
-        Profile.instance.AddResource(ResourceKind.Runes, 3 - Profile.instance.GetResource(ResourceKind.Runes));
-        Tap("ArenaScreen OnResourcesButtonClick", "Interface/ArenaScreen", "Top/ScrollWindow/StorageWindowContentWithPages");
+        OpenStorageWithThreeRunes();
         ScrollWindowPage[] pages = Object.FindObjectsOfType<ScrollWindowPage>();
         Assert.Equal(2, pages.Length); // 22 kinds, 12 a page
         StorageItem first = GameObject.Find("Item0").GetComponent<StorageItem>();
@@ -84,8 +88,8 @@ public class StoreTests
         Assert.True(GameObject.Find("Item21").GetComponent<StorageItem>().IsEmpty());
 
         int gold = Profile.instance.gold;
-        Tap("Item0 tap", "Interface/ArenaScreen", "Top/ScrollWindow/StorageWindowContentWithPages"); // its sale panel: 10 gold a rune
-        Tap("StorageSalePanel(Clone)/saleButton tap", "Interface/ArenaScreen", "Top/ScrollWindow/StorageWindowContentWithPages");
+        Tap("Item0 tap", Storage); // its sale panel: 10 gold a rune
+        Tap("StorageSalePanel(Clone)/saleButton tap", Storage);
         Assert.Equal(0, Profile.instance.GetResource(ResourceKind.Runes));
         Assert.Equal(gold + 30, Profile.instance.gold);
         Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
@@ -94,15 +98,11 @@ public class StoreTests
     [Fact]
     public void StorageItemHeldShowsItsInfoPanelUntilThePointerIsReleased()
     {
-        ToMainScreen();
-        Profile.instance.AddResource(ResourceKind.Runes, 3 - Profile.instance.GetResource(ResourceKind.Runes));
-        Tap("ArenaScreen OnResourcesButtonClick", "Interface/ArenaScreen", "Top/ScrollWindow/StorageWindowContentWithPages");
-        Tap("Item0 press", "Interface/ArenaScreen", "Top/ScrollWindow/StorageWindowContentWithPages"); // held past the hold time
+        OpenStorageWithThreeRunes();
+        Tap("Item0 press", Storage); // held past the hold time
         Assert.NotNull(GameObject.Find("StorageItemPanel(Clone)"));
-        Host.Program.Send("pointer press 10 10");
-        Host.Program.RunFrames(2);
-        Host.Program.Send("pointer release 10 10");
-        Assert.True(RunUntil(() => !InfoPanelsManager.instance.IsInfoPanel, 60));
+        TapOutside(Storage); // the pointer's release closes it
+        Assert.False(InfoPanelsManager.instance.IsInfoPanel);
         Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
     }
 }
