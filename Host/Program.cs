@@ -430,6 +430,13 @@ namespace Host
                 Engine.AddComponents("Game/Units/" + unit, id == 5501 ? typeof(Pig) : typeof(SimpleUnit), typeof(Animator), typeof(UnitAnimatorController));
                 Engine.AddBuilder("Game/Units/" + unit, root => { root.GetComponent<SimpleUnit>().id = id; Wire(root.GetComponent<UnitMotor>(), "_animator", root.GetComponent<Animator>()); });
             }
+            // the map effects (Game/Effects/MapEffects): the chest and the dreaminess cloud that a line of their chips brings into
+            // the field's centre (the game's units 6001 and 6000)
+            foreach (var (effect, type) in new[] { ("Chest", typeof(ChestMapAbility)), ("Dreaminess", typeof(CloudMapAbility)) })
+            {
+                Engine.AddComponents("Game/Effects/MapEffects/" + effect, type);
+                Engine.AddBuilder("Game/Effects/MapEffects/" + effect, root => Wire(root.GetComponent<BaseMapAbility>(), "_type", Enum.Parse(typeof(MapAbilityType), effect)));
+            }
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,

@@ -9,14 +9,14 @@ using static HostDriver;
 public class AbilityTests
 {
     // The player's moves on the player's turns (the bot answering each) until `done`.
-    static bool PlayUntil(GameSession session, Func<bool> done, ChipKindLocal kind = ChipKindLocal.Blue)
+    static bool PlayUntil(GameSession session, Func<bool> done, params ChipKindLocal[] kinds)
     {
         for (int move = 0; move < 30; move++)
         {
             if (RunUntil(() => done() || session.isMyMove && Host.Program.Settled, 600) && done()) return true;
             Host.Program.RunFrames(30); // a second into the turn, as the host delivers a typed line
             if (done()) return true;
-            BattleTests.Drag(BattleTests.FindThreeOfAKind(Game.instance, kind) ?? BattleTests.FindThreeOfAKind(Game.instance));
+            BattleTests.Drag(kinds.Append(ChipKindLocal.Blue).Select(kind => BattleTests.FindThreeOfAKind(Game.instance, kind)).FirstOrDefault(line => line != null) ?? BattleTests.FindThreeOfAKind(Game.instance));
             RunUntil(() => !session.isMyMove, 200);
         }
         return done();
@@ -79,6 +79,17 @@ public class AbilityTests
         Assert.True(RunUntil(() => symbol.TookEffectAndEnded() & luck.TookEffectAndEnded(), 1200), symbol + " " + luck);
         Assert.NotNull(myRace.petObject);
     }
+
+    [Fact]
+    public void LinesOfChestAndDreaminessChipsBringTheChestAndTheCloudToTheFieldsCentre()
+    {
+        GameSession session = BattleTests.StartArenaBattle();
+        HostDriver.WithMapEffects();
+        // the player's lines of chest and dreaminess chips bring the chest and the cloud to the field's centre
+        Assert.True(PlayUntil(session, () => OnTheField<ChestMapAbility>() && OnTheField<CloudMapAbility>(), ChipKindLocal.Chest, ChipKindLocal.Dreaminess));
+    }
+
+    static bool OnTheField<T>() where T : BaseMapAbility { return UnityEngine.Object.FindObjectsOfType<T>().Any(effect => effect.transform.parent == Game.instance.battleField.BattlefieldCenter); }
 
     // An effect on one of some units, watched each frame from the moment it is on a unit until it has gone from it.
     class Effect

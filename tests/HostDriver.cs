@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using ixdatra.service;
+using taltalia.cms.server;
 using UnityEngine;
 using Xunit;
 
@@ -47,5 +51,12 @@ static class HostDriver
         }
         else { Profile.instance.Episode = 6; App.instance.windowManager.ReturnToMap(); } // the arena's episode
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled, 600));
+        foreach (int id in new[] { 6000, 6001 }) if (CmsUnits.Remove(id, out CMSUnit unit)) mapEffects[id] = unit;
     }
+
+    // The cloud and the chest (the game's units 6000 and 6001) that a line of their chips brings into a battle put to sleep or
+    // carry off the first unit they meet: the tests' battles run without them, but for the battle of the map effects.
+    static readonly Dictionary<int, CMSUnit> mapEffects = new Dictionary<int, CMSUnit>();
+    static Dictionary<int, CMSUnit> CmsUnits => (Dictionary<int, CMSUnit>)typeof(CMS).GetField("units", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CMS.Instance());
+    public static void WithMapEffects() { foreach (var unit in mapEffects) CmsUnits[unit.Key] = unit.Value; }
 }
