@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static HostDriver;
 
-// The developer console and the app's version check through the host's own calls.
+// The developer console, the app's version check and the game's log through the host's own calls.
 public class ConsoleTests
 {
     [Fact]
@@ -40,5 +40,15 @@ public class ConsoleTests
         Assert.True(RunUntil(() => { System.Threading.Thread.Sleep(5); return actual != null; }, 600));
         Assert.True(actual);
         Assert.Null(GameObject.Find("UpdateVersionHintCloud"));
+    }
+
+    [Fact]
+    public void AnErrorWritesTheGamesLogAndQueuesItsFileForTheUpload()
+    {
+        ToMainScreen();
+        Debug.LogError("an error for the log");
+        string log = Path.Combine(LogSupport.Logger.getLogsFolder(), LogSupport.Logger.getFileName());
+        Assert.Contains("bundleIdentifier", LogSupport.Logger.getLogContent(log)); // the start's entries, written out at the error
+        Assert.Contains(LogSupport.Logger.getFileName(), File.ReadAllText(Path.Combine(LogSupport.Logger.getLogsFolder(), "logConfig.json")));
     }
 }

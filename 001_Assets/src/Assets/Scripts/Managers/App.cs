@@ -20,6 +20,7 @@ public class App : MonoBehaviour
 
 		FileIO.init();
 		LogSupport.LogManager.init();
+		LogSupport.LogManager.instance.enableToSendLogs(this);
 		AuthData.init();
 		DataInitilizer.loadDataFiles();
 		SpriteLoader.init();

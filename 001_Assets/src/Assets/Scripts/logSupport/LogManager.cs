@@ -5,8 +5,8 @@ using System.Text;
 using UnityEngine;
 
 namespace LogSupport {
-    public class LogManager {
-        private const string logRecieverUrl = "https://logs.example/logs/savelog.php";
+    public class LogManager : MonoBehaviour {
+        private static readonly string logRecieverUrl = NetworkConfigurationAccessPoint.connection.cmsUrl + "logs/savelog.php";
 
         private LogConfiguration _configuration = new LogConfiguration();
         private SendLogScheduller _sheduler;
@@ -29,7 +29,8 @@ namespace LogSupport {
 
         public static void init() {
             if (__instance == null) {
-                __instance = new LogManager();
+                __instance = new GameObject("LogManager").AddComponent<LogManager>();
+                DontDestroyOnLoad(__instance.gameObject);
                 __instance.initImp();
             }
         }
