@@ -884,7 +884,7 @@ namespace Host
         }
 
         // The developer console over every screen (on the app): its activator's secret corner taps show its window, whose
-        // level list (a level's item, the first a copy of) starts a level's battle.
+        // level list (a level's item, the first a copy of) starts a level's battle; its button keeps the chip settings.
         static void DeveloperConsole()
         {
             Engine.AddBuilder("App", root =>
@@ -900,6 +900,10 @@ namespace Host
                 DevLevelItem item = Part("App/DeveloperWindow/DeveloperMenuPanel/DevLevelItem", levels.content).GetComponent<DevLevelItem>();
                 UnityEngine.Object.DestroyImmediate(item.transform.Find("_developermenu").gameObject, true);
                 Wire(item, "_developermenu", levels);
+                // the button that reads the console's chip settings back at the start
+                DeveloperButton button = Part("App/DeveloperButton", root.transform).GetComponent<DeveloperButton>();
+                UnityEngine.Object.DestroyImmediate(button.developerWindow, true);
+                button.developerWindow = window.gameObject;
             });
         }
 
