@@ -393,6 +393,50 @@ namespace Host
             HeroesWindowJobs();
             MapBuildingJobs();
             BattleAbilities();
+            TutorialAnchors();
+        }
+
+        // The tutorial: its fade, button and container over every screen (on the app, in a "Tutorial" object; its button does
+        // the current step's action), and its anchors where they stand: the battle UI's path to match (the path's animation,
+        // its cells and the pig that runs along it, waking up as the drag starts; gone with its step), warrior button, pig at
+        // the warrior button (the Tutorial/ButtonPig prefab's animation) and the battle unlocked (the UI's exit and pause
+        // buttons hidden meanwhile).
+        static void TutorialAnchors()
+        {
+            Engine.AddBuilder("App", root =>
+            {
+                Tutorial tutorial = root.GetComponent<Tutorial>();
+                Transform holder = new GameObject("Tutorial").transform;
+                holder.SetParent(root.transform, false);
+                foreach (Transform part in new[] { tutorial.fade.transform, tutorial.button.transform, tutorial.container }) part.SetParent(holder, false);
+                Engine.AddPersistentListener(tutorial.button.AddComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction(tutorial.OnButtonClick));
+            });
+            Engine.AddComponents("TutorialPathAnimation/pig/pigAnimator", typeof(TutorialPathPigAnimation), typeof(AnimatorTransition));
+            Engine.AddBuilder("TutorialPathAnimation", root =>
+            {
+                TutorialPathAnimation path = root.GetComponent<TutorialPathAnimation>();
+                path.destroyOnHide = true; // gone with its step
+                UnityEngine.Object.DestroyImmediate(path.rootObject, true);
+                path.rootObject = null;
+                TutorialPathPig pig = path.pig;
+                pig.pathAnimation = path;
+                UnityEngine.Object.DestroyImmediate(pig.pigAnimation.gameObject, true);
+                pig.pigAnimation = pig.pigAnimator.GetComponent<TutorialPathPigAnimation>();
+                pig.pigAnimator.GetComponent<AnimatorTransition>().condition = "Wakeup";
+                pig.pigAnimator.GetComponent<AnimatorTransition>().to = "PigWakeup";
+            });
+            Engine.AddAnimationEvent("PigWakeup", "WakeupComplete");
+            Engine.AddComponents("Tutorial/ButtonPig", typeof(TutorialPigAnimation), typeof(Animator));
+            Engine.AddBuilder("UICanvas", root =>
+            {
+                GameObject warriorButton = root.GetComponent<GameUI>().playerControls1.warriorButton0.gameObject;
+                Part("UICanvas/TutorialPathAnimation", Part("UICanvas/TutorialPathAnchor", root.transform).transform);
+                Part("UICanvas/TutorialUnitButtonAnchor", root.transform);
+                TutorialPigAnchor pig = Part("UICanvas/TutorialPigAnchor", root.transform).GetComponent<TutorialPigAnchor>();
+                UnityEngine.Object.DestroyImmediate(pig.button, true);
+                pig.button = warriorButton;
+                Part("UICanvas/TutorialUnlockAnchor", root.transform);
+            });
         }
 
         // The battle's pause and the units' abilities.

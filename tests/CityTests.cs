@@ -116,6 +116,7 @@ public class CityTests
         Info.IsInited = false;
         Host.Program.Start(Engine.DataFolder);
         Assert.True(Within(30, () => Object.FindObjectOfType<StartLogin>() != null && Host.Program.Settled));
+        Tutorial.instance.SkipAll(); // the tests after this one play past the tutorial
         Host.Program.Send("StartLogin OnPlayButtonClick");
         Assert.True(Within(30, () => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled));
         Assert.True(PlayerPrefs.HasKey("Profile.resources"));

@@ -38,7 +38,7 @@ static class HostDriver
 
     static bool started;
 
-    // The main screen: the start once (a new player, past StartLogin's Play button), then back to the map.
+    // The main screen: the start once (a new player past the tutorial, past StartLogin's Play button), then back to the map.
     public static void ToMainScreen()
     {
         if (!started)
@@ -47,11 +47,12 @@ static class HostDriver
             Info.IsInited = false;
             Host.Program.Start(Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N")));
             Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+            Tutorial.instance.SkipAll(); // a player past the tutorial (the developer console's skip)
             Host.Program.Send("StartLogin OnPlayButtonClick");
         }
         else { Profile.instance.Episode = 6; App.instance.windowManager.ReturnToMap(); } // the arena's episode
         Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled, 600));
-        foreach (int id in new[] { 6000, 6001 }) if (CmsUnits.Remove(id, out CMSUnit unit)) mapEffects[id] = unit;
+        WithoutMapEffects();
     }
 
     // The cloud and the chest (the game's units 6000 and 6001) that a line of their chips brings into a battle put to sleep or
@@ -59,4 +60,5 @@ static class HostDriver
     static readonly Dictionary<int, CMSUnit> mapEffects = new Dictionary<int, CMSUnit>();
     static Dictionary<int, CMSUnit> CmsUnits => (Dictionary<int, CMSUnit>)typeof(CMS).GetField("units", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(CMS.Instance());
     public static void WithMapEffects() { foreach (var unit in mapEffects) CmsUnits[unit.Key] = unit.Value; }
+    public static void WithoutMapEffects() { foreach (int id in new[] { 6000, 6001 }) if (CmsUnits.Remove(id, out CMSUnit unit)) mapEffects[id] = unit; }
 }

@@ -16,6 +16,8 @@ public class HostStartTests
         Host.Program.Start(Path.Combine(Path.GetTempPath(), "host-start-test-" + Guid.NewGuid().ToString("N")));
 
         Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+        Assert.True(Tutorial.inProgress); // a new player starts in the tutorial; the tests after this one play past it
+        Tutorial.instance.SkipAll();
         Host.Program.Send("StartLogin OnPlayButtonClick");
         Assert.True(RunUntil(() => Host.Program.Windows().Contains("Interface/ArenaScreen"), 300));
         Host.Program.RunFrames(60);

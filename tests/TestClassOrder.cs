@@ -12,7 +12,7 @@ public class TestClassOrder : ITestCollectionOrderer
     public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
     {
         string[] hostDriven = { nameof(HostStartTests), nameof(BattleTests), nameof(ScreenNavigationTests), nameof(StoreTests), nameof(RewardsTests),
-            nameof(SocialTests), nameof(ArmyTests), nameof(ConsoleTests), nameof(CityTests), nameof(HeroesTests), nameof(MapTests), nameof(AbilityTests) };
+            nameof(SocialTests), nameof(ArmyTests), nameof(ConsoleTests), nameof(CityTests), nameof(HeroesTests), nameof(MapTests), nameof(AbilityTests), nameof(TutorialTests) };
         return testCollections.OrderBy(c => hostDriven.Any(c.DisplayName.Contains)).ThenBy(c => c.DisplayName, System.StringComparer.Ordinal);
     }
 }

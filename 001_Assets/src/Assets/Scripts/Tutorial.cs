@@ -1,10 +1,15 @@
+using System.Collections.Generic;
 using taltalia.enums;
 using UnityEngine;
 
 // The first-game tutorial: its state, and the fade and button its anchors show over the screen.
 public class Tutorial : MonoBehaviour
 {
-	private const string CHAPTER_KEY = "TutorialChapter";
+	public const string CHAPTER_KEY = "TutorialChapter";
+
+	// the chapters in their order, each the step of an anchor: the first battle's (the path to match, the warrior button,
+	// the pig at its button, the battle unlocked)
+	private static readonly System.Type[] chapters = { typeof(TutorialPathAnchor), typeof(TutorialUnitButtonAnchor), typeof(TutorialPigAnchor), typeof(TutorialUnlockAnchor) };
 
 	public static Tutorial instance;
 	public static bool inProgress;
@@ -16,11 +21,15 @@ public class Tutorial : MonoBehaviour
 	public Transform container;
 	public int currentChapterId;
 
+	private readonly List<TutorialAnchor> anchors = new List<TutorialAnchor>();
+	private TutorialAnchor current;
+
 	private void Awake()
 	{
 		instance = this;
 		currentChapterId = PlayerPrefs.GetInt(CHAPTER_KEY, -1);
 		inProgress = currentChapterId >= 0;
+		skipMode = gameSkipped = false;
 		HideFade();
 		button.SetActive(false);
 	}
@@ -44,11 +53,7 @@ public class Tutorial : MonoBehaviour
 	public static TutorialEnemyInfo getEnemiesPreset()
 	{
 		if (!inProgress || instance == null || Info.tutorialEnemies == null) return null;
-		foreach (TutorialEnemyInfo enemy in Info.tutorialEnemies)
-		{
-			if (enemy.id == instance.currentChapterId) return enemy;
-		}
-		return null;
+		return Info.tutorialEnemies.Length > 0 ? Info.tutorialEnemies[0] : null; // the first battle's
 	}
 
 	public void ShowFade()
@@ -61,10 +66,52 @@ public class Tutorial : MonoBehaviour
 		fade.SetActive(false);
 	}
 
-	// the next step is done: go on to the next chapter
+	// an anchor on a screen now shown: it shows its step when its chapter comes
+	public void Add(TutorialAnchor anchor)
+	{
+		anchors.Add(anchor);
+		anchor.OnSelect += AnchorSelect;
+		ShowChapter();
+	}
+
+	public void Remove(TutorialAnchor anchor)
+	{
+		anchors.Remove(anchor);
+		if (current == anchor) current = null;
+	}
+
+	private void ShowChapter()
+	{
+		if (!inProgress || current != null) return;
+		current = anchors.Find(anchor => anchor.GetType() == chapters[currentChapterId]);
+		if (current == null) return;
+		Debug.Log("tutorial chapter " + currentChapterId + ": " + current.GetType().Name);
+		current.Show();
+	}
+
+	// the current step is done: the next chapter's anchor shows
+	private void AnchorSelect(TutorialAnchor anchor)
+	{
+		if (anchor != current) return;
+		current = null;
+		anchor.Hide();
+		NextChapter();
+		ShowChapter();
+	}
+
+	// the button over the fade: the current step's action
+	public void OnButtonClick()
+	{
+		if (current != null) current.OnButtonClick();
+	}
+
+	// the next step is done: go on to the next chapter, or, after the last one, the game goes on without the tutorial
 	public void NextChapter()
 	{
 		currentChapterId++;
+		if (currentChapterId >= chapters.Length) currentChapterId = -1;
+		inProgress = currentChapterId >= 0;
+		if (!inProgress) Debug.Log("tutorial complete");
 		PlayerPrefs.SetInt(CHAPTER_KEY, currentChapterId);
 	}
 
@@ -75,14 +122,18 @@ public class Tutorial : MonoBehaviour
 		inProgress = true;
 		skipMode = false;
 		gameSkipped = false;
+		ShowChapter();
 	}
 
-	// the anchors still shown do their action themselves, and no chapter follows
+	// no chapter follows: the step shown goes, the anchors that see the skip do their action themselves
 	public void SkipAll()
 	{
+		Debug.Log("tutorial skipped");
 		PlayerPrefs.SetInt(CHAPTER_KEY, -1);
 		skipMode = true;
 		inProgress = false;
+		if (current != null) current.Hide();
+		current = null;
 		HideFade();
 		button.SetActive(false);
 	}

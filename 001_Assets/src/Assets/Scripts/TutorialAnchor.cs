@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// A tutorial step on a screen: shown while the tutorial is in progress, done when the player selects it.
+// A tutorial step on a screen: shown by the tutorial when its chapter comes, with its own animations (its children), done
+// when the player selects it.
 public abstract class TutorialAnchor : MonoBehaviour
 {
 	public delegate void EventHandler(TutorialAnchor anchor);
@@ -12,17 +13,19 @@ public abstract class TutorialAnchor : MonoBehaviour
 
 	protected virtual void Start()
 	{
-		if (Tutorial.inProgress) Show();
+		if (Tutorial.instance != null) Tutorial.instance.Add(this);
 	}
 
 	protected virtual void OnDestroy()
 	{
 		if (_shown) Hide();
+		if (Tutorial.instance != null) Tutorial.instance.Remove(this);
 	}
 
 	public virtual void Show()
 	{
 		_shown = true;
+		foreach (TutorialAnimation animation in GetComponentsInChildren<TutorialAnimation>(true)) animation.Show();
 		if (Tutorial.instance == null) return;
 		Tutorial.instance.ShowFade();
 		Tutorial.instance.button.SetActive(true);
@@ -31,9 +34,15 @@ public abstract class TutorialAnchor : MonoBehaviour
 	public virtual void Hide()
 	{
 		_shown = false;
+		foreach (TutorialAnimation animation in GetComponentsInChildren<TutorialAnimation>(true)) animation.Hide();
 		if (Tutorial.instance == null) return;
 		Tutorial.instance.HideFade();
 		Tutorial.instance.button.SetActive(false);
+	}
+
+	public void OnButtonClick()
+	{
+		ButtonAction();
 	}
 
 	public virtual void AutoAction()
@@ -48,7 +57,6 @@ public abstract class TutorialAnchor : MonoBehaviour
 
 	protected void FireOnSelect()
 	{
-		if (Tutorial.instance != null) Tutorial.instance.NextChapter();
 		if (OnSelect != null) OnSelect(this);
 	}
 

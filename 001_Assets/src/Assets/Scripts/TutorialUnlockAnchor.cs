@@ -19,6 +19,8 @@ public class TutorialUnlockAnchor : TutorialAnchor {
 		Tutorial.instance.HideFade();
 		Tutorial.instance.fade.SetActive(false);
 		Tutorial.instance.button.SetActive(false);
+		LocalServer server = FindObjectOfType(typeof(LocalServer)) as LocalServer;
+		if (server != null) server.unlockTurnTimer();
 		ButtonAction();
 		if (Tutorial.skipMode) AutoAction();
 	}

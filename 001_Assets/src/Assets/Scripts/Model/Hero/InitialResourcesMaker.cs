@@ -7,6 +7,7 @@ public static class InitialResourcesMaker
 	public static void makeResources(Profile profile)
 	{
 		Debug.Log("DEFAULT RESOURCES CREATED");
+		PlayerPrefs.SetInt(Tutorial.CHAPTER_KEY, 0); // a new player starts in the tutorial
 		createHero(profile);
 		fillResources(profile);
 		profile.saver.SaveResources();
