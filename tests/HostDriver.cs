@@ -38,15 +38,21 @@ static class HostDriver
 
     static bool started;
 
+    // A start in a new data folder (a new player's), up to StartLogin's Play button.
+    public static void StartNewPlayer(string folderPrefix)
+    {
+        Info.IsInited = false; // the static data of the tests before this one is not the game's
+        Host.Program.Start(Path.Combine(Path.GetTempPath(), folderPrefix + Guid.NewGuid().ToString("N")));
+        Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+    }
+
     // The main screen: the start once (a new player past the tutorial, past StartLogin's Play button), then back to the map.
     public static void ToMainScreen()
     {
         if (!started)
         {
             started = true;
-            Info.IsInited = false;
-            Host.Program.Start(Path.Combine(Path.GetTempPath(), "host-test-" + Guid.NewGuid().ToString("N")));
-            Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+            StartNewPlayer("host-test-");
             Tutorial.instance.SkipAll(); // a player past the tutorial (the developer console's skip)
             Host.Program.Send("StartLogin OnPlayButtonClick");
         }

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,10 +10,7 @@ public class HostStartTests
     [Fact]
     public void StartReachesArenaScreenWithANewPlayerProfile()
     {
-        Info.IsInited = false; // the static data of the tests before this one is not the game's
-        Host.Program.Start(Path.Combine(Path.GetTempPath(), "host-start-test-" + Guid.NewGuid().ToString("N")));
-
-        Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+        StartNewPlayer("host-start-test-");
         Assert.True(Tutorial.inProgress); // a new player starts in the tutorial; the tests after this one play past it
         Tutorial.instance.SkipAll();
         Host.Program.Send("StartLogin OnPlayButtonClick");

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,9 +10,7 @@ public class TutorialTests
     [Fact]
     public void ANewPlayersFirstBattleRunsTheTutorialsChaptersThroughItsAnchorsAndTheSkipEndsIt()
     {
-        Info.IsInited = false;
-        Host.Program.Start(Path.Combine(Path.GetTempPath(), "host-tutorial-test-" + Guid.NewGuid().ToString("N")));
-        Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
+        StartNewPlayer("host-tutorial-test-");
         WithoutMapEffects();
         Host.Program.Send("StartLogin OnPlayButtonClick");
         Assert.True(RunUntil(() => GameObject.Find("Arena1") != null && Host.Program.Settled, 600));
