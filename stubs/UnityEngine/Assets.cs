@@ -347,7 +347,7 @@ namespace UnityEngine.SceneManagement
 
     // A scene is one root object named like the scene, built like a prefab placeholder (Engine.AddComponents/AddBuilder
     // with the scene's name). Loads happen at the start of the next frame; a single load destroys the roots not kept
-    // by DontDestroyOnLoad.
+    // by DontDestroyOnLoad, the latest first (a scene's later roots, such as the battle UI over the Game, before its first).
     public static class SceneManager
     {
         internal static string activeName = "";
@@ -382,7 +382,7 @@ namespace UnityEngine.SceneManagement
             Debug.Log("Loading scene " + sceneName + (mode == LoadSceneMode.Additive ? " (additive)" : ""));
             if (mode == LoadSceneMode.Single)
             {
-                foreach (GameObject g in Engine.objects.ToArray())
+                foreach (GameObject g in Engine.objects.ToArray().Reverse())
                     if (!g.destroyed && g.transform.parent == null && !g.dontDestroy) Engine.DestroyNow(g);
                 activeName = sceneName;
                 Time.levelLoadTime = Time.time;
