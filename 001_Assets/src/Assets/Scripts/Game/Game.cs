@@ -491,12 +491,12 @@ public class Game : MonoBehaviour, IFieldView
             player.EndMove();
         }
 
+        Reward reward = getReward(isWinner);
+
         if (!_isArena)
         {
             updateLevelStats(isWinner);
         }
-
-        Reward reward = getReward(isWinner);
 
         List<RewardInfo.RewardResource> rewardList = isWinner ? reward.win : reward.lose;
 
@@ -1267,7 +1267,8 @@ public class Game : MonoBehaviour, IFieldView
 
     void spawnMapEffect( MapAbilityType type, SummonedUnitData x )
     {
-        _mapEffectManager.Play( type, x );
+        if (battleField != null) // a ship game has no race battle field for the chest and the cloud
+            _mapEffectManager.Play( type, x );
     }
 #endregion
 
