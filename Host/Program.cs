@@ -116,6 +116,14 @@ namespace Host
             Engine.AddComponents("UICanvas/playerControls2/warriorButton0", typeof(UnityEngine.UI.Button));
             Engine.AddComponents("UICanvas/playerControls1/warriorButton0/particlesPrefab", typeof(ParticleSystem)); // a warrior button's vanishing effect
             Engine.AddComponents("UICanvas/playerControls2/warriorButton0/particlesPrefab", typeof(ParticleSystem));
+            Engine.AddBuilder("UICanvas", root => // its animator, off until the button's last unit has gone, then plays the vanishing
+            {
+                foreach (PlayerControls controls in new[] { root.GetComponent<GameUI>().playerControls1, root.GetComponent<GameUI>().playerControls2 })
+                {
+                    controls.warriorButton0.animator.enabled = false;
+                    Engine.SetDefaultState(controls.warriorButton0.animator, "disapear");
+                }
+            });
             Engine.AddBuilder("Game", root => // the race battle scene: no ship field
             {
                 Game game = root.GetComponent<Game>();
@@ -329,7 +337,7 @@ namespace Host
             // the City and the Map of the first episode: a child per building with its class, as their scenes hold them (the City's
             // building ids are the data's buildings, the Strike's and the Map's its levels); a building's button sends OnButtonClick
             var cityBuildings = new[] { (typeof(Tavern), 101), (typeof(Treasury), 102), (typeof(Shipyard), 103), (typeof(Wall), 104), (typeof(Strike), 1), (typeof(UnitHaunt), 106) };
-            var mapBuildings = new[] { (typeof(Castle), 1), (typeof(Portal), 2), (typeof(Raid), 3), (typeof(Arena), 4), (typeof(Catapult), 5), (typeof(Reel), 6), (typeof(BossLair), 7), (typeof(Mine), 8) };
+            var mapBuildings = new[] { (typeof(Castle), 1), (typeof(Portal), 2), (typeof(Strike), 3), (typeof(Arena), 4), (typeof(Catapult), 5), (typeof(Reel), 6), (typeof(BossLair), 7), (typeof(Mine), 8) };
             foreach (var (building, _) in cityBuildings) Engine.AddComponents("City/" + building.Name, typeof(CityBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
             foreach (var (building, _) in mapBuildings)
             {
@@ -481,6 +489,15 @@ namespace Host
                 Engine.AddComponents("Game/Effects/MapEffects/" + effect, type);
                 Engine.AddBuilder("Game/Effects/MapEffects/" + effect, root => Wire(root.GetComponent<BaseMapAbility>(), "_type", Enum.Parse(typeof(MapAbilityType), effect)));
             }
+            // the chest over its carrier: its animator ends (the exit state) at the End trigger, when the chest is used at the base,
+            // and the carrier goes back to the battle
+            Engine.AddComponents("Chest/unitEffectPrefab", typeof(Animator), typeof(AnimatorTransition));
+            Engine.AddBuilder("Game/Effects/MapEffects/Chest", root =>
+            {
+                AnimatorTransition end = root.transform.Find("unitEffectPrefab").GetComponent<AnimatorTransition>();
+                end.condition = "End";
+                end.to = "exit";
+            });
         }
 
         // The camera looks at the 6x6 field (cells of 1.76) so that it fills the screen's height: a cell is 120 points,

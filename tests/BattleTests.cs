@@ -43,21 +43,24 @@ public class BattleTests
         Host.Program.RunFrames(2);
     }
 
-    // Three neighbouring cells (diagonals too, as the game matches) whose chips are of one normal kind (of `kind`, if given).
-    internal static Vector2[] FindThreeOfAKind(Game game, ChipKindLocal? kind = null)
+    // Three neighbouring cells (diagonals too, as the game matches) whose chips are of one normal kind (of `kind`, if given);
+    // orSpecial: after the first, special chips too (the sea battle's bonus chips, which the line explodes).
+    internal static Vector2[] FindThreeOfAKind(Game game, ChipKindLocal? kind = null, bool orSpecial = false)
     {
         var steps = new[] { new Vector2(1, 0), new Vector2(0, 1), new Vector2(-1, 0), new Vector2(0, -1), new Vector2(1, 1), new Vector2(1, -1), new Vector2(-1, 1), new Vector2(-1, -1) };
-        Func<Vector2, bool> sameKind = p => p.x >= 0 && p.y >= 0 && p.x < game.MAP_WIDTH && p.y < game.MAP_HEIGHT && game.getChip(p).isNormal;
+        Func<Vector2, bool> inField = p => p.x >= 0 && p.y >= 0 && p.x < game.MAP_WIDTH && p.y < game.MAP_HEIGHT;
+        Func<Vector2, bool> sameKind = p => inField(p) && game.getChip(p)?.isNormal == true; // (a cell of a chip that has gone is empty until the next falls)
         for (int x = 0; x < game.MAP_WIDTH; x++)
             for (int y = 0; y < game.MAP_HEIGHT; y++)
             {
                 Vector2 a = new Vector2(x, y);
                 if (!sameKind(a) || kind != null && game.getChip(a).kind != kind) continue;
+                Func<Vector2, bool> continues = p => sameKind(p) && game.getChip(p).kind == game.getChip(a).kind || orSpecial && inField(p) && game.getChip(p)?.isNormal == false;
                 foreach (Vector2 s1 in steps)
                     foreach (Vector2 s2 in steps)
                     {
                         Vector2 b = a + s1, c = b + s2;
-                        if (c != a && sameKind(b) && sameKind(c) && game.getChip(b).kind == game.getChip(a).kind && game.getChip(c).kind == game.getChip(a).kind)
+                        if (c != a && continues(b) && continues(c))
                             return new[] { a, b, c };
                     }
             }
@@ -108,34 +111,72 @@ public class BattleTests
     }
 
     [Fact]
-    public void CampaignLevelWonFromItsMapBuildingIsCompletedAndTheGameGoesBackToTheMap()
+    public void FirstMapsLevelsWonInOrderFromTheirBuildingsAreCompletedUnlockTheNextAndPayTheirOwnRewards()
     {
         HostDriver.ToMainScreen();
+        for (int level = 1; level <= 4; level++) Profile.instance.GetLevel(level).state = level == 1 ? AdventureState.Unlocked : AdventureState.Locked; // a new player's
+        UnitProfile spearman = Profile.instance.GetUnitById(5001);
+        (spearman.count, spearman.selected) = (2, true); // and army
+        Profile.instance.currentLevelReward = null; // the arena's reward, which a test's battle given up before its end leaves
         Tap("ArenaScreen OnMapButtonClick", "Interface/Map1");
-        Profile.instance.GetLevel(1).state = AdventureState.Unlocked; // the Castle's level, a new player's first
-        PlayerPrefs.DeleteKey("attempts 1");
-        Host.Program.Send("Map1/Castle OnButtonClick"); // its strike: the level's battle on the local session and server
-        GameSession session = SessionManager.instance.currentSession;
-        Assert.True(RunUntil(() => Application.loadedLevelName == "Game" && session.isMyMove, 1000));
-        Assert.False(session.isArena);
+        Assert.DoesNotContain(LogOf(log =>
+        {
+            foreach (var (building, level) in new[] { ("Castle", 1), ("Portal", 2), ("Strike", 3) })
+            {
+                Assert.Equal(AdventureState.Unlocked, Profile.instance.GetLevel(level).state);
+                PlayerPrefs.DeleteKey("attempts " + level); // a first try: the level's bot holds its units back until the player sends one
+                int gold = Profile.instance.gold;
+                Host.Program.RunFrames(30); // the map settled, as the host delivers a typed line
+                Host.Program.Send("Map1/" + building + " OnButtonClick"); // its strike: the level's battle on the local session and server
+                GameSession session = SessionManager.instance.currentSession;
+                Assert.True(RunUntil(() => Application.loadedLevelName == "Game" && session.isMyMove, 1000));
+                Assert.False(session.isArena);
 
-        // the player's moves collect blue chips for a spearman (the level's enemies play their turns or let them time out)
+                // the player's moves collect blue chips for a spearman (the level's enemies play their turns or let them time out)
+                Player me = Game.instance.players.First(p => p is HumanPlayer);
+                for (int move = 0; move < 20 && me.blueCount < 3; move++)
+                {
+                    Assert.True(RunUntil(() => Game.instance.currentPlayer == me, 900));
+                    Host.Program.RunFrames(30);
+                    Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
+                    Assert.True(RunUntil(() => Game.instance.currentPlayer != me, 300));
+                }
+                Assert.True(RunUntil(() => Game.instance.currentPlayer == me, 900));
+                Host.Program.RunFrames(30);
+                Host.Program.Send("UICanvas/playerControls1/warriorButton0 OnPointerClick");
+                Assert.True(RunUntil(() => session.getGameEndData() != null, 1200));
+                Assert.Equal(session.myId, session.getGameEndData().WinnerID);
+                Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/Map1" }) && SessionManager.instance.currentSession == null, 900), string.Join(", ", Host.Program.Windows()));
+                Assert.Equal(AdventureState.Completed, Profile.instance.GetLevel(level).state);
+                Assert.Equal(AdventureState.Unlocked, Profile.instance.GetLevel(level + 1).state);
+                // its own win reward (`wr`): the second level's is not the first's
+                Assert.Equal(gold + Profile.instance.GetLevel(level).basedata.winReward.resources.Where(r => r.resource.kind == ResourceKind.Gold).Sum(r => r.resource.count), Profile.instance.gold);
+            }
+        }), line => line.StartsWith(nameof(LogType.Exception))); // nor at the battles' ends
+        Assert.True(Profile.instance.townLevel >= 2); // the first level's experience raises the town
+    }
+
+    [Fact]
+    public void WarriorButtonVanishesWithItsLastUnit()
+    {
+        HostDriver.ToMainScreen();
+        UnitProfile spearman = Profile.instance.GetUnitById(5001);
+        (spearman.count, spearman.selected) = (1, true); // the army's last spearman
+        GameSession session = StartArenaBattle();
         Player me = Game.instance.players.First(p => p is HumanPlayer);
         for (int move = 0; move < 20 && me.blueCount < 3; move++)
         {
-            Assert.True(RunUntil(() => Game.instance.currentPlayer == me, 900));
             Host.Program.RunFrames(30);
             Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
-            Assert.True(RunUntil(() => Game.instance.currentPlayer != me, 300));
+            Assert.True(RunUntil(() => !session.isMyMove, 200));
+            Assert.True(RunUntil(() => session.isMyMove, 400));
         }
-        Assert.True(RunUntil(() => Game.instance.currentPlayer == me, 900));
         Host.Program.RunFrames(30);
+        WarriorButton button = GameUI.instance.playerControls1.warriorButton0;
         Host.Program.Send("UICanvas/playerControls1/warriorButton0 OnPointerClick");
-        Assert.True(RunUntil(() => session.getGameEndData() != null, 1200));
-        Assert.Equal(session.myId, session.getGameEndData().WinnerID);
-        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/Map1" }) && SessionManager.instance.currentSession == null, 900), string.Join(", ", Host.Program.Windows()));
-        Assert.Equal(AdventureState.Completed, Profile.instance.GetLevel(1).state);
-        Assert.True(Profile.instance.townLevel >= 2); // its reward's experience raises the town
+        Assert.True(RunUntil(() => !button.gameObject.activeSelf, 90)); // its vanishing played, it is gone: no more spearmen to send
+        Assert.Equal(0, spearman.count);
+        (spearman.count, spearman.selected) = (2, true); // the army the other battles start with
     }
 
     [Fact]
@@ -171,40 +212,52 @@ public class BattleTests
     }
 
     [Fact]
-    public void ShipBattleFromTheShipYardRunsUntilTheShipSinksAndGoesBackToTheShipYard()
+    public void ShipBattleRunsThroughItsBonusAndChestLinesUntilTheShipSinksAndGoesBackToTheShipYard()
     {
         ToMainScreen();
+        HostDriver.WithMapEffects(); // the server summons the chest and the cloud (units 6001 and 6000) into the sea battle too
         Profile.instance.seaTickets = 1;
-        App.instance.windowManager.PushWindow("ShipYard", WindowLayer.Interface); // what the city's shipyard opens
-        Assert.True(RunUntil(() => Host.Program.Settled, 300));
-        Host.Program.RunFrames(30); // as the host delivers a line: once the screen has stayed settled a second
-        Host.Program.Send("ShipYard StartShipGame");
-        Assert.Equal(0, Profile.instance.seaTickets);
-        GameSession session = SessionManager.instance.currentSession;
-        Assert.True(RunUntil(() => Application.loadedLevelName == "Ship" && session.isMyMove, 1000));
-
-        // on the sea battle's field three runes of a kind leave a bonus chip in the last cell (a field without such three is
-        // played on with another kind's three first)
-        Game game = Game.instance;
-        ChipKindLocal[] runes = { ChipKindLocal.Blue, ChipKindLocal.Green, ChipKindLocal.Purple, ChipKindLocal.Red, ChipKindLocal.RedSpecial };
-        Vector2[] three;
-        for (int moves = 0; (three = runes.Select(kind => FindThreeOfAKind(game, kind)).FirstOrDefault(cells => cells != null)) == null; moves++)
+        Assert.DoesNotContain(LogOf(log =>
         {
-            Assert.True(moves < 5);
-            Drag(FindThreeOfAKind(game));
-            Host.Program.RunFrames(150); // the move's chips fall, and the next turn is the player's again
-            Assert.True(RunUntil(() => session.isMyMove, 600));
-        }
-        Drag(three);
-        Assert.True(RunUntil(() => !game.getChip(three[2]).isNormal, 300));
+            Tap("ArenaScreen OnCityButtonClick", "Interface/City");
+            Tap("City/Shipyard OnButtonClick", "Interface/ShipYard");
+            Host.Program.Send("ShipYard StartShipGame");
+            Assert.Equal(0, Profile.instance.seaTickets);
+            GameSession session = SessionManager.instance.currentSession;
+            Assert.True(RunUntil(() => Application.loadedLevelName == "Ship" && session.isMyMove, 1000));
 
-        // the crabs come on, the ship shoots at them and sinks when enough have reached it; its distance is kept
-        Ship ship = game.shipBattleField.player.ship;
-        Assert.True(RunUntil(() => Host.Program.Windows().Contains("Top/SeaEndWindow"), 30 * 120));
-        Assert.False(ship.isAlive);
-        Assert.True(Profile.instance.maxSeaDistance > 0);
-        Assert.Equal((int)ship.distance, Profile.instance.maxSeaDistance);
-        // the end window's lamp counts down, and the game goes back to the ship yard
-        Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ShipYard" }) && Application.loadedLevelName == "Menu", 600));
+            // on the sea battle's field three chests or dreaminess chips summon their unit, which the sea has no field for, and
+            // three runes of a kind leave a bonus chip in the last cell (a field without such three is played on with another
+            // kind's three first)
+            Game game = Game.instance;
+            for (int moves = 0; !log.Any(l => l.Contains("SummonedUnitData") && (l.Contains("\"TemplateID\": 6001") || l.Contains("\"TemplateID\": 6000"))); moves++)
+                PlayOn(log, moves, FindThreeOfAKind(game, ChipKindLocal.Chest) ?? FindThreeOfAKind(game, ChipKindLocal.Dreaminess));
+            ChipKindLocal[] runes = { ChipKindLocal.Blue, ChipKindLocal.Green, ChipKindLocal.Purple, ChipKindLocal.Red, ChipKindLocal.RedSpecial };
+            Vector2[] three;
+            for (int moves = 0; (three = runes.Select(kind => FindThreeOfAKind(game, kind)).FirstOrDefault(cells => cells != null)) == null; moves++)
+                PlayOn(log, moves);
+            Drag(three);
+            Assert.True(RunUntil(() => !game.getChip(three[2]).isNormal, 300));
+
+            // the crabs come on, the ship shoots at them and sinks when enough have reached it; its distance is kept
+            Ship ship = game.shipBattleField.player.ship;
+            Assert.True(RunUntil(() => Host.Program.Windows().Contains("Top/SeaEndWindow"), 30 * 120));
+            Assert.False(ship.isAlive);
+            Assert.True(Profile.instance.maxSeaDistance > 0);
+            Assert.Equal((int)ship.distance, Profile.instance.maxSeaDistance);
+            // the end window's lamp counts down, and the game goes back to the ship yard
+            Assert.True(RunUntil(() => Host.Program.Windows().SequenceEqual(new[] { "Interface/ShipYard" }) && Application.loadedLevelName == "Menu", 600));
+        }), line => line.StartsWith(nameof(LogType.Exception)));
+    }
+
+    // A move of the sea battle (the line given, or any three; the player's `moves`-th on the way to a line), whose next turn is
+    // the player's again once the server has started it (the game's log tells) and the move's chips have fallen.
+    static void PlayOn(List<string> log, int moves, Vector2[] line = null)
+    {
+        Assert.True(moves < 30);
+        int turns = log.Count(l => l.Contains("GameTurnStartData"));
+        Drag(line ?? FindThreeOfAKind(Game.instance) ?? FindThreeOfAKind(Game.instance, orSpecial: true));
+        Assert.True(RunUntil(() => log.Count(l => l.Contains("GameTurnStartData")) > turns, 600));
+        Host.Program.RunFrames(30);
     }
 }

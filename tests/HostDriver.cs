@@ -61,6 +61,17 @@ static class HostDriver
         WithoutMapEffects();
     }
 
+    // The game's log while `run` runs, a line ("<type> <message>") for each entry, which `run` can read as it grows.
+    public static List<string> LogOf(Action<List<string>> run)
+    {
+        var lines = new List<string>();
+        Application.LogCallback log = (message, stack, type) => lines.Add(type + " " + message);
+        Application.logMessageReceived += log;
+        try { run(lines); }
+        finally { Application.logMessageReceived -= log; }
+        return lines;
+    }
+
     // The cloud and the chest (the game's units 6000 and 6001) that a line of their chips brings into a battle put to sleep or
     // carry off the first unit they meet: the tests' battles run without them, but for the battle of the map effects.
     static readonly Dictionary<int, CMSUnit> mapEffects = new Dictionary<int, CMSUnit>();
