@@ -34,6 +34,7 @@ namespace Host
                 if (wait > 0) Thread.Sleep(wait);
             }
             Debug.Log("Windows: " + string.Join(", ", Windows()));
+            Application.Quit(); // the end of the input quits the app (once: the game may have quit it already)
             return 0;
         }
 
@@ -53,6 +54,7 @@ namespace Host
         {
             Directory.CreateDirectory(dataFolder);
             Engine.DataFolder = dataFolder;
+            Engine.QuitRequested = false; // started again in one process (the tests): the last run's quit is over
             Engine.AddResourcesRoot(Path.Combine(ProjectFolder(), "001_Assets"));
 
             if (!tableGiven) { tableGiven = true; AssetTable(); } // once a process: each entry adds to the stand-in's table

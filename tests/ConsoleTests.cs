@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static HostDriver;
 
-// The developer console, the app's version check and the game's log through the host's own calls.
+// The developer console, the app's version check, the game's log and the app's quit through the host's own calls.
 public class ConsoleTests
 {
     [Fact]
@@ -50,5 +50,16 @@ public class ConsoleTests
         string log = Path.Combine(LogSupport.Logger.getLogsFolder(), LogSupport.Logger.getFileName());
         Assert.Contains("bundleIdentifier", LogSupport.Logger.getLogContent(log)); // the start's entries, written out at the error
         Assert.Contains(LogSupport.Logger.getFileName(), File.ReadAllText(Path.Combine(LogSupport.Logger.getLogsFolder(), "logConfig.json")));
+    }
+
+    [Fact]
+    public void AppQuitByTheUpdateHintsStoreButtonWritesTheGamesLogToItsLastEntry()
+    {
+        ToMainScreen();
+        Hint.instance.Show("UpdateVersionHint"); // as the version check shows it to an old app
+        Host.Program.Send("UpdateVersionHintCloud GoToStore"); // the store's page, and the app quits
+        Assert.True(Engine.QuitRequested);
+        string log = File.ReadAllText(Path.Combine(LogSupport.Logger.getLogsFolder(), LogSupport.Logger.getFileName()));
+        Assert.EndsWith("Application.OpenURL: https://play.google.com/store/apps/details?id=com.pelvivex.Beardmens", log.TrimEnd());
     }
 }

@@ -41,18 +41,24 @@ static class HostDriver
     // A start in a new data folder (a new player's), up to StartLogin's Play button.
     public static void StartNewPlayer(string folderPrefix)
     {
+        StartIn(Path.Combine(Path.GetTempPath(), folderPrefix + Guid.NewGuid().ToString("N")));
+    }
+
+    static void StartIn(string folder)
+    {
         Info.IsInited = false; // the static data of the tests before this one is not the game's
-        Host.Program.Start(Path.Combine(Path.GetTempPath(), folderPrefix + Guid.NewGuid().ToString("N")));
+        Host.Program.Start(folder);
         Assert.True(RunUntil(() => GameObject.FindObjectOfType<StartLogin>() != null && Host.Program.Settled, 300));
     }
 
-    // The main screen: the start once (a new player past the tutorial, past StartLogin's Play button), then back to the map.
+    // The main screen: the start once (a new player past the tutorial, past StartLogin's Play button; after a quit, the same
+    // player's start again), then back to the map.
     public static void ToMainScreen()
     {
-        if (!started)
+        if (!started || Engine.QuitRequested)
         {
+            if (started) StartIn(Engine.DataFolder); else StartNewPlayer("host-test-");
             started = true;
-            StartNewPlayer("host-test-");
             Tutorial.instance.SkipAll(); // a player past the tutorial (the developer console's skip)
             Host.Program.Send("StartLogin OnPlayButtonClick");
         }

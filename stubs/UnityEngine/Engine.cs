@@ -14,7 +14,8 @@
 //   Engine.SetDefaultState(animator, state) the state its controller starts in, played whenever the Animator comes on.
 //   Engine.AddPersistentListener(event, call[, argument]) a call wired in the Inspector (with its fixed argument):
 //                                          Instantiate's copy calls the copy's object.
-//   Engine.QuitRequested                   set by Application.Quit.
+//   Engine.QuitRequested                   set by Application.Quit, which sends OnApplicationQuit to the live objects;
+//                                          a new start in one process clears it.
 //   Engine.SetPointer(position, pressed)   mouse position and left-button state read by Input from the next frame.
 // Elsewhere: Application.platform (settable, WindowsPlayer by default) and, for tests only,
 // UnityEngine.Purchasing.UnityPurchasing.SetTestPurchaseResult(receiptFor).
@@ -30,7 +31,7 @@ namespace UnityEngine
     public static class Engine
     {
         public static float FrameStep = 1f / 30f;
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested { get; set; }
         public static string DataFolder
         {
             get { return dataFolder ?? (dataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-standin")); }
@@ -108,6 +109,12 @@ namespace UnityEngine
             StepCoroutines(true);
             foreach (var d in destroyQueue.ToArray())
                 if (d.at <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.obj); }
+        }
+
+        // The app quits: OnApplicationQuit to the live objects.
+        internal static void Quitting()
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray()) if (mb.isOn && !mb.destroyed) Call(mb, "OnApplicationQuit");
         }
 
         static void Each(MonoBehaviour[] all, string method)

@@ -101,7 +101,12 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string name) { return SceneManager.LoadSceneAsync(name, LoadSceneMode.Single); }
 
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
-        public static void Quit() { Engine.QuitRequested = true; }
+        public static void Quit()
+        {
+            if (Engine.QuitRequested) return;
+            Engine.QuitRequested = true;
+            Engine.Quitting();
+        }
     }
 
     public static class Screen
