@@ -299,7 +299,8 @@ namespace Host
             Engine.AddComponents("StoreWindowContentWithPages", typeof(ScrollWindowPageHandler));
             Engine.AddComponents("StoreWindowContentWithPages/itemPrefab", typeof(StoreItem));
             Engine.AddComponents("AssaultWindowContent", typeof(AssaultWindowUnitsContent));
-            Engine.AddComponents("AssaultWindowContent/heroItemObject", typeof(HeroesHeroItem));
+            Engine.AddComponents("AssaultWindowContent/heroItemObject", typeof(HeroesHeroItem), typeof(CanvasRenderer)); // its heroes, pressed
+            Engine.AddComponents("AssaultWindowContent/selectedHeroItem", typeof(CanvasRenderer));
             Engine.AddBuilder("AssaultWindowContent", root => // the navigation that the window shows is the one it disables buttons of
             {
                 AssaultWindowContent content = root.GetComponent<AssaultWindowContent>();
@@ -396,6 +397,7 @@ namespace Host
             MapBuildingJobs();
             BattleAbilities();
             TutorialAnchors();
+            InfoPanels();
         }
 
         // The tutorial: its fade, button and container over every screen (on the app, in a "Tutorial" object; its button does
@@ -529,7 +531,7 @@ namespace Host
             });
             // the items tab: the hero's list and the items list (at its right), the hero's upgrade
             Engine.AddComponents("GUI/Windows/HeroesWindowItemsTab", typeof(HeroesItemsTab), typeof(HeroesItemsRightTab), typeof(HeroUpgradeDataSource));
-            Engine.AddComponents("HeroesWindowItemsTab/heroItemObject", typeof(HeroesHeroItem));
+            Engine.AddComponents("HeroesWindowItemsTab/heroItemObject", typeof(HeroesHeroItem), typeof(CanvasRenderer)); // a hero is a UI element
             Engine.AddComponents("HeroesWindowItemsTab/itemObject", typeof(HeroesItem), typeof(CanvasRenderer)); // an item is a UI element
             Arrows("HeroesWindowItemsTab");
             foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon", "itemObject/back", "itemObject/icon" }) // a hero's and an item's back and icon
@@ -924,9 +926,89 @@ namespace Host
                 });
             }
             Engine.AddComponents("GUI/Hints/ChainLinksHintCloud", typeof(HintCloud)); // where chain links come from
+            // the hints of a battle or a map with no units chosen, of a hero hired already, of the tutorial's roll, of the arenas
+            // closed, completed or offline, of the server's error and of the opponent awaited (its timer)
+            foreach (string hint in new[] { "MapWithoutUnitsHint", "HeroHiredHint", "TutorialRollHint", "ClosedArenaHint", "CompletedArenaHint",
+                "OfflineArenaHint", "ServerErrorHint", "WaitingOpponentHint" })
+                Engine.AddComponents("GUI/Hints/" + hint + "Cloud", typeof(HintCloud));
+            Engine.AddComponents("GUI/Hints/WaitingOpponentHintCloud", typeof(WaitingOpponentHint));
+            Engine.AddComponents("GUI/Hints/ItemHeroLevelHintCloud", typeof(HintCloud), typeof(HintItemHero)); // an item above the hero's level
             Engine.AddComponents("GUI/Hints/RateUsHintCloud", typeof(HintCloud), typeof(RateUsHint)); // the rate-us hint, every third start
             Engine.AddComponents("GUI/Hints/UpdateVersionHintCloud", typeof(HintCloud), typeof(HintUpdateVersion)); // an old app's way to the store
             Engine.AddBuilder("GUI/Hints/UpdateVersionHintCloud", root => root.GetComponent<HintCloud>().canHideByClick = false);
+        }
+
+        // The info panels that the screens show over themselves (GUI/InfoPanels): each an info panel, closed by a tap outside its
+        // box or by the pointer's release, with the parts its class uses.
+        static void InfoPanels()
+        {
+            foreach (string panel in new[] { "TowerUpgradePanel", "TowerInfoPanel", "UnitInfoPanel", "HeroInfoPanel", "HeroCooldownPanel", "ItemInfoPanel",
+                "ItemsComparePanel", "ChestInfoPanel", "ShipInfoPanel", "SeaUnitInfoPanel", "SeaBoostPanel", "CancelHeroWarningInfo", "BuildingPanel",
+                "BuildingRebuildTimeInfo", "DescriptionPanel", "BannerRewardsPanel" })
+                Engine.AddComponents("GUI/InfoPanels/" + panel, typeof(InfoPanel), typeof(BoxCollider2D));
+            // a unit's, a hero's, a ship's and a sea unit's five stars of attack speed and of range, and their abilities' icons
+            foreach (Type panel in new[] { typeof(UnitInfoPanel), typeof(HeroInfoPanel), typeof(ShipInfoPanel), typeof(SeaUnitInfoPanel) })
+                Engine.AddBuilder("GUI/InfoPanels/" + panel.Name, root =>
+                {
+                    foreach (string stars in new[] { "attackSpeedStars", "rangeStars" })
+                        Wire(root.GetComponent(panel), stars, Enumerable.Range(1, 5).Select(i => Part(panel.Name + "/" + stars + i, root.transform)).ToArray());
+                });
+            foreach (string icon in new[] { "UnitInfoPanel/abilityIconObject", "HeroInfoPanel/abilityIconPrefab", "SeaUnitInfoPanel/abilityIconObject" })
+                Engine.AddComponents(icon, typeof(UnityEngine.UI.Image));
+            // the ship's two ability slots, each with its icon
+            Engine.AddBuilder("GUI/InfoPanels/ShipInfoPanel", root =>
+            {
+                ShipInfoPanel panel = root.GetComponent<ShipInfoPanel>();
+                panel.abilities = Enumerable.Range(1, 2).Select(i => Part("ShipInfoPanel/ability" + i, root.transform)).ToArray();
+                panel.abilityIcons = panel.abilities.Select(ability => Part("ShipInfoPanel/abilityIcon", ability.transform).AddComponent<UnityEngine.UI.Image>()).ToArray();
+            });
+            // a chest's three reward items, each with its icon and label, and the icons of the units' races (neutral, the three races, others)
+            Engine.AddBuilder("GUI/InfoPanels/ChestInfoPanel", root =>
+            {
+                ChestInfoPanel panel = root.GetComponent<ChestInfoPanel>();
+                panel.items = Enumerable.Range(1, 3).Select(i => Part("ChestInfoPanel/item" + i, root.transform)).ToArray();
+                panel.icons = panel.items.Select(item => Part("ChestInfoPanel/icon", item.transform).AddComponent<UnityEngine.UI.Image>()).ToArray();
+                panel.labels = panel.items.Select(item => Part("ChestInfoPanel/label", item.transform).AddComponent<UnityEngine.UI.Text>()).ToArray();
+                panel.iconSprites = Enumerable.Range(0, 5).Select(i => Resources.Load<Sprite>("GUI/InfoPanels/ChestInfoPanel/race" + i)).ToArray();
+            });
+            TowerUpgrade("GUI/InfoPanels/TowerUpgradePanel");
+            // a hero's cooldown and a building's rebuilding: their speed-up buttons show as images
+            Engine.AddComponents("HeroCooldownPanel/speedUpButton", typeof(UnityEngine.UI.Image));
+            Engine.AddComponents("BuildingRebuildTimeInfo/speedUpButton", typeof(UnityEngine.UI.Image));
+            // the panels whose class is named otherwise: a ruined building's (its buy button rebuilds it, the Inspector's call), its
+            // rebuilding's, a sea boost's (its buy button buys the boost)
+            Engine.AddComponents("GUI/InfoPanels/BuildingPanel", typeof(BuildingInfoPanel));
+            Engine.AddComponents("BuildingPanel/buyButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("GUI/InfoPanels/BuildingPanel", root =>
+            {
+                BuildingInfoPanel panel = root.GetComponent<BuildingInfoPanel>();
+                Sells(panel.buyButton);
+                Engine.AddPersistentListener(panel.buyButton.onBuySuccess, new UnityEngine.Events.UnityAction(panel.OnRebuildBuilding));
+            });
+            Engine.AddComponents("GUI/InfoPanels/BuildingRebuildTimeInfo", typeof(RebuildInfoPanel));
+            Engine.AddComponents("GUI/InfoPanels/SeaBoostPanel", typeof(SeaBoostInfoPanel));
+            Engine.AddComponents("SeaBoostPanel/buyButton", typeof(BuyButton), typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("GUI/InfoPanels/SeaBoostPanel", root =>
+            {
+                BuyButton buy = Part("SeaBoostPanel/buyButton", root.transform).GetComponent<BuyButton>();
+                Sells(buy);
+                Engine.AddPersistentListener(buy.onBuySuccess, new UnityEngine.Events.UnityAction(root.GetComponent<SeaBoostInfoPanel>().OnBuyPressed));
+            });
+            // the banner's rewards: its reward item (the first; more are copied from it)
+            Engine.AddComponents("BannerRewardsPanel/rewardItemObject", typeof(PuzzleRewardsItem));
+        }
+
+        // The tower's upgrade (a TowerUpgradePanel at that path): its data source, and its controller selling the tower's next
+        // level through its buy button.
+        static void TowerUpgrade(string path)
+        {
+            Engine.AddComponents(path, typeof(TowerUpgradeDataSource), typeof(UpgradeController));
+            Engine.AddComponents("TowerUpgradePanel/buyButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder(path, root =>
+            {
+                Sells(root.transform.Find("buyButton").GetComponent<BuyButton>());
+                LastLevel(root.GetComponent<UpgradeController>());
+            });
         }
 
         // The developer console over every screen (on the app): its activator's secret corner taps show its window, whose
@@ -1022,6 +1104,7 @@ namespace Host
             Engine.AddComponents("ChestsWindowContent/raceChestItem", typeof(ChestsWindowItem));
             Engine.AddComponents("ChestsWindowContent/raceChestItem/takeButton", typeof(UnityEngine.UI.Button));
             Engine.AddComponents("ChestsWindowContent/raceChestItem/speedButton", typeof(UnityEngine.UI.Button));
+            Engine.AddComponents("ChestsWindowContent/raceChestItem/infoPanelButton", typeof(ChestListItem), typeof(CanvasRenderer)); // held, its chest's info panel
             Engine.AddBuilder("ChestsWindowContent", root =>
             {
                 ChestsWindowContent content = root.GetComponent<ChestsWindowContent>();
@@ -1109,6 +1192,12 @@ namespace Host
             Wire(buy, "products", new[] { new ProductDesc { productId = productId, showResourceIcon = true } });
         }
 
+        // An upgrade controller's text at the last level (the Inspector's string key).
+        static void LastLevel(UpgradeController controller)
+        {
+            Wire(controller, "maxUpgradeStringKey", "MaxLevelUpgrade");
+        }
+
         // An Inspector reference: a serialized field set on the component or one of its base classes.
         static void Wire(object component, string field, object value)
         {
@@ -1121,6 +1210,8 @@ namespace Host
             for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.RunFrame();
         }
 
+        static GameObject pressed; // the UI element of the press held
+
         // A UI event as a button wired in the Inspector sends it; `<object> tap`: a tap on it.
         // `pointer press|move|release X Y`: the mouse at a screen point, its button down until released.
         public static void Send(string line)
@@ -1131,12 +1222,18 @@ namespace Host
             {
                 string[] xy = parts[2].Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 Engine.SetPointer(new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture)), parts[1] != "release");
+                if (parts[1] == "release" && pressed != null) // the release ends the press held on a UI element, as the event system tells it
+                    foreach (var h in pressed.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+                if (parts[1] == "release") pressed = null;
                 return;
             }
             GameObject target = GameObject.Find(parts[0]);
             if (target == null) { Debug.LogError("UI event: no object " + parts[0]); return; }
             if (parts[1] == "press") // a press held on a UI element (released by a later pointer line)
+            {
+                pressed = target;
                 foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            }
             else if (parts[1] == "tap") // a tap on a UI element, as the event system sends it to the element's handlers
             {
                 var tap = new UnityEngine.EventSystems.PointerEventData(null);
