@@ -731,9 +731,9 @@ namespace Host
             // that buys the product the controller gives it)
             Engine.AddComponents("BossEnslaveWindowContent", typeof(UpgradeController));
             Engine.AddComponents("BossEnslaveWindowContent/buyButton", typeof(UnityEngine.UI.Button));
-            // the time slot panels of the boss's enslaving and of the mine: their speed-up buttons, and their bottom part (the
-            // monster and the clock) that the panel tells when its slot starts and completes
-            foreach (string content in new[] { "BossEnslaveWindowContent", "MineWindowContent" })
+            // the time slot panels of the boss's enslaving, of the mine and of the unit's upgrade: their speed-up buttons, and their
+            // bottom part (the monster and the clock) that the panel tells when its slot starts and completes
+            foreach (string content in new[] { "BossEnslaveWindowContent", "MineWindowContent", "UpgradeWindowContent" })
             {
                 Engine.AddComponents(content + "/timeSlotPanel", typeof(BottonPart));
                 Engine.AddComponents(content + "/timeSlotPanel/speedUpButton", typeof(UnityEngine.UI.Button));
@@ -746,6 +746,7 @@ namespace Host
                 Sells(buy);
                 UnityEngine.Object.DestroyImmediate(((BuyButton)typeof(UpgradeController).GetField("buyButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(controller)).gameObject, true);
                 Wire(controller, "buyButton", buy);
+                LastLevel(controller);
             });
             // the reel: its doubloons button spins the wheel (the Inspector's call); three coins, whose animators drop one (the
             // state its eventer waits for) at the End trigger; the carriage rolls the reward out at its go trigger
@@ -1046,8 +1047,23 @@ namespace Host
             {
                 BuyButton buy = root.transform.Find("buyButton").GetComponent<BuyButton>();
                 Sells(buy);
-                Wire(root.AddComponent<UpgradeController>(), "buyButton", buy);
+                UpgradeController controller = root.AddComponent<UpgradeController>();
+                Wire(controller, "buyButton", buy);
+                LastLevel(controller);
             });
+
+            // the Wall's window: a roll window (its rolls open it; its close button, the Inspector's call, rolls them in and pops
+            // it) with the tower's upgrade in its content
+            Engine.AddComponents("gui/Windows/WallWindow", typeof(HeroesWindow));
+            foreach (string roll in new[] { "leftRoll", "rightRoll" }) Engine.AddComponents("WallWindow/" + roll, typeof(Animator));
+            Engine.AddComponents("WallWindow/closeButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("gui/Windows/WallWindow", root =>
+            {
+                HeroesWindow window = root.GetComponent<HeroesWindow>();
+                Part("WallWindow/content/TowerUpgradePanel", window.content);
+                Engine.AddPersistentListener(window.closeButton.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction<WindowRollCloseButton>(window.OnCloseButtonPress));
+            });
+            TowerUpgrade("WallWindow/content/TowerUpgradePanel");
 
             // the settings: its switchers (music, effects, the language); the language's panel (an info panel) has a page for
             // each four of the data's languages (`al`), copied from its item
@@ -1064,7 +1080,10 @@ namespace Host
             Engine.AddComponents("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", typeof(ItemUpgradeDataSource), typeof(UpgradeController));
             Engine.AddComponents("ForgeEnhanceTab/buyButton", typeof(UnityEngine.UI.Button));
             Engine.AddBuilder("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", root =>
-                Sells(root.transform.Find("buyButton").GetComponent<BuyButton>()));
+            {
+                Sells(root.transform.Find("buyButton").GetComponent<BuyButton>());
+                LastLevel(root.GetComponent<UpgradeController>());
+            });
             // the refinement tab's item images and its parameters' backs
             foreach (string image in new[] { "icon", "iconImage", "beforeParamObject/back", "afterParamObject/back" })
                 Engine.AddComponents("ForgeRefinementTab/" + image, typeof(UnityEngine.UI.Image));
@@ -1092,6 +1111,7 @@ namespace Host
                     item.type = abilities[i].Item2;
                     item.hideIndex = i;
                     Sells(item.transform.Find("buyButton").GetComponent<BuyButton>());
+                    LastLevel(item.GetComponent<UpgradeController>());
                 }
             });
         }

@@ -4,7 +4,7 @@ using Xunit;
 using static HostDriver;
 
 // The City's buildings at work through the host's own calls, as a player's taps: the tavern's training, the unit's
-// upgrade, the forge, the shipyard, the settings, and the time slots they run on.
+// upgrade, the forge, the shipyard, the Wall's tower, the settings, and the time slots they run on.
 public class CityTests
 {
     static readonly string[] Tavern = { "Interface/City", "Top/ScrollWindow/TrainWindowContent" };
@@ -84,6 +84,23 @@ public class CityTests
         Assert.True(Within(10, () => Unit(5003).Level == 2));
         Assert.Contains("{\"id\":5003,\"av\":1,\"lv\":2", PlayerPrefs.GetString("Profile.units"));
         Tap("ScrollWindow/closeButton OnMouseDown", "Interface/City");
+    }
+
+    [Fact]
+    public void WallsWindowUpgradesTheTowerForItsPriceAndCloses()
+    {
+        ToMainScreen();
+        Profile p = Profile.instance;
+        p.AddResource(ResourceKind.Experience, 100); // the town's level 2: the tower is upgraded up to it
+        p.medals = 100;
+        string[] wall = { "Interface/City", "Top/WallWindow" };
+        Tap("ArenaScreen OnCityButtonClick", "Interface/City");
+        Tap("City/Wall OnButtonClick", wall);
+        Tap("TowerUpgradePanel/buyButton tap", wall); // the tower's level 2 for 100 medals
+        Assert.Equal((2, 0), (p.tower.Level, p.medals));
+        Assert.Equal("Max level", GameObject.Find("TowerUpgradePanel/buyButton").GetComponent<BuyButton>().text); // the tower's last level
+        Tap("WallWindow/closeButton tap", "Interface/City"); // the rolls close and the window goes
+        p.tower.Level = 1; // the battles of the tests after this one meet the tower of a new player
     }
 
     [Fact]
