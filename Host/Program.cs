@@ -973,6 +973,7 @@ namespace Host
                 panel.iconSprites = Enumerable.Range(0, 5).Select(i => Resources.Load<Sprite>("GUI/InfoPanels/ChestInfoPanel/race" + i)).ToArray();
             });
             TowerUpgrade("GUI/InfoPanels/TowerUpgradePanel");
+            Engine.AddComponents("TowerUpgradePanel/buyButton", typeof(UnityEngine.UI.Button)); // its buy button, here and in the Wall's window
             // a hero's cooldown and a building's rebuilding: their speed-up buttons show as images
             Engine.AddComponents("HeroCooldownPanel/speedUpButton", typeof(UnityEngine.UI.Image));
             Engine.AddComponents("BuildingRebuildTimeInfo/speedUpButton", typeof(UnityEngine.UI.Image));
@@ -1004,7 +1005,6 @@ namespace Host
         static void TowerUpgrade(string path)
         {
             Engine.AddComponents(path, typeof(TowerUpgradeDataSource), typeof(UpgradeController));
-            Engine.AddComponents("TowerUpgradePanel/buyButton", typeof(UnityEngine.UI.Button));
             Engine.AddBuilder(path, root =>
             {
                 Sells(root.transform.Find("buyButton").GetComponent<BuyButton>());
@@ -1243,8 +1243,10 @@ namespace Host
                 string[] xy = parts[2].Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 Engine.SetPointer(new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture)), parts[1] != "release");
                 if (parts[1] == "release" && pressed != null) // the release ends the press held on a UI element, as the event system tells it
+                {
                     foreach (var h in pressed.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
-                if (parts[1] == "release") pressed = null;
+                    pressed = null;
+                }
                 return;
             }
             GameObject target = GameObject.Find(parts[0]);
