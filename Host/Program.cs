@@ -34,6 +34,7 @@ namespace Host
                 if (wait > 0) Thread.Sleep(wait);
             }
             Debug.Log("Windows: " + string.Join(", ", Windows()));
+            Application.Quit(); // the end of the input quits the app (once: the game may have quit it already)
             return 0;
         }
 
@@ -53,6 +54,7 @@ namespace Host
         {
             Directory.CreateDirectory(dataFolder);
             Engine.DataFolder = dataFolder;
+            Engine.QuitRequested = false; // started again in one process (the tests): the last run's quit is over
             Engine.AddResourcesRoot(Path.Combine(ProjectFolder(), "001_Assets"));
 
             if (!tableGiven) { tableGiven = true; AssetTable(); } // once a process: each entry adds to the stand-in's table
@@ -305,7 +307,8 @@ namespace Host
             Engine.AddComponents("StoreWindowContentWithPages", typeof(ScrollWindowPageHandler));
             Engine.AddComponents("StoreWindowContentWithPages/itemPrefab", typeof(StoreItem));
             Engine.AddComponents("AssaultWindowContent", typeof(AssaultWindowUnitsContent));
-            Engine.AddComponents("AssaultWindowContent/heroItemObject", typeof(HeroesHeroItem));
+            Engine.AddComponents("AssaultWindowContent/heroItemObject", typeof(HeroesHeroItem), typeof(CanvasRenderer)); // its heroes, pressed
+            Engine.AddComponents("AssaultWindowContent/selectedHeroItem", typeof(CanvasRenderer));
             Engine.AddBuilder("AssaultWindowContent", root => // the navigation that the window shows is the one it disables buttons of
             {
                 AssaultWindowContent content = root.GetComponent<AssaultWindowContent>();
@@ -402,6 +405,7 @@ namespace Host
             MapBuildingJobs();
             BattleAbilities();
             TutorialAnchors();
+            InfoPanels();
         }
 
         // The tutorial: its fade, button and container over every screen (on the app, in a "Tutorial" object; its button does
@@ -544,7 +548,7 @@ namespace Host
             });
             // the items tab: the hero's list and the items list (at its right), the hero's upgrade
             Engine.AddComponents("GUI/Windows/HeroesWindowItemsTab", typeof(HeroesItemsTab), typeof(HeroesItemsRightTab), typeof(HeroUpgradeDataSource));
-            Engine.AddComponents("HeroesWindowItemsTab/heroItemObject", typeof(HeroesHeroItem));
+            Engine.AddComponents("HeroesWindowItemsTab/heroItemObject", typeof(HeroesHeroItem), typeof(CanvasRenderer)); // a hero is a UI element
             Engine.AddComponents("HeroesWindowItemsTab/itemObject", typeof(HeroesItem), typeof(CanvasRenderer)); // an item is a UI element
             Arrows("HeroesWindowItemsTab");
             foreach (string image in new[] { "heroItemObject/back", "heroItemObject/icon", "itemObject/back", "itemObject/icon" }) // a hero's and an item's back and icon
@@ -744,9 +748,9 @@ namespace Host
             // that buys the product the controller gives it)
             Engine.AddComponents("BossEnslaveWindowContent", typeof(UpgradeController));
             Engine.AddComponents("BossEnslaveWindowContent/buyButton", typeof(UnityEngine.UI.Button));
-            // the time slot panels of the boss's enslaving and of the mine: their speed-up buttons, and their bottom part (the
-            // monster and the clock) that the panel tells when its slot starts and completes
-            foreach (string content in new[] { "BossEnslaveWindowContent", "MineWindowContent" })
+            // the time slot panels of the boss's enslaving, of the mine and of the unit's upgrade: their speed-up buttons, and their
+            // bottom part (the monster and the clock) that the panel tells when its slot starts and completes
+            foreach (string content in new[] { "BossEnslaveWindowContent", "MineWindowContent", "UpgradeWindowContent" })
             {
                 Engine.AddComponents(content + "/timeSlotPanel", typeof(BottonPart));
                 Engine.AddComponents(content + "/timeSlotPanel/speedUpButton", typeof(UnityEngine.UI.Button));
@@ -759,6 +763,7 @@ namespace Host
                 Sells(buy);
                 UnityEngine.Object.DestroyImmediate(((BuyButton)typeof(UpgradeController).GetField("buyButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(controller)).gameObject, true);
                 Wire(controller, "buyButton", buy);
+                LastLevel(controller);
             });
             // the reel: its doubloons button spins the wheel (the Inspector's call); three coins, whose animators drop one (the
             // state its eventer waits for) at the End trigger; the carriage rolls the reward out at its go trigger
@@ -939,9 +944,89 @@ namespace Host
                 });
             }
             Engine.AddComponents("GUI/Hints/ChainLinksHintCloud", typeof(HintCloud)); // where chain links come from
+            // the hints of a battle or a map with no units chosen, of a hero hired already, of the tutorial's roll, of the arenas
+            // closed, completed or offline, of the server's error and of the opponent awaited (its timer)
+            foreach (string hint in new[] { "MapWithoutUnitsHint", "HeroHiredHint", "TutorialRollHint", "ClosedArenaHint", "CompletedArenaHint",
+                "OfflineArenaHint", "ServerErrorHint", "WaitingOpponentHint" })
+                Engine.AddComponents("GUI/Hints/" + hint + "Cloud", typeof(HintCloud));
+            Engine.AddComponents("GUI/Hints/WaitingOpponentHintCloud", typeof(WaitingOpponentHint));
+            Engine.AddComponents("GUI/Hints/ItemHeroLevelHintCloud", typeof(HintCloud), typeof(HintItemHero)); // an item above the hero's level
             Engine.AddComponents("GUI/Hints/RateUsHintCloud", typeof(HintCloud), typeof(RateUsHint)); // the rate-us hint, every third start
             Engine.AddComponents("GUI/Hints/UpdateVersionHintCloud", typeof(HintCloud), typeof(HintUpdateVersion)); // an old app's way to the store
             Engine.AddBuilder("GUI/Hints/UpdateVersionHintCloud", root => root.GetComponent<HintCloud>().canHideByClick = false);
+        }
+
+        // The info panels that the screens show over themselves (GUI/InfoPanels): each an info panel, closed by a tap outside its
+        // box or by the pointer's release, with the parts its class uses.
+        static void InfoPanels()
+        {
+            foreach (string panel in new[] { "TowerUpgradePanel", "TowerInfoPanel", "UnitInfoPanel", "HeroInfoPanel", "HeroCooldownPanel", "ItemInfoPanel",
+                "ItemsComparePanel", "ChestInfoPanel", "ShipInfoPanel", "SeaUnitInfoPanel", "SeaBoostPanel", "CancelHeroWarningInfo", "BuildingPanel",
+                "BuildingRebuildTimeInfo", "DescriptionPanel", "BannerRewardsPanel" })
+                Engine.AddComponents("GUI/InfoPanels/" + panel, typeof(InfoPanel), typeof(BoxCollider2D));
+            // a unit's, a hero's, a ship's and a sea unit's five stars of attack speed and of range, and their abilities' icons
+            foreach (Type panel in new[] { typeof(UnitInfoPanel), typeof(HeroInfoPanel), typeof(ShipInfoPanel), typeof(SeaUnitInfoPanel) })
+                Engine.AddBuilder("GUI/InfoPanels/" + panel.Name, root =>
+                {
+                    foreach (string stars in new[] { "attackSpeedStars", "rangeStars" })
+                        Wire(root.GetComponent(panel), stars, Enumerable.Range(1, 5).Select(i => Part(panel.Name + "/" + stars + i, root.transform)).ToArray());
+                });
+            foreach (string icon in new[] { "UnitInfoPanel/abilityIconObject", "HeroInfoPanel/abilityIconPrefab", "SeaUnitInfoPanel/abilityIconObject" })
+                Engine.AddComponents(icon, typeof(UnityEngine.UI.Image));
+            // the ship's two ability slots, each with its icon
+            Engine.AddBuilder("GUI/InfoPanels/ShipInfoPanel", root =>
+            {
+                ShipInfoPanel panel = root.GetComponent<ShipInfoPanel>();
+                panel.abilities = Enumerable.Range(1, 2).Select(i => Part("ShipInfoPanel/ability" + i, root.transform)).ToArray();
+                panel.abilityIcons = panel.abilities.Select(ability => Part("ShipInfoPanel/abilityIcon", ability.transform).AddComponent<UnityEngine.UI.Image>()).ToArray();
+            });
+            // a chest's three reward items, each with its icon and label, and the icons of the units' races (neutral, the three races, others)
+            Engine.AddBuilder("GUI/InfoPanels/ChestInfoPanel", root =>
+            {
+                ChestInfoPanel panel = root.GetComponent<ChestInfoPanel>();
+                panel.items = Enumerable.Range(1, 3).Select(i => Part("ChestInfoPanel/item" + i, root.transform)).ToArray();
+                panel.icons = panel.items.Select(item => Part("ChestInfoPanel/icon", item.transform).AddComponent<UnityEngine.UI.Image>()).ToArray();
+                panel.labels = panel.items.Select(item => Part("ChestInfoPanel/label", item.transform).AddComponent<UnityEngine.UI.Text>()).ToArray();
+                panel.iconSprites = Enumerable.Range(0, 5).Select(i => Resources.Load<Sprite>("GUI/InfoPanels/ChestInfoPanel/race" + i)).ToArray();
+            });
+            TowerUpgrade("GUI/InfoPanels/TowerUpgradePanel");
+            Engine.AddComponents("TowerUpgradePanel/buyButton", typeof(UnityEngine.UI.Button)); // its buy button, here and in the Wall's window
+            // a hero's cooldown and a building's rebuilding: their speed-up buttons show as images
+            Engine.AddComponents("HeroCooldownPanel/speedUpButton", typeof(UnityEngine.UI.Image));
+            Engine.AddComponents("BuildingRebuildTimeInfo/speedUpButton", typeof(UnityEngine.UI.Image));
+            // the panels whose class is named otherwise: a ruined building's (its buy button rebuilds it, the Inspector's call), its
+            // rebuilding's, a sea boost's (its buy button buys the boost)
+            Engine.AddComponents("GUI/InfoPanels/BuildingPanel", typeof(BuildingInfoPanel));
+            Engine.AddComponents("BuildingPanel/buyButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("GUI/InfoPanels/BuildingPanel", root =>
+            {
+                BuildingInfoPanel panel = root.GetComponent<BuildingInfoPanel>();
+                Sells(panel.buyButton);
+                Engine.AddPersistentListener(panel.buyButton.onBuySuccess, new UnityEngine.Events.UnityAction(panel.OnRebuildBuilding));
+            });
+            Engine.AddComponents("GUI/InfoPanels/BuildingRebuildTimeInfo", typeof(RebuildInfoPanel));
+            Engine.AddComponents("GUI/InfoPanels/SeaBoostPanel", typeof(SeaBoostInfoPanel));
+            Engine.AddComponents("SeaBoostPanel/buyButton", typeof(BuyButton), typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("GUI/InfoPanels/SeaBoostPanel", root =>
+            {
+                BuyButton buy = Part("SeaBoostPanel/buyButton", root.transform).GetComponent<BuyButton>();
+                Sells(buy);
+                Engine.AddPersistentListener(buy.onBuySuccess, new UnityEngine.Events.UnityAction(root.GetComponent<SeaBoostInfoPanel>().OnBuyPressed));
+            });
+            // the banner's rewards: its reward item (the first; more are copied from it)
+            Engine.AddComponents("BannerRewardsPanel/rewardItemObject", typeof(PuzzleRewardsItem));
+        }
+
+        // The tower's upgrade (a TowerUpgradePanel at that path): its data source, and its controller selling the tower's next
+        // level through its buy button.
+        static void TowerUpgrade(string path)
+        {
+            Engine.AddComponents(path, typeof(TowerUpgradeDataSource), typeof(UpgradeController));
+            Engine.AddBuilder(path, root =>
+            {
+                Sells(root.transform.Find("buyButton").GetComponent<BuyButton>());
+                LastLevel(root.GetComponent<UpgradeController>());
+            });
         }
 
         // The developer console over every screen (on the app): its activator's secret corner taps show its window, whose
@@ -979,8 +1064,23 @@ namespace Host
             {
                 BuyButton buy = root.transform.Find("buyButton").GetComponent<BuyButton>();
                 Sells(buy);
-                Wire(root.AddComponent<UpgradeController>(), "buyButton", buy);
+                UpgradeController controller = root.AddComponent<UpgradeController>();
+                Wire(controller, "buyButton", buy);
+                LastLevel(controller);
             });
+
+            // the Wall's window: a roll window (its rolls open it; its close button, the Inspector's call, rolls them in and pops
+            // it) with the tower's upgrade in its content
+            Engine.AddComponents("gui/Windows/WallWindow", typeof(HeroesWindow));
+            foreach (string roll in new[] { "leftRoll", "rightRoll" }) Engine.AddComponents("WallWindow/" + roll, typeof(Animator));
+            Engine.AddComponents("WallWindow/closeButton", typeof(UnityEngine.UI.Button));
+            Engine.AddBuilder("gui/Windows/WallWindow", root =>
+            {
+                HeroesWindow window = root.GetComponent<HeroesWindow>();
+                Part("WallWindow/content/TowerUpgradePanel", window.content);
+                Engine.AddPersistentListener(window.closeButton.GetComponent<UnityEngine.UI.Button>().onClick, new UnityEngine.Events.UnityAction<WindowRollCloseButton>(window.OnCloseButtonPress));
+            });
+            TowerUpgrade("WallWindow/content/TowerUpgradePanel");
 
             // the settings: its switchers (music, effects, the language); the language's panel (an info panel) has a page for
             // each four of the data's languages (`al`), copied from its item
@@ -997,7 +1097,10 @@ namespace Host
             Engine.AddComponents("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", typeof(ItemUpgradeDataSource), typeof(UpgradeController));
             Engine.AddComponents("ForgeEnhanceTab/buyButton", typeof(UnityEngine.UI.Button));
             Engine.AddBuilder("ForgeWindowContent/enhanceTab/ForgeEnhanceTab", root =>
-                Sells(root.transform.Find("buyButton").GetComponent<BuyButton>()));
+            {
+                Sells(root.transform.Find("buyButton").GetComponent<BuyButton>());
+                LastLevel(root.GetComponent<UpgradeController>());
+            });
             // the refinement tab's item images and its parameters' backs
             foreach (string image in new[] { "icon", "iconImage", "beforeParamObject/back", "afterParamObject/back" })
                 Engine.AddComponents("ForgeRefinementTab/" + image, typeof(UnityEngine.UI.Image));
@@ -1025,6 +1128,7 @@ namespace Host
                     item.type = abilities[i].Item2;
                     item.hideIndex = i;
                     Sells(item.transform.Find("buyButton").GetComponent<BuyButton>());
+                    LastLevel(item.GetComponent<UpgradeController>());
                 }
             });
         }
@@ -1037,6 +1141,7 @@ namespace Host
             Engine.AddComponents("ChestsWindowContent/raceChestItem", typeof(ChestsWindowItem));
             Engine.AddComponents("ChestsWindowContent/raceChestItem/takeButton", typeof(UnityEngine.UI.Button));
             Engine.AddComponents("ChestsWindowContent/raceChestItem/speedButton", typeof(UnityEngine.UI.Button));
+            Engine.AddComponents("ChestsWindowContent/raceChestItem/infoPanelButton", typeof(ChestListItem), typeof(CanvasRenderer)); // held, its chest's info panel
             Engine.AddBuilder("ChestsWindowContent", root =>
             {
                 ChestsWindowContent content = root.GetComponent<ChestsWindowContent>();
@@ -1124,6 +1229,12 @@ namespace Host
             Wire(buy, "products", new[] { new ProductDesc { productId = productId, showResourceIcon = true } });
         }
 
+        // An upgrade controller's text at the last level (the Inspector's string key).
+        static void LastLevel(UpgradeController controller)
+        {
+            Wire(controller, "maxUpgradeStringKey", "MaxLevelUpgrade");
+        }
+
         // An Inspector reference: a serialized field set on the component or one of its base classes.
         static void Wire(object component, string field, object value)
         {
@@ -1136,6 +1247,8 @@ namespace Host
             for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.RunFrame();
         }
 
+        static GameObject pressed; // the UI element of the press held
+
         // A UI event as a button wired in the Inspector sends it; `<object> tap`: a tap on it.
         // `pointer press|move|release X Y`: the mouse at a screen point, its button down until released.
         public static void Send(string line)
@@ -1146,12 +1259,20 @@ namespace Host
             {
                 string[] xy = parts[2].Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 Engine.SetPointer(new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture)), parts[1] != "release");
+                if (parts[1] == "release" && pressed != null) // the release ends the press held on a UI element, as the event system tells it
+                {
+                    foreach (var h in pressed.GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+                    pressed = null;
+                }
                 return;
             }
             GameObject target = GameObject.Find(parts[0]);
             if (target == null) { Debug.LogError("UI event: no object " + parts[0]); return; }
             if (parts[1] == "press") // a press held on a UI element (released by a later pointer line)
+            {
+                pressed = target;
                 foreach (var h in target.GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            }
             else if (parts[1] == "tap") // a tap on a UI element, as the event system sends it to the element's handlers
             {
                 var tap = new UnityEngine.EventSystems.PointerEventData(null);
