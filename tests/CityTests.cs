@@ -130,9 +130,7 @@ public class CityTests
         Assert.Equal("en-us", Language.getCurrentLanguageCode());
 
         // the next start: a new player's profile, the music still off
-        Info.IsInited = false;
-        Host.Program.Start(Engine.DataFolder);
-        Assert.True(Within(30, () => Object.FindObjectOfType<StartLogin>() != null && Host.Program.Settled));
+        StartIn(Engine.DataFolder);
         Tutorial.instance.SkipAll(); // the tests after this one play past the tutorial
         Host.Program.Send("StartLogin OnPlayButtonClick");
         Assert.True(Within(30, () => Host.Program.Windows().SequenceEqual(new[] { "Interface/ArenaScreen" }) && Host.Program.Settled));

@@ -44,7 +44,8 @@ static class HostDriver
         StartIn(Path.Combine(Path.GetTempPath(), folderPrefix + Guid.NewGuid().ToString("N")));
     }
 
-    static void StartIn(string folder)
+    // A start in the data folder given, up to StartLogin's Play button.
+    public static void StartIn(string folder)
     {
         Info.IsInited = false; // the static data of the tests before this one is not the game's
         Host.Program.Start(folder);
