@@ -1346,14 +1346,16 @@ namespace Host
         }
     }
 
-    // A unit's animator controller: its parameters, and the attack state played when Attack turns on and at each AttackTrigger.
+    // A unit's animator controller: its parameters, the attack state played when Attack turns on and at each AttackTrigger,
+    // and the death state at the Death trigger (at its end the unit goes).
     public class UnitAnimatorController : MonoBehaviour
     {
         Animator animator;
         bool attacking;
-        void Awake() { animator = GetComponent<Animator>(); animator.SetBool("Attack", false); animator.ResetTrigger("AttackTrigger"); animator.SetFloat("Speed", 0); }
+        void Awake() { animator = GetComponent<Animator>(); animator.SetBool("Attack", false); animator.ResetTrigger("AttackTrigger"); animator.ResetTrigger("Death"); animator.SetFloat("Speed", 0); }
         void Update()
         {
+            if (animator.GetBool("Death")) { animator.ResetTrigger("Death"); animator.Play("death"); return; }
             if (!animator.GetBool("Attack")) { attacking = false; return; }
             if (attacking && !animator.GetBool("AttackTrigger")) return;
             attacking = true;
