@@ -4,7 +4,7 @@ using Xunit;
 using static HostDriver;
 
 // The world map's buildings at work, through the host's own calls from the main screen: a raid chosen and played, a reel spin
-// and its reward, a boss enslaved, a mine's yield collected, and a take-over of a completed level.
+// and its reward, a boss enslaved, a mine's yield collected, a take-over of a completed level, and the map of the last level.
 public class MapTests : System.IDisposable
 {
     // Each test leaves the levels as a new player has them (the first unlocked, the others locked) for the tests after it.
@@ -79,6 +79,14 @@ public class MapTests : System.IDisposable
         Assert.Equal(0, mine.collected);
         Assert.True(mine.isMiningNow); // and mines on
         Tap("ScrollWindow/closeButton OnMouseDown", "Interface/Map1");
+    }
+
+    [Fact]
+    public void MapButtonOpensTheLastLevelsMapOnceTheConsoleOpensEveryLevel()
+    {
+        ToMainScreen();
+        App.instance.GetComponentInChildren<DeveloperWindow>(true).OnOpenAllClick(); // every level completed: the last is the arena's
+        Tap("ArenaScreen OnMapButtonClick", "Interface/Map3");
     }
 
     [Fact]
