@@ -43,6 +43,20 @@ public class BattleTests
         Host.Program.RunFrames(2);
     }
 
+    // A spearman costs three blue chips: the player's moves in the arena collect them (three blue in a row when the field has
+    // them), and the bot answers each move with its own.
+    static void CollectASpearmansChips(GameSession session)
+    {
+        Player me = Game.instance.players.First(p => p is HumanPlayer);
+        for (int move = 0; move < 20 && me.blueCount < 3; move++)
+        {
+            Host.Program.RunFrames(30); // a second into the turn, as the host delivers a typed line
+            Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
+            Assert.True(RunUntil(() => !session.isMyMove, 200));
+            Assert.True(RunUntil(() => session.isMyMove, 400)); // the bot moves well within its 20 s (600 frames) turn
+        }
+    }
+
     // Three neighbouring cells (diagonals too, as the game matches) whose chips are of one normal kind (of `kind`, if given);
     // orSpecial: after the first, special chips too (the sea battle's bonus chips, which the line explodes).
     internal static Vector2[] FindThreeOfAKind(Game game, ChipKindLocal? kind = null, bool orSpecial = false)
@@ -86,16 +100,7 @@ public class BattleTests
         Assert.Equal(1234567890L, session.getGameAwaitData().Player2Data.UserID); // the bot's army
         Assert.Equal(2, session.getPlayers().Length);
 
-        // a spearman costs three blue chips: the player's moves collect them (three blue in a row when the field has them),
-        // and the bot answers each move with its own (at its first level it sends no spearman before the player does)
-        Player me = Game.instance.players.First(p => p is HumanPlayer);
-        for (int move = 0; move < 20 && me.blueCount < 3; move++)
-        {
-            Host.Program.RunFrames(30); // a second into the turn, as the host delivers a typed line
-            Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
-            Assert.True(RunUntil(() => !session.isMyMove, 200));
-            Assert.True(RunUntil(() => session.isMyMove, 400)); // the bot moves well within its 20 s (600 frames) turn
-        }
+        CollectASpearmansChips(session); // (at its first level the bot sends no spearman before the player does)
         Assert.Null(session.getGameEndData());
 
         // the player's warrior button sends a spearman that strikes the bot's gate until it falls: the player wins, the end
@@ -163,14 +168,7 @@ public class BattleTests
         UnitProfile spearman = Profile.instance.GetUnitById(5001);
         (spearman.count, spearman.selected) = (1, true); // the army's last spearman
         GameSession session = StartArenaBattle();
-        Player me = Game.instance.players.First(p => p is HumanPlayer);
-        for (int move = 0; move < 20 && me.blueCount < 3; move++)
-        {
-            Host.Program.RunFrames(30);
-            Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
-            Assert.True(RunUntil(() => !session.isMyMove, 200));
-            Assert.True(RunUntil(() => session.isMyMove, 400));
-        }
+        CollectASpearmansChips(session);
         Host.Program.RunFrames(30);
         WarriorButton button = GameUI.instance.playerControls1.warriorButton0;
         Host.Program.Send("UICanvas/playerControls1/warriorButton0 OnPointerClick");
