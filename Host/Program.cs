@@ -1347,13 +1347,15 @@ namespace Host
     }
 
     // A unit's animator controller: its parameters, the attack state played when Attack turns on and at each AttackTrigger,
-    // and the death state at the Death trigger (at its end the unit goes).
+    // and the death state at the Death trigger (at its end the unit goes). As Unity's animation update, it changes states
+    // (an attack state's end strikes) after the frame's coroutines: no bot's delayed move runs between a strike that
+    // ends the game and the game's end.
     public class UnitAnimatorController : MonoBehaviour
     {
         Animator animator;
         bool attacking;
         void Awake() { animator = GetComponent<Animator>(); animator.SetBool("Attack", false); animator.ResetTrigger("AttackTrigger"); animator.ResetTrigger("Death"); animator.SetFloat("Speed", 0); }
-        void Update()
+        void LateUpdate()
         {
             if (animator.GetBool("Death")) { animator.ResetTrigger("Death"); animator.Play("death"); return; }
             if (!animator.GetBool("Attack")) { attacking = false; return; }
