@@ -43,9 +43,9 @@ public class BattleTests
         Host.Program.RunFrames(2);
     }
 
-    // A spearman costs three blue chips: the player's moves in the arena collect them (three blue in a row when the field has
-    // them), and the bot answers each move with its own.
-    static void CollectASpearmansChips(GameSession session)
+    // A spearman costs three blue chips: the player's moves collect them (three blue in a row when the field has them), and
+    // the others answer each move with their own within `othersTurnFrames` (an arena's bot, a level's enemies).
+    static void CollectASpearmansChips(GameSession session, int othersTurnFrames = 400)
     {
         Player me = Game.instance.players.First(p => p is HumanPlayer);
         for (int move = 0; move < 20 && me.blueCount < 3; move++)
@@ -53,7 +53,7 @@ public class BattleTests
             Host.Program.RunFrames(30); // a second into the turn, as the host delivers a typed line
             Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
             Assert.True(RunUntil(() => !session.isMyMove, 200));
-            Assert.True(RunUntil(() => session.isMyMove, 400)); // the bot moves well within its 20 s (600 frames) turn
+            Assert.True(RunUntil(() => session.isMyMove, othersTurnFrames)); // an arena bot well within its 20 s (600 frames) turn
         }
     }
 
@@ -137,16 +137,7 @@ public class BattleTests
                 Assert.True(RunUntil(() => Application.loadedLevelName == "Game" && session.isMyMove, 1000));
                 Assert.False(session.isArena);
 
-                // the player's moves collect blue chips for a spearman (the level's enemies play their turns or let them time out)
-                Player me = Game.instance.players.First(p => p is HumanPlayer);
-                for (int move = 0; move < 20 && me.blueCount < 3; move++)
-                {
-                    Assert.True(RunUntil(() => Game.instance.currentPlayer == me, 900));
-                    Host.Program.RunFrames(30);
-                    Drag(FindThreeOfAKind(Game.instance, ChipKindLocal.Blue) ?? FindThreeOfAKind(Game.instance));
-                    Assert.True(RunUntil(() => Game.instance.currentPlayer != me, 300));
-                }
-                Assert.True(RunUntil(() => Game.instance.currentPlayer == me, 900));
+                CollectASpearmansChips(session, 900); // (the level's enemies play their turns or let them time out)
                 Host.Program.RunFrames(30);
                 Host.Program.Send("UICanvas/playerControls1/warriorButton0 OnPointerClick");
                 Assert.True(RunUntil(() => session.getGameEndData() != null, 1200));
