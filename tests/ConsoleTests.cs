@@ -28,7 +28,8 @@ public class ConsoleTests
         Host.Program.Send("DevLevelItem OnSelectCurrentLevel"); // the first map's first level
         Assert.Equal(1, Profile.instance.CurrentLevelId);
         Assert.True(RunUntil(() => Application.loadedLevelName == "Game", 600));
-        GameObject.Find("DeveloperWindow").SetActive(false);
+        Host.Program.Send("DeveloperWindow OnClose"); // its level list set the first map's episode: closed, the City's and the main screen's again
+        Assert.Equal(6, Profile.instance.Episode);
     }
 
     [Fact]

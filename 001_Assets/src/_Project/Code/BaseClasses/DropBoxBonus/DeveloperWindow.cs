@@ -707,6 +707,7 @@ public class DeveloperWindow : MonoBehaviour
 	public void OnClose()
 	{
 		base.gameObject.SetActive(value: false);
+		if (OnCloseDevelopWindow != null) OnCloseDevelopWindow();
 	}
 
 	public void OnDownloadCms()
