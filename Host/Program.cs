@@ -342,11 +342,7 @@ namespace Host
             var cityBuildings = new[] { (typeof(Tavern), 101), (typeof(Treasury), 102), (typeof(Shipyard), 103), (typeof(Wall), 104), (typeof(Strike), 1), (typeof(UnitHaunt), 106) };
             var mapBuildings = new[] { (typeof(Castle), 1), (typeof(Portal), 2), (typeof(Strike), 3), (typeof(Arena), 4), (typeof(Catapult), 5), (typeof(Reel), 6), (typeof(BossLair), 7), (typeof(Mine), 8) };
             foreach (var (building, _) in cityBuildings) Engine.AddComponents("City/" + building.Name, typeof(CityBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
-            foreach (var (building, _) in mapBuildings)
-            {
-                Engine.AddComponents("Map1/" + building.Name, typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
-                Engine.AddComponents(building.Name + "/road", typeof(SkinnedMeshRenderer)); // the road to it, drawn as it opens
-            }
+            foreach (var (building, _) in mapBuildings) MapBuildingPart("Map1", building);
             Engine.AddBuilder("City", root => Buildings(root.GetComponent<City>(), cityBuildings));
             Engine.AddComponents("Map1", typeof(Map));
             Engine.AddBuilder("Map1", root =>
@@ -681,7 +677,7 @@ namespace Host
             });
             // the raid's map: a Raid building on its first level (the buildings' ids count from the raid's map)
             Engine.AddComponents("MapRaid", typeof(Map));
-            Engine.AddComponents("MapRaid/Raid", typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+            MapBuildingPart("MapRaid", typeof(Raid));
             Engine.AddComponents("Raid/clouds", typeof(MapClouds)); // its clouds, coloured by the raid's danger
             Engine.AddBuilder("MapRaid", root =>
             {
@@ -696,7 +692,7 @@ namespace Host
             foreach (var (episode, level) in new[] { (2, 9), (3, 10) })
             {
                 Engine.AddComponents("Map" + episode, typeof(Map));
-                Engine.AddComponents("Map" + episode + "/Castle", typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+                MapBuildingPart("Map" + episode, typeof(Castle));
                 Engine.AddBuilder("Map" + episode, root =>
                 {
                     Map map = root.GetComponent<Map>();
@@ -1202,6 +1198,13 @@ namespace Host
                 button.index = i;
                 return button;
             }).ToArray();
+        }
+
+        // A map's building: its class's part of the map, its button, and the road to it, drawn as it opens.
+        static void MapBuildingPart(string map, Type building)
+        {
+            Engine.AddComponents(map + "/" + building.Name, typeof(MapBuilding), typeof(UnityEngine.EventSystems.EventTrigger));
+            Engine.AddComponents(building.Name + "/road", typeof(SkinnedMeshRenderer));
         }
 
         // The buildings of a map: a blank object each, named after its class, with its id.

@@ -99,7 +99,8 @@ public class MapTests : System.IDisposable
         Assert.Contains(target.mapId, new[] { 9200, 9220 });
         Assert.Contains(target.difficulty, new[] { 4800, 4801 });
 
-        Tap("item0/playButton tap", "Interface/MapRaid"); // the raid's map, its levels from the first
+        var log = LogOf(lines => Tap("item0/playButton tap", "Interface/MapRaid")); // the raid's map, its levels from the first, each building's road drawn
+        Assert.DoesNotContain(log, line => line.Contains("Exception"));
         Assert.Equal(BattlefieldType.Raid, Profile.instance.GameType);
         Assert.Equal(11, Profile.instance.Episode);
         Assert.Equal(target.mapId, Profile.instance.currentRaidMap);
