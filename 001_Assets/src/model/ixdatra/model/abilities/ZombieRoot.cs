@@ -13,7 +13,7 @@ namespace ixdatra.model.abilities
 	public class ZombieRoot : AbilityLogic
 	{
 		private int duration;
-		private List<int> ignoreTargets;
+		private List<int> ignoreTargets = new List<int>();
 
 		public ZombieRoot(int id, int chance, Dictionary<string, string> parameters)
 			: base(id, chance, parameters)

@@ -15,7 +15,7 @@ namespace ixdatra.model.abilities
 		private double damageReductionMul;
 		private double healthReductionMul;
 		private int duration;
-		private List<int> targetsImmune;
+		private List<int> targetsImmune = new List<int>();
 
 		public ZombieWorkerAttack(int id, int chance, Dictionary<string, string> parameters)
 			: base(id, chance, parameters)

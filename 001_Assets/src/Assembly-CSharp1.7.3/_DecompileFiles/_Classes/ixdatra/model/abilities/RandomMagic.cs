@@ -13,7 +13,7 @@ namespace ixdatra.model.abilities
 	{
 		private int duration;
 
-		private List<int> lockedTargets;
+		private List<int> lockedTargets = new List<int>();
 
 		public RandomMagic(int id, int chance, Dictionary<string, string> parameters)
 			: base(id, chance, parameters)
