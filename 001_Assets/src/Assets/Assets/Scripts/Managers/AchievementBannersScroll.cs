@@ -87,7 +87,7 @@ public class AchieveBannersScroll : BaseScrollRect
                 {
                     targetF = 1.0f / (pages - 1) * (pig - 1);
                 }
-                if (targetF != pageF)
+                if (Mathf.Round(targetF * 1000) / 1000 != pageF)
                 {
                     arrangeDirection = (scrollDirection)(int)(-Mathf.Sign(pageF - targetF));
 
