@@ -30,6 +30,7 @@ public class ChestsWindowItem : MonoBehaviour {
 
 	public void buildReward() {
 		RewardInfo rewardInfo = Info.GetRewardById(chest.info.rewardId);
+		rewardBuilderEncounter = 0;
 		// хак для подбора рандомного ревварда, чтобы не было пустыш Э)
 		do {
 			rewardBuilderEncounter++;
