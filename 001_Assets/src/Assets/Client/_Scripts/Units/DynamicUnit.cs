@@ -829,12 +829,12 @@ public class DynamicUnit : GroundUnit
 
 	public T GetConcreteProfile<T> (int unitId) where T : BaseUnitProfile
 	{
-		T unitProfile = currentRace.findUnitProfile (id) as T;
+		T unitProfile = currentRace.findUnitProfile (unitId) as T;
 		if (unitProfile == null) {
-			unitProfile = currentRace.against_race.findUnitProfile (id) as T;
+			unitProfile = currentRace.against_race.findUnitProfile (unitId) as T;
 		}
 		if (unitProfile == null) {
-			unitProfile = Profile.instance.GetBaseUnitById (id) as T;
+			unitProfile = Profile.instance.GetBaseUnitById (unitId) as T;
 		}
 		return unitProfile;
 	}
