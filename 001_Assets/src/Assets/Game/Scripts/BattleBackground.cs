@@ -65,11 +65,11 @@ public class BattleBackground : MonoBehaviour
                     backName += "Night";
                     isNight = true;
                 }
-                else if (hour > 4 || hour <= 6)
+                else if (hour > 4 && hour <= 6)
                 {
                     backName += "Morning";
                 }
-                else if (hour >= 18 || hour < 22)
+                else if (hour >= 18 && hour < 22)
                 {
                     backName += "Evening";
                 }
