@@ -12,12 +12,14 @@ public class ChipsParallaxItem : MonoBehaviour
 
     void OnEnable()
     {
-        ChipsParallax.instance.AddItem(this);
+        if (ChipsParallax.instance != null)
+            ChipsParallax.instance.AddItem(this);
     }
 
     void OnDisable()
     {
-        ChipsParallax.instance.RemoveItem(this);
+        if (ChipsParallax.instance != null)
+            ChipsParallax.instance.RemoveItem(this);
     }
 
     public void UpdatePosition(Vector2 factor)

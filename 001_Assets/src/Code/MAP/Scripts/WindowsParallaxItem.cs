@@ -21,12 +21,14 @@ public class WindowsParallaxItem : MonoBehaviour
 	
 	void OnEnable ()
 	{
-		WindowsParallax.instance.AddItem (this)	;
+		if (WindowsParallax.instance != null)
+			WindowsParallax.instance.AddItem (this)	;
 	}
 	
 	void OnDisable ()
 	{
-		WindowsParallax.instance.RemoveItem (this);
+		if (WindowsParallax.instance != null)
+			WindowsParallax.instance.RemoveItem (this);
 	}
 	
 	public void UpdatePosition (Vector2 factor)
