@@ -26,7 +26,11 @@ public class ScreenNavigation : MonoBehaviour
 
     void OnDestroy()
     {
-        
+        if (instance == this)
+        {
+            instance = null;
+            _isDisplayed = false;
+        }
     }
 
     #endregion
