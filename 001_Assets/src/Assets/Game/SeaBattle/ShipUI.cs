@@ -256,6 +256,7 @@ public class ShipUI : MonoBehaviour {
         }
 
         boost.busy = false;
+        boosterTracerRoutines.Remove(boost.info.id);
     }
 
     void OnArrowWillDestroy(Arrow arrow)
