@@ -23,6 +23,8 @@ public class Ship : MonoBehaviour
 
     private float _timeLetfToNextShot;
     private float _attackSpeedTime = 2.5f;
+    private int _slowingCount;
+    private float _unslowedAttackSpeedTime;
 
     private EnemyS _enemy;
 
@@ -390,7 +392,7 @@ public class Ship : MonoBehaviour
                 break;
 
             case EntityTypeRace.Monster:
-                SetDamage(entity.attack);
+                Damage(entity.attack);
                 break;
 
             default:
@@ -404,11 +406,19 @@ public class Ship : MonoBehaviour
         SlowPlayerShoting slowingEffect = entity.GetComponent<SlowPlayerShoting>();
         if (slowingEffect != null)
         {
-            float savedQuality = _attackSpeedTime;
+            if (_slowingCount == 0)
+            {
+                _unslowedAttackSpeedTime = _attackSpeedTime;
+            }
+            _slowingCount++;
             _attackSpeedTime = slowingEffect.attackSpeedTime;
 
             HOFunctorMgr.Instance.AddFunctor(slowingEffect.duration, delegate (object arg) {
-                _attackSpeedTime = savedQuality;
+                _slowingCount--;
+                if (_slowingCount == 0)
+                {
+                    _attackSpeedTime = _unslowedAttackSpeedTime;
+                }
                 return 0f;
             });
         }
