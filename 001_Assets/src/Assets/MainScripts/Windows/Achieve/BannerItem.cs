@@ -29,6 +29,7 @@ public class BannerItem : MonoBehaviour
   {
     get
     {
+      _isComplete = true;
       foreach(var puzzle in puzzles)
         if (!puzzle.achieve.isComplete)
           _isComplete = false;
