@@ -57,8 +57,8 @@ public class AnchorHelper : MonoBehaviour
 				UpSideRectTransform = RectTransformUtility.WorldToScreenPoint(Camera.main, upSide.position);
 				DownSideRectTransform = RectTransformUtility.WorldToScreenPoint(Camera.main, downSide.position);
 			}
-			float OffsetMaxX = LeftSideRectTransform.x + LeftPostionOffset;
-			float OffsetMinX = RightSideRectTransform.x + RightPostionOffset;
+			float OffsetMinX = LeftSideRectTransform.x + LeftPostionOffset;
+			float OffsetMaxX = RightSideRectTransform.x + RightPostionOffset;
 			float OffsetMaxY = UpSideRectTransform.y + UpPostionOffset;
 			float OffsetMinY = DownSideRectTransform.y + DownPostionOffset;
 			rectTransform.offsetMax = new Vector2(OffsetMaxX, OffsetMaxY);
