@@ -26,6 +26,7 @@ public class SearchAppleAbility : BossAbility
 				base.OnInitialize ();
 				isCanBeSynchronized = false;
 				unit.SetCustomState ("SpecialAppleSearch", OnThrowThings);
+				unit.SetCustomState ("SpecialAppleFound", OnEatApple);
 		}
 
 		protected override void requestAbility ()
