@@ -36,7 +36,7 @@ namespace ixdatra.model.abilities
         public override double OnAttackEvent(SharedGame game, SharedArenaUnit attacker, SharedArenaUnit target, double damage)
         {
             game.AddAbilityEvent(base.CreateDefaultUseAbilityEvent(attacker, target));
-            return (damage * (1.0 + this.damageRange[BeardUtil.GetRandomNumber(0, 1)]));
+            return (damage * (1.0 + this.damageRange[0] + ((this.damageRange[1] - this.damageRange[0]) * BeardUtil.GetRandomNumber(0, 100) / 100.0)));
         }
     }
 }
