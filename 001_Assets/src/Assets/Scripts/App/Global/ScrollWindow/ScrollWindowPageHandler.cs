@@ -80,7 +80,7 @@ public class ScrollWindowPageHandler : MonoBehaviour
 
     private IEnumerator MovingToNearestPage(ScrollWindowPage neededPage)
     {
-        while(((scroll.content.localPosition.x * -1) - neededPage.TransformComponent.localPosition.x) > 1)
+        while(Mathf.Abs(((scroll.content.localPosition.x + neededPage.TransformComponent.GetWidth() / 2) * -1) - neededPage.TransformComponent.localPosition.x) > 1)
         {
             float pageWidth = neededPage.TransformComponent.GetWidth();
             Vector3 localPos = neededPage.TransformComponent.localPosition;
