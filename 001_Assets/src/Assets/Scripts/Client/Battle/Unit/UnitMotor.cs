@@ -339,7 +339,7 @@ public class UnitMotor : MonoBehaviour
         while (state == UnitState.attack)
         {
             if (Animator.GetCurrentAnimatorStateInfo(0).IsName(UnitState.attack.ToString())) yield return null;
-            else yield return StartCoroutine(AttackSpeedTrace());
+            else yield return AttackSpeedTrace();
         }
     }
 
