@@ -99,7 +99,7 @@ public class StoreInfo
 			System.Random random = new System.Random();
 			for (int i = 0; i < length-1; i++) 
 			{
-				int halfFollowingQuantity = fullQuantityInt/2;
+				int halfFollowingQuantity = Mathf.Clamp(fullQuantityInt/2, 1, fullQuantityInt - (length - 1 - i));
 				ridQuantities[i] = random.Next(1, halfFollowingQuantity);
 				fullQuantityInt -= ridQuantities[i];
 			}
