@@ -214,6 +214,7 @@ public class BattleTests
             Assert.Equal(0, Profile.instance.seaTickets);
             GameSession session = SessionManager.instance.currentSession;
             Assert.True(RunUntil(() => Application.loadedLevelName == "Ship" && session.isMyMove, 1000));
+            Assert.Null(App.instance.windowManager.GetWindow("ShipYard")); // the animated load popped the windows it took down
 
             // on the sea battle's field three chests or dreaminess chips summon their unit, which the sea has no field for, and
             // three runes of a kind leave a bonus chip in the last cell (a field without such three is played on with another

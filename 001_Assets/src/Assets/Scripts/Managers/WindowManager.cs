@@ -367,12 +367,20 @@ public class WindowManager
 
     private void RemoveOldWindowsOnAnimationLoading()
     {
+        foreach (Window wnd in _windows)
+        {
+            if (wnd != _loadingScene.loadingProgressWindow)
+            {
+                this.PopWindow(wnd);
+            }
+        }
+
         for (int i = 0; i < _windowLayers.Length; i++)
         {
             Transform layer = _windowLayers[i];
             if (layer != null)
             {
-                for (int j = 0; j < layer.childCount; ++j)
+                for (int j = layer.childCount - 1; j >= 0; --j)
                 {
                     if (layer.GetChild(j).GetComponent<LoadingWindow>() == null)
                     {
