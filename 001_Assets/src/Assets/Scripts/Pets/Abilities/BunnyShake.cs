@@ -37,7 +37,8 @@ public class BunnyShake : PetAbility
 		if (type == AnimatorEventType.end && targets != null && targets.Count > 0) {
 			foreach (UnitStatus target in targets) {
 				DynamicUnit enemy = Game.instance.findUnitBuyInstanceId (target.ID) as DynamicUnit;
-				enemy.AddEffect (new StunBufEffect (pet.SpecialDuration, enemy, abilityPrefab));
+				if (enemy != null)
+					enemy.AddEffect (new StunBufEffect (pet.SpecialDuration, enemy, abilityPrefab));
 			}
 		}
 	}
