@@ -46,7 +46,7 @@ public class TurtleInsanity : PetAbility
 
 	private DynamicUnitCommand OnPetAttack (int TargetInstanceID)
 	{
-		if (!pet.hasCommands () && Random.Range (0, 100) <= pet.SpecialChance + 125f && 
+		if (!pet.hasCommands () && Random.Range (0, 100) <= pet.SpecialChance && 
 			!featherRun && 
 			againstRace.created_units.Count > 0) {
 			List<SharedUnitTarget> targets = new List<SharedUnitTarget> ();
