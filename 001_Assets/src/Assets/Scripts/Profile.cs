@@ -654,7 +654,10 @@ public class Profile
     {
         overrideUnits = GetUnitsByTavern(Episode);
         for (int i = 0; i < overrideUnits.Length; i++)
+        {
+            overrideUnits[i] = overrideUnits[i].clone();
             overrideUnits[i].count++;
+        }
     }
 
     public BaseUnitProfile[] enemyUnits()
