@@ -53,6 +53,7 @@ public class ScriptsJobsTests
     {
         var t = Template();
         t.hr = new[] { new StaticInfoTemplate.HeroTemplate { id = 1, kn = 1, rr = 1, at = 5, hp = 50, sp = 1, rn = 1 } };
+        t.un = new[] { Unit(5001) };
         Profile p = NewProfile(t);
         Assert.Single(p.heroes);
 
@@ -62,6 +63,11 @@ public class ScriptsJobsTests
         p = NewProfile(t, keepPrefs: true);
         Assert.Equal(500, p.gold);
         Assert.Single(p.heroes);
+
+        // a stored part that fails to load (an item that the data doesn't hold) leaves the parts after it
+        PlayerPrefs.SetString("Profile.items", "{\"id\":5,\"it\":[{\"id\":1,\"ii\":999,\"lv\":1,\"us\":0,\"sc\":[]}]}");
+        PlayerPrefs.SetString("Profile.units", "{\"un\":[{\"id\":5001,\"av\":1,\"lv\":2,\"cn\":3,\"sl\":0}]}");
+        Assert.Equal(2, NewProfile(t, keepPrefs: true).GetUnitById(5001).Level);
     }
 
     internal static StaticInfoTemplate.UnitTemplate Unit(int id, float armor = 0, float time = 0, float attack = 10) => new StaticInfoTemplate.UnitTemplate

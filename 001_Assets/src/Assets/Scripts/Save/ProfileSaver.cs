@@ -315,6 +315,10 @@ public class ProfileSaver {
 				}
 			}
 			
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Items
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+ITEMS_KEY)) {
 				if (isDebugSave) {
@@ -332,6 +336,10 @@ public class ProfileSaver {
                 ItemProfile.__instanceIdCounter = items.id;
             }
 			
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Heroes
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+HEROES_KEY)) {
 				if (isDebugSave) {
@@ -359,6 +367,10 @@ public class ProfileSaver {
 				}
             }
 
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Units
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+UNITS_KEY)) {
 				if (isDebugSave) {
@@ -374,6 +386,10 @@ public class ProfileSaver {
 				}
 			}
 
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Bosses
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+BOSSES_KEY)) {
 				if (isDebugSave) {
@@ -388,6 +404,10 @@ public class ProfileSaver {
 				}
 			}
 			
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Pets
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+PETS_KEY)) {
 				if (isDebugSave) {
@@ -403,6 +423,10 @@ public class ProfileSaver {
 				}
 			}
 			
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Buildings
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+BUILDINGS_KEY)) {
 				if (isDebugSave) {
@@ -418,6 +442,10 @@ public class ProfileSaver {
 				}
 			}
 			
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Levels
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+LEVELS_KEY)) {
 				if (isDebugSave) {
@@ -439,6 +467,10 @@ public class ProfileSaver {
 				}
 			}
 			
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Sea
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+SEA_KEY)) {
 				if (isDebugSave) {
@@ -458,6 +490,10 @@ public class ProfileSaver {
 				}
 			}
 
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Game Logic
 			if (PlayerPrefs.HasKey(PROFILE_KEY+"."+GAME_LOGIC_KEY)) {
 				if (isDebugSave) {
@@ -470,6 +506,10 @@ public class ProfileSaver {
 				profile.gameLogic.UpdateFromJSONTemplate(gameLogic);
 			}
 
+			} catch (Exception exception) {
+				Debug.LogException(exception);
+			}
+			try {
 			// Social
 			if (PlayerPrefs.HasKey(PROFILE_KEY + "." + SOCIAL_KEY)) {
 				if (isDebugSave) {
