@@ -44,6 +44,8 @@ public class ShipYardSocialRecordsUpdater : MonoBehaviour
 
 		if (!protocol.isConnected)
 			protocol.connect ();
+		else
+			OnStatusChangedEvent (true);
 
 		socialApi.SocialEventHandler.OnErrorRecieved += OnErrorRecieved;
 	}
