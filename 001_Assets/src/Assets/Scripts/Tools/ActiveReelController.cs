@@ -43,11 +43,12 @@ public class ActiveReelController : MonoBehaviour {
     var angle = ConvertItemIndexToSegment(itemIndex);
             
 
-    while(Mathf.Abs(transform.rotation.eulerAngles.z - angle) > 0.5f)
+    while(Mathf.Abs(Mathf.DeltaAngle(transform.rotation.eulerAngles.z, angle)) > 0.5f)
     {
       time += Time.deltaTime;
       velocity = spinSpeed / time;
-      transform.Rotate(0, 0, spinSpeed * velocity);
+      float remaining = Mathf.Repeat(angle - transform.rotation.eulerAngles.z, 360f);
+      transform.Rotate(0, 0, Mathf.Min(spinSpeed * velocity, remaining));
       yield return null;
     }
             
