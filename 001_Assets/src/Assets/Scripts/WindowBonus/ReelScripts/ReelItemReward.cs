@@ -117,6 +117,7 @@ public class ReelItemReward : MonoBehaviour{
 	}
 
 	IEnumerator Hide() {
+		_timeHide = 0f;
 		while(_hiddenState){
 			_timeHide += Time.deltaTime;
 
@@ -141,6 +142,7 @@ public class ReelItemReward : MonoBehaviour{
 		float yInterp = 0f;
 		float mxmR = maskRangeForDisable;
 		float mxdR = maskDistorRange;
+		_timeHide = 0f;
 		while(_showingState){
 			_timeHide += Time.deltaTime;
 
