@@ -166,6 +166,7 @@ public class CityTests
         Tap("ForgeRefinementTab OnRefineButtonClick", forge);
         Assert.Equal((metal - 80, teeth - (int)locked.holdPrice), (p.metal, p.teeth));
         Tap("ForgeRefinementTab OnSaveButtonClick", forge);
+        Assert.Equal(teeth - (int)locked.holdPrice, p.teeth); // the lock was paid at the refinement, not again at the save
         Assert.Equal(2, sword.secondParams.Count);
         Assert.Equal(lockedParam, (sword.secondParams[0].kind, sword.secondParams[0].value));
 

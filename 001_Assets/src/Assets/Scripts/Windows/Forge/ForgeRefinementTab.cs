@@ -337,8 +337,6 @@ public class ForgeRefinementTab : MonoBehaviour
       if (mSelectedItem == null)
          return;
 
-      SubstractHoldPrice();
-      
       mSelectedItem.ApplySecondParams(afterParams);
 
       afterParams = new List<ItemProfile.ItemSecondParam>();
