@@ -41,7 +41,7 @@ public abstract class BaseActionButton:MonoBehaviour,IPointerDownHandler,IPointe
 	{
 		if (!isColliderEventType) {
 			pressed = false;
-			if(eventData.dragging==ignoreScroll) {
+			if(ignoreScroll||!eventData.dragging) {
 				OnPointerClick ();
 				
 			}
