@@ -54,6 +54,19 @@ public class ConsoleTests
     }
 
     [Fact]
+    public void PhonesCompressedLogHoldsEachFlushsOwnLines() // the log's codec on Android and iPhone
+    {
+        string file = Path.Combine(Path.GetTempPath(), "log-" + System.Guid.NewGuid().ToString("N"), "game.log");
+        var codec = new LogSupport.LogCodecZ();
+        codec.init(file);
+        codec.write(file, "one\n");
+        codec.flush(file);
+        codec.write(file, "two\n");
+        codec.flush(file);
+        Assert.Equal("one\ntwo\n", codec.getContent(file));
+    }
+
+    [Fact]
     public void AppQuitByTheUpdateHintsStoreButtonWritesTheGamesLogToItsLastEntry()
     {
         ToMainScreen();

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace LogSupport {
@@ -6,7 +7,7 @@ namespace LogSupport {
         public override void flush(string file) {
             using (Stream fileStream = new FileStream(file, FileMode.Append, FileAccess.Write)) {
                 using (BinaryWriter sw = new BinaryWriter(fileStream)) {
-                    byte[] bytes = ZLIB.compressStrings(_cache);
+                    byte[] bytes = ZLIB.compressStrings(_cache.Take(_cacheUsed).ToArray());
                     sw.Write(bytes.Length);
                     sw.Write(bytes);
 
