@@ -358,6 +358,9 @@ public class ScriptsFolderJobsTests
         source.onUpgradeStarted += s => events.Add("started");
         source.onUpgradeFinished += s => events.Add("finished");
         Assert.Equal((1, false, new ResourceCount(ResourceKind.ChainLinks, 3)), (source.currentLevel(), source.currentLevelData().isLast, source.currentLevelData().price));
+        source.setTarget(new BossProfile(new BossInfo { Id = 6, EnslaveTime = 60, ChainLinks = 5 })); // another boss at the same level: its own price
+        Assert.Equal(new ResourceCount(ResourceKind.ChainLinks, 5), source.currentLevelData().price);
+        source.setTarget(boss);
         Assert.True(source.isUpgradePosibe());
 
         source.upgrade();

@@ -15,9 +15,7 @@ public abstract class UpgradeDataSource : MonoBehaviour{
     /// </summary>
     public GenericUpgradeData currentLevelData() {
         int currentLevel = this.currentLevel();
-        if (_currentLevelData.level != currentLevel) {
-            _currentLevelData = getLevelData(currentLevel);
-        }
+        _currentLevelData = getLevelData(currentLevel);
 
         return _currentLevelData;
     }
