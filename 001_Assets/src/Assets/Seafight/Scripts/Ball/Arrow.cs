@@ -290,6 +290,7 @@ public class Arrow : MonoBehaviour
             {
                 trail.enableEmission = false;
             }
+            ChangeState(StateArrow.Attacking);
             Invoke("DestoyArrovmmediately", 1.5f);
         }
         else
