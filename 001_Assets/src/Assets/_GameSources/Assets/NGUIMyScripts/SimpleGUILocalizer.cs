@@ -13,7 +13,7 @@ public class SimpleGUILocalizer : MonoBehaviour
 		{
 			for (int i = 0; i < localizers.Count; i++)
 			{
-				if (!localizers[i].gameObject.Equals(gameObject) && localizers[i].localizationPrefix == localizationPrefix) 
+				if (!localizers[i].gameObject.Equals(gameObject) && transform.IsChildOf(localizers[i].transform) && localizers[i].localizationPrefix == localizationPrefix) 
 				{
 					return;
 				}
