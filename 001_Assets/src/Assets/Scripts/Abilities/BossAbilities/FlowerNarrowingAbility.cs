@@ -9,7 +9,7 @@ public class FlowerNarrowingAbility : UnitAbility {
         UnitStatus target = a.Targets[0];
         DynamicUnit enemy = (DynamicUnit)Game.instance.findUnitBuyInstanceId(target.ID);
 
-        if (!enemy.HasEffect(a.AbilityID)) {
+        if (enemy != null && !enemy.HasEffect(a.AbilityID)) {
             unit.PlayCustomState("Special");
             enemy.AddEffect(new NarrowEffect(3, 10f, enemy, abilityPrefab));
         }

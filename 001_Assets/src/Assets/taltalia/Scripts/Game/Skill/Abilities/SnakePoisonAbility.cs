@@ -18,7 +18,7 @@ public class SnakePoisonAbility : UnitAbility
     {
         var t = a.Targets[0];
         var targ = (DynamicUnit) Game.instance.findUnitBuyInstanceId(t.ID);
-        if (!targ.HasEffect(a.AbilityID))
+        if (targ != null && !targ.HasEffect(a.AbilityID))
             targ.AddEffect(new PoisonBufEffect(t.Effect.Seconds, targ, abilityPrefab));
     }
 }
