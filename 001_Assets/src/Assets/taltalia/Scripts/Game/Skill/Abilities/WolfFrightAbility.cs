@@ -17,7 +17,7 @@ public class WolfFrightAbility : UnitAbility
     {
         var t = a.Targets[0];
         var targ = (DynamicUnit) Game.instance.findUnitBuyInstanceId(t.ID);
-        if (!targ.HasEffect(a.AbilityID) && !(targ is Boss) && !(targ is Hero) && targ.id != 5032)
+        if (targ != null && !targ.HasEffect(a.AbilityID) && !(targ is Boss) && !(targ is Hero) && targ.id != 5032)
             targ.AddEffect(new WolfFrightBufEffect(a.Seconds, targ, abilityPrefab));
     }
 }
