@@ -33,7 +33,7 @@ public class MapEffectsManager : BaseEffectManager
 	{
 		for (int i = 0; i < _instantiated.Count; i++)
 		{
-			UnityEngine.Object.Destroy(_instantiated[i]);
+			if (_instantiated[i] != null) UnityEngine.Object.Destroy(_instantiated[i].gameObject);
 		}
 		_instantiated.Clear();
 	}
