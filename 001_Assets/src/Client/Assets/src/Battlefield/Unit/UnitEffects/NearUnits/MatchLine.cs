@@ -81,6 +81,10 @@ public class MatchLine : MonoBehaviour
 		}
 
 		points.RemoveAt(index);
+		if (pointIdx > points.Count - 1)
+		{
+			pointIdx = Mathf.Max(0, points.Count - 1);
+		}
 	}
 
 	public void Clear()
