@@ -192,7 +192,7 @@ public class AIPlayer : Player
         float resource = p.blueCount + p.purpleCount + p.greenCount;
         if (resource > 4)
         {
-            if (_heroAbilities.stealChance > 100f)
+            if (_heroAbilities.stealChance > 0f)
             {
                 WarriorCost stolen = p.ChipsSteal(_heroAbilities.stealChance);
 

@@ -166,7 +166,7 @@ public class HumanPlayer : Player
 	{
 
 		Player enemyPlayer = game.players [1];
-			if (_heroAbilities.stealChance > 100) {
+			if (_heroAbilities.stealChance > 0) {
 				WarriorCost kind = enemyPlayer.ChipsSteal (_heroAbilities.stealChance);
 				blueCount += kind.blue;
 				greenCount += kind.green;
