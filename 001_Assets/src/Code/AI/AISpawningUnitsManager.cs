@@ -90,7 +90,10 @@ public class AISpawningUnitsManager
                 GameObject warrior = _warriorBtnList[i];
                 int[] repeatBtnsList = Array.FindAll(_unitIdsToCreate.ToArray(), x => x == _warriorBtnList[i].GetComponent<WarriorButton>().GetUnitId);
 
-                if ((warrior.GetComponent<WarriorButton>().unitCount - repeatBtnsList.Length) > 0)
+                if ((warrior.GetComponent<WarriorButton>().unitCount - repeatBtnsList.Length) > 0 &&
+                    curCost.blue <= _remainderStones.blue &&
+                    curCost.green <= _remainderStones.green &&
+                    curCost.purple <= _remainderStones.purple)
                 {
                     _totalSpentStones.blue += curCost.blue;
                     _totalSpentStones.green += curCost.green;
