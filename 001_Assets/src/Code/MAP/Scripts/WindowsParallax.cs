@@ -33,7 +33,7 @@ public class WindowsParallax : MonoBehaviour
 	
 	void Update () 
 	{
-		factor += new Vector2 (Input.acceleration.x * Info.parallaxGyroFactor * androidParaImplifier, Input.acceleration.y * Info.parallaxGyroFactor * androidParaImplifier);
+		factor = new Vector2 (Input.acceleration.x * Info.parallaxGyroFactor * androidParaImplifier, Input.acceleration.y * Info.parallaxGyroFactor * androidParaImplifier);
 		currentFactor += (factor - currentFactor) * Info.parallaxInertia;
 		foreach (WindowsParallaxItem item in items)
 		{
