@@ -110,7 +110,7 @@ public class MapBuilding : BaseBuilding {
                 if (MapParent.buildings[i] == this) {
                     break;
                 }
-                if (((MapBuilding)MapParent.buildings[i]).level.state == AdventureState.Captured) {
+                if (Profile.instance.GetLevel(((MapBuilding)MapParent.buildings[i]).id).state == AdventureState.Captured) {
                     isAnySouthTownsCaptured = true;
                 }
             }
