@@ -98,6 +98,15 @@ public class CityBuilding : BaseBuilding
 	
 	void OnDestroy()
 	{
+		if(isPlaying)
+		{
+			if(animationsCount > 0)
+			{
+				--animationsCount;
+			}
+			isPlaying = false;
+		}
+		
 		if (currentProfile != null)
         {
 			currentProfile.OnChange -= OnPuchase;
