@@ -64,6 +64,9 @@ public class HintCharacter : MonoBehaviour
     void OnDestroy()
     {
         if (SoundManager.instance)
+        {
         	SoundManager.instance.stopEffectLoop(hintStartSoundID);
+        	SoundManager.instance.stopEffectLoop(hintHideSoundID);
+        }
     }
 }
