@@ -235,7 +235,7 @@ public class OtherFoldersJobsTests
     [Fact]
     public void SharingOnAllThreeNetworksGivesAllBonuses()
     {
-        var bonuses = new SocialSharedBonuses();
+        var bonuses = new SocialSharedBonuses { BonusEndTime = DateTime.Now.AddDays(1) };
         int all = 0;
         bonuses.GetAllBonuses += () => all++;
 
@@ -249,6 +249,10 @@ public class OtherFoldersJobsTests
         bonuses.RecieveChickenBonus(new SharedChick { Type = ChickenType.instagramm, Percent = 10, BonusType = 2 });
         Assert.True(bonuses.IsAllBonuses);
         Assert.Equal(1, all);
+
+        var saved = new SocialSharedBonuses(); // read back from the profile's save
+        saved.UpdateFromJSONTemplate(bonuses.GetJSONTemplate());
+        Assert.True(saved.IsAllBonuses && saved.IsFacebook);
     }
 
     // J21: a Google Play receipt gives its order id, or the md5 of token and time when it has none

@@ -185,7 +185,7 @@ public class SocialProfile
 
 	public bool IsGuest()
 	{
-		return this._facebookSyncId != 0;
+		return this._facebookSyncId == 0;
 	}
 
 	// Util Methods
@@ -408,12 +408,12 @@ public class SocialSharedBonuses
 
 	public void UpdateFromJSONTemplate(JSONTemplate template)
 	{
+		BonusEndTime = new DateTime(long.Parse(template.dt));
+
 		IsInstagram = Convert.ToBoolean(template.inst);
 		IsFacebook = Convert.ToBoolean(template.fb);
 		IsTwitter = Convert.ToBoolean(template.tw);
 		IsAllBonuses = Convert.ToBoolean(template.all);
-
-		BonusEndTime = new DateTime(long.Parse(template.dt));
 
 		foreach (SocialBonus.JSONTemplate socBon in template.bonuses)
 		{
