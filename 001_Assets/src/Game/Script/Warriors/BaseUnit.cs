@@ -193,13 +193,13 @@ public class BaseUnit : MonoBehaviour
 
 	public void TakeHeal(int heal)
 	{
-		_health += heal;
+		_health = Mathf.Min(_health + heal, MaxHealth);
 		_healthBar.UpdateValue(_health);
 	}
 
 	public void TakeHeal(float heal)
 	{
-		_health += heal;
+		_health = Mathf.Min(_health + heal, MaxHealth);
 		_healthBar.UpdateValue(_health);
 	}
 
@@ -263,8 +263,12 @@ public class BaseUnit : MonoBehaviour
 			_alreadySetHealthBonus = false;
 			if(!isNegativeInfluence)
 			{
-				_health -= _bonusHealth;
 				_maxHealth -= _bonusMaxHealth;
+				_health = Mathf.Clamp(_health - _bonusHealth, 0, _maxHealth);
+				if (_healthBar != null)
+					_healthBar.UpdateValue(_health);
+				if (_health <= 0)
+					DestroyUnit();
 			}
 		}
 	}
