@@ -27,6 +27,8 @@ public class HeroExpelShutter : MonoBehaviour
 	public float openFactor;
 	
 	bool opened;
+	
+	Sprite[] createdSprites = new Sprite[3];
 
 	void Start ()
 	{
@@ -149,7 +151,14 @@ public class HeroExpelShutter : MonoBehaviour
 			
 			Sprite sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			shutterImages [i].sprite = sprite;
+			if (createdSprites [i] != null) {
+				Destroy (createdSprites [i].texture);
+				Destroy (createdSprites [i]);
+			}
+			createdSprites [i] = sprite;
 		}
+		
+		Destroy (fullTexture);
 		
 		Graphics.SetRenderTarget (null);
 		RenderTexture.active = null;
@@ -260,5 +269,15 @@ public class HeroExpelShutter : MonoBehaviour
 	void OnEnable ()
 	{
 		UpdateButtonState ();
+	}
+	
+	void OnDestroy ()
+	{
+		foreach (Sprite sprite in createdSprites) {
+			if (sprite != null) {
+				Destroy (sprite.texture);
+				Destroy (sprite);
+			}
+		}
 	}
 }
