@@ -15,7 +15,7 @@ public class HypnoSleepAbility:UnitAbility
 
         DynamicUnit opponent = (DynamicUnit)Game.instance.findUnitBuyInstanceId(unitStatus.ID);
 
-        if (!opponent.HasEffect(a.AbilityID))
+        if (opponent != null && !opponent.HasEffect(a.AbilityID))
         {
             unit.PlayCustomState("Special");
             opponent.AddEffect(new HypnoSleepEffect(unitStatus.Effect.Seconds, opponent, abilityPrefab));
