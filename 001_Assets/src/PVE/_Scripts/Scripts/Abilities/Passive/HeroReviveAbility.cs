@@ -45,7 +45,7 @@ public class HeroReviveAbility : HeroPasiveAbility
 		var battlefieldPosition = Game.instance.battleField.GetPositionIntoBattlefield(position);
 		var inRange = battlefieldPosition.x <= distance;
 
-		if (UnityEngine.Random.Range(0, 100) <= ability.Chance + 111f &&
+		if (UnityEngine.Random.Range(0, 100) <= ability.Chance &&
 			deadCounter <= 5 && inRange)
 		{
 			targs.Clear();
