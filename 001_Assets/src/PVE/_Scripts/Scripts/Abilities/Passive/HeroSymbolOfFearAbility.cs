@@ -60,7 +60,7 @@ public class HeroSymbolOfFearAbility : HeroPasiveAbility
    
     protected override void OnUpdateEffects()
     {
-        if (currentRace.against_race.findUnitByEffect(41))
+        if (!currentRace.against_race.findUnitByEffect(41))
             abilityAnimator.SetTrigger("deactivate");
     }
 
