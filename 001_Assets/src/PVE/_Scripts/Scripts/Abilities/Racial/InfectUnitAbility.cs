@@ -13,7 +13,7 @@ public class InfectUnitAbility:UnitAbility
     {
         UnitStatus  unitStatus = a.Targets[0];
         DynamicUnit opponent = (DynamicUnit)Game.instance.findUnitBuyInstanceId(unitStatus.ID);
-        if(!opponent.HasEffect(a.AbilityID))
+        if(opponent != null && !opponent.HasEffect(a.AbilityID))
             opponent.AddEffect(new InfectEffect(unitStatus.Effect.Seconds, opponent, abilityPrefab));
     }
 }
