@@ -90,7 +90,7 @@ public class RaycastManager : MonoBehaviour
 		{
 			RaycastHit2D[] allHit = Physics2D.RaycastAll(rayManagerData.ray.origin, rayManagerData.ray.direction, 10000);
 			
-			Array.Sort(allHit, delegate(RaycastHit2D a, RaycastHit2D b) { return (int)(a.collider.transform.position.z - b.collider.transform.position.z); });
+			Array.Sort(allHit, delegate(RaycastHit2D a, RaycastHit2D b) { return a.collider.transform.position.z.CompareTo(b.collider.transform.position.z); });
 			
 			if (allHit.Length > 0)
 			{
