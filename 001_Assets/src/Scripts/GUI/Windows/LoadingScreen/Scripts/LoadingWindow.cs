@@ -49,6 +49,7 @@ public class LoadingWindow : BaseLoadingWindow
 	private bool _canLoadScene = false;
 	private bool _isSceneLoading = false;
 	private bool _isWindowLoading = false;
+	private bool _isFadeOutStarted = false;
 	private int showingFrame = 0;
 
 	void Awake()
@@ -195,7 +196,7 @@ public class LoadingWindow : BaseLoadingWindow
 
 	private void CompleteFadeAnimation()
     {
-		if(IsFadeInComplete()) 
+		if(IsFadeInComplete() && !_isFadeOutStarted) 
 		{
 			if(!_isSceneLoading && !_isWindowLoading) PlayFadeOut();
 			else CheckForEndTransitionAnimation();
@@ -225,6 +226,7 @@ public class LoadingWindow : BaseLoadingWindow
 
 	private void PlayFadeOut()
 	{
+        _isFadeOutStarted = true;
         fadeAnimator.Play("birdEkranOn");
 		FireOnFadeOutStart();
 	}
