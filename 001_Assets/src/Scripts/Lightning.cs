@@ -52,6 +52,9 @@ public class Lightning : MonoBehaviour {
 					k++;
 				}
 			}
+			if (vertices[vertices.Count-1].time == 0) {
+				pivots.Clear();
+			}
 		} else {
 			Hide();
 		}
