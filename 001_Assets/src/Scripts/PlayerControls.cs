@@ -100,7 +100,7 @@ public class PlayerControls : MonoBehaviour
 
     public void SwapUnitIconsHorizontaly()
     {
-        WarriorButton[] buttons = warriorButton0.GetComponentsInChildren<WarriorButton>();
+        WarriorButton[] buttons = warriorButton0.transform.parent.GetComponentsInChildren<WarriorButton>();
         foreach (WarriorButton button in buttons)
         {
             RectTransform unitIconRt = button.enabledIcon.transform as RectTransform;
