@@ -43,7 +43,7 @@ public class Hadgehog : Pet {
 	}
 		
 	int getNextRandomAttack(){
-		return UnityEngine.Random.Range (0, Enum.GetNames (typeof(HadgehogAttackColor)).Length);
+		return UnityEngine.Random.Range (1, Enum.GetNames (typeof(HadgehogAttackColor)).Length + 1);
 	}
 
 	TempBaseAbility AddConcreteAbility(ref DynamicUnit unit){
