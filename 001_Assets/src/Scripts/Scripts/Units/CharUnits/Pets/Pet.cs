@@ -189,7 +189,7 @@ public class Pet : SimpleUnit {
 			if (noUnits != null)
 				noUnits ();
 		} else {
-			if (!currentRace.created_units.Contains (headingUnit) && headingUnit.HasEffect(ConcreteBufType.Fright))
+			if (!currentRace.created_units.Contains (headingUnit) || headingUnit.HasEffect(ConcreteBufType.Fright))
 				headingUnit = null;
 			//если есть юнит и наблюдедается его состояние
 			else
