@@ -63,7 +63,7 @@ public class GiftsOrDemandScrollWindow : ScrollWindowContentWithArrows
         public void Update () {
 				var maxGiftsIndex = Profile.instance.socialProfile.SendFriendInviteCount;
 
-				for (var i = 0; i < maxGiftsIndex; i++) {
+				for (var i = 0; i < maxGiftsIndex && i < gifts.Count; i++) {
 						gifts[i].SetupAsFinished();
 				}
 		}
