@@ -192,4 +192,22 @@ public class ArenaServerTests
         Assert.Equal((25, ChipKind.BlueBonus, 1), (bonus.Index, bonus.Kind, bonus.BonusLevel));
         Assert.Equal(ChipKind.BlueBonus, game.GetCell(25).Kind);
     }
+
+    class HeroAbility : taltalia.abilities.logic.AbilityLogic { public HeroAbility() : base(77, 100, null) { } }
+
+    [Fact]
+    public void HerosAbilityReachesAUnitThatHasJustDied()
+    {
+        Peer p1 = new Peer(), p2 = new Peer();
+        Fighter f1 = NewFighter(1, p1), f2 = NewFighter(2, p2);
+        var hero = new ixdatra.model.Hero { Template = new taltalia.cms.server.CMSHero { ID = 11 }, HP = 100, Attack = 7 };
+        hero.AddAbility(new HeroAbility(), null);
+        typeof(Fighter).GetProperty("Hero").SetValue(f1, hero);
+        var game = NewGame(f1, f2, Preset());
+        var unit = new SharedArenaUnit { OwnerID = 2, HP = 1, MaxHP = 1, Type = ArenaUnitType.UNIT };
+        game.AddUnitToBattle(unit);
+        game.OnUnitReduceHP(unit, 5); // it dies, and is among the dead that a hero's ability still reaches
+        game.DoHeroAbility(f1, new RequestHeroAbility { ID = 77, Targets = new List<SharedUnitTarget> { new SharedUnitTarget { ID = unit.ID } } });
+        Assert.NotNull(p1.Last<HeroUsedAbilityData>());
+    }
 }

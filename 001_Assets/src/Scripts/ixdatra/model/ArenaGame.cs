@@ -302,9 +302,14 @@ namespace ixdatra.model {
                 response.Traps.ForEach(cell => {
                     SharedArenaUnit trapOwner = GetHero(cell.Trap.OwnerID);
                     if (trapOwner != null) {
-                        double damage = trapOwner.GetAttackDamage();
                         SharedArenaUnit target = fighter.GetMyMainUnit();
-                        OnUnitGotDamaged(trapOwner, target, damage, AttackType.TRAP);
+                        double damage = OnUnitGotDamaged(trapOwner, target, trapOwner.GetAttackDamage(), AttackType.TRAP);
+                        if (damage > 0) {
+                            target.HP -= damage;
+                            if (target.HP <= 0) {
+                                target.HP = 0;
+                            }
+                        }
                         trapDamage.Trapped.Add(new SharedTrapDamage() {
                             Attacker = trapOwner.ID,
                             Target = target.ID,
@@ -315,6 +320,11 @@ namespace ixdatra.model {
                     }
                 });
                 BroadcastData(trapDamage);
+                SharedArenaUnit mainUnit = fighter.GetMyMainUnit();
+                if (mainUnit.HP == 0) {
+                    OnUnitDeath(mainUnit);
+                    return;
+                }
             }
 
             // Срабатывание ачивок на поле
@@ -1085,7 +1095,7 @@ namespace ixdatra.model {
                     skill.Logic.OnUseHero(this, fighter.HeroUnit, list, data, skill.Upgrade);
                     // Проверяем трупы
                     list.ForEach(t => {
-                        if (t.Unit.HP == 0) {
+                        if (t.Unit.HP == 0 && GetUnit(t.Unit.ID) != null) {
                             OnUnitDeath(t.Unit);
                         }
                     });
