@@ -182,6 +182,7 @@ public class RaidQuantityCalculator
 					array[j - 1] = array[j];
 				}
 				i--;
+				_units[num - 1].setCount(0);
 				num--;
 			}
 		}
@@ -242,7 +243,7 @@ public class RaidQuantityCalculator
 			{
 				UnitData unitData = _units[i];
 				unitData.setMaxLevelAndCount();
-				num += unitData.getPower();
+				num += unitData.getPowerAll();
 				Debug.LogWarningFormat("  weak unit id={0}, count={1}, power={2}, power allocated to all {3}", unitData.profile.Id, unitData.profile.count, unitData.getPower(), unitData.getPowerAll());
 			}
 			_levelTotalPower -= num;
