@@ -151,6 +151,7 @@ public class SocialConnectingPanel : MonoBehaviour
 
     void OnPuzzleOffEnds()
     {
+        infoPanelComponent.OnClose -= OpenSocialWindow;
         infoPanelComponent.Close();
     }
 
@@ -180,6 +181,7 @@ public class SocialConnectingPanel : MonoBehaviour
         }
         else
         {
+            infoPanelComponent.OnClose -= OpenSocialWindow;
             infoPanelComponent.Close();
         }
     }
@@ -236,6 +238,7 @@ public class SocialConnectingPanel : MonoBehaviour
 
     void FindSocialWindowAndClose(SocialWindowContent content)
     {
+        infoPanelComponent.OnClose -= OpenSocialWindow;
         infoPanelComponent.Close();
 
         ScrollWindow scrollWindowcomponent = FindObjectOfType<ScrollWindow>();
