@@ -80,7 +80,7 @@ public class PowerBasketTab : MonoBehaviour, ISocialTab
 		{
 			var inputPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			var result = Physics2D.Raycast(inputPoint, Vector2.zero);
-			if (result.collider != null)
+			if (result.collider != null && isShowBonus)
 				ChooseAction(result.collider.name);
 			
 			CloseBonusView();
