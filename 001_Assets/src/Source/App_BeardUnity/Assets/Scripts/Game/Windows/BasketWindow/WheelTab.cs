@@ -32,12 +32,18 @@ public class WheelTab : MonoBehaviour
 
 	private void OnEnable()
 	{
-        wheelCenter.CollectionReady += CollectionReady;
+        wheelCenter.CollectionReady += OnCollectionReady;
 	}
 
 	private void OnDisable()
 	{
-        wheelCenter.CollectionReady -= CollectionReady;
+        wheelCenter.CollectionReady -= OnCollectionReady;
+	}
+
+	private void OnCollectionReady(bool isReady)
+	{
+		if (CollectionReady != null)
+			CollectionReady(isReady);
 	}
 
 	private void Awake()
@@ -125,7 +131,7 @@ public class WheelTab : MonoBehaviour
 	{
 		if (IsWheelsRotations) return;
 		idleAnimAngle = -idleAnimAngle;
-		float neededAngle = transform.eulerAngles.z + idleAnimAngle;
+		float neededAngle = Mathf.Repeat(transform.eulerAngles.z + idleAnimAngle, 360f);
 
 		if (gameObject.activeInHierarchy) {
 			StopAllCoroutines ();
@@ -162,6 +168,7 @@ public class WheelTab : MonoBehaviour
 	    }
 
 	    IsReady = true;
-	    WheelReady();
+	    if (WheelReady != null)
+	        WheelReady();
     }
 }
