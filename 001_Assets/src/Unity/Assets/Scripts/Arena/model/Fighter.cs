@@ -57,7 +57,7 @@ namespace ixdatra.model
                     {
                         for (int i = 0; i < unit.Count; i++)
                         {
-                            if (this.CanSummon(unit, 1))
+                            if (this.CanSummon(unit, i + 1))
                             {
                                 num++;
                             }
