@@ -61,7 +61,8 @@ public class HumanPlayer : Player
 					if (!_heroAbilities.canStealChips) {
 						abilityControls.GetComponent<AbilityButton> ().firstAbilityBtn.SendMessage ("Show");
 					}
-				} else if (_heroAbilities.isSecondActiveAbilityDetected) {
+				}
+				if (_heroAbilities.isSecondActiveAbilityDetected) {
 					AbilityButton.OnSecondAbilityClicked += OnActiveAbilityUsed;
 					abilityControls.GetComponent<AbilityButton> ().secondAbilityCD = _heroAbilities.secondActiveAbility.cooldown;
 					abilityControls.GetComponent<AbilityButton> ().secondAbilityID = _heroAbilities.secondActiveAbility.id;
