@@ -67,6 +67,24 @@ public class HeroesTests
     }
 
     [Fact]
+    public void DeadHerosCooldownIsSpedUpForItsRunes()
+    {
+        ToMainScreen();
+        if (Profile.instance.heroes.Count == 0) Profile.instance.AddHero(Info.GetHeroById(1));
+        ToHeroesWindow();
+        HeroProfile hero = GameObject.Find("HeroesWindowItemsTab(Clone)/heroItemObject").GetComponent<HeroesHeroItem>().hero;
+        hero.Kill(); // as a lost battle leaves it: its cooldown runs
+        Profile.instance.SetResource(ResourceKind.Runes, 1000);
+        Host.Program.Send("HeroesWindowItemsTab(Clone)/heroItemObject tap"); // its cooldown panel
+        Host.Program.RunFrames(5);
+        int cost = int.Parse(Object.FindObjectOfType<HeroCooldownPanel>().speedUpCost.text);
+        Host.Program.Send("HeroCooldownPanel(Clone) OnSpeedUpButtonClick");
+        Assert.True(hero.canInvite);
+        Assert.Equal(1000 - cost, Profile.instance.GetResource(ResourceKind.Runes));
+        Tap("ScrollWindow/closeButton OnMouseDown", "Interface/ArenaScreen");
+    }
+
+    [Fact]
     public void SkillsUpgradeButtonRaisesTheSelectedHerosSkillForItsPrice()
     {
         ToMainScreen();

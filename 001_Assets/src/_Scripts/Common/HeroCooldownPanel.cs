@@ -70,7 +70,7 @@ public class HeroCooldownPanel : MonoBehaviour
 	
 	public void OnSpeedUpButtonClick()
 	{
-		Profile.instance.AddResource(ResourceKind.Runes, currentCost);
+		Profile.instance.AddResource(ResourceKind.Runes, -currentCost);
 		hero.cooldownTimeSlot.Complete();
 	}
 	
