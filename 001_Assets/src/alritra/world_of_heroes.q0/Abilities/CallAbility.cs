@@ -50,6 +50,10 @@ public class CallAbility : UnitAbility
             unit.setState(UnitState.entrance);
             unit.PlayCustomState("SpecialStart");
         }
+        else
+        {
+            isAbilityInProgress = false;
+        }
     }
 
     protected override void OnEndAbility(AbilityEvent aEvent)
@@ -73,6 +77,12 @@ public class CallAbility : UnitAbility
     {
         if (type == AnimatorEventType.custom)
         {
+            if (!currentRandomUnit)
+            {
+                isAbilityInProgress = false;
+                unit.PlayCustomState("SpecialEnd");
+                return;
+            }
             hands = GameObject.Instantiate(abilityPrefab);
             Debug.LogError(currentRandomUnit.transform.position);
             hands.transform.position = currentRandomUnit.transform.position;
