@@ -89,6 +89,10 @@ public class ShipYardShipLogic : MonoBehaviour
             }
             _balistaGO.transform.SetParent(shipPivot.BalistaRoot, false);
         }
+        if (_balistaGO == null)
+        {
+            return;
+        }
         SpawnBalistaUpgrades(_balistaGO, info);
     }
 
