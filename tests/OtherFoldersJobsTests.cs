@@ -13,10 +13,10 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Jobs of the client's other folders (code map E, section 1), through the program's own classes.
+// Jobs of the client's other folders, through the program's own classes.
 public class OtherFoldersJobsTests
 {
-    // J1: CMS templates become Info records; resource counts add only within one kind
+    // CMS templates become Info records; resource counts add only within one kind
     [Fact]
     public void StaticRecordsReadTheirTemplatesAndResourceCountsKeepToOneKind()
     {
@@ -41,7 +41,7 @@ public class OtherFoldersJobsTests
         Assert.False(ResourceChecker.isValidResource(100));
     }
 
-    // J3: item upgrade curve, capped at the item's top level; a reroll of second params keeps the held one
+    // item upgrade curve, capped at the item's top level; a reroll of second params keeps the held one
     [Fact]
     public void ItemUpgradeCurveStopsAtTheTopLevelAndARerollKeepsTheHeldParam()
     {
@@ -61,7 +61,7 @@ public class OtherFoldersJobsTests
         Assert.Equal(5, item.getUpgrade(9).level);
     }
 
-    // J3: a hero's stats follow its level, and its save template round-trips through JSON
+    // a hero's stats follow its level, and its save template round-trips through JSON
     [Fact]
     public void HeroProfileStatsFollowTheLevelAndItsSaveRoundTrips()
     {
@@ -78,7 +78,7 @@ public class OtherFoldersJobsTests
         Assert.Equal(14, back.StatAttack);
     }
 
-    // J4: a raid level's state, fails and cloud flag come back from its save
+    // a raid level's state, fails and cloud flag come back from its save
     [Fact]
     public void RaidLevelStateIsRestoredFromItsSave()
     {
@@ -91,7 +91,7 @@ public class OtherFoldersJobsTests
         Assert.Equal((7, (int)AdventureState.Captured, 3, 1), (t.id, t.st, t.fc, t.cs));
     }
 
-    // J5: the server's ability rules, created by CMS from their class names and run by the local arena game
+    // the server's ability rules, created by CMS from their class names and run by the local arena game
     static void LoadCms()
     {
         Engine.DataFolder = Path.Combine(Path.GetTempPath(), "other-folders-" + Guid.NewGuid().ToString("N"));
@@ -164,7 +164,7 @@ public class OtherFoldersJobsTests
         Assert.Equal(90.0, other.HP);
     }
 
-    // J5: a summon is paid from the wallet; GolemRegen comes in at half health with a regeneration that a hit stops
+    // a summon is paid from the wallet; GolemRegen comes in at half health with a regeneration that a hit stops
     [Fact]
     public void SummonedGolemStartsAtHalfHealthRegeneratingUntilHit()
     {
@@ -188,7 +188,7 @@ public class OtherFoldersJobsTests
         Assert.Equal(0, unit.GetEffect(504).Seconds);
     }
 
-    // J7: unit commands go to the server as custom events and come back as the same command
+    // unit commands go to the server as custom events and come back as the same command
     [Fact]
     public void UnitCommandsTravelAsCustomEventsAndChipKindsMapBothWays()
     {
@@ -207,7 +207,7 @@ public class OtherFoldersJobsTests
                 Assert.Equal(k, ChipKindMapper.map(ChipKindMapper.map(k)));
     }
 
-    // J17: the shipyard's default body holds the first slot until an upgraded part is put in
+    // the shipyard's default body holds the first slot until an upgraded part is put in
     [Fact]
     public void ShipYardSlotHoldsTheDefaultBodyUntilAnUpgradedPartTakesIt()
     {
@@ -231,7 +231,7 @@ public class OtherFoldersJobsTests
         Assert.Equal(8050, ship.GetSlotAbility(1));
     }
 
-    // J20: sharing on all three networks gives all bonuses once
+    // sharing on all three networks gives all bonuses once
     [Fact]
     public void SharingOnAllThreeNetworksGivesAllBonuses()
     {
@@ -255,7 +255,7 @@ public class OtherFoldersJobsTests
         Assert.True(saved.IsAllBonuses && saved.IsFacebook);
     }
 
-    // J21: a Google Play receipt gives its order id, or the md5 of token and time when it has none
+    // a Google Play receipt gives its order id, or the md5 of token and time when it has none
     static string Receipt(string orderId) =>
         Json.ToJson(new Dictionary<string, string>
         {
@@ -290,7 +290,7 @@ public class OtherFoldersJobsTests
             Engine.RunFrame();
     }
 
-    // J21: a purchase is reported failed until initialised and when unpaid; a paid one succeeds with its order id
+    // a purchase is reported failed until initialised and when unpaid; a paid one succeeds with its order id
     [Fact]
     public void PurchaseSucceedsOnlyWhenPaidAndValidated()
     {

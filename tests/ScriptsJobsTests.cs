@@ -6,7 +6,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs of 001_Assets/src/Assets/Scripts (code map B1/B2, section 1): the profile and its saver, power, achievements,
+// Jobs of 001_Assets/src/Assets/Scripts: the profile and its saver, power, achievements,
 // training, bots, store data, mines, localization, windows and the screens' rules, through the game's own classes.
 public class ScriptsJobsTests
 {

@@ -8,9 +8,9 @@ using Xunit;
 
 // Jobs of 001_Assets/src/Assets that read the player's Profile: it is made as App makes it, over static data
 // with every list empty but one tower level, and the TimeManager that the profile's saver reads.
-public class AssetsJobsTests2
+public class AssetsProfileJobsTests
 {
-    static AssetsJobsTests2()
+    static AssetsProfileJobsTests()
     {
         RuntimeHelpers.RunClassConstructor(typeof(ArenaServerTests).TypeHandle);
         var info = (StaticInfoTemplate)Blank(typeof(StaticInfoTemplate), 0);

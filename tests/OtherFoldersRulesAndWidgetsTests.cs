@@ -9,10 +9,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// More jobs of the client's other folders (code map E, section 1).
-public class OtherFoldersJobsTests2
+// More jobs of the client's other folders: the rules and widgets of the tavern, battle units, mines, chip theft, the developer
+// console, the rate-us hint, the timer widget and gzip archives.
+public class OtherFoldersRulesAndWidgetsTests
 {
-    // J4: a tavern's capacity per level, and no upgrade past its last level
+    // a tavern's capacity per level, and no upgrade past its last level
     [Fact]
     public void TavernCapacityGrowsWithItsLevelUntilTheLastOne()
     {
@@ -35,7 +36,7 @@ public class OtherFoldersJobsTests2
         Assert.Equal(new[] { RaceKind.Warriors }, upgraded);
     }
 
-    // J8: a battle unit takes damage (less what its hit handler absorbs), dies at zero, and ignores stale server health
+    // a battle unit takes damage (less what its hit handler absorbs), dies at zero, and ignores stale server health
     [Fact]
     public void UnitTakesDamageDiesAtZeroAndIgnoresStaleHealth()
     {
@@ -79,7 +80,7 @@ public class OtherFoldersJobsTests2
         return Profile.instance;
     }
 
-    // J4: a mine's collected output goes into the profile's resources and the mine starts working again
+    // a mine's collected output goes into the profile's resources and the mine starts working again
     [Fact]
     public void CollectingAMineAddsItsOutputAndStartsMiningAgain()
     {
@@ -96,7 +97,7 @@ public class OtherFoldersJobsTests2
         mine.stopMining();
     }
 
-    // J10: a theft takes the whole chips of its chance and the rest as a chance, never more than the player has
+    // a theft takes the whole chips of its chance and the rest as a chance, never more than the player has
     [Fact]
     public void ChipTheftTakesWholeChipsAndNoMoreThanThePlayerHas()
     {
@@ -123,7 +124,7 @@ public class OtherFoldersJobsTests2
         Engine.RunFrame();
     }
 
-    // J22: the secret corner taps L,L,L,R,R,L,L,R,R,R show the developer console; a wrong tap starts again
+    // the secret corner taps L,L,L,R,R,L,L,R,R,R show the developer console; a wrong tap starts again
     [Fact]
     public void SecretCornerTapsShowTheDeveloperConsole()
     {
@@ -149,7 +150,7 @@ public class OtherFoldersJobsTests2
         Engine.RunFrame();
     }
 
-    // J14: the rate-us hint is offered on every third launch, never again after "don't show again"
+    // the rate-us hint is offered on every third launch, never again after "don't show again"
     [Fact]
     public void RateUsHintComesEveryThirdLaunchUntilTurnedOff()
     {
@@ -174,7 +175,7 @@ public class OtherFoldersJobsTests2
         Assert.False(launchAndAsk());
     }
 
-    // J23: the timer widget writes the time left as minutes and seconds, and the fast-finish price
+    // the timer widget writes the time left as minutes and seconds, and the fast-finish price
     [Fact]
     public void TimerWidgetShowsMinutesSecondsAndPrice()
     {
@@ -188,7 +189,7 @@ public class OtherFoldersJobsTests2
         Assert.Equal(("2m 5s", "30"), (timer.TimeLabel.text, timer.PriceLabel.text));
     }
 
-    // J23: a gzip archive is unpacked to the same bytes
+    // a gzip archive is unpacked to the same bytes
     [Fact]
     public void GzipArchiveIsUnpackedToTheSameBytes()
     {
