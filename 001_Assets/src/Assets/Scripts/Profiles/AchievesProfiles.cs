@@ -120,7 +120,7 @@ public class AchieveProfile
         AchieveProfile result = null;
         if (info.isPuzzle)
         {
-            switch ((AchieveType)info.type)
+            switch (info.type)
             {
                 case AchieveType.InviteHeroes: result = new InviteHeroesAchieveProfile(info); break;
                 case AchieveType.GetItems: result = new GetItemsAchieveProfile(info); break;

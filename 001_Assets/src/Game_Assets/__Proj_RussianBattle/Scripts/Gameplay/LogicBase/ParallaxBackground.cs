@@ -33,19 +33,19 @@ public class ParallaxBackground : MonoBehaviour
 		var renderers = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>(true);
 		foreach (var r in renderers)
 		{
-			((Renderer)r).sortingOrder = sortingOrder;
+			r.sortingOrder = sortingOrder;
 		}
 		
 		var renderers2 = gameObject.GetComponentsInChildren<MeshRenderer>(true);
 		foreach (var r in renderers2)
 		{
-			((Renderer)r).sortingOrder = sortingOrder;
+			r.sortingOrder = sortingOrder;
 		}
 		
 		var renderers3 = gameObject.GetComponentsInChildren<SpriteRenderer>(true);
 		foreach (var r in renderers3)
 		{
-			((Renderer)r).sortingOrder = sortingOrder;
+			r.sortingOrder = sortingOrder;
 		}
 	}
 

@@ -24,7 +24,7 @@ public class HeroRangedDefenceAbility : HeroPasiveAbility
 
     public override void copyFrom(HeroAbility src, Hero hero)
     {
-        HeroRangedDefenceAbility td = (HeroRangedDefenceAbility)src as HeroRangedDefenceAbility;
+        HeroRangedDefenceAbility td = src as HeroRangedDefenceAbility;
         
         abilityPrefab = td._abilityPrefabs[(int)hero.kind-1];
     }
