@@ -16,8 +16,8 @@ public class RaidQuantityCalculator
 		{
 			this.profile = profile;
 			calculatePowers();
-			float num = powers[powers.Length - 1];
-			countOnMaxPower = ((!(num > 0f)) ? 1000 : ((int)(minInterval / num)));
+			float maxPower = powers[powers.Length - 1];
+			countOnMaxPower = ((!(maxPower > 0f)) ? 1000 : ((int)(minInterval / maxPower)));
 		}
 
 		private void calculatePowers()
@@ -64,11 +64,11 @@ public class RaidQuantityCalculator
 		{
 			for (int i = startUnitsLevel; i <= profile.StatMaxLevel; i++)
 			{
-				float num = powers[i - 1];
-				int num2 = (int)(interval / num);
-				if (num2 <= MAX_UNIT_COUNT || i == profile.StatMaxLevel)
+				float power = powers[i - 1];
+				int count = (int)(interval / power);
+				if (count <= MAX_UNIT_COUNT || i == profile.StatMaxLevel)
 				{
-					profile.count = num2;
+					profile.count = count;
 					profile.Level = i;
 					break;
 				}
@@ -78,8 +78,8 @@ public class RaidQuantityCalculator
 
 		public override string ToString()
 		{
-			float arg = powers[powers.Length - 1];
-			return string.Format("[UnitData profile={0}, countOnMaxPower={1}, maxPower={2}]", profile, countOnMaxPower, arg);
+			float maxPower = powers[powers.Length - 1];
+			return string.Format("[UnitData profile={0}, countOnMaxPower={1}, maxPower={2}]", profile, countOnMaxPower, maxPower);
 		}
 	}
 
@@ -100,17 +100,17 @@ public class RaidQuantityCalculator
 		correctTotalPower(unitsLeft);
 		if (unitsLeft != 0)
 		{
-			float[] array = allocateIntervals(unitsLeft);
-			calculateQuantities(array, startUnitsLevel);
+			float[] intervals = allocateIntervals(unitsLeft);
+			calculateQuantities(intervals, startUnitsLevel);
 			if (unitsLeft > 1)
 			{
 				for (int i = 0; i < 5; i++)
 				{
-					int num = checkExcess();
-					if (num >= 0)
+					int excessIndex = checkExcess();
+					if (excessIndex >= 0)
 					{
-						reallocateExcess(array, num, unitsLeft);
-						calculateQuantities(array, startUnitsLevel);
+						reallocateExcess(intervals, excessIndex, unitsLeft);
+						calculateQuantities(intervals, startUnitsLevel);
 						continue;
 					}
 					break;
@@ -128,65 +128,65 @@ public class RaidQuantityCalculator
 	{
 		StringBuilder stringBuilder = new StringBuilder(256);
 		stringBuilder.Append("##header##");
-		float num = 0f;
+		float totalCalculatedPower = 0f;
 		for (int i = 0; i < _units.Length; i++)
 		{
 			BaseUnitProfile profile = _units[i].profile;
 			stringBuilder.AppendLine().AppendFormat("  id={0}, level={1}, count={2}, power={3}, allPower={4}", profile.Id, profile.Level, profile.count, _units[i].getPower(), _units[i].getPowerAll());
-			num += _units[i].getPowerAll();
+			totalCalculatedPower += _units[i].getPowerAll();
 		}
-		stringBuilder.Replace("##header##", string.Format("UNIT QUANTITY DUMP: levelTotalPower={0}, totalCalculatedPower={1}, error={2}", levelTotalPower, num, (levelTotalPower - num) / levelTotalPower));
+		stringBuilder.Replace("##header##", string.Format("UNIT QUANTITY DUMP: levelTotalPower={0}, totalCalculatedPower={1}, error={2}", levelTotalPower, totalCalculatedPower, (levelTotalPower - totalCalculatedPower) / levelTotalPower));
 		Debug.Log(stringBuilder.ToString());
 	}
 
 	private void reallocateExcess(float[] intervals, int excessIndex, int unitsLeft)
 	{
-		int num = _units[excessIndex].profile.count - 50;
-		float num2 = (float)num * _units[excessIndex].getPower();
-		intervals[excessIndex] -= num2;
-		_units[excessIndex].setCount(50);
-		num2 /= (float)(unitsLeft - 1);
+		int excessCount = _units[excessIndex].profile.count - MAX_UNIT_COUNT;
+		float excessPower = (float)excessCount * _units[excessIndex].getPower();
+		intervals[excessIndex] -= excessPower;
+		_units[excessIndex].setCount(MAX_UNIT_COUNT);
+		excessPower /= (float)(unitsLeft - 1);
 		for (int i = 0; i < unitsLeft; i++)
 		{
 			if (i != excessIndex)
 			{
-				intervals[i] += num2;
+				intervals[i] += excessPower;
 			}
 		}
 	}
 
 	private void calculateQuantities(float[] powerIntervals, int startUnitsLevel)
 	{
-		int num = powerIntervals.Length;
-		float[] array = new float[num];
-		Array.Copy(powerIntervals, array, num);
-		int num2 = 0;
-		for (int i = 0; i < num; i++)
+		int unitCount = powerIntervals.Length;
+		float[] intervals = new float[unitCount];
+		Array.Copy(powerIntervals, intervals, unitCount);
+		int totalCount = 0;
+		for (int i = 0; i < unitCount; i++)
 		{
-			int num3 = _units[i].fitInInterval(array[i], startUnitsLevel);
-			num2 += num3;
-			if (i >= num - 1)
+			int count = _units[i].fitInInterval(intervals[i], startUnitsLevel);
+			totalCount += count;
+			if (i >= unitCount - 1)
 			{
 				continue;
 			}
-			if (num3 > 0)
+			if (count > 0)
 			{
-				array[i + 1] += array[i] - _units[i].getPowerAll();
+				intervals[i + 1] += intervals[i] - _units[i].getPowerAll();
 				continue;
 			}
-			if (i < num - 1)
+			if (i < unitCount - 1)
 			{
-				array[i] += array[i + 1];
-				for (int j = i + 2; j < num; j++)
+				intervals[i] += intervals[i + 1];
+				for (int j = i + 2; j < unitCount; j++)
 				{
-					array[j - 1] = array[j];
+					intervals[j - 1] = intervals[j];
 				}
 				i--;
-				_units[num - 1].setCount(0);
-				num--;
+				_units[unitCount - 1].setCount(0);
+				unitCount--;
 			}
 		}
-		if (num2 == 0)
+		if (totalCount == 0)
 		{
 			Debug.LogErrorFormat("no units created. unit power too hi. one unit will be created");
 			_units[0].setCount(1);
@@ -197,7 +197,7 @@ public class RaidQuantityCalculator
 	{
 		for (int i = 0; i < _units.Length; i++)
 		{
-			if (_units[i].profile.count > 50)
+			if (_units[i].profile.count > MAX_UNIT_COUNT)
 			{
 				return i;
 			}
@@ -207,47 +207,47 @@ public class RaidQuantityCalculator
 
 	private float[] allocateIntervals(int unitCount)
 	{
-		float[] array = new float[unitCount];
+		float[] intervals = new float[unitCount];
 		if (unitCount == 1)
 		{
-			array[0] = 1f;
+			intervals[0] = 1f;
 		}
 		else if (unitCount > 1)
 		{
-			float num = ((unitCount >= 5) ? 0.5f : 0.6f);
-			float num2 = 1f - num;
-			num /= (float)unitCount;
-			float num3 = 0f;
+			float baseShare = ((unitCount >= 5) ? 0.5f : 0.6f);
+			float randomShareLeft = 1f - baseShare;
+			baseShare /= (float)unitCount;
+			float allocatedShare = 0f;
 			for (int i = 0; i < unitCount - 1; i++)
 			{
-				float num4 = UnityEngine.Random.Range(0f, num2);
-				num2 -= num4;
-				array[i] = num + num4;
-				num3 += array[i];
+				float randomShare = UnityEngine.Random.Range(0f, randomShareLeft);
+				randomShareLeft -= randomShare;
+				intervals[i] = baseShare + randomShare;
+				allocatedShare += intervals[i];
 			}
-			array[unitCount - 1] = 1f - num3;
+			intervals[unitCount - 1] = 1f - allocatedShare;
 		}
 		for (int j = 0; j < unitCount; j++)
 		{
-			array[j] *= _levelTotalPower;
+			intervals[j] *= _levelTotalPower;
 		}
-		return array;
+		return intervals;
 	}
 
 	private void correctTotalPower(int unitsLeft)
 	{
 		if (unitsLeft < _totalUnitCount)
 		{
-			float num = 0f;
+			float weakUnitsPower = 0f;
 			for (int i = unitsLeft; i < _totalUnitCount; i++)
 			{
 				UnitData unitData = _units[i];
 				unitData.setMaxLevelAndCount();
-				num += unitData.getPowerAll();
+				weakUnitsPower += unitData.getPowerAll();
 				Debug.LogWarningFormat("  weak unit id={0}, count={1}, power={2}, power allocated to all {3}", unitData.profile.Id, unitData.profile.count, unitData.getPower(), unitData.getPowerAll());
 			}
-			_levelTotalPower -= num;
-			Debug.LogFormat("  power allocated to weak units {0}, power left {1}", num, _levelTotalPower);
+			_levelTotalPower -= weakUnitsPower;
+			Debug.LogFormat("  power allocated to weak units {0}, power left {1}", weakUnitsPower, _levelTotalPower);
 		}
 	}
 
@@ -266,7 +266,7 @@ public class RaidQuantityCalculator
 		Array.Sort(_units, (UnitData x, UnitData y) => x.countOnMaxPower - y.countOnMaxPower);
 		for (int i = 0; i < _units.Length; i++)
 		{
-			if (_units[i].countOnMaxPower > 50)
+			if (_units[i].countOnMaxPower > MAX_UNIT_COUNT)
 			{
 				return i;
 			}
@@ -276,12 +276,12 @@ public class RaidQuantityCalculator
 
 	private float getMinPowerInterval()
 	{
-		int num = _totalUnitCount;
-		if (num == 0)
+		int unitCount = _totalUnitCount;
+		if (unitCount == 0)
 		{
-			num = 1;
+			unitCount = 1;
 		}
-		float num2 = ((num != 1) ? ((num >= 5) ? 0.5f : 0.6f) : 1f);
-		return _levelTotalPower * num2 / (float)num;
+		float share = ((unitCount != 1) ? ((unitCount >= 5) ? 0.5f : 0.6f) : 1f);
+		return _levelTotalPower * share / (float)unitCount;
 	}
 }
