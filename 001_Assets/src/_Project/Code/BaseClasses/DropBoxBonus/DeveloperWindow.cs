@@ -152,9 +152,9 @@ public class DeveloperWindow : MonoBehaviour
 	public void ClearSea()
 	{
 		EnemyS enemy = Game.instance.shipBattleField.enemy;
-		for (int num = enemy.currentEntitiesList.Count - 1; num >= 0; num--)
+		for (int i = enemy.currentEntitiesList.Count - 1; i >= 0; i--)
 		{
-			enemy.currentEntitiesList[num].DestroyUnitImid();
+			enemy.currentEntitiesList[i].DestroyUnitImid();
 			SeaBackground seaBack = Game.instance.shipBattleField.seaBack;
 			if (seaBack.IsStormed)
 			{
@@ -223,9 +223,9 @@ public class DeveloperWindow : MonoBehaviour
 	public void GetResource(int HashKind)
 	{
 		ResourceKind resourceKind = (ResourceKind)HashKind;
-		int num = Profile.instance.GetResource(resourceKind);
-		num += ResourceCountAdds;
-		Profile.instance.SetResource(resourceKind, num);
+		int amount = Profile.instance.GetResource(resourceKind);
+		amount += ResourceCountAdds;
+		Profile.instance.SetResource(resourceKind, amount);
 	}
 
 	public void LevelUp()
@@ -381,10 +381,10 @@ public class DeveloperWindow : MonoBehaviour
 
 	public void CreateRandomUnit(int raceIndex)
 	{
-		BaseUnitProfile[] array = ((raceIndex != 0) ? Profile.instance.enemyUnits() : Profile.instance.selectedUnits());
-		if (array.Length > 0)
+		BaseUnitProfile[] units = ((raceIndex != 0) ? Profile.instance.enemyUnits() : Profile.instance.selectedUnits());
+		if (units.Length > 0)
 		{
-			int id = array[UnityEngine.Random.Range(0, array.Length)].Id;
+			int id = units[UnityEngine.Random.Range(0, units.Length)].Id;
 			createUnit(getPlayerId(raceIndex == 0), id);
 		}
 	}
@@ -498,9 +498,9 @@ public class DeveloperWindow : MonoBehaviour
 
 	public void OnMusicToggleValueChanged()
 	{
-		bool flag = musicToggle.isOn;
-		SoundManager.instance.enableMusic(flag);
-		if (flag)
+		bool musicEnabled = musicToggle.isOn;
+		SoundManager.instance.enableMusic(musicEnabled);
+		if (musicEnabled)
 		{
 			SoundManager.instance.playMusic();
 		}
@@ -508,9 +508,9 @@ public class DeveloperWindow : MonoBehaviour
 
 	public void OnEffectsToggleValueChanged()
 	{
-		bool flag = effectsToggle.isOn;
-		SoundManager.instance.enableEffects(flag);
-		if (flag)
+		bool effectsEnabled = effectsToggle.isOn;
+		SoundManager.instance.enableEffects(effectsEnabled);
+		if (effectsEnabled)
 		{
 			SoundManager.instance.playEffect(SoundID.clickMenu);
 		}
@@ -549,79 +549,79 @@ public class DeveloperWindow : MonoBehaviour
 
 	public void OnBonusCount1InputValueChanged(UpDownInput input)
 	{
-		int num = bonusCount1Input.value;
-		int num2 = bonusCount2Input.value;
-		int num3 = bonusCount3Input.value;
-		if (num < 3)
+		int bonusCount1 = bonusCount1Input.value;
+		int bonusCount2 = bonusCount2Input.value;
+		int bonusCount3 = bonusCount3Input.value;
+		if (bonusCount1 < 3)
 		{
-			num = 3;
+			bonusCount1 = 3;
 		}
-		if (num2 < num + 1)
+		if (bonusCount2 < bonusCount1 + 1)
 		{
-			num2 = num + 1;
+			bonusCount2 = bonusCount1 + 1;
 		}
-		if (num3 < num2 + 1)
+		if (bonusCount3 < bonusCount2 + 1)
 		{
-			num3 = num2 + 1;
+			bonusCount3 = bonusCount2 + 1;
 		}
-		bonusCount1Input.value = num;
-		bonusCount2Input.value = num2;
-		bonusCount3Input.value = num3;
-		Game.bonusCount1 = num;
-		Game.bonusCount2 = num2;
-		Game.bonusCount3 = num3;
+		bonusCount1Input.value = bonusCount1;
+		bonusCount2Input.value = bonusCount2;
+		bonusCount3Input.value = bonusCount3;
+		Game.bonusCount1 = bonusCount1;
+		Game.bonusCount2 = bonusCount2;
+		Game.bonusCount3 = bonusCount3;
 		DeveloperButton.SaveSettings();
 	}
 
 	public void OnBonusCount2InputValueChanged(UpDownInput input)
 	{
-		int num = bonusCount1Input.value;
-		int num2 = bonusCount2Input.value;
-		int num3 = bonusCount3Input.value;
-		if (num2 < 4)
+		int bonusCount1 = bonusCount1Input.value;
+		int bonusCount2 = bonusCount2Input.value;
+		int bonusCount3 = bonusCount3Input.value;
+		if (bonusCount2 < 4)
 		{
-			num2 = 4;
+			bonusCount2 = 4;
 		}
-		if (num > num2 - 1)
+		if (bonusCount1 > bonusCount2 - 1)
 		{
-			num = num2 - 1;
+			bonusCount1 = bonusCount2 - 1;
 		}
-		if (num3 < num2 + 1)
+		if (bonusCount3 < bonusCount2 + 1)
 		{
-			num3 = num2 + 1;
+			bonusCount3 = bonusCount2 + 1;
 		}
-		bonusCount1Input.value = num;
-		bonusCount2Input.value = num2;
-		bonusCount3Input.value = num3;
-		Game.bonusCount1 = num;
-		Game.bonusCount2 = num2;
-		Game.bonusCount3 = num3;
+		bonusCount1Input.value = bonusCount1;
+		bonusCount2Input.value = bonusCount2;
+		bonusCount3Input.value = bonusCount3;
+		Game.bonusCount1 = bonusCount1;
+		Game.bonusCount2 = bonusCount2;
+		Game.bonusCount3 = bonusCount3;
 		DeveloperButton.SaveSettings();
 	}
 
 	public void OnBonusCount3InputValueChanged(UpDownInput input)
 	{
-		int num = bonusCount1Input.value;
-		int num2 = bonusCount2Input.value;
-		int num3 = bonusCount3Input.value;
-		if (num3 < 5)
+		int bonusCount1 = bonusCount1Input.value;
+		int bonusCount2 = bonusCount2Input.value;
+		int bonusCount3 = bonusCount3Input.value;
+		if (bonusCount3 < 5)
 		{
-			num3 = 5;
+			bonusCount3 = 5;
 		}
-		if (num2 > num3 - 1)
+		if (bonusCount2 > bonusCount3 - 1)
 		{
-			num2 = num3 - 1;
+			bonusCount2 = bonusCount3 - 1;
 		}
-		if (num > num2 - 1)
+		if (bonusCount1 > bonusCount2 - 1)
 		{
-			num = num2 - 1;
+			bonusCount1 = bonusCount2 - 1;
 		}
-		bonusCount1Input.value = num;
-		bonusCount2Input.value = num2;
-		bonusCount3Input.value = num3;
-		Game.bonusCount1 = num;
-		Game.bonusCount2 = num2;
-		Game.bonusCount3 = num3;
+		bonusCount1Input.value = bonusCount1;
+		bonusCount2Input.value = bonusCount2;
+		bonusCount3Input.value = bonusCount3;
+		Game.bonusCount1 = bonusCount1;
+		Game.bonusCount2 = bonusCount2;
+		Game.bonusCount3 = bonusCount3;
 		DeveloperButton.SaveSettings();
 	}
 
@@ -656,12 +656,12 @@ public class DeveloperWindow : MonoBehaviour
 	public void CreateBufEffectForAliedUnits(int BufEnumIndex)
 	{
 		Race race = Game.instance.battleField.races[0];
-		int num = 30;
+		int duration = 30;
 		foreach (DynamicUnit item in race.created_units)
 		{
 			if (!item.HasEffect((ConcreteBufType)BufEnumIndex))
 			{
-				item.AddEffect(new PigLuckEffect(num, item, pigLuckEffectPrefab));
+				item.AddEffect(new PigLuckEffect(duration, item, pigLuckEffectPrefab));
 			}
 		}
 	}
