@@ -102,9 +102,9 @@ public class AssaultWindowContent : ScrollWindowContentWithArrows
 
 	public void OnScrollValueChange()
 	{
-		int num = (heroItems.Count - 1) / 6 + 1;
-		int page = (int)Mathf.Round((1f - scroll.verticalNormalizedPosition) * (float)(num - 1) + 1f);
-		ChangeArrowsStatus(page, num);
+		int pageCount = (heroItems.Count - 1) / 6 + 1;
+		int page = (int)Mathf.Round((1f - scroll.verticalNormalizedPosition) * (float)(pageCount - 1) + 1f);
+		ChangeArrowsStatus(page, pageCount);
 		HideArrowsIfScrollStops();
 	}
 
@@ -222,7 +222,7 @@ public class AssaultWindowContent : ScrollWindowContentWithArrows
 			Object.Destroy(heroItems[1]);
 			heroItems.RemoveAt(1);
 		}
-		bool flag = false;
+		bool fortressAssigned = false;
 		heroItemObject.SetActive(false);
 		List<HeroProfile> list = new List<HeroProfile>();
 		foreach (HeroProfile hero in Profile.instance.heroes)
@@ -234,8 +234,8 @@ public class AssaultWindowContent : ScrollWindowContentWithArrows
 		}
 		int val = Mathf.Max(list.Count, 6);
 		val = (int)Mathf.Ceil((float)val / 2f) * 2;
-		int num = 1;
-		for (int i = 0; i < val + num; i++)
+		int extraSlots = 1;
+		for (int i = 0; i < val + extraSlots; i++)
 		{
 			if (i == 0)
 			{
@@ -252,7 +252,7 @@ public class AssaultWindowContent : ScrollWindowContentWithArrows
 					component.selected = false;
 					component.isFortress = true;
 					towerItem = component;
-					flag = true;
+					fortressAssigned = true;
 				}
 				continue;
 			}
@@ -270,11 +270,11 @@ public class AssaultWindowContent : ScrollWindowContentWithArrows
 			{
 				heroesHeroItem.hero = null;
 				heroesHeroItem.selected = false;
-				if (!flag && mSelectedHero != null)
+				if (!fortressAssigned && mSelectedHero != null)
 				{
 					heroesHeroItem.isFortress = true;
 					towerItem = heroesHeroItem;
-					flag = true;
+					fortressAssigned = true;
 				}
 			}
 			heroItems.Add(gameObject);
@@ -359,20 +359,20 @@ public class AssaultWindowContent : ScrollWindowContentWithArrows
 
 	public void OnAutoButtonClick()
 	{
-		HeroProfile[] array = System.Array.FindAll(Profile.instance.heroes.ToArray(), (HeroProfile n) => n.cooldownTimeSlot == null);
-		if (array.Length > 0)
+		HeroProfile[] readyHeroes = System.Array.FindAll(Profile.instance.heroes.ToArray(), (HeroProfile n) => n.cooldownTimeSlot == null);
+		if (readyHeroes.Length > 0)
 		{
-			selectedHero = array[0];
+			selectedHero = readyHeroes[0];
 		}
 		unitsContent.AutoFill();
 	}
 
 	public void UpdateGotoMapButtonSprite()
 	{
-		int num = ((unitsContent.selectedUnits.Count > 0) ? 0 : 1);
+		int spriteIndex = ((unitsContent.selectedUnits.Count > 0) ? 0 : 1);
 		for (int i = 0; i < GotoMapButtonSpriteStates.Length; i++)
 		{
-			GotoMapButtonSpriteStates[i].SetActive(num == i);
+			GotoMapButtonSpriteStates[i].SetActive(spriteIndex == i);
 		}
 	}
 

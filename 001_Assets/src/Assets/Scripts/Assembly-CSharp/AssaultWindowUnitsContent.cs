@@ -72,9 +72,9 @@ public class AssaultWindowUnitsContent : ScrollWindowContentWithArrows
 
 	public void OnScrollValueChange()
 	{
-		int num = (unitItems.Count - 1) / 15 + 1;
-		int page = (int)Mathf.Round((1f - scroll.verticalNormalizedPosition) * (float)(num - 1) + 1f);
-		ChangeArrowsStatus(page, num);
+		int pageCount = (unitItems.Count - 1) / 15 + 1;
+		int page = (int)Mathf.Round((1f - scroll.verticalNormalizedPosition) * (float)(pageCount - 1) + 1f);
+		ChangeArrowsStatus(page, pageCount);
 		HideArrowsIfScrollStops();
 	}
 
@@ -125,29 +125,29 @@ public class AssaultWindowUnitsContent : ScrollWindowContentWithArrows
 			selectedUnit.selected = false;
 		}
 		FillLists();
-		bool flag = false;
-		int num = Mathf.Min(5, filteredUnits.Count);
-		int num2 = 0;
+		bool bossSelected = false;
+		int maxSelected = Mathf.Min(5, filteredUnits.Count);
+		int selectedCount = 0;
 		for (int j = 0; j < filteredUnits.Count; j++)
 		{
-			if (num2 >= num)
+			if (selectedCount >= maxSelected)
 			{
 				continue;
 			}
 			BaseUnitProfile baseUnitProfile = filteredUnits[j];
 			if (baseUnitProfile.IsBoss)
 			{
-				if (!flag)
+				if (!bossSelected)
 				{
 					baseUnitProfile.selected = true;
-					flag = true;
-					num2++;
+					bossSelected = true;
+					selectedCount++;
 				}
 			}
 			else
 			{
 				baseUnitProfile.selected = true;
-				num2++;
+				selectedCount++;
 			}
 		}
 		FillLists();
@@ -229,16 +229,16 @@ public class AssaultWindowUnitsContent : ScrollWindowContentWithArrows
 		}
 		else if (assaultUnitItem.unit != null && assaultUnitItem.unit.IsBoss)
 		{
-			bool flag = false;
+			bool bossReplaced = false;
 			foreach (BaseUnitProfile selectedUnit in selectedUnits)
 			{
 				if (selectedUnit.IsBoss)
 				{
-					flag = true;
+					bossReplaced = true;
 					selectedUnit.selected = false;
 				}
 			}
-			if (flag)
+			if (bossReplaced)
 			{
 				assaultUnitItem.unit.selected = true;
 			}
