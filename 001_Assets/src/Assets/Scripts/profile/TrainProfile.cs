@@ -96,8 +96,7 @@ public class TrainProfile
 		int capacity = Profile.instance.tavern.GetCapacity(unitProfile.Race);
 		int trainingUnitsCount = GetTrainingUnitsCount(unitProfile);
 		int trainedUnitsCount = GetTrainedUnitsCount(unitProfile);
-		int num = capacity - (trainedUnitsCount + trainingUnitsCount);
-		return num;
+		return capacity - (trainedUnitsCount + trainingUnitsCount);
 	}
 
 	public bool IsMaxSizeOrdered(UnitProfile unitProfile)
@@ -133,15 +132,15 @@ public class TrainProfile
 
 	public int GetTrainingUnitsCount(UnitProfile unitProfile)
 	{
-		int num = 0;
+		int count = 0;
 		foreach (UnitProfile item in _trainingPool)
 		{
 			if (item._data.Id == unitProfile._data.Id)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public void CancelTraining(UnitProfile unitProfile, int count)
@@ -170,11 +169,11 @@ public class TrainProfile
 
 	private UnitProfile GetLastUnitProfielOfType(int id)
 	{
-		for (int num = _trainingPool.Count - 1; num >= 0; num--)
+		for (int i = _trainingPool.Count - 1; i >= 0; i--)
 		{
-			if (_trainingPool[num].Id == id)
+			if (_trainingPool[i].Id == id)
 			{
-				return _trainingPool[num];
+				return _trainingPool[i];
 			}
 		}
 		return null;
@@ -187,9 +186,9 @@ public class TrainProfile
 
 	public void FinishTrainImmediately(UnitProfile unitProfile, int count)
 	{
-		for (int num = _trainingPool.Count - 1; num >= 0; num--)
+		for (int i = _trainingPool.Count - 1; i >= 0; i--)
 		{
-			UnitProfile unitProfile2 = _trainingPool[num];
+			UnitProfile unitProfile2 = _trainingPool[i];
 			IncreaseUnitsCount(unitProfile2);
 			DeleteTimeSlot(unitProfile2.timeSlot);
 			_trainingPool.Remove(unitProfile2);
@@ -232,7 +231,7 @@ public class TrainProfile
 	public UnitProfile findFirstTrainingUnit(int unitID)
 	{
 		UnitProfile unitProfile = null;
-		int num = int.MaxValue;
+		int minRestSeconds = int.MaxValue;
 		for (int i = 0; i < _trainingPool.Count; i++)
 		{
 			if (unitID != _trainingPool[i].Id)
@@ -241,9 +240,9 @@ public class TrainProfile
 			}
 			UnitProfile unitProfile2 = _trainingPool[i];
 			int restSeconds = unitProfile2.timeSlot.restSeconds;
-			if (restSeconds < num)
+			if (restSeconds < minRestSeconds)
 			{
-				num = restSeconds;
+				minRestSeconds = restSeconds;
 				unitProfile = unitProfile2;
 			}
 		}
@@ -264,15 +263,15 @@ public class TrainProfile
 
 	private int GetTrainedUnitsCountByRace(RaceKind unitRace)
 	{
-		int num = 0;
+		int count = 0;
 		foreach (UnitProfile unit in Profile.instance.units)
 		{
 			if (unit._data.Race == unitRace)
 			{
-				num += unit.count;
+				count += unit.count;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	private void IncreaseUnitsCount(UnitProfile profile)
