@@ -59,15 +59,14 @@ public class RewardCalculator
 	private static List<RewardInfo.RewardResource> calculateSimpleChestReward(RaceKind race)
 	{
 		List<RewardInfo.RewardResource> list = new List<RewardInfo.RewardResource>();
-		UnitProfile[] array = Profile.instance.AvialableUnitsInRace(race);
-		if (array != null && array.Length > 0) {
-			if (array.Length <= 3) {
-				UnitProfile[] array2 = array;
-				foreach (UnitProfile unitProfile in array2) {
+		UnitProfile[] availableUnits = Profile.instance.AvialableUnitsInRace(race);
+		if (availableUnits != null && availableUnits.Length > 0) {
+			if (availableUnits.Length <= 3) {
+				foreach (UnitProfile unitProfile in availableUnits) {
 					list.Add(RewardBuild(unitProfile.Id, 100));
 				}
 			} else {
-				list = GetCompleteUnitsCompilation(array);
+				list = GetCompleteUnitsCompilation(availableUnits);
 			}
 		}
 		return list;
@@ -80,8 +79,7 @@ public class RewardCalculator
 			UnitProfile un;
 			foreach (UnitProfile item in avialableUnits) {
 				un = item;
-				int num = UnityEngine.Random.Range(0, 100);
-				if (num <= un._data.Value && list.Find((RewardInfo.RewardResource rw) => (int)rw.resource.kind == un.Id) == null) {
+				if (UnityEngine.Random.Range(0, 100) <= un._data.Value && list.Find((RewardInfo.RewardResource rw) => (int)rw.resource.kind == un.Id) == null) {
 					list.Add(RewardBuild(un.Id, 100));
 					if (list.Count == 3) {
 						break;
@@ -95,15 +93,14 @@ public class RewardCalculator
 	private static List<RewardInfo.RewardResource> GetCompleteResourcesCompilation(RewardInfo.RewardResource[] engagedResources)
 	{
 		List<RewardInfo.RewardResource> list = new List<RewardInfo.RewardResource>();
-		int num = UnityEngine.Random.Range(0, 100);
-		int num2 = 0;
-		RewardInfo.RewardResource[] array = engagedResources;
-		foreach (RewardInfo.RewardResource rewardResource in array) {
+		int roll = UnityEngine.Random.Range(0, 100);
+		int valueSum = 0;
+		foreach (RewardInfo.RewardResource rewardResource in engagedResources) {
 			int id = (int)rewardResource.resource.kind;
 			UnitProfile unitById = Profile.instance.GetUnitById(id);
 			if (unitById != null && unitById.available) {
-				num2 += unitById._data.Value;
-				if (num % num2 <= num) {
+				valueSum += unitById._data.Value;
+				if (roll % valueSum <= roll) {
 					list.Add(rewardResource);
 				}
 			}
