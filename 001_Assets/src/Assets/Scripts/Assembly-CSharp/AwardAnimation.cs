@@ -13,15 +13,13 @@ public class AwardAnimation : MonoBehaviour
 	private void Start()
 	{
 		Component[] componentsInChildren = GetComponentsInChildren<SkinnedMeshRenderer>();
-		Component[] array = componentsInChildren;
-		foreach (Component component in array)
+		foreach (Component component in componentsInChildren)
 		{
 			SkinnedMeshRenderer skinnedMeshRenderer = (SkinnedMeshRenderer)component;
 			skinnedMeshRenderer.sortingOrder += 100;
 		}
 		componentsInChildren = GetComponentsInChildren<SpriteRenderer>();
-		Component[] array2 = componentsInChildren;
-		foreach (Component component2 in array2)
+		foreach (Component component2 in componentsInChildren)
 		{
 			SpriteRenderer spriteRenderer = (SpriteRenderer)component2;
 			spriteRenderer.sortingOrder += 100;
@@ -36,18 +34,16 @@ public class AwardAnimation : MonoBehaviour
 
 	public void HideAwards(float delay)
 	{
-		AwardScroll[] array = scrolls;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < scrolls.Length; i++)
 		{
-			array[i].Hide(delay);
+			scrolls[i].Hide(delay);
 		}
 	}
 
 	public void Fall()
 	{
 		animator.Play("Fall");
-		GameObject[] array = particles;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject gameObject in particles)
 		{
 			for (int j = 0; j < gameObject.transform.childCount; j++)
 			{

@@ -97,8 +97,8 @@ public class AwardCollector : MonoBehaviour
 		if (Input.GetMouseButtonUp(0))
 		{
 			Vector3 mousePosition = Input.mousePosition;
-			float num = Vector3.Distance(downPos, mousePosition);
-			if (num >= (float)Screen.width / 10f)
+			float swipeDistance = Vector3.Distance(downPos, mousePosition);
+			if (swipeDistance >= (float)Screen.width / 10f)
 			{
 				Hide();
 			}

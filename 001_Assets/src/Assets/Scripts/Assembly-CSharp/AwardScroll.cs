@@ -47,8 +47,8 @@ public class AwardScroll : MonoBehaviour
 
 	private void ChangeLabelPostion()
 	{
-		int num = label.text.Length - 1;
-		label.transform.localPosition = new Vector3((float)((moveFlagToLeft ? (-10) : 10) * num), 0f, 0f);
+		int extraChars = label.text.Length - 1;
+		label.transform.localPosition = new Vector3((float)((moveFlagToLeft ? (-10) : 10) * extraChars), 0f, 0f);
 		redFlag.SetTextSize(label.text.Length);
 	}
 

@@ -23,11 +23,11 @@ public class AwardSwitokSize : MonoBehaviour
 	{
 		_changeFlagSize = true;
 		_textSize = textSize;
-		float num = 0.2f;
-		float num2 = 0.023f;
-		int num3 = _textSize - 1;
-		_newWidth = _originalWidth + num * (float)num3;
-		_newPosX = _transform.localPosition.x + num2 * (float)num3;
+		float widthPerChar = 0.2f;
+		float shiftPerChar = 0.023f;
+		int extraChars = _textSize - 1;
+		_newWidth = _originalWidth + widthPerChar * (float)extraChars;
+		_newPosX = _transform.localPosition.x + shiftPerChar * (float)extraChars;
 	}
 
 	private void LateUpdate()
