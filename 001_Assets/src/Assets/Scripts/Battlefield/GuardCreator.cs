@@ -44,8 +44,8 @@ public static class GuardCreator
 			owner.Gate.healthAnchor.gameObject.SetActive(false);
 		}
 		HeroProfile heroProfile = owner.getHeroProfile(unitDesc.TemplateID);
-		int num = (int)heroProfile.info.kind;
-		GameObject instance = ObjectLoader.instance.getInstance(ObjectType.unit, num, owner.transform.position, Quaternion.identity);
+		int heroKind = (int)heroProfile.info.kind;
+		GameObject instance = ObjectLoader.instance.getInstance(ObjectType.unit, heroKind, owner.transform.position, Quaternion.identity);
 		DynamicUnit component = instance.GetComponent<DynamicUnit>();
 		component.id = unitDesc.TemplateID;
 		instance.transform.parent = owner.transform;

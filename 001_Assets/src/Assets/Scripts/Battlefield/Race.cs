@@ -286,12 +286,12 @@ public class Race : MonoBehaviour
 
 	public void getUnitsInRange<T>(float fromX, float toX, List<T> results) where T : BaseUnit
 	{
-		float num = Mathf.Min(fromX, toX);
-		float num2 = Mathf.Max(fromX, toX);
+		float minX = Mathf.Min(fromX, toX);
+		float maxX = Mathf.Max(fromX, toX);
 		for (int i = 0; i < this.created_units.Count; i++)
 		{
 			float x = this.created_units[i].transform.position.x;
-			if (num <= x && x <= num2)
+			if (minX <= x && x <= maxX)
 			{
 				T t = this.created_units[i] as T;
 				if (t != null)
@@ -443,17 +443,17 @@ public class Race : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = true;
+		bool petAllowed = true;
 		RaceKind race = this.unitProfiles[0].Race;
 		for (int j = 1; j < this.unitProfiles.Length; j++)
 		{
 			if (race != this.unitProfiles[j].Race || this.unitProfiles[j].count == 0)
 			{
-				flag = false;
+				petAllowed = false;
 				break;
 			}
 		}
-		if (flag)
+		if (petAllowed)
 		{
 			this.currentPet = Profile.instance.GetPetByRace(race);
 			if (this.currentPet != null)

@@ -30,15 +30,15 @@ namespace customCollection
 
 		public new void RemoveRange(int index, int count)
 		{
-			UnitCollectionChangeData[] array = new UnitCollectionChangeData[count];
-			for (int i = 0; i < array.Length; i++)
+			UnitCollectionChangeData[] removedUnits = new UnitCollectionChangeData[count];
+			for (int i = 0; i < removedUnits.Length; i++)
 			{
-				array[i] = new UnitCollectionChangeData(index, base[i + index].id, base[i + index].instanceId, base[i + index].transform.localPosition);
+				removedUnits[i] = new UnitCollectionChangeData(index, base[i + index].id, base[i + index].instanceId, base[i + index].transform.localPosition);
 			}
 			base.RemoveRange(index, count);
 			if (this.OnRemoveUnits != null)
 			{
-				this.OnRemoveUnits.Invoke(array);
+				this.OnRemoveUnits.Invoke(removedUnits);
 			}
 		}
 
