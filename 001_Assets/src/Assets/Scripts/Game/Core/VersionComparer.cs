@@ -8,18 +8,18 @@ public static class VersionComparer
 		Debug.LogFormat("actualAppVersion={0}, currentVersion={1}", actualAppVersion, currentVersion);
 		try
 		{
-			string[] array = actualAppVersion.Split('.');
-			string[] array2 = currentVersion.Split('.');
-			int num = Mathf.Min(array.Length, array2.Length);
-			for (int i = 0; i < num; i++)
+			string[] actualParts = actualAppVersion.Split('.');
+			string[] currentParts = currentVersion.Split('.');
+			int partCount = Mathf.Min(actualParts.Length, currentParts.Length);
+			for (int i = 0; i < partCount; i++)
 			{
-				int num2 = int.Parse(array[i]);
-				int num3 = int.Parse(array2[i]);
-				if (num2 > num3)
+				int actualPart = int.Parse(actualParts[i]);
+				int currentPart = int.Parse(currentParts[i]);
+				if (actualPart > currentPart)
 				{
 					return false;
 				}
-				if (num2 < num3)
+				if (actualPart < currentPart)
 				{
 					return true;
 				}

@@ -50,25 +50,25 @@ public class ObjectLoader
 
 	public UnityEngine.Object getPrefab(ObjectType type, int id)
 	{
-		string arg = $"{type}_{id}";
-		if (_unitPaths.TryGetValue(arg, out var value))
+		string key = $"{type}_{id}";
+		if (_unitPaths.TryGetValue(key, out var path))
 		{
-			if (_cache.TryGetValue(value, out var value2) && value2 != null)
+			if (_cache.TryGetValue(path, out var prefab) && prefab != null)
 			{
-				return value2;
+				return prefab;
 			}
-			value2 = Resources.Load(value);
-			if (value2 != null)
+			prefab = Resources.Load(path);
+			if (prefab != null)
 			{
-				_cache[value] = value2;
+				_cache[path] = prefab;
 			}
 			else
 			{
-				Debug.LogErrorFormat("object for key {0} not loaded at path: {1}", arg, value);
+				Debug.LogErrorFormat("object for key {0} not loaded at path: {1}", key, path);
 			}
-			return value2;
+			return prefab;
 		}
-		Debug.LogErrorFormat("path not found for object: {0}", arg);
+		Debug.LogErrorFormat("path not found for object: {0}", key);
 		return null;
 	}
 }

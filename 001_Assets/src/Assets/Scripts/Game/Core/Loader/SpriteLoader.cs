@@ -84,20 +84,20 @@ public class SpriteLoader
 
 	public Sprite getSprite(SpriteType type, int spriteId)
 	{
-		string text = _imageFolderForSpriteType[(int)type];
-		string text2 = spriteId.ToString();
+		string folder = _imageFolderForSpriteType[(int)type];
+		string spriteName = spriteId.ToString();
 		if (type == SpriteType.resourceKind)
 		{
 			if (ResourceChecker.isValidResource(spriteId))
 			{
-				text2 = _resourceKindMapping[text2];
+				spriteName = _resourceKindMapping[spriteName];
 			}
 			else if (ResourceChecker.isUnit(spriteId))
 			{
 				return getSprite(SpriteType.unitIconSmall, spriteId * 100);
 			}
 		}
-		return getSprite(text + text2);
+		return getSprite(folder + spriteName);
 	}
 
 	public Sprite getSprite(SpriteType type, string spriteName)
