@@ -35,16 +35,16 @@ namespace ixdatra.model.abilities
 				{
 				case "HealthRestore":
 				{
-					double[] array = ParseDoubleMinMaxPercent(parameter.Value);
-					healMin = array[0];
-					healMax = array[1];
+					double[] range = ParseDoubleMinMaxPercent(parameter.Value);
+					healMin = range[0];
+					healMax = range[1];
 					break;
 				}
 				case "HealthRestoreDead":
 				{
-					double[] array = ParseDoubleMinMaxPercent(parameter.Value);
-					healMinDead = array[0];
-					healMaxDead = array[1];
+					double[] range = ParseDoubleMinMaxPercent(parameter.Value);
+					healMinDead = range[0];
+					healMaxDead = range[1];
 					break;
 				}
 				case "TargetMaxDead":

@@ -48,7 +48,7 @@ namespace ixdatra.model
 
         public int GetSummonableUnitCount()
         {
-            int num = 0;
+            int summonableCount = 0;
             if ((base.army != null) && (base.army.Units != null))
             {
                 foreach (SharedServerUnit unit in base.army.Units.Values)
@@ -59,7 +59,7 @@ namespace ixdatra.model
                         {
                             if (this.CanSummon(unit, i + 1))
                             {
-                                num++;
+                                summonableCount++;
                             }
                             else
                             {
@@ -69,7 +69,7 @@ namespace ixdatra.model
                     }
                 }
             }
-            return num;
+            return summonableCount;
         }
 
         public SharedArenaUnit GetMyMainUnit()
@@ -84,15 +84,15 @@ namespace ixdatra.model
 
         public int GetTotalUnitCount()
         {
-            int num = 0;
+            int totalCount = 0;
             if ((base.army != null) && (base.army.Units != null))
             {
                 foreach (SharedServerUnit unit in base.army.Units.Values)
                 {
-                    num += unit.Count;
+                    totalCount += unit.Count;
                 }
             }
-            return num;
+            return totalCount;
         }
 
         public void IncreaseGames(bool win = false)
@@ -130,11 +130,11 @@ namespace ixdatra.model
 
         public void ReduceChips(SharedServerUnit unit)
         {
-            using (Dictionary<ChipKind, int>.Enumerator enumerator = unit.SummonCosts.GetEnumerator())
+            using (Dictionary<ChipKind, int>.Enumerator costs = unit.SummonCosts.GetEnumerator())
             {
-                while (enumerator.MoveNext())
+                while (costs.MoveNext())
                 {
-                    KeyValuePair<ChipKind, int> cost = enumerator.Current;
+                    KeyValuePair<ChipKind, int> cost = costs.Current;
                     base.army.Wallet.Reduce(cost.Key, cost.Value);
                 }
             }
