@@ -26,10 +26,10 @@ public class DeveloperButtonActivator : MonoBehaviour
 
 	private void Start()
 	{
-		float num = Screen.width / 4;
-		float num2 = Screen.height / 4;
-		_leftRect = new Rect(0f, 0f, num, num2);
-		_rightRect = new Rect((float)Screen.width - num, 0f, num, num2);
+		float cornerWidth = Screen.width / 4;
+		float cornerHeight = Screen.height / 4;
+		_leftRect = new Rect(0f, 0f, cornerWidth, cornerHeight);
+		_rightRect = new Rect((float)Screen.width - cornerWidth, 0f, cornerWidth, cornerHeight);
 	}
 
 	private void Show()
@@ -43,8 +43,8 @@ public class DeveloperButtonActivator : MonoBehaviour
 		if (Input.GetMouseButtonDown(0))
 		{
 			RectType clickRect = GetClickRect(Input.mousePosition);
-			int num = (int)clickRect;
-			if (clickRect != 0 && _pass[_inputPassCount] == num)
+			int corner = (int)clickRect;
+			if (clickRect != 0 && _pass[_inputPassCount] == corner)
 			{
 				if (_inputPassCount == _pass.Length - 1)
 				{

@@ -27,12 +27,12 @@ public class DeveloperMenuPanel : MonoBehaviour
 	private void fillLevelsList()
 	{
 		LevelProfile[] pveLevelByEpisode = Profile.instance.GetPveLevelByEpisode();
-		int num = pveLevelByEpisode.Length;
+		int levelCount = pveLevelByEpisode.Length;
 		DevLevelItem component = prototype.GetComponent<DevLevelItem>();
 		component.id = "id " + pveLevelByEpisode[0].basedata.id;
 		component.index = "Level 1";
 		component.description = string.Empty + pveLevelByEpisode[0].state;
-		for (int i = 1; i < num; i++)
+		for (int i = 1; i < levelCount; i++)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(prototype);
 			gameObject.transform.SetParent(content);
