@@ -240,9 +240,9 @@ public class StorageWindowContentWithPages : ScrollWindowContentWithArrows
 
 	private void CreatePages(int numberOfitems)
 	{
-		double num = Math.Ceiling((double)numberOfitems / (double)hugeItemsCount);
-		numberOfitems = (int)num * hugeItemsCount;
-		for (int i = 0; i < num; i++)
+		double pageCount = Math.Ceiling((double)numberOfitems / (double)hugeItemsCount);
+		numberOfitems = (int)pageCount * hugeItemsCount;
+		for (int i = 0; i < pageCount; i++)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(pagePrefab.gameObject);
 			gameObject.SetActive(true);

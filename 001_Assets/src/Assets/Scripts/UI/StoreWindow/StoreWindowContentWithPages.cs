@@ -88,8 +88,7 @@ public class StoreWindowContentWithPages : ScrollWindowContentWithArrows
 
 	private void GetPageAndPages(out int page, out int pages)
 	{
-		int num = items.Count;
-		pages = (num - 1) / ((!isSmall) ? hugeItemsCount : smallItemsCount) + 1;
+		pages = (items.Count - 1) / ((!isSmall) ? hugeItemsCount : smallItemsCount) + 1;
 		page = (int)Mathf.Round(scroll.horizontalNormalizedPosition * ((float)pages - 1f) + 1f);
 		page = Mathf.Min(Mathf.Max(page, 1), pages);
 	}
@@ -151,15 +150,15 @@ public class StoreWindowContentWithPages : ScrollWindowContentWithArrows
 
 	private void CreatePages(int numberOfitems)
 	{
-		int num = (!isSmall) ? hugeItemsCount : smallItemsCount;
-		double num2 = Math.Ceiling((double)numberOfitems / (double)num);
-		for (int i = 0; i < num2; i++)
+		int itemsPerPage = (!isSmall) ? hugeItemsCount : smallItemsCount;
+		double pageCount = Math.Ceiling((double)numberOfitems / (double)itemsPerPage);
+		for (int i = 0; i < pageCount; i++)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(pagePrefab.gameObject);
 			ScrollWindowPage component = gameObject.GetComponent<ScrollWindowPage>();
 			component.Setup(2);
 			component.TransformComponent.SetParent(pagePrefab.TransformComponent.parent, false);
-			for (int j = i * num; j < i * num + num; j++)
+			for (int j = i * itemsPerPage; j < i * itemsPerPage + itemsPerPage; j++)
 			{
 				if (j == numberOfitems)
 				{

@@ -61,7 +61,7 @@ public class StorageWindowContent : ScrollWindowContentWithArrows
             Destroy(items[1]);
             items.RemoveAt(1);
         }
-        ResourceKind[] array = new ResourceKind[]
+        ResourceKind[] resourceKinds = new ResourceKind[]
         {
             ResourceKind.Runes,
             ResourceKind.Doubloons,
@@ -90,15 +90,15 @@ public class StorageWindowContent : ScrollWindowContentWithArrows
         List<ResourceKind> nonEmptyArray = new List<ResourceKind>();
         List<ResourceKind> emptyArray = new List<ResourceKind>();
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < resourceKinds.Length; i++)
         {
-            if (Profile.instance.GetResource(array[i]) < 1)
+            if (Profile.instance.GetResource(resourceKinds[i]) < 1)
             {
-                emptyArray.Add(array[i]);
+                emptyArray.Add(resourceKinds[i]);
             }
             else
             {
-                nonEmptyArray.Add(array[i]);
+                nonEmptyArray.Add(resourceKinds[i]);
             }
         }
 
