@@ -63,7 +63,7 @@ public class Lightning : MonoBehaviour {
 			if (pivots.Count == 0) {
 				lineRenderer.SetVertexCount(0);
 			} else {
-				var num = 1;
+				var vertexIndex = 1;
 
 				for(var j = 0; j < pivots.Count-1; j++) {
 					var fromPivot = pivots[j];
@@ -74,23 +74,23 @@ public class Lightning : MonoBehaviour {
 					for(var i = 0; i < approximation; i++) {
 						var val = (i+1)/(float)approximation;
 						var pos = Vector3.Lerp(fromPosition, toPosition, val);
-						if(num == vertices.Count-1) {
-							vertices[num].position = pos;
+						if(vertexIndex == vertices.Count-1) {
+							vertices[vertexIndex].position = pos;
 						} else {
-							vertices[num].position = pos + new Vector3(UnityEngine.Random.Range(-posDelta, posDelta), UnityEngine.Random.Range(-posDelta, posDelta), 0);
+							vertices[vertexIndex].position = pos + new Vector3(UnityEngine.Random.Range(-posDelta, posDelta), UnityEngine.Random.Range(-posDelta, posDelta), 0);
 						}
-						num++;
+						vertexIndex++;
 					}
 
 				}
 				
 				lineRenderer.SetVertexCount(0);
-				num = 0;
+				vertexIndex = 0;
 				for(var i = 0; i < vertices.Count; i++) {
 					if(vertices[i].delay == 0 && vertices[i].time > 0) {
-						lineRenderer.SetVertexCount(num+1);
-						lineRenderer.SetPosition(num, vertices[i].position);
-						num++;
+						lineRenderer.SetVertexCount(vertexIndex+1);
+						lineRenderer.SetPosition(vertexIndex, vertices[i].position);
+						vertexIndex++;
 					}
 				}
 				lineRenderer.SetWidth(startWidth, endWidth);
