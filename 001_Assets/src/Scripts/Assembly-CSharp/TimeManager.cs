@@ -139,16 +139,16 @@ public class TimeManager : MonoBehaviour
 	{
 		XMLParser xMLParser = new XMLParser();
 		XMLNode xMLNode = xMLParser.Parse(xmlText);
-		double num = (double)long.Parse(xMLNode.GetValue("timestamp>0>@time")) / 1000.0;
+		double milliseconds = (double)long.Parse(xMLNode.GetValue("timestamp>0>@time")) / 1000.0;
 		DateTime dateTime = new DateTime(1970, 1, 1);
-		return dateTime.AddMilliseconds(num);
+		return dateTime.AddMilliseconds(milliseconds);
 	}
 
 	private void FixedUpdate()
 	{
-		int num = Ticks.ticks() / 1000;
-		if (prevSeconds != num) {
-			prevSeconds = num;
+		int seconds = Ticks.ticks() / 1000;
+		if (prevSeconds != seconds) {
+			prevSeconds = seconds;
 			if (_initialized) {
 				if (OnTick != null) {
 					OnTick();

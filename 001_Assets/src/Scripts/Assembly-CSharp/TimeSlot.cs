@@ -102,9 +102,9 @@ public class TimeSlot
 
 	public float normalizedTime {
 		get {
-			float num = (float)elapsedSeconds / (float)duration;
-			num = Mathf.Min(Mathf.Max(num, 0f), 1f);
-			return num;
+			float progress = (float)elapsedSeconds / (float)duration;
+			progress = Mathf.Min(Mathf.Max(progress, 0f), 1f);
+			return progress;
 		}
 	}
 
