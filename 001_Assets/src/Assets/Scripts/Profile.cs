@@ -761,8 +761,8 @@ public class Profile
         
         int armyLevel = 0;
         BaseUnitProfile[] units = selectedUnits();
-        int num = units.Length;
-        for (int i = 0; i < num; i++)
+        int memberCount = units.Length;
+        for (int i = 0; i < memberCount; i++)
         {
             armyLevel += units[i].Level;
             s.AppendFormat("UNIT(id={0}, level={1}), ", units[i].Id, units[i].Level);
@@ -770,15 +770,15 @@ public class Profile
 
         if (currentSelectedHero != null)
         {
-            num++;
+            memberCount++;
             armyLevel += currentSelectedHero.Level;
             s.AppendFormat("HERO(id={0}, level={1}), ", currentSelectedHero.Id, currentSelectedHero.Level);
         }
 
-        float averageLevel = (float)armyLevel / (float)num;
+        float averageLevel = (float)armyLevel / (float)memberCount;
         int resultLevel = Mathf.Max(10, (int)(0.5f + averageLevel));
 
-        s.AppendFormat("] / {0} = {1}, RESULT = {2}", num, averageLevel, resultLevel); 
+        s.AppendFormat("] / {0} = {1}, RESULT = {2}", memberCount, averageLevel, resultLevel); 
         Debug.Log(s.ToString());
 
         return resultLevel;

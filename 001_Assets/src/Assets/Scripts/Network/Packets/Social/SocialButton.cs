@@ -35,9 +35,7 @@ public class SocialButton : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
-		flag = SocialManager.instance.IsLoggedIn;
-		if (flag)
+		if (SocialManager.instance.IsLoggedIn)
 		{
 			ShowConnectingPanel();
 			return;
