@@ -8,18 +8,18 @@ public class SurrenderAnimation : MonoBehaviour
 
 	private void Start()
 	{
-		string text = "anim";
+		string stateName = "anim";
 		if (isLoss)
 		{
-			text += "6";
+			stateName += "6";
 		}
 		else
 		{
-			int num = UnityEngine.Random.Range(1, 5);
-			text = text + string.Empty + num;
+			int variant = UnityEngine.Random.Range(1, 5);
+			stateName = stateName + string.Empty + variant;
 		}
 		Animator component = GetComponent<Animator>();
-		component.Play(text);
+		component.Play(stateName);
 	}
 
 	public void StartExit()

@@ -42,16 +42,16 @@ public class SurrenderWindow : MonoBehaviour
 		container.SetActive(true);
 		if (isLoss && resources != null)
 		{
-			int num = 0;
+			int experience = 0;
 			foreach (ResourceCount resource in resources)
 			{
 				if (resource.kind == ResourceKind.Experience)
 				{
-					num = resource.count;
+					experience = resource.count;
 					break;
 				}
 			}
-			value.text = num.ToString();
+			value.text = experience.ToString();
 		}
 		surrenderAnimation.OnStartExit += OnSurrenderStartExit;
 		surrenderAnimation.OnComplete += OnSurrenderAnimationComplete;
