@@ -59,10 +59,10 @@ public class ShipYardProfile {
 	}
 
 	public int GetAbilitySlot(int abilityId) {
-		var enumerator = _enabledSlots.GetEnumerator();
-		while (enumerator.MoveNext())
+		var slots = _enabledSlots.GetEnumerator();
+		while (slots.MoveNext())
 		{
-			var current = enumerator.Current;
+			var current = slots.Current;
 			if (current.Value == abilityId)
 			{
 				return current.Key;

@@ -90,7 +90,7 @@ public class UnitProfile : BaseUnitProfile
 		{
 			if (mCount != value)
 			{
-				int num = mCount;
+				int previousCount = mCount;
 				mCount = value;
 				if (mCount == 0)
 				{
@@ -98,10 +98,10 @@ public class UnitProfile : BaseUnitProfile
 				}
 				FireOnChange();
 				FireOnCountChange();
-				int num2 = mCount - num;
-				if (num2 > 0)
+				int hiredCount = mCount - previousCount;
+				if (hiredCount > 0)
 				{
-					Profile.instance.achievesManager.AddProgressByTargetId(AchieveType.HireUnits, Id, num2);
+					Profile.instance.achievesManager.AddProgressByTargetId(AchieveType.HireUnits, Id, hiredCount);
 				}
 			}
 		}
@@ -343,12 +343,12 @@ public class UnitProfile : BaseUnitProfile
 
 	public override int getIconId()
 	{
-		int num = 0;
+		int iconVariant = 0;
 		if (Race == RaceKind.Warriors)
 		{
-			num = 5 * (Level - 1) / StatMaxLevel + 1;
+			iconVariant = 5 * (Level - 1) / StatMaxLevel + 1;
 		}
-		return Id * 100 + num;
+		return Id * 100 + iconVariant;
 	}
 
 	private void DeleteTimeSlot()
