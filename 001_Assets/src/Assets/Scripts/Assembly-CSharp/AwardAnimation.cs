@@ -19,9 +19,9 @@ public class AwardAnimation : MonoBehaviour
 			skinnedMeshRenderer.sortingOrder += 100;
 		}
 		componentsInChildren = GetComponentsInChildren<SpriteRenderer>();
-		foreach (Component component2 in componentsInChildren)
+		foreach (Component component in componentsInChildren)
 		{
-			SpriteRenderer spriteRenderer = (SpriteRenderer)component2;
+			SpriteRenderer spriteRenderer = (SpriteRenderer)component;
 			spriteRenderer.sortingOrder += 100;
 		}
 		for (int k = 0; k < spiders.Length; k++)

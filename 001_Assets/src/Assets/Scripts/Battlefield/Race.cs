@@ -458,7 +458,7 @@ public class Race : MonoBehaviour
 			this.currentPet = Profile.instance.GetPetByRace(race);
 			if (this.currentPet != null)
 			{
-				GameObject gameObject2 = (GameObject)ObjectLoader.instance.getPrefab(ObjectType.unit, this.currentPet.Id);
+				GameObject petPrefab = (GameObject)ObjectLoader.instance.getPrefab(ObjectType.unit, this.currentPet.Id);
 			}
 		}
 	}

@@ -156,9 +156,9 @@ public class TrainProfile
 		_trainingPool.Remove(lastUnitProfielOfType);
 		foreach (UnitProfile item in _trainingPool)
 		{
-			int restSeconds2 = item.timeSlot.restSeconds - restSeconds;
+			int newRestSeconds = item.timeSlot.restSeconds - restSeconds;
 			string id = item.timeSlot.id;
-			TimeSlot slot = TimeManager.instance.AddSlot(id, restSeconds2);
+			TimeSlot slot = TimeManager.instance.AddSlot(id, newRestSeconds);
 			DeleteTimeSlot(item.timeSlot);
 			item.timeSlot = slot;
 			slot.OnComplete += OnSlotComplete;
@@ -188,12 +188,12 @@ public class TrainProfile
 	{
 		for (int i = _trainingPool.Count - 1; i >= 0; i--)
 		{
-			UnitProfile unitProfile2 = _trainingPool[i];
-			IncreaseUnitsCount(unitProfile2);
-			DeleteTimeSlot(unitProfile2.timeSlot);
-			_trainingPool.Remove(unitProfile2);
+			UnitProfile trainedUnit = _trainingPool[i];
+			IncreaseUnitsCount(trainedUnit);
+			DeleteTimeSlot(trainedUnit.timeSlot);
+			_trainingPool.Remove(trainedUnit);
 			Save();
-			OnUnitFninshTraining.Invoke(unitProfile2);
+			OnUnitFninshTraining.Invoke(trainedUnit);
 		}
 	}
 
@@ -238,12 +238,12 @@ public class TrainProfile
 			{
 				continue;
 			}
-			UnitProfile unitProfile2 = _trainingPool[i];
-			int restSeconds = unitProfile2.timeSlot.restSeconds;
+			UnitProfile trainingUnit = _trainingPool[i];
+			int restSeconds = trainingUnit.timeSlot.restSeconds;
 			if (restSeconds < minRestSeconds)
 			{
 				minRestSeconds = restSeconds;
-				unitProfile = unitProfile2;
+				unitProfile = trainingUnit;
 			}
 		}
 		return unitProfile;

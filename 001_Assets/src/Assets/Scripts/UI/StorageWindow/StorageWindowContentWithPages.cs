@@ -185,28 +185,28 @@ public class StorageWindowContentWithPages : ScrollWindowContentWithArrows
 
 	private List<StorageItem.StorageItemInfo> GetItemInfos()
 	{
-		List<ResourceKind> list = new List<ResourceKind>();
-		List<ResourceKind> list2 = new List<ResourceKind>();
-		List<ResourceKind> list3 = new List<ResourceKind>();
-		List<StorageItem.StorageItemInfo> list4 = new List<StorageItem.StorageItemInfo>();
+		List<ResourceKind> ownedKinds = new List<ResourceKind>();
+		List<ResourceKind> missingKinds = new List<ResourceKind>();
+		List<ResourceKind> orderedKinds = new List<ResourceKind>();
+		List<StorageItem.StorageItemInfo> itemInfos = new List<StorageItem.StorageItemInfo>();
 		for (int i = 0; i < resources.Length; i++)
 		{
 			if (Profile.instance.GetResource(resources[i]) < 1)
 			{
-				list2.Add(resources[i]);
+				missingKinds.Add(resources[i]);
 			}
 			else
 			{
-				list.Add(resources[i]);
+				ownedKinds.Add(resources[i]);
 			}
 		}
-		list3.AddRange(list);
-		list3.AddRange(list2);
-		for (int j = 0; j < list3.Count; j++)
+		orderedKinds.AddRange(ownedKinds);
+		orderedKinds.AddRange(missingKinds);
+		for (int j = 0; j < orderedKinds.Count; j++)
 		{
-			list4.Add(new StorageItem.StorageItemInfo(list3[j], Profile.instance.GetResource(list3[j])));
+			itemInfos.Add(new StorageItem.StorageItemInfo(orderedKinds[j], Profile.instance.GetResource(orderedKinds[j])));
 		}
-		return list4;
+		return itemInfos;
 	}
 
 	private void CreateResourcesDictionary()

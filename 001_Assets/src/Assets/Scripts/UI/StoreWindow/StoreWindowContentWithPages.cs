@@ -122,8 +122,8 @@ public class StoreWindowContentWithPages : ScrollWindowContentWithArrows
 
 	private void CreateItems(ref int numberOfitems)
 	{
-		List<GameObject> list = new List<GameObject>();
-		List<GameObject> list2 = new List<GameObject>();
+		List<GameObject> plainItems = new List<GameObject>();
+		List<GameObject> discountedItems = new List<GameObject>();
 		for (int i = 0; i < Info.store.Length; i++)
 		{
 			if (Info.store[i].storeId == _storeId)
@@ -135,17 +135,17 @@ public class StoreWindowContentWithPages : ScrollWindowContentWithArrows
 				component.SoldAction += OnSoldAction;
 				if (Info.store[i].discount > 0)
 				{
-					list2.Add(gameObject);
+					discountedItems.Add(gameObject);
 				}
 				else
 				{
-					list.Add(gameObject);
+					plainItems.Add(gameObject);
 				}
 				numberOfitems++;
 			}
 		}
-		items.AddRange(list2);
-		items.AddRange(list);
+		items.AddRange(discountedItems);
+		items.AddRange(plainItems);
 	}
 
 	private void CreatePages(int numberOfitems)

@@ -37,10 +37,10 @@ public class DeveloperMenuPanel : MonoBehaviour
 			GameObject gameObject = UnityEngine.Object.Instantiate(prototype);
 			gameObject.transform.SetParent(content);
 			gameObject.transform.localScale = Vector3.one;
-			DevLevelItem component2 = gameObject.GetComponent<DevLevelItem>();
-			component2.id = "id " + pveLevelByEpisode[i].basedata.id;
-			component2.index = "Level " + (i + 1);
-			component2.description = string.Empty + pveLevelByEpisode[i].state;
+			DevLevelItem levelItem = gameObject.GetComponent<DevLevelItem>();
+			levelItem.id = "id " + pveLevelByEpisode[i].basedata.id;
+			levelItem.index = "Level " + (i + 1);
+			levelItem.description = string.Empty + pveLevelByEpisode[i].state;
 		}
 	}
 
