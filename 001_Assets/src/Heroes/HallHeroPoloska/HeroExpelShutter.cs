@@ -151,10 +151,7 @@ public class HeroExpelShutter : MonoBehaviour
 			
 			Sprite sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 			shutterImages [i].sprite = sprite;
-			if (createdSprites [i] != null) {
-				Destroy (createdSprites [i].texture);
-				Destroy (createdSprites [i]);
-			}
+			DestroySprite (createdSprites [i]);
 			createdSprites [i] = sprite;
 		}
 		
@@ -273,11 +270,15 @@ public class HeroExpelShutter : MonoBehaviour
 	
 	void OnDestroy ()
 	{
-		foreach (Sprite sprite in createdSprites) {
-			if (sprite != null) {
-				Destroy (sprite.texture);
-				Destroy (sprite);
-			}
+		foreach (Sprite sprite in createdSprites)
+			DestroySprite (sprite);
+	}
+	
+	void DestroySprite (Sprite sprite)
+	{
+		if (sprite != null) {
+			Destroy (sprite.texture);
+			Destroy (sprite);
 		}
 	}
 }
