@@ -152,8 +152,7 @@ public class TimeSlot
 
 	public int cooldownCost {
 		get {
-			int num = (int)Mathf.Ceil((float)restSeconds / 60f / 5.99f);
-			return num;
+			return (int)Mathf.Ceil((float)restSeconds / 60f / 5.99f);
 		}
 	}
 
