@@ -210,4 +210,47 @@ public class ArenaServerTests
         game.DoHeroAbility(f1, new RequestHeroAbility { ID = 77, Targets = new List<SharedUnitTarget> { new SharedUnitTarget { ID = unit.ID } } });
         Assert.NotNull(p1.Last<HeroUsedAbilityData>());
     }
+
+    static SharedArenaUnit AddUnit(ArenaGame game, long ownerId, double hp = 100)
+    {
+        var unit = new SharedArenaUnit { OwnerID = ownerId, HP = hp, MaxHP = 100, Attack = 10, Type = ArenaUnitType.UNIT };
+        game.AddUnitToBattle(unit);
+        return unit;
+    }
+
+    [Fact]
+    public void GroupHealHealsByTheLivingRangeAndAtItsOwnersDeathAtMostItsTargets()
+    {
+        var game = NewGame(NewFighter(1, new Peer()), NewFighter(2, new Peer()), Preset());
+        var heal = new ixdatra.model.abilities.HealGroup(5, 100, new Dictionary<string, string> {
+            { "HealthRestore", "10" }, { "HealthRestoreDead", "50" }, { "TargetMaxDead", "1" }, { "DeadHealth", "0.5" }, { "ResurrectCount", "1" } });
+        SharedArenaUnit healer = AddUnit(game, 1), first = AddUnit(game, 1, hp: 10), second = AddUnit(game, 1, hp: 10);
+
+        heal.OnUse(game, healer, new List<SharedUnitTarget> { new SharedUnitTarget { Unit = first } }, null);
+        Assert.Equal(20, first.HP, 3); // a healer that has never died: the living range, 10%
+
+        heal.OnOwnerDeath(game, healer);
+        Assert.Equal((70, 10), (first.HP, second.HP)); // at its death the dead range, 50%, to one unit only
+    }
+
+    [Fact]
+    public void SleepAndStunEndOnTheCoreTimerAndTheZombieWorkersBiteWeakensItsTarget()
+    {
+        Fighter f1 = NewFighter(1, new Peer()), f2 = NewFighter(2, new Peer());
+        var game = NewGame(f1, f2, Preset());
+        game.SetIAmReady(f1);
+        game.SetIAmReady(f2);
+        SharedArenaUnit attacker = AddUnit(game, 1), slept = AddUnit(game, 2), stunned = AddUnit(game, 2), bitten = AddUnit(game, 2);
+        var duration = new Dictionary<string, string> { { "Duration", "1" } };
+
+        new ixdatra.model.abilities.SleepAttack(6, 100, duration).OnAttackEvent(game, attacker, slept, 5);
+        new ixdatra.model.abilities.Stun(7, 100, duration).OnAttackEvent(game, attacker, stunned, 5);
+        new ixdatra.model.abilities.ZombieWorkerAttack(8, 100, new Dictionary<string, string> { { "DamageReductionMul", "0.3" }, { "Duration", "1" } }).OnAttackEvent(game, attacker, bitten, 5);
+        Assert.Equal((UnitStateType.SLEPT, UnitStateType.STUNNED), (slept.StateType, stunned.StateType));
+        Assert.Equal(7, bitten.GetAttackDamage(), 3);
+
+        Run(1.2f);
+        Assert.Equal((UnitStateType.NORMAL, UnitStateType.NORMAL), (slept.StateType, stunned.StateType));
+        Assert.Equal(10, bitten.GetAttackDamage(), 3);
+    }
 }

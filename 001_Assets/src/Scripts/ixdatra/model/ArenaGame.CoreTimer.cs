@@ -12,6 +12,9 @@ namespace ixdatra.model {
                         unit.Effects.ForEach(e => {
                             if (e.Seconds > 0) {
                                 e.Seconds--;
+                                if (e.Seconds == 0 && e.OnEnd != null) {
+                                    e.OnEnd(unit);
+                                }
                             }
                         });
                         unit.Effects.RemoveAll(CheckIfEffectDurationExpired);

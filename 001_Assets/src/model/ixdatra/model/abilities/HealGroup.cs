@@ -72,9 +72,10 @@ namespace ixdatra.model.abilities
 			owner.HP = owner.MaxHP * deadHealthCap;
 			owner.MaxHP = owner.HP;
 			List<SharedArenaUnit> friendlyUnits = game.GetFriendlyUnits(owner.OwnerID);
+			int healed = 0;
 			friendlyUnits.ForEach(delegate(SharedArenaUnit u)
 			{
-				if (u.ID != owner.ID && u.Type == ArenaUnitType.UNIT)
+				if (u.ID != owner.ID && u.Type == ArenaUnitType.UNIT && healed++ < targetMaxDead)
 				{
 					Heal(owner, u, game, healMinDead, healMaxDead);
 					abilityEvent.AddStatus(u);
@@ -95,7 +96,7 @@ namespace ixdatra.model.abilities
 			evt.SubParam = 1;
 			targets.ForEach(delegate(SharedUnitTarget target)
 			{
-				if (initiator.deadCount == 0)
+				if (initiator.deadCount > 0)
 				{
 					Heal(initiator, target.Unit, game, healMinDead, healMaxDead);
 				}

@@ -35,6 +35,7 @@ namespace ixdatra.model.abilities
 				u.StateType = UnitStateType.NORMAL;
 			});
 			target.StateType = UnitStateType.SLEPT;
+			target.AddEffect(sharedAbilityEffect);
 			abilityEvent.AddStatus(target, sharedAbilityEffect);
 			game.AddAbilityEvent(abilityEvent);
 			return damage;

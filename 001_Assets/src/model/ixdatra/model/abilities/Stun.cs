@@ -32,6 +32,7 @@ namespace ixdatra.model.abilities
 		    effect.SetOnEnd(u => u.StateType = UnitStateType.NORMAL);
 
 			target.StateType = UnitStateType.STUNNED;
+			target.AddEffect(effect);
 			
 			evt.AddStatus(target, effect);
 

@@ -53,6 +53,7 @@ namespace ixdatra.model.abilities
 					AbilityEvent evt = this.CreateDefaultEvent(attacker);
 					
 					effect = this.CreateDefaultEffect(this.duration);
+					effect.DamageDiv = this.damageReductionMul;
 					target.AddEffect(effect);
 					evt.AddStatus(target, effect);
 
