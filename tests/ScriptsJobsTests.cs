@@ -54,15 +54,18 @@ public class ScriptsJobsTests
         var t = Template();
         t.hr = new[] { new StaticInfoTemplate.HeroTemplate { id = 1, kn = 1, rr = 1, at = 5, hp = 50, sp = 1, rn = 1 } };
         t.un = new[] { Unit(5001) };
+        t.rd = new[] { new StaticInfoTemplate.LevelTemplate { id = 9201 } };
         Profile p = NewProfile(t);
         Assert.Single(p.heroes);
 
         p.gold = 500;
         Assert.Contains("{\"kn\":" + (int)ResourceKind.Gold + ",\"cn\":500}", PlayerPrefs.GetString("Profile.resources"));
+        p.GetRaidLevelById(9201).state = AdventureState.Completed; // a raid's level won
 
         p = NewProfile(t, keepPrefs: true);
         Assert.Equal(500, p.gold);
         Assert.Single(p.heroes);
+        Assert.Equal(AdventureState.Completed, p.GetRaidLevelById(9201).state);
 
         // a stored part that fails to load (an item that the data doesn't hold) leaves the parts after it
         PlayerPrefs.SetString("Profile.items", "{\"id\":5,\"it\":[{\"id\":1,\"ii\":999,\"lv\":1,\"us\":0,\"sc\":[]}]}");
@@ -85,6 +88,13 @@ public class ScriptsJobsTests
     {
         Assert.Equal(2000f, new UnitProfile(UnitInfo.FromTemplate(Unit(5001))).TotalPower, 2);
         Assert.Equal(2000f / 0.676f, new UnitProfile(UnitInfo.FromTemplate(Unit(5001, armor: 16))).TotalPower, 1);
+
+        // a hero's third ability, its active one, counts once more than the passive ones
+        var t = Template();
+        t.ha = new[] { 1, 2 }.Select(level => new StaticInfoTemplate.HeroAbilityUpgradeTemplate { id = 5, lv = level, pw = level }).ToArray();
+        t.hr = new[] { new StaticInfoTemplate.HeroTemplate { id = 1, rr = 1, at = 5, hp = 50, sp = 1, rn = 1, a1 = 5, al1 = 1, a2 = 5, al2 = 1, a3 = 5, al3 = 1 } };
+        NewProfile(t);
+        Assert.True(new HeroProfile(Info.GetHeroById(1), false, new[] { 1, 1, 2 }).TotalPower > new HeroProfile(Info.GetHeroById(1), false, new[] { 2, 1, 1 }).TotalPower);
     }
 
     [Fact]
@@ -115,7 +125,7 @@ public class ScriptsJobsTests
     public void TrainedUnitWaitsItsTimeIsKeptOverARestartAndJoinsTheArmy()
     {
         var t = Template();
-        t.un = new[] { Unit(5001, time: 60) };
+        t.un = new[] { Unit(5001, time: 60), Unit(5002, time: 60) };
         Profile p = NewProfile(t);
         UnitProfile unit = p.GetUnitById(5001);
         TrainProfile.init();
@@ -124,11 +134,13 @@ public class ScriptsJobsTests
         TimeSlot slot = TrainProfile.Instance.TrainingPool.Single().timeSlot;
         Assert.InRange(slot.restSeconds, 59, 60);
         Assert.Contains("\"id\":5001", PlayerPrefs.GetString("TrainProfile"));
+        TimeManager.instance.AddSlot("chest", 60, true); // a slot that completes on the web's time only
 
         TimeManager.init(new GameObject("time").AddComponent<TimeManager>());
         TrainProfile.init();
         slot = TrainProfile.Instance.TrainingPool.Single().timeSlot;
         Assert.InRange(slot.restSeconds, 59, 60);
+        Assert.True(TimeManager.instance.GetSlot("chest").needWebSynchronize);
         UnitProfile finished = null;
         TrainProfile.Instance.OnUnitFninshTraining += u => finished = u;
         slot.Complete();
@@ -136,6 +148,14 @@ public class ScriptsJobsTests
         Assert.Equal(1, unit.count);
         Assert.Empty(TrainProfile.Instance.TrainingPool);
         Assert.Equal(5001, finished.Id);
+
+        // finished at once: the count given of the kind given, the others keep training
+        TrainProfile.Instance.AddUnitToTraining(unit, 1);
+        TrainProfile.Instance.AddUnitToTraining(unit, 2);
+        TrainProfile.Instance.AddUnitToTraining(p.GetUnitById(5002), 1);
+        TrainProfile.Instance.FinishTrainImmediately(unit, 1);
+        Assert.Equal(2, unit.count);
+        Assert.Equal(new[] { 5001, 5002 }, TrainProfile.Instance.TrainingPool.Select(u => u.Id));
     }
 
     [Fact]
@@ -392,7 +412,7 @@ public class ScriptsJobsTests
         t.rw = new[] { new StaticInfoTemplate.RewardTemplate { id = 1, rs = new[] { new StaticInfoTemplate.RewardResourceTemplate { id = (int)ResourceKind.Gold, qn = 100 } } } };
         t.rd = new[] { new StaticInfoTemplate.LevelTemplate { id = 9100 }, new StaticInfoTemplate.LevelTemplate { id = 9101, tp = 50, wr = 1, lr = 1 } };
         t.rs = new[] { new StaticInfoTemplate.RaidChanceTemplate { pw = 0, lv = Enumerable.Repeat(new StaticInfoTemplate.RaidChanceLevelTemplate { id = 9100, ch = 1 }, 5).ToArray() } };
-        t.rg = new[] { new StaticInfoTemplate.RaidDangerTemplate { id = 1, dn = 0 }, new StaticInfoTemplate.RaidDangerTemplate { id = 2, dn = 1 } };
+        t.rg = new[] { new StaticInfoTemplate.RaidDangerTemplate { id = 1, dn = 0, lr = 1 }, new StaticInfoTemplate.RaidDangerTemplate { id = 2, dn = 1 } };
         Profile p = NewProfile(t);
         p.GetUnitById(5001).count = 2;
         p.GetUnitById(5001).selected = true;
@@ -416,6 +436,7 @@ public class ScriptsJobsTests
             Engine.RunFrame();
 
         Assert.Equal((9100, 1), (choice.mapId, choice.difficulty));
+        Assert.Equal((null, Info.GetRewardById(1)), (Info.raidDangers[0].winReward, Info.raidDangers[0].loseReward));
         Assert.Equal((ResourceKind.Gold, 100), (choice.reward.win.Single().resource.kind, choice.reward.win.Single().resource.count));
         Assert.True(choice.swords[1].activeSelf);
         Assert.False(choice.swords[2].activeSelf);

@@ -17,6 +17,8 @@ public class TimeSlot
 		public int cd;
 
 		public string st;
+
+		public int ws;
 	}
 
 	public string id;
@@ -228,13 +230,14 @@ public class TimeSlot
 			st = startTime.Ticks.ToString(),
 			cb = cooldownTimeOn,
 			ce = cooldownTimeOff,
-			cd = (cooldownOn ? 1 : 0)
+			cd = (cooldownOn ? 1 : 0),
+			ws = (mNeedWebSynchronize ? 1 : 0)
 		};
 	}
 
 	public static TimeSlot FromJSONTemplate(JSONTemplate template)
 	{
-		return new TimeSlot(template.id, template.du, template.cb, template.ce)
+		return new TimeSlot(template.id, template.du, template.cb, template.ce, template.ws == 1)
 		{
 			startTime = new DateTime(long.Parse(template.st)),
 			mCooldownOn = (template.cd == 1)

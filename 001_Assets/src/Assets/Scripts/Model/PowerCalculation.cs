@@ -62,7 +62,7 @@ public class PowerCalculation
 			passiveChance += hero.abilities[i].sPower;
 		}
 		float result = attack * speed * (1+criticalChance/100f) * Mathf.Pow(range, 0.3333333f) * hp / damageToHPRatio  /(1-evasionChance/100f)
-					 * ((activeChance+activeDuration)*(1-cooldownPercentage/100f-1) + passiveChance);
+					 * ((activeChance+activeDuration)/(1-cooldownPercentage/100f) + passiveChance);
 
 		return result;
 	}

@@ -459,6 +459,11 @@ public class ProfileSaver {
 					if (level != null)
 						level.UnpdateFromJSONTemplate(levels.lv[i]);
 				}
+				for (int i = 0; levels.rd != null && i < levels.rd.Length; ++i) {
+					var level = profile.GetRaidLevelById(levels.rd[i].id);
+					if (level != null)
+						level.UnpdateFromJSONTemplate(levels.rd[i]);
+				}
 				profile.tavern.UnpdateFromJSONTemplate(levels.tv);
 				for (int i = 0; i < levels.mn.Length; ++i) {
 					var mine = profile.GetMineById(levels.mn[i].id);
@@ -856,6 +861,10 @@ public class ProfileSaver {
 		levels.lv = new LevelProfile.JSONTemplate[profile.PvElevels.Length];
 		for (int i = 0; i < profile.PvElevels.Length; ++i) {
 			levels.lv[i] = profile.PvElevels[i].GetJSONTemplate();
+		}
+		levels.rd = new LevelProfile.JSONTemplate[profile.Raidlevels.Length];
+		for (int i = 0; i < profile.Raidlevels.Length; ++i) {
+			levels.rd[i] = profile.Raidlevels[i].GetJSONTemplate();
 		}
 		levels.tv = profile.tavern.GetJSONTemplate();
 		levels.mn = new MineProfile.JSONTemplate[profile.mines.Length];

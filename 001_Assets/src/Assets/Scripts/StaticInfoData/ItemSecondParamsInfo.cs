@@ -21,7 +21,7 @@ public class ItemSecondParamsInfo
 			attackSpeed = template.sp,
 			hp = template.hp,
 			armor = template.ar,
-			critChance = template.ch,
+			critChance = template.cc,
 			evade = template.ev,
 			cooldownTime = template.ab,
 			holdPrice = template.pr

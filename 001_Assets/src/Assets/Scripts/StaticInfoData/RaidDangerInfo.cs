@@ -14,7 +14,7 @@ public class RaidDangerInfo
 			name = template.nm,
 			danger = template.dn,
 			winReward = Info.GetRewardById(template.wr),
-			loseReward = Info.GetRewardById(template.wr)
+			loseReward = Info.GetRewardById(template.lr)
 		};
 	}
 

@@ -186,9 +186,14 @@ public class TrainProfile
 
 	public void FinishTrainImmediately(UnitProfile unitProfile, int count)
 	{
-		for (int i = _trainingPool.Count - 1; i >= 0; i--)
+		for (int i = _trainingPool.Count - 1; i >= 0 && count > 0; i--)
 		{
 			UnitProfile trainedUnit = _trainingPool[i];
+			if (trainedUnit.Id != unitProfile.Id)
+			{
+				continue;
+			}
+			count--;
 			IncreaseUnitsCount(trainedUnit);
 			DeleteTimeSlot(trainedUnit.timeSlot);
 			_trainingPool.Remove(trainedUnit);
