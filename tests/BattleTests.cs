@@ -166,6 +166,12 @@ public class BattleTests
         Assert.True(RunUntil(() => !button.gameObject.activeSelf, 90)); // its vanishing played, it is gone: no more spearmen to send
         Assert.Equal(0, spearman.count);
         (spearman.count, spearman.selected) = (2, true); // the army the other battles start with
+
+        // the console turns the running spearman into a mouse: with no enemy in its reach it runs on
+        Race race = Game.instance.battleField.races[0];
+        Assert.True(RunUntil(() => race.created_units.Count > 0 && race.created_units[0].state == UnitState.run, 100));
+        App.instance.GetComponentInChildren<DeveloperWindow>(true).TransformUnitToMouse(new GameObject("mouse", typeof(Animator), typeof(AttackCollision)));
+        Assert.Equal(UnitState.run, race.created_units[0].state);
     }
 
     [Fact]

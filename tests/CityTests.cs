@@ -157,6 +157,7 @@ public class CityTests
         Assert.Equal((metal - 50, gems - 2, 0), (p.metal, p.blueGems, p.GetResource(ResourceKind.BlueWeaponScrolls)));
         ItemProfile sword = Assert.Single(p.items);
         Assert.Equal(ItemKind.Weapon, sword.info.kind);
+        Assert.Equal(new[] { 1f, 2f }, Info.itemSecondParams.Select(param => param.critChance)); // the data's (`ip`) crit chances that its parameters draw
 
         Assert.True(RunUntil(() => GameObject.Find("button2/NavigationButton") != null, 300));
         Tap("button2/NavigationButton Press", forge); // the refinement of the list's item, its two parameters

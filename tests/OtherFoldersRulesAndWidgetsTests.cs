@@ -126,6 +126,18 @@ public class OtherFoldersRulesAndWidgetsTests
 
     // the secret corner taps L,L,L,R,R,L,L,R,R,R show the developer console; a wrong tap starts again
     [Fact]
+    public void RayFromPointToPointHitsTheColliderBetweenThem()
+    {
+        var box = new GameObject("box", typeof(BoxCollider2D));
+        box.transform.position = new Vector3(5, 3, 0);
+        Collider2D hit = null;
+        RaycastManager.instance.Raycast(new Vector2(3, 3), new Vector2(5, 3), null, null, true, (collider, data) => hit = collider);
+        Engine.RunFrame();
+        UnityEngine.Object.Destroy(box);
+        Assert.Same(box.GetComponent<Collider2D>(), hit);
+    }
+
+    [Fact]
     public void SecretCornerTapsShowTheDeveloperConsole()
     {
         var console = new GameObject("DeveloperWindow");

@@ -107,6 +107,15 @@ public class ServicesTests
     }
 
     [Fact]
+    public void HerosAbilityUsedByTheBotIsUsableAgainOnceItsCooldownHasPassed()
+    {
+        var abilities = new HeroAbilities { trapCD = 1f };
+        abilities.StartCooldown(abilities.trapCD, () => abilities.isTrapAbilityCanUse = true);
+        HOFunctorMgr.Instance.ProcessFunctors(1f);
+        Assert.True(abilities.isTrapAbilityCanUse);
+    }
+
+    [Fact]
     public void CountsAreWrittenInGroupsOfThreeDigits()
     {
         Assert.Equal("950", Utils.formatCountText(950));

@@ -35,7 +35,7 @@ public class RaycastManager : MonoBehaviour
 
 	public string Raycast(Vector2 from, Vector2 to, object additionalData, GameObject hitedObject, bool isOneShot = true, OnRaycastEvent callback = null)
 	{
-		RaycastManagerData newData = new RaycastManagerData(from, to, additionalData, isOneShot);
+		RaycastManagerData newData = new RaycastManagerData(from, to - from, additionalData, isOneShot);
 		newData.OnCurrentRayHit = callback;
 		raycastsData.Add(newData);
 		

@@ -166,7 +166,7 @@ public class AIPlayer : Player
     {
         game.isEnemyCreateTrap = true;
         _heroAbilities.isTrapAbilityCanUse = false;
-        _heroAbilities.StartCooldown(_heroAbilities.trapCD, _heroAbilities.isTrapAbilityCanUse);
+        _heroAbilities.StartCooldown(_heroAbilities.trapCD, () => _heroAbilities.isTrapAbilityCanUse = true);
 
         for (int i = 0; i < _heroAbilities.trapCount; i++)
         {
@@ -201,7 +201,7 @@ public class AIPlayer : Player
                 purpleCount += stolen.purple;
             }
 
-            _heroAbilities.StartCooldown(_heroAbilities.theftCD, _heroAbilities.isTheftAbilityCanUse);
+            _heroAbilities.StartCooldown(_heroAbilities.theftCD, () => _heroAbilities.isTheftAbilityCanUse = true);
         }
     }
 

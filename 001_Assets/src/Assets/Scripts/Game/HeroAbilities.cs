@@ -62,10 +62,10 @@ public class HeroAbilities
 
 	}
 
-	public void StartCooldown (float timeCD, bool flag)
+	public void StartCooldown (float timeCD, System.Action setFlag)
 	{
 		HOFunctorMgr.Instance.AddFunctor (timeCD, new Func (delegate(object arg) {
-			flag = true;
+			setFlag ();
 			return 0f;
 		}));
 	}

@@ -82,7 +82,7 @@ public class DynamicUnit : GroundUnit
 			}
 			else
 			{
-				_motor.state = detectedEnemy ? UnitState.run : UnitState.attack;
+				_motor.state = detectedEnemy ? UnitState.attack : UnitState.run;
 			}
 		}
 		else
@@ -105,7 +105,7 @@ public class DynamicUnit : GroundUnit
 		_motor.OnAttack = OnAttack;
 		_motor.OnRun = OnRun;
 		if (state != UnitState.terminated) {
-			_motor.state = detectedEnemy ? UnitState.run : UnitState.attack;
+			_motor.state = detectedEnemy ? UnitState.attack : UnitState.run;
 		}
 	}
 
