@@ -124,7 +124,6 @@ public class OtherFoldersRulesAndWidgetsTests
         Engine.RunFrame();
     }
 
-    // the secret corner taps L,L,L,R,R,L,L,R,R,R show the developer console; a wrong tap starts again
     [Fact]
     public void RayFromPointToPointHitsTheColliderBetweenThem()
     {
@@ -137,6 +136,7 @@ public class OtherFoldersRulesAndWidgetsTests
         Assert.Same(box.GetComponent<Collider2D>(), hit);
     }
 
+    // the secret corner taps L,L,L,R,R,L,L,R,R,R show the developer console; a wrong tap starts again
     [Fact]
     public void SecretCornerTapsShowTheDeveloperConsole()
     {
